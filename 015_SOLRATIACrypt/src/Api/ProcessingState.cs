@@ -1,0 +1,11 @@
+namespace SOLRATIA.Crypt.Api
+{
+    public enum ProcessingState
+    {
+        Initialized,
+        Working,
+        Success,
+        Warning,
+        Error
+    }
+}

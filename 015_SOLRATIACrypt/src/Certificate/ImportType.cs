@@ -1,0 +1,9 @@
+namespace SOLRATIA.Crypt.Certificate
+{
+    internal enum ImportType
+    {
+        P12,
+        P7C,
+        PEM
+    }
+}

@@ -1,0 +1,4 @@
+namespace SOLRATIA.Crypt.Log
+{
+    public delegate void LogAction(string message, LogLevels level);
+}

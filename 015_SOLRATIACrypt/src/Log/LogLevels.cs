@@ -1,0 +1,11 @@
+namespace SOLRATIA.Crypt.Log
+{
+    public enum LogLevels
+    {
+        None,
+        Error,
+        Warn,
+        Info,
+        Verbose
+    }
+}

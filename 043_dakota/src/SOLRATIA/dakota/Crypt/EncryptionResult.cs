@@ -1,0 +1,12 @@
+namespace SOLRATIA.dakota.Crypt
+{
+  public enum EncryptionResult
+  {
+    NotEncrypted,
+    Success,
+    ParameterInvalid,
+    ErrorOccurred,
+    RecipientHasNoValidKey,
+    RecipientHasNoKey
+  }
+}

@@ -1,0 +1,9 @@
+namespace SOLRATIA.dakota.Crypt
+{
+  public enum ProcedurePrefix
+  {
+    Unbekannt,
+    BN,
+    IK
+  }
+}

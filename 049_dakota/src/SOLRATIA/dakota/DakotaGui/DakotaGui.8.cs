@@ -1,0 +1,9 @@
+using System;
+
+
+namespace SOLRATIA.dakota.DakotaGui
+{
+    public partial class DakotaGui : IDisposable
+    {
+    }
+}

@@ -1,0 +1,19 @@
+namespace SOLRATIA.dakota.DakotaGui
+{
+    public partial class DakotaGui
+    {
+        /// <summary>
+        /// Columns of the decrypted-files list, in column order.
+        /// </summary>
+        public enum ColumnDecryptedLe
+        {
+            Id,
+            Absender,
+            Kasse,
+            Name,
+            Pruefen,
+            Entschluesseln,
+            Datei
+        }
+    }
+}

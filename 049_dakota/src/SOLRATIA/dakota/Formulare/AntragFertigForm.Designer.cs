@@ -1,0 +1,62 @@
+namespace SOLRATIA.dakota.Formulare
+{
+    partial class AntragFertigForm
+    {
+        /// <summary>
+        /// Erforderliche Designervariable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Verwendete Ressourcen bereinigen.
+        /// </summary>
+        /// <param name="disposing">True, wenn verwaltete Ressourcen gelöscht werden sollen; andernfalls False.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Vom Windows Form-Designer generierter Code
+
+        /// <summary>
+        /// Erforderliche Methode für die Designerunterstützung.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.lblInfo = new C1.Win.C1SuperTooltip.C1SuperLabel();
+            this.SuspendLayout();
+            // 
+            // lblInfo
+            // 
+            this.lblInfo.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.lblInfo.BackColor = System.Drawing.Color.Transparent;
+            this.lblInfo.Location = new System.Drawing.Point(10, 10);
+            this.lblInfo.Name = "lblInfo";
+            this.lblInfo.Size = new System.Drawing.Size(624, 222);
+            this.lblInfo.TabIndex = 1;
+            this.lblInfo.Text = "Jetzt ist alles fertig!";
+            this.lblInfo.UseMnemonic = true;
+            // 
+            // AntragFertigForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(645, 243);
+            this.Controls.Add(this.lblInfo);
+            this.Name = "AntragFertigForm";
+            this.Text = "AntragFertigForm";
+            this.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.AntragFertigForm_HelpRequested);
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+
+        public C1.Win.C1SuperTooltip.C1SuperLabel lblInfo;
+    }
+}

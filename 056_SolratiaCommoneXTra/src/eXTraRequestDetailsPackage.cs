@@ -1,0 +1,43 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Solratia.Common.eXTra
+{
+    /// <summary>
+    /// Allgemeine Entsprechung der Entität "RequestDetails"
+    /// Kommt nur im Paket vor, nicht wie bie der RequestDetails im Transportheader, bei dem es eine Applikations-Zeile gibt
+    /// </summary>
+    [Serializable]
+    public class eXTraRequestDetailsPackage
+    {
+        /// <summary>
+        /// <para>Referenz-Nr. des Absenders (API XML Object "RequestID")</para>
+        /// </summary>
+        [XmlElement(ElementName = "RequestID", Order = 1)]
+        public string RequestId { get; set; }
+
+        /// <summary>
+        /// <para>Zeitpunkt der Erstellung der Nachricht (ISO 8601 Erweiterungsformat) (API XML Object "TimeStamp")</para>
+        /// </summary>
+        [XmlElement(ElementName = "TimeStamp", Order = 2)]
+        public string TimeStamp { get; set; }
+
+        /// <summary>
+        /// <para>Bezug der Nachricht in der Geschäftsprozess-Software (API XML Object "Procedure")</para>
+        /// </summary>
+        [XmlElement(ElementName = "Procedure", Order = 3)]
+        public string Procedure { get; set; }
+
+        /// <summary>
+        /// <para>Datentyp der Nutzdaten (API XML Object "DataType")</para>
+        /// </summary>
+        [XmlElement(ElementName = "DataType", Order = 4)]
+        public string DataType { get; set; }
+
+        /// <summary>
+        /// <para>Szenario-Eigenschaften laut Standards (API XML Object "Scenario")</para>
+        /// </summary>
+        [XmlElement(ElementName = "Scenario", Order = 5)]
+        public string Scenario { get; set; }
+    }
+}

@@ -1,0 +1,81 @@
+using System.Globalization;
+using Solratia.Common.Konstanten;
+
+namespace Solratia.Common
+{
+    /// <summary>
+    /// Klasse zur Unterstützung von Dateiafolgenummer-Problemen
+    /// </summary>
+    public static class DateifolgeNummer
+    {
+        private static string GetMinimumNumber => MIN_NUMBER.ToString(DateifolgeNumberFormat, Constant.FormatProvider);
+
+        /// <summary>
+        /// Das Format der Formatierten Date-ifolge-nummer
+        /// </summary>
+        public static readonly string DateifolgeNumberFormat = "".PadLeft(6, '0');
+
+        private const int FIRST_NUMBER = 1;
+        private const int MIN_NUMBER = 0;
+        private const int MAX_NUMBER = 999999;
+        /// <summary>
+        /// Die Länge der <see cref="Dateifolgenummer"/>.
+        /// </summary>
+        public const int LENGTH_DATEIFOLGENUMMER = 6;
+
+        /// <summary>
+        /// Die Methode zum Holen der ersten Nummer
+        /// </summary>
+        /// <param name="value">der zu prüfende Wert</param>
+        /// <returns>der angepasste Wert</returns>
+        public static string GetFirstOrDefault(string value)
+        {
+            if (string.IsNullOrWhiteSpace(value))
+            {
+                return FIRST_NUMBER.ToString(DateifolgeNumberFormat, Constant.FormatProvider);
+            }
+
+            return GetNumber(value);
+        }
+
+        /// <summary>
+        /// Holt den Wert zuverlässig und prüft ihn auf zulässigkeit
+        /// </summary>
+        /// <param name="value">der, zu prüfende, Wert</param>
+        /// <returns>der gültige Wert</returns>
+        private static string GetNumber(string value)
+        {
+            string newValue = value;
+            if (string.IsNullOrWhiteSpace(newValue))
+            {
+                newValue = GetMinimumNumber;
+            }
+
+            int num = int.Parse(newValue, CultureInfo.InvariantCulture);
+
+            if (num < MIN_NUMBER || num > MAX_NUMBER)
+            {
+                return GetMinimumNumber;
+            }
+
+            return num.ToString(DateifolgeNumberFormat, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Die Methode erhöht den Wert um eine Einheit
+        /// </summary>
+        /// <param name="value">der, zu erhöhende, Wert</param>
+        /// <returns>der neue Wert</returns>
+        public static string IncrementNumber(string value)
+        {
+            int i = int.Parse(GetNumber(value), CultureInfo.InvariantCulture);
+            i++;
+            if (i > MAX_NUMBER)
+            {
+                i = MIN_NUMBER;
+            }
+
+            return i.ToString(DateifolgeNumberFormat, CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using Solratia.Common.Einstellungen.Filter;
+
+namespace Solratia.Common.Einstellungen.Gruppen {
+    /// <summary>
+    /// Einstellungen für einen spezifischen KomServer
+    /// </summary>
+    [Description("CompleteKomServer")]
+    public class CompleteKomServerSettings : SettingGroup {
+
+        /// <summary>
+        /// Filter für KomServer-Einstellungen
+        /// </summary>
+        private readonly CompleteKomServerSettingsFilter filter;
+
+
+        /// <summary>
+        /// Konstruktor
+        /// </summary>
+        /// <param name="filter">Filter für KomServer-Einstellungen</param>
+        public CompleteKomServerSettings(CompleteKomServerSettingsFilter filter) {
+            // The filter may be null, and First treats that the same as no requested server id.
+            this.filter = filter;
+        }
+
+        /// <summary>
+        /// Liste an KomServer-Einstellungen.
+        /// </summary>
+        public System.Collections.ObjectModel.Collection<CompleteKomServer> KomServers { get; set; }
+
+
+        /// <summary>
+        /// Erste KomServer-Einstellung aus der Liste an KomServer-Einstellungen.
+        /// </summary>
+        /// <exception cref="InvalidSettingsException"><see cref="KomServers"/> ist leer, jedoch wurde in <see cref="filter"/> ein Wert für <see cref="CompleteKomServerSettingsFilter.KomServerId"/> angegeben.</exception>
+        public CompleteKomServer First {
+            get {
+                // KomServers must be assigned before First is read, otherwise this throws a
+                // NullReferenceException.
+                if (this.KomServers.Count == 0) {
+                    // An empty list is an error only if a specific server id was requested.
+                    // Without an id, the absence of a server is reported as null.
+                    if (this.filter?.KomServerId != null) {
+                        throw new InvalidSettingsException(new SystemMessage(eErrorCode.ConfigurationKomServerNotFound, this.filter.KomServerId.Value));
+                    } else {
+                        return null;
+                    }
+                } else {
+                    // Only the first entry is returned, and any further entries are ignored here.
+                    return this.KomServers[0];
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+
+namespace SOLRATIA.dakota
+{
+    public partial class eXTraDsvv
+    {
+        /// <summary>
+        /// Quittung auf eine eXTra-Meldung
+        /// </summary>
+  		[XmlRoot("Transport", Namespace = "http://www.extra-standard.de/namespace/response/1")]
+		public class eXTraResponseSenden
+		{
+            /// <summary>
+            /// Generiert NameSpaces für das Serialisieren
+            /// </summary>
+            /// <returns>NameSpaces</returns>
+            public XmlSerializerNamespaces GetNameSpaces()
+			{
+				// Used only when this type is serialised; reading a response does not depend on
+				// these prefixes.
+				var namespaces = new XmlSerializerNamespaces();
+                namespaces.Add("xsi", "http://www.w3.org/2001/XMLSchema-instance"); //http://www.w3.org/2001/XMLSchema-instance
+                namespaces.Add("xcpt", "http://www.extra-standard.de/namespace/components/1"); //http://www.extra-standard.de/namespace/components/1
+                namespaces.Add("xplg", "http://www.extra-standard.de/namespace/plugins/1"); //http://www.extra-standard.de/namespace/plugins/1
+                namespaces.Add("xres", "http://www.extra-standard.de/namespace/response/1"); //http://www.extra-standard.de/namespace/response/1
+				return namespaces;
+			}
+
+            /// <summary>
+            /// Gets or sets the transport header.
+            /// </summary>
+            /// <value>
+            /// The transport header.
+            /// </value>
+			[XmlElement("TransportHeader", Namespace = "http://www.extra-standard.de/namespace/response/1", Order = 1)]
+            public TransportHeader TransportHeader { get; set; }
+			/// <summary>
+			/// Gets or sets the packages.
+			/// </summary>
+			/// <value>
+			/// The packages.
+			/// </value>
+			[XmlArray("TransportBody", Namespace = "http://www.extra-standard.de/namespace/response/1", Order = 2)]
+			[XmlArrayItem("Package", Namespace = "http://www.extra-standard.de/namespace/response/1")] //nicht laut XSD
+			public List<PackageResponse> Packages;
+			/// <summary>
+			/// ResponseMelde-Version
+			/// </summary>
+			[XmlAttribute("version")]
+			public string Version = "1.4";
+			/// <summary>
+			/// ResponseMelde-Profile
+			/// </summary>
+			[XmlAttribute("profile")]
+			public string Profile = "http://www.extra-standard.de/profile/DEUEV/1.4";
+			/// <summary>
+			/// ResponseMelde-SchemaLocation
+			/// </summary>
+			[XmlAttribute("schemaLocation", Namespace = "http://www.w3.org/2001/XMLSchema-instance")]
+			public string SchemaLocation = @"http://www.extra-standard.de/namespace/response/1 ..\xsd\DSVV\Schema\01-Response\eXTra-response-1.xsd";
+		}
+	}
+}
