@@ -897,7 +897,7 @@ namespace CExeptionLibrary
             Controls.Add(lblBEHEBUNG);
             Controls.Add(lblFEHLER);
             Controls.Add(cmdSENDEN);
-            Icon = (Icon)resources.GetObject("$this.Icon");
+            Icon = Icon.FromHandle(new Bitmap(16, 16).GetHicon()); // Symbol fehlt (keine ExceptionDialog.resx): leerer Platzhalter
             Name = "ExceptionDialog";
             StartPosition = FormStartPosition.CenterScreen;
             Text = "Unerwartete Ausnahme";

@@ -28,6 +28,21 @@ public class CNutzDaten
     private string ErrMsg { get; set; }
 
     /// <summary>
+    /// Name der aufrufenden Methode (Frame 1 des Stacks), sonst "unbekannt".
+    /// </summary>
+    public static string GetMethodenName()
+    {
+        StackTrace stackTrace = new StackTrace();
+        string methodenName = "unbekannt";
+        try
+        {
+            methodenName = stackTrace.GetFrame(1).GetMethod().Name;
+        }
+        catch { }
+        return methodenName;
+    }
+
+    /// <summary>
     /// Throws when the stream is null, empty or unreadable, so a built instance always has at least
     /// one record.
     /// </summary>

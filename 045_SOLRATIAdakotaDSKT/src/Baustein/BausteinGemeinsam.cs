@@ -118,7 +118,7 @@ public class BausteinGemeinsam
     /// <param name="cFeld"></param>
     /// <param name="index"></param>
     /// <returns>List als Dictionary</returns>
-    public Dictionary<string, string> ParseValues(FieldSet cFeld, int index)
+    public Dictionary<string, string> ParseValues(FieldSet cFeld, int index = 0)
     {
         // A duplicate field name would keep only the last value.
         var result = new Dictionary<string, string>();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SOLRATIA.dakota.DSKT.Fehler;
 using SOLRATIA.dakota.DSKT.Feld;
 
 namespace SOLRATIA.dakota.DSKT.Baustein

@@ -1,5 +1,4 @@
 using SOLRATIA.dakota.DSKT.BausteinSub;
-using SOLRATIA.dakota.DSKT.Fehler;
 using SOLRATIA.dakota.DSKT.Feld;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SOLRATIA.dakota.DSKT.Feld;
-using SOLRATIA.dakota.DSKT.Fehler;
 
 namespace SOLRATIA.dakota.DSKT.BausteinSub
 {

@@ -62,7 +62,7 @@ public class DatensatzGemeinsam
     /// </summary>
     internal FieldSet CFeldHelper = new(string.Empty, 0);
 
-    public Dictionary<string, string> ParseValues(FieldSet cFeld, int index)
+    public Dictionary<string, string> ParseValues(FieldSet cFeld, int index = 0)
     {
         Dictionary<string, string> values = new Dictionary<string, string>();
 

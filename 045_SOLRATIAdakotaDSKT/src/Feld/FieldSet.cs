@@ -30,7 +30,7 @@ public sealed partial class FieldSet
     /// <param name="zeile">The source string containing the fixed-width data to be parsed into individual fields. May be null or empty.</param>
     /// <param name="offset">The zero-based character offset within the source string where the first record begins.</param>
     /// <param name="maxAnzahl">The maximum number of records from which field values may be extracted. Use 0 to indicate no limit.</param>
-    public FieldSet(string zeile, int offset, int maxAnzahl = 0)
+    public FieldSet(string zeile, int offset = 0, int maxAnzahl = 0)
     {
         _zeile = zeile;
         _offSet = offset;

@@ -1,4 +1,3 @@
-using SOLRATIA.dakota.DSKT.Fehler;
 
 namespace SOLRATIA.dakota.DSKT.Feld
 {
