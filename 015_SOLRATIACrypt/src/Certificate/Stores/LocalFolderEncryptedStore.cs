@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Text;
 using SOLRATIA.Crypt.Exceptions;
 using SOLRATIA.Crypt.Helper;
-using SOLRATIA.Crypt.Infrastructure;
 using SOLRATIA.Crypt.Interfaces;
 using SOLRATIA.Crypt.Model;
 

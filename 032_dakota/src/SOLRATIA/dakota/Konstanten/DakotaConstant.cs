@@ -707,12 +707,12 @@ namespace SOLRATIA.dakota.Konstanten
                 // removes it here without changing this code.
                 List<ExtraServerType> extraServerList =
                 [
-                .. from ExtraServerType server in
+                .. (from ExtraServerType server in
                     (ExtraServerType[])Enum.GetValues(typeof(ExtraServerType))
                     where (server != ExtraServerType.Unbekannt)
                           && (server != ExtraServerType.OSTC)
                           && (!SOLRATIA.dakota.SolratiaFunctions.SolratiaFunctions.IsObsolete(server))
-                    select server,
+                    select server),
                 ];
 
                 // The list can be empty if every remaining server is reported as obsolete; callers

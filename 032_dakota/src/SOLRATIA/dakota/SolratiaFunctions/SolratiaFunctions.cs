@@ -49,12 +49,8 @@ namespace SOLRATIA.dakota.SolratiaFunctions
         public static bool IsObsolete(this Enum value)
         {
             // For a defined member, ToString() returns the member name, which GetField resolves to
-            // the enum's public static field; an undefined value has no field and counts as current.
+            // the enum's public static field. The value must therefore be a defined member.
             var fieldInfo = value.GetType().GetField(value.ToString());
-            if (fieldInfo == null)
-            {
-                return false;
-            }
 
             // Any Obsolete marking counts, whatever its message or error flag.
             var attributes = (ObsoleteAttribute[])fieldInfo.GetCustomAttributes(typeof(ObsoleteAttribute), false);
@@ -98,7 +94,7 @@ namespace SOLRATIA.dakota.SolratiaFunctions
 
             // The round-trip format of the UTC time contains ':', which is replaced to give a valid
             // file name. Example: "2020-01-02T03_04_05.0000000Z".
-            return string.Format(CultureInfo.InvariantCulture, "{0:o}", datum.Value.ToUniversalTime()).Replace(':', '_').Replace('+', '_');
+            return string.Format(CultureInfo.InvariantCulture, "{0:o}", datum.Value.ToUniversalTime()).Replace(':', '_');
         }
 
         /// <summary>
@@ -161,7 +157,7 @@ namespace SOLRATIA.dakota.SolratiaFunctions
             // The root (drive, UNC server or "/") is never part of the result.
             var ebenen = path.Substring(Path.GetPathRoot(path)?.Length ?? 0)
                              .Split(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
-            var anzahl = Math.Max(1, Math.Min(pathLevels, ebenen.Length));
+            var anzahl = Math.Min(pathLevels, ebenen.Length);
 
             return string.Join(Path.DirectorySeparatorChar.ToString(), ebenen, ebenen.Length - anzahl, anzahl);
         }
