@@ -13,7 +13,7 @@ public static class VarianteGuiExtensions
     public static Bitmap GetBitmap(this Variante.Variante variante) =>
         variante.VarianteTyp switch
         {
-            DakotaVariante.Aubag => Resources.solratia_ag,
+            DakotaVariante.AG => Resources.solratia_ag,
             DakotaVariante.LE => Resources.solratia_le,
             _ => SystemIcons.Application.ToBitmap()
         };
@@ -24,7 +24,7 @@ public static class VarianteGuiExtensions
     public static Icon GetIcon(this Variante.Variante variante) =>
         variante.VarianteTyp switch
         {
-            DakotaVariante.Aubag => Resources.solratia_ag_icon,
+            DakotaVariante.AG => Resources.solratia_ag_icon,
             DakotaVariante.LE => Resources.solratia_le_icon,
             _ => SystemIcons.Application
         };

@@ -1,5 +1,3 @@
-using static SOLRATIA.ExtraGenerator.Functions.ctXML;
-
 namespace SOLRATIA.ExtraGenerator.Datentypen.Enumeration
 {
     public enum ProxyAuthMethod

@@ -26,7 +26,8 @@ namespace SOLRATIA.dakota.DakotaGui.Core.Properties {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("SOLRATIA.dakota.DakotaGui.Core.Resources", typeof(Resources).Assembly);
+                    // Keine .resx vorhanden: leere Platzhalter statt der fehlenden Bilder.
+                    global::System.Resources.ResourceManager temp = new PlatzhalterResourceManager();
                     resourceMan = temp;
                 }
                 return resourceMan;
