@@ -1,4 +1,4 @@
-namespace Solratia.dakota
+namespace SOLRATIA.dakota.Datentypen
 {
     /// <summary>
     /// Klasse zur Formatierung der DATEI-NUMMER
@@ -10,7 +10,7 @@ namespace Solratia.dakota
         /// </summary>
         /// <param name="value">unformatierte Sequenznummer</param>
         /// <returns>Formatierte Sequenznummer</returns>
-        public static string FormatValue(string value)
+        public static string Parse(string value)
         {
             // Empty, non-numeric or out-of-int-range input yields an empty string instead of an
             // exception.
@@ -30,9 +30,21 @@ namespace Solratia.dakota
         /// </summary>
         /// <param name="value">unformatierte Sequenznummer</param>
         /// <returns>Formatierte Sequenznummer</returns>
-        public static string FormatValue(int value)
+        public static string Parse(int value)
         {
-            return FormatValue(value.ToString());
+            return Parse(value.ToString());
+        }
+
+
+        /// <summary>
+        /// Bestimmt die formatierte Sequenznummer, bei leerem oder ungültigem Wert die erste Nummer
+        /// </summary>
+        /// <param name="value">unformatierte Sequenznummer</param>
+        /// <returns>Formatierte Sequenznummer, sonst "000001"</returns>
+        public static string GetFirstOrDefault(string value)
+        {
+            string result = Parse(value);
+            return result.Length == 0 ? Parse(1) : result;
         }
     }
 }

@@ -1,6 +1,8 @@
-namespace Solratia.dakota
+namespace SOLRATIA.dakota.Datentypen
 {
     using System.Linq;
+    using SOLRATIA.dakota.Extensions;
+    using SOLRATIA.dakota.Konstanten;
 
     /// <summary>
     /// Klasse IdNummer zur Prüfung der Gültigkeit
@@ -51,8 +53,7 @@ namespace Solratia.dakota
                 return false;
             }
 
-            var gesondert = value.Substring(0, 1) == Solratia.Common.GesonderteAbsenderNummer.Praefix ||
-                            value.Substring(0, 1) == Solratia.Common.GesonderteAbsenderNummer.Praefix;
+            var gesondert = value.Substring(0, 1) == new AbsenderNummer().Praefix;
             var gesondertValid = gesondert && value.Substring(1).Any(t => t >= '0' && t <= '9');
             // A value passes once any single character is a digit, e.g. "ABCDEFG1" with idLength 8
             // is accepted.

@@ -1,4 +1,5 @@
 using SOLRATIA.dakota.Datentypen.Enumeration;
+using SOLRATIA.dakota.Kommunikation;
 
 namespace SOLRATIA.dakota.Datentypen;
 

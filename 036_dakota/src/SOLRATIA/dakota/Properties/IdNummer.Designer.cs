@@ -1,4 +1,4 @@
-namespace Solratia.dakota.Properties
+namespace SOLRATIA.dakota.Datentypen.Properties
 {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.7.0.0")]

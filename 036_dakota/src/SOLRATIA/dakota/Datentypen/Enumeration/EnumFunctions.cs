@@ -18,11 +18,11 @@ public static class EnumFunctions
 		// maps to Unspecified.
 		return errorReason switch
 		{
-			eXTraErrorReason.DienstIstTemporaerNichtVerfuegbar => DakotaConstant.Extra.FehlerReasons.ServiceTemporaryUnavailable,
-			eXTraErrorReason.DienstIstNichtVerfuegbar => DakotaConstant.Extra.FehlerReasons.ServicePermanentlyUnavailable,
-			eXTraErrorReason.DienstFehler => DakotaConstant.Extra.FehlerReasons.ServiceFailure,
-			eXTraErrorReason.UngueltigeAnfrage => DakotaConstant.Extra.FehlerReasons.InvalidRequest,
-			_ => DakotaConstant.Extra.FehlerReasons.Unspecified,
+			eXTraErrorReason.DienstIstTemporaerNichtVerfuegbar => DakotaConstant.Extra.FehlerReasons.DienstIstTemporaerNichtVerfuegbar,
+			eXTraErrorReason.DienstIstNichtVerfuegbar => DakotaConstant.Extra.FehlerReasons.DienstIstNichtVerfuegbar,
+			eXTraErrorReason.DienstFehler => DakotaConstant.Extra.FehlerReasons.DienstFehler,
+			eXTraErrorReason.UngueltigeAnfrage => DakotaConstant.Extra.FehlerReasons.UngueltigeAnfrage,
+			_ => DakotaConstant.Extra.FehlerReasons.UnspezifischerFehler,
 		};
 	}
 
@@ -78,7 +78,7 @@ public static class EnumFunctions
 			eXTraReportType.Information => DakotaConstant.Extra.ReportTyp.Information,
 			eXTraReportType.Warnung => DakotaConstant.Extra.ReportTyp.Warnung,
 			eXTraReportType.Fehler => DakotaConstant.Extra.ReportTyp.Fehler,
-			_ => DakotaConstant.Extra.ReportTyp.Unbekannt,
+			_ => DakotaConstant.Extra.ReportTyp.UnbekannterFehler,
 		};
 	}
 }
