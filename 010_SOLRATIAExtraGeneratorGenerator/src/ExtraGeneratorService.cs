@@ -660,22 +660,22 @@ namespace SOLRATIA.ExtraGenerator.Generator
                                     switch (ver)
                                     {
                                         case "1.0":
-                                            data.ExtraVersion = ExtraVersion.Ver10;
+                                            data.ExtraVersion = ExtraVersion.Extra10;
                                             break;
                                         case "1.1":
-                                            data.ExtraVersion = ExtraVersion.Ver11;
+                                            data.ExtraVersion = ExtraVersion.Extra11;
                                             break;
                                         case "1.2":
-                                            data.ExtraVersion = ExtraVersion.Ver12;
+                                            data.ExtraVersion = ExtraVersion.Extra12;
                                             break;
                                         case "1.3":
-                                            data.ExtraVersion = ExtraVersion.Ver13;
+                                            data.ExtraVersion = ExtraVersion.Extra13;
                                             break;
                                         case "1.4":
-                                            data.ExtraVersion = ExtraVersion.Ver14;
+                                            data.ExtraVersion = ExtraVersion.Extra14;
                                             break;
                                         case "1.5":
-                                            data.ExtraVersion = ExtraVersion.Ver15;
+                                            data.ExtraVersion = ExtraVersion.Extra15;
                                             break;
                                         case "":
                                             break;
@@ -809,7 +809,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
                 data.DataContainer = new DataContainer();
             data.DataContainer.Created = rd.GetAttributeX("DataContainer", "created", false).ToDateTimeOrThrow();
             data.DataContainer.DateiName = rd.GetAttributeX("DataContainer", "name", false);
-            data.DataEncoding = rd.GetAttributeX("DataContainer", "encoding", true).ToEnumDef(CharacterEncoding.ISO_8859_15, CharacterEncoding.UTF_8);
+            data.DataEncoding = rd.GetAttributeX("DataContainer", "encoding", true).ToEnumDef(CharacterEncoding.I5, CharacterEncoding.U8);
             this.ProcessDateiname(data);
             rd.ReadEndElement();
         }
@@ -910,9 +910,9 @@ namespace SOLRATIA.ExtraGenerator.Generator
 
             string testInd = rd.ReadElementContentAsStringX("TestIndicator");
             Logger.LogDebug("ReadHeader: TestIndicator: {testInd}", testInd);
-            // Only a TestIndicator whose last part parses as TestIndicatorType.Test counts as test
+            // Only a TestIndicator whose last part parses as TestIndicatorType.PROCESS counts as test
             // data. Any other value, or a missing one, means production.
-            data.IsTestData = testInd.GetLast('/').ToEnumDef(TestIndicatorType.UnknownTestIndicatorType) == TestIndicatorType.Test;
+            data.IsTestData = testInd.GetLast('/').ToEnumDef(TestIndicatorType.NoneDefined) == TestIndicatorType.PROCESS;
             Logger.LogDebug("ReadHeader: IsTestData: {IsTestData}", data.IsTestData);
 
             if (rd.LocalName == "Sender")
@@ -1103,7 +1103,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
             rd.ReadStartElement();
             var report = new Report("", "")
             {
-                ReportKind = rd.GetAttribute("weight").GetLast('/').ToEnumDef(ReportKind.Success)
+                ReportKind = rd.GetAttribute("weight").GetLast('/').ToEnumDef(ReportKind.OK)
             };
             if (rd.ReadStartElementX("Flag"))
             {
@@ -1172,7 +1172,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
                     if (!HttpTransfer.IsSuccessStatusCode)
                     {
                         Logger.LogError("SendExtraData: Fehler beim Senden der Anfrage. RequestFile: {RequestFile}, Url: {Url}, Port: {Port}, HTTP-Status-Code: {HttpStatusCode}, HTTP-Version: {HttpVersion}, ResponseError: {ResponseError}", data.RequestFile, httpServerSettings.Url, httpServerSettings.Port, HttpTransfer.GetHttpStatusCode(), HttpTransfer.GetHttpVersion(), HttpTransfer.GetHttpResponseError());
-                        throw new ExtraGeneratorException(string.Format("Die Datei \"{0}\" kann nicht über \"{1}\" und Port {2} übertragen werden! Der Kommunikationsserver \"{3}\" liefert den HTTP-Status-Code \"{4}\". Zur Übertragung wurde die HTTP-Version \"{5}\" genutzt.\nInformation:\n{6}", data.RequestFile, httpServerSettings.Url, httpServerSettings.Port, data.KomServerType.GetEnumDescription(), HttpTransfer.GetHttpStatusCode(), HttpTransfer.GetHttpVersion(), HttpTransfer.GetHttpResponseError()));
+                        throw new ExtraGeneratorException(string.Format("Die Datei \"{0}\" kann nicht über \"{1}\" und Port {2} übertragen werden! Der Kommunikationsserver \"{3}\" liefert den HTTP-Status-Code \"{4}\". Zur Übertragung wurde die HTTP-Version \"{5}\" genutzt.\nInformation:\n{6}", data.RequestFile, httpServerSettings.Url, httpServerSettings.Port, ConvertX.GetEnumDescription(data.KomServerType), HttpTransfer.GetHttpStatusCode(), HttpTransfer.GetHttpVersion(), HttpTransfer.GetHttpResponseError()));
                     }
 
                     // This object is replaced right after by the parse result. Only SentBytes and
@@ -1241,11 +1241,11 @@ namespace SOLRATIA.ExtraGenerator.Generator
 
             data.RequestFile = Path.Combine(
                 data.WorkingDirectory,
-                string.Format(Constant.Constant.FormatProvider, data.TrackingNummer + "_" + postfix + "_Request_" + data.KomServerType.GetEnumDescription() + ".xml"));
+                string.Format(Constant.Constant.FormatProvider, data.TrackingNummer + "_" + postfix + "_Request_" + ConvertX.GetEnumDescription(data.KomServerType) + ".xml"));
 
             data.ResponseFile = Path.Combine(
                 data.WorkingDirectory,
-                string.Format(Constant.Constant.FormatProvider, data.TrackingNummer + "_" + postfix + "_Response_" + data.KomServerType.GetEnumDescription() + ".xml"));
+                string.Format(Constant.Constant.FormatProvider, data.TrackingNummer + "_" + postfix + "_Response_" + ConvertX.GetEnumDescription(data.KomServerType) + ".xml"));
 
             Logger.LogDebug("SetRequestResponseFileName: RequestFile: {RequestFile}, ResponseFile: {ResponseFile}", data.RequestFile, data.ResponseFile);
         }
@@ -1428,7 +1428,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
                 wr.WriteStartElement("xcpt", "Base64CharSequence", null);
                 {
                     wr.WriteStartElementX(
-                        ExtraNamespace.xop,
+                        ExtraNamespace.inc,
                         "Include");
 
                     // href="cid:" + "$1" --> wird bei Fehlern im späteren Verlauf beim Bilden des Headers mittels ':' getrennt
@@ -1780,10 +1780,10 @@ namespace SOLRATIA.ExtraGenerator.Generator
 
             switch (extraVersion)
             {
-                case ExtraVersion.Ver14:
+                case ExtraVersion.Extra14:
                     verStr = "1.4";
                     break;
-                case ExtraVersion.Ver15:
+                case ExtraVersion.Extra15:
                     verStr = "1.5";
                     break;
             }
@@ -1794,7 +1794,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
             {
                 Logger.LogDebug("WriteRootElementExtra: UseMtom Start, ExtraProfil: {ExtraProfil}", data.ExtraProfil);
 
-                wr.WriteStartElementX(ExtraNamespace.soapenv, "Envelope", xmlns, listNS.AddAndReturn(ExtraNamespace.soapenv, ExtraNamespace.xop));
+                wr.WriteStartElementX(ExtraNamespace.soapenv, "Envelope", xmlns, listNS.AddAndReturn(ExtraNamespace.soapenv, ExtraNamespace.inc));
 
                 wr.WriteStartElementX(ExtraNamespace.soapenv, "Header");
                 wr.WriteEndElement();

@@ -1,4 +1,4 @@
-namespace Solratia.dakota
+namespace SOLRATIA.dakota.Helper
 {
     using Microsoft.Win32;
     using System;
@@ -14,12 +14,17 @@ namespace Solratia.dakota
     using System.Security.Principal;
     using System.Text;
     using System.Text.RegularExpressions;
+    using SOLRATIA.dakota.Konstanten;
     using Process = System.Diagnostics.Process;
 
     /// <summary>
     ///     Klasse mit hilfreichen Routinen für DAK-Programme.
     /// </summary>
-    public static class Helper
+    /// <remarks>
+    ///     Die Instanz wird per DI eingesetzt. Methoden, die auch ohne Instanz (Helper.Helper.X) aufgerufen
+    ///     werden, bleiben statisch; Aufrufe über eine Instanz reichen HelperErweiterungen weiter.
+    /// </remarks>
+    public class Helper
     {
 
         /// <summary>
@@ -42,7 +47,7 @@ namespace Solratia.dakota
         /// <summary>
         ///     FQDN des lokalen Computers
         /// </summary>
-        public static string FQDN
+        public string FQDN
         {
             get
             {
@@ -56,6 +61,41 @@ namespace Solratia.dakota
                     return string.Empty;
                 }
             }
+        }
+
+        /// <summary>
+        ///     Prüft, ob die Verzeichnisse den gleichen Pfad haben
+        /// </summary>
+        /// <param name="dir1">Verzeichnis 1</param>
+        /// <param name="dir2">Verzeichnis 2</param>
+        /// <param name="err">Fehlertext</param>
+        /// <returns>
+        ///     true wenn beide Verzeichnisse den identischen Pfad haben oder ein Fehler aufgetreten ist
+        ///     false wenn nicht oder eines der Verzeichnisse nicht existiert
+        /// </returns>
+        public bool AreDirectoriesIdentical(string dir1, string dir2, ref string err)
+        {
+            err = string.Empty;
+
+            // Ein noch nicht vorhandenes Verzeichnis ist kein Fehler; die Aufrufer legen es später an.
+            if (!Directory.Exists(dir1) || !Directory.Exists(dir2))
+            {
+                return false;
+            }
+
+            return VerzeichnisPfadeIdentisch(dir1, dir2, out err);
+        }
+
+        /// <summary>
+        ///     Prüft, ob die Dateien den gleichen Pfad haben (siehe DateiPfadeIdentisch)
+        /// </summary>
+        /// <param name="datei1">Datei 1</param>
+        /// <param name="datei2">Datei 2</param>
+        /// <param name="err">Fehlertext</param>
+        /// <returns>true wenn beide Dateien den identischen Pfad haben oder ein Fehler aufgetreten ist</returns>
+        public static bool ArePathsIdentical(string datei1, string datei2, out string err)
+        {
+            return DateiPfadeIdentisch(datei1, datei2, out err);
         }
 
         /// <summary>
@@ -86,6 +126,30 @@ namespace Solratia.dakota
         }
 
         /// <summary>
+        ///     Schreibt ein Byte-Array unverändert in eine Datei
+        /// </summary>
+        /// <param name="bytes">Byte-Array</param>
+        /// <param name="datei">Zieldatei</param>
+        /// <param name="err">Fehlertext</param>
+        /// <returns>true bei Erfolg, sonst false</returns>
+        public bool ByteArrayToFile(byte[] bytes, string datei, ref string err)
+        {
+            err = string.Empty;
+
+            try
+            {
+                File.WriteAllBytes(datei, bytes);
+            }
+            catch (Exception ex)
+            {
+                err = string.Format(DakotaConstant.FormatProvider, "Die Datei \"{0}\" kann nicht geschrieben werden! {1}", datei, ex.Message);
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
         ///     Kopiert ein Verzeichnis in ein anderes.
         /// </summary>
         /// <param name="sourceDir">Quellverzeichnis</param>
@@ -95,7 +159,7 @@ namespace Solratia.dakota
         /// <param name="leapFiles">liste mit auszulassenden Dateien</param>
         /// <param name="err">Fehlertext</param>
         /// <returns>true bei Erfolg, sonst false</returns>
-        public static bool CopyDirectory(string sourceDir, string destDir, bool withSubDirs, List<string> leapDirs, List<string> leapFiles, out string err)
+        public bool CopyDirectory(string sourceDir, string destDir, bool withSubDirs, List<string> leapDirs, List<string> leapFiles, out string err)
         {
             err = string.Empty;
 
@@ -466,7 +530,7 @@ namespace Solratia.dakota
         /// <param name="path">Hauptverzeichnis</param>
         /// <param name="err">Fehlertext</param>
         /// <returns>true bei Erfolg, sonst false</returns>
-        public static bool DeleteEmptyDirs(string path, out string err)
+        public bool DeleteEmptyDirs(string path, out string err)
         {
             err = string.Empty;
 
@@ -590,7 +654,7 @@ namespace Solratia.dakota
         /// </summary>
         /// <param name="zeichenKette">HTML-Text (Brief)</param>
         /// <returns>gefilterter HTML-Text (ohne HTML-Tags)</returns>
-        public static string EntferneHtmlTags(string zeichenKette)
+        public string EntferneHtmlTags(string zeichenKette)
         {
             // Null and whitespace-only input are returned unchanged, not as an empty string.
             if (string.IsNullOrWhiteSpace(zeichenKette))
@@ -631,6 +695,16 @@ namespace Solratia.dakota
             }
 
             return new string(array, 0, arrayIndex);
+        }
+
+        /// <summary>
+        ///     Datei löschen (siehe LoescheDatei)
+        /// </summary>
+        /// <param name="file">Datei</param>
+        /// <returns>true bei Erfolg, sonst false</returns>
+        public bool FileDelete(string file)
+        {
+            return LoescheDatei(file);
         }
 
         /// <summary>
@@ -681,7 +755,7 @@ namespace Solratia.dakota
         /// <param name="bytes">Byte-Array</param>
         /// <param name="err">Fehlertext</param>
         /// <returns>true bei Erfolg, sonst false</returns>
-        public static bool FileToByteArray(string datei, out byte[] bytes, out string err)
+        public bool FileToByteArray(string datei, out byte[] bytes, out string err)
         {
             err = string.Empty;
             bytes = null;
@@ -719,7 +793,7 @@ namespace Solratia.dakota
         /// Formats a nullable date with the composite format string given, e.g. "{0:dd.MM.yyyy}".
         /// Null becomes an empty string.
         /// </summary>
-        public static string FormatDate(string format, DateTime? datum)
+        public string FormatDate(string format, DateTime? datum)
         {
             if (datum != null)
             {
@@ -826,7 +900,7 @@ namespace Solratia.dakota
         /// <param name="fileName">Datei</param>
         /// <param name="err">Fehlertext</param>
         /// <returns>Erstellungszeit</returns>
-        public static DateTime? GetFileCreationTime(string fileName, out string err)
+        public DateTime? GetFileCreationTime(string fileName, out string err)
         {
             err = string.Empty;
 
@@ -886,7 +960,7 @@ namespace Solratia.dakota
         /// <param name="file">Datei</param>
         /// <returns>Versionsinformation der Datei</returns>
         [PermissionSet(SecurityAction.LinkDemand, Name = "FullTrust")]
-        public static FileVersionInfo GetFileVersionInfo(string file)
+        public FileVersionInfo GetFileVersionInfo(string file)
         {
             return FileVersionInfo.GetVersionInfo(file);
         }
@@ -905,7 +979,7 @@ namespace Solratia.dakota
         /// </summary>
         /// <param name="file">Datei, aus der der MD5-Hash gelesen werden soll</param>
         /// <returns>ermittelter MD5-Hash als HEX-String</returns>
-        public static string GetHashFromFile(string file)
+        public string GetHashFromFile(string file)
         {
             if (!File.Exists(file))
             {
@@ -968,7 +1042,7 @@ namespace Solratia.dakota
         /// <param name="pfad">Zertifikatsdatei</param>
         /// <param name="err">Fehlertext</param>
         /// <returns>Pfad zur Nutzdatendatei</returns>
-        public static string GetNutzdatenDatei(string pfad, out string err)
+        public string GetNutzdatenDatei(string pfad, out string err)
         {
             err = string.Empty;
             if (string.IsNullOrWhiteSpace(pfad))
@@ -1037,7 +1111,7 @@ namespace Solratia.dakota
         ///     Ermittelt die SID des aktuellen Nutzers
         /// </summary>
         /// <returns>SID</returns>
-        public static string GetSidAktuellerBenutzer()
+        public string GetSidAktuellerBenutzer()
         {
             string unused;
             return GetSidAktuellerBenutzer(out unused);
@@ -1048,7 +1122,7 @@ namespace Solratia.dakota
         /// </summary>
         /// <param name="err">Fehlertext</param>
         /// <returns>SID</returns>
-        public static string GetSidAktuellerBenutzer(out string err)
+        public string GetSidAktuellerBenutzer(out string err)
         {
             err = string.Empty;
             try
@@ -1070,10 +1144,22 @@ namespace Solratia.dakota
         }
 
         /// <summary>
+        ///     liefert je nach Anzahl die Einzahl oder die Mehrzahl
+        /// </summary>
+        /// <param name="anzahl">Anzahl</param>
+        /// <param name="singular">Text für genau eins</param>
+        /// <param name="plural">Text für alle anderen Anzahlen</param>
+        /// <returns>singular bei der Anzahl 1, sonst plural</returns>
+        public string GetSingularPlural(long anzahl, string singular, string plural)
+        {
+            return anzahl == 1 ? singular : plural;
+        }
+
+        /// <summary>
         ///     ermittelt ein zufälliges temporäres Verzeichnis
         /// </summary>
         /// <returns>gefüllter Verzeichnisname</returns>
-        public static string GetTempDirectory()
+        public string GetTempDirectory()
         {
             try
             {
@@ -1110,7 +1196,7 @@ namespace Solratia.dakota
         /// <param name="path">Dateipfad</param>
         /// <param name="err">Fehlertext</param>
         /// <returns>Zertifikatsnummer oder 0</returns>
-        public static int GetZertifikatsNummerVonPfadName(string path, out string err)
+        public int GetZertifikatsNummerVonPfadName(string path, out string err)
         {
             err = string.Empty;
             if (string.IsNullOrWhiteSpace(path))
@@ -1172,7 +1258,7 @@ namespace Solratia.dakota
         ///     prüft, ob ein E-Mail-Programm installiert und als Standard vorgesehen ist
         /// </summary>
         /// <returns>true, wenn ein E-Mail-Programm installiert und als Standard vorgesehen ist</returns>
-        public static bool IstEmailStandardProgrammInstalliert()
+        public bool IstEmailStandardProgrammInstalliert()
         {
             var ret = false;
             RegistryKey rk = null;
@@ -1396,7 +1482,7 @@ namespace Solratia.dakota
         /// <param name="info">Info, wenn gekürzt</param>
         /// <param name="err">Fehlertext</param>
         /// <returns>true bei Erfolg, sonst false</returns>
-        public static bool ShrinkTextFile(string datei, long vonKb, long aufKb, out string info, out string err)
+        public bool ShrinkTextFile(string datei, long vonKb, long aufKb, out string info, out string err)
         {
             err = string.Empty;
             info = string.Empty;
@@ -1545,7 +1631,7 @@ namespace Solratia.dakota
         /// </summary>
         /// <param name="datum">zu konvertierendes Datum</param>
         /// <returns>Datum oder NULL</returns>
-        public static DateTime? Text2DateTime(string datum)
+        public DateTime? Text2DateTime(string datum)
         {
             if (string.IsNullOrWhiteSpace(datum))
             {
@@ -1568,7 +1654,7 @@ namespace Solratia.dakota
         /// <param name="destFilename">Zieldatei</param>
         /// <param name="err">Fehlertext</param>
         /// <returns>true bei Erfolg, sonst false</returns>
-        public static bool VerschiebeDatei(string sourceFileName, string destFilename, out string err)
+        public bool VerschiebeDatei(string sourceFileName, string destFilename, out string err)
         {
             err = string.Empty;
 

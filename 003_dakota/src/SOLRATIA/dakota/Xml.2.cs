@@ -3,6 +3,8 @@ using System.Text;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
+// StringHelper (053, flaches SOLRATIA.dakota) liefert dieselben Werte wie DakotaConstant; 053 ist kein Projekt dieses Builds.
+using StringHelper = SOLRATIA.dakota.Konstanten.DakotaConstant;
 
 namespace SOLRATIA.dakota
 {
@@ -196,7 +198,7 @@ namespace SOLRATIA.dakota
             }
 
             // prüfen, ob die Datei leer ist
-            long dateigroesse = Helper.GetFileLength(xmlDatei, out err);
+            long dateigroesse = Helper.Helper.GetFileLength(xmlDatei, out err);
             // GetFileLength reports failure through err, not through its return value. So any
             // non-empty err ends the method before the length is looked at.
             if (!string.IsNullOrEmpty(err))

@@ -159,9 +159,9 @@ namespace SOLRATIA.dakota.Helper
             }
 
             // Datei mit dem unverschlüsselten Inhalt einlesen und in die Zieldatei speichern
-            if (!AesCrypt.VerschluessleDatei(datei, verschluesselteDatei, ref err))
+            if (!AesCrypt.VerschluessleDatei(datei, verschluesselteDatei, out err))
             {
-                // err is passed by ref, so the message from AesCrypt is kept and prefixed here.
+                // err is filled by AesCrypt, so its message is kept and prefixed here.
                 err = "Das Verschlüsseln der Datei ist nicht möglich! " + err;
                 Helper.FileDelete(datei);
                 return false;

@@ -23,6 +23,13 @@ namespace SOLRATIA.dakota.Helper
         private Helper Helper { get; } = helper ?? throw new ArgumentNullException(nameof(helper));
 
         /// <summary>
+        /// Für Aufrufer ohne eingesetzte Helper-Instanz (z.B. new XmlHelper().ReadFile(...)).
+        /// </summary>
+        public XmlHelper() : this(new Helper())
+        {
+        }
+
+        /// <summary>
         /// Liefert das Encoding der übergebenen Datei.
         /// </summary>
         /// <param name="file">Der Name der Datei deren Encoding ermittelt werden soll.</param>

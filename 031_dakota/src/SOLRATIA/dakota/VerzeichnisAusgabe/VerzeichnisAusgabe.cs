@@ -56,19 +56,19 @@ namespace SOLRATIA.dakota.VerzeichnisAusgabe
             {
                 // Validation can already have created the output folder and the subfolder before
                 // it fails on a later check.
-                return KopierErgebnis.Fehler;
+                return KopierErgebnis.Fehlgeschlagen;
             }
 
             // Prüfen, ob die Zieldatei(en) vorhandenen ist/sind
             KopierErgebnis kopierErgebnis = ZielDateienVorhanden(out err);
-            // Nichtvorhanden has no case of its own and falls through to the copy step.
+            // DateiExistiertNicht has no case of its own and falls through to the copy step.
             switch (kopierErgebnis)
             {
-                case KopierErgebnis.Vorhanden:
+                case KopierErgebnis.DateiExistiert:
                     // wenn die Datei(en) vohanden ist/sind und überschreiben wurde nicht angegeben
                     if (!ueberschreiben)
                     {
-                        // The result is Vorhanden and err names the first target file found, so
+                        // The result is DateiExistiert and err names the first target file found, so
                         // nothing is copied and no information file is written.
                         return kopierErgebnis;
                     }
@@ -76,24 +76,24 @@ namespace SOLRATIA.dakota.VerzeichnisAusgabe
                     // When overwriting is allowed, every file is copied again and the information
                     // file is rewritten.
                     break;
-                case KopierErgebnis.Fehler:
+                case KopierErgebnis.Fehlgeschlagen:
                     return kopierErgebnis;
             }
 
             // Datei(en) kopieren
             if (!DateienInZielverzeichnisKopieren(ueberschreiben, out err))
             {
-                return KopierErgebnis.Fehler;
+                return KopierErgebnis.Fehlgeschlagen;
             }
 
             // Informationsdatei erstellen und kopieren
             if (!InformationsdateiErzeugenUndInZielverzeichnisKopieren(out err))
             {
-                return KopierErgebnis.Fehler;
+                return KopierErgebnis.Fehlgeschlagen;
             }
 
             // Wenn kein Fehler aufgetreten ist, ist das Ergebnis des Kopiervorgangs in Ordnung
-            return KopierErgebnis.Ok;
+            return KopierErgebnis.Kopiert;
         }
 
 
@@ -338,7 +338,7 @@ namespace SOLRATIA.dakota.VerzeichnisAusgabe
         /// überprüft ob die Datei(en) im Zielverzeichnis bereits vorhanden ist/sind
         /// </summary>
         /// <param name="err">Enthält die Meldung, falls eine Datei vorhanden ist oder ein Fehler auftritt</param>
-        /// <returns>Kopiererbenis vom Typ: "Vorhanden", "Nichtvorhanden" oder "Fehler"</returns>
+        /// <returns>Kopiererbenis vom Typ: "DateiExistiert", "DateiExistiertNicht" oder "Fehlgeschlagen"</returns>
         private KopierErgebnis ZielDateienVorhanden(out string err)
         {
             err = string.Empty;
@@ -353,7 +353,7 @@ namespace SOLRATIA.dakota.VerzeichnisAusgabe
                 catch (System.Exception e)
                 {
                     err = "Das Ausgabeverzeichnis oder das Unterverzeichnis enthält einen ungültigen Wert: " + e.Message;
-                    return KopierErgebnis.Fehler;
+                    return KopierErgebnis.Fehlgeschlagen;
                 }
 
                 string zieldatei;
@@ -364,28 +364,28 @@ namespace SOLRATIA.dakota.VerzeichnisAusgabe
                 catch (System.Exception e)
                 {
                     err = "Der Name der Datei \"" + itemDatei + "\" kann nicht ermittelt werden: " + e.Message;
-                    return KopierErgebnis.Fehler;
+                    return KopierErgebnis.Fehlgeschlagen;
                 }
 
                 if (string.IsNullOrWhiteSpace(zieldatei))
                 {
                     err = "Der Name der Datei \"" + itemDatei + "\" ist leer!";
-                    return KopierErgebnis.Fehler;
+                    return KopierErgebnis.Fehlgeschlagen;
                 }
 
                 zieldatei = Path.Combine(zielVerzeichnis, zieldatei);
                 if (File.Exists(zieldatei))
                 {
                     err = "Die Datei \"" + zieldatei + "\" existiert!";
-                    // The search stops at the first existing file. Vorhanden therefore means at
+                    // The search stops at the first existing file. DateiExistiert therefore means at
                     // least one target exists, not all of them.
-                    return KopierErgebnis.Vorhanden;
+                    return KopierErgebnis.DateiExistiert;
                 }
             }
 
-            // Nichtvorhanden is returned only when none of the target files exists, and also when
+            // DateiExistiertNicht is returned only when none of the target files exists, and also when
             // the list is empty.
-            return KopierErgebnis.Nichtvorhanden;
+            return KopierErgebnis.DateiExistiertNicht;
         }
     }
 }

@@ -118,16 +118,10 @@ namespace SOLRATIA.dakota.SolratiaFunctions
                     return false;
                 }
 
-                // Pfad aus leeren User-Eingaben; relative paths have no root and are rejected
-                var root = Path.GetPathRoot(path);
-                if (string.IsNullOrWhiteSpace(root))
-                {
-                    return false;
-                }
-
+                // A relative path (e.g. a bare file name) is checked in its full form.
                 var fullPath = Path.GetFullPath(path);
 
-                // Unix (Mono): every rooted path without invalid characters is valid
+                // Unix (Mono): every path without invalid characters is valid
                 if (Path.DirectorySeparatorChar != '\\')
                 {
                     return fullPath.IndexOfAny(Path.GetInvalidPathChars()) < 0;

@@ -1,0 +1,27 @@
+using System.IO;
+
+namespace dakota.Tests;
+
+/// <summary>Ein leeres Verzeichnis unter dem Temp-Pfad, das am Ende des Tests gelöscht wird.</summary>
+public sealed class TestVerzeichnis : IDisposable
+{
+    public TestVerzeichnis()
+    {
+        Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dakota.Tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path);
+    }
+
+    public string Path { get; }
+
+    public string Datei(string name, string inhalt)
+    {
+        var datei = System.IO.Path.Combine(Path, name);
+        File.WriteAllText(datei, inhalt);
+        return datei;
+    }
+
+    public void Dispose()
+    {
+        try { Directory.Delete(Path, true); } catch (IOException) { }
+    }
+}
