@@ -794,7 +794,7 @@ namespace SOLRATIA.ExtraGenerator.Http
 
                 requestStream.SeekToStart();
 
-                using (StreamReader reader = new StreamReader(requestStream, requestEncoding, false, -1, true))
+                using (StreamReader reader = new StreamReader(requestStream, requestEncoding, false, 1024, true))
                 {
                     request = reader.ReadToEnd();
                 }
@@ -919,7 +919,7 @@ namespace SOLRATIA.ExtraGenerator.Http
 
                 requestStream.SeekToStart();
 
-                using (StreamReader reader = new StreamReader(requestStream, requestEncoding, false, -1, true))
+                using (StreamReader reader = new StreamReader(requestStream, requestEncoding, false, 1024, true))
                 {
                     request = reader.ReadToEnd();
                 }
@@ -1259,7 +1259,7 @@ namespace SOLRATIA.ExtraGenerator.Http
                 requestStream.SeekToStart();
                 // The stream is read once with UTF-8 and byte order mark detection, only to find
                 // the declared encoding. It is left open and read again later with that encoding.
-                sr = new StreamReader(requestStream, Encoding.UTF8, true, -1, true);
+                sr = new StreamReader(requestStream, Encoding.UTF8, true, 1024, true);
                 string xmlBody = sr.ReadToEnd();
                 requestStream.SeekToStart();
 

@@ -37,6 +37,99 @@ namespace SOLRATIA.ExtraGenerator.Generator
         private ILogger<ExtraGeneratorService> Logger { get; }
 
         /// <summary>
+        /// Schreibt die eXTra-Anfrage (Meldung, SyncMeldung, Statusanfrage oder Quittung) als XML.
+        /// Mit UseStream landet sie in einem neuen RequestStream (auf Position 0), sonst in
+        /// RequestFile, das zusammen mit ResponseFile im WorkingDirectory benannt wird. Das XML
+        /// trägt den Zeichensatz von DataEncoding; MIME-Teile für MTOM kommen in data.MtomFiles.
+        /// </summary>
+        public void CreateXml(ExtraData data)
+        {
+            Logger.LogDebug("CreateXml: Start, ExtraType: {ExtraType}, UseStream: {UseStream}, UseMtom: {UseMtom}, ExtraProfil: {ExtraProfil}", data.ExtraType, data.UseStream, data.UseMtom, data.ExtraProfil);
+
+            Stream stream;
+            if (data.UseStream)
+            {
+                data.RequestStream = new MemoryStream();
+                stream = data.RequestStream;
+            }
+            else
+            {
+                this.SetRequestResponseFileName(data);
+                stream = new FileStream(data.RequestFile, FileMode.Create, FileAccess.Write);
+            }
+
+            try
+            {
+                using (XmlWriter wr = XmlWriter.Create(stream, Constant.Constant.DefaultXmlWriterSettings(this.EncodingMapper.GetCharacterEncoding(data.DataEncoding))))
+                {
+                    wr.WriteStartDocument();
+                    this.WriteRootElementExtra(wr, ExtraNamespace.xreq, "Transport", data.ExtraType, data.ExtraVersion, data, ExtraNamespace.xcpt, ExtraNamespace.xplg, ExtraNamespace.xmsg);
+                    {
+                        wr.WriteStartElement("xreq", "TransportHeader", null);
+                        this.WriteHeader(wr, data, null, true, this.GetTestIndicator(data.IsTestData), data.Procedure, this.GetDataType(data));
+                        wr.WriteEndElement();
+
+                        wr.WriteStartElement("xreq", "TransportBody", null);
+                        if (data is ExtraMeldung meldung)
+                        {
+                            foreach (ExtraData package in meldung.PackagesX())
+                            {
+                                Logger.LogDebug("CreateXml: Package, TrackingNummer: {TrackingNummer}", package.TrackingNummer);
+
+                                wr.WriteStartElement("xreq", "Package", null);
+                                {
+                                    wr.WriteStartElement("xreq", "PackageHeader", null);
+                                    this.WriteHeader(wr, package, null, false, this.GetTestIndicator(package.IsTestData), package.Procedure, this.GetDataType(package));
+                                    wr.WriteEndElement();
+
+                                    wr.WriteStartElement("xreq", "PackagePlugIns", null);
+                                    this.WritePluginContacts(wr, package);
+                                    this.WritePluginDataTransforms(wr, package);
+                                    this.WritePluginDataSource(wr, package, true);
+                                    if (data.ExtraProfil == ExtraProfilType.G131)
+                                    {
+                                        this.WritePluginBusinessProcess(wr, package);
+                                    }
+                                    wr.WriteEndElement();
+
+                                    wr.WriteStartElement("xreq", "PackageBody", null);
+                                    this.WriteBodyNutzdata(wr, package, data, data.UseMtom);
+                                    wr.WriteEndElement();
+                                }
+                                wr.WriteEndElement();
+                            }
+                        }
+                        else if (data is ExtraAnfrage anfrage)
+                        {
+                            this.WriteAnfrageQuery(wr, anfrage);
+                        }
+                        else if (data is ExtraQuittung quittung)
+                        {
+                            this.WriteQuittung(wr, quittung);
+                        }
+                        wr.WriteEndElement();
+                        // TransportBody
+                    }
+                    wr.WriteEndElement();
+                    // Transport
+                    this.WriteRootEndElements(data, wr);
+                    wr.WriteEndDocument();
+                }
+            }
+            finally
+            {
+                // Der RequestStream bleibt offen für das Senden, die Request-Datei wird geschlossen.
+                if (!data.UseStream)
+                    stream.Dispose();
+            }
+
+            if (data.UseStream)
+                data.RequestStream.SeekToStart();
+
+            Logger.LogDebug("CreateXml: Ende, RequestFile: {RequestFile}", data.RequestFile);
+        }
+
+        /// <summary>
         /// Maps message type, transport mode and profile to a schema path relative to the schema
         /// root. The result serves two purposes: it becomes the schema reference in the root
         /// element of generated messages, and DetectExtraType searches incoming text for it. Both

@@ -1,7 +1,10 @@
 using SOLRATIA.ExtraGenerator.Datentypen;
+using SOLRATIA.ExtraGenerator.Datentypen.Enumeration;
 using SOLRATIA.ExtraGenerator.Functions;
 using SOLRATIA.ExtraGenerator.Http;
+using Microsoft.Extensions.Logging.Abstractions;
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace SOLRATIA.ExtraGenerator.Generator
@@ -13,6 +16,25 @@ namespace SOLRATIA.ExtraGenerator.Generator
     /// </summary>
     public static class Transfer
     {
+        /// <summary>
+        /// Erzeugt und liest das XML über den ExtraGeneratorService (ohne Protokollierung).
+        /// </summary>
+        private static ExtraGeneratorService Generator => new ExtraGeneratorService(NullLogger<ExtraGeneratorService>.Instance, new HttpTransfer(NullLogger<HttpTransfer>.Instance), new CorrelationIdImp());
+
+        /// <summary>
+        /// Liest die Antwort aus ResponseStream (UseStream) bzw. responseFile; die Bytezähler von
+        /// extraData werden in das Ergebnis übernommen.
+        /// </summary>
+        private static ExtraData Parse(ExtraData extraData, KomServerType komServerType, string responseFile, Dictionary<string, MulipartFile> mtomFiles)
+        {
+            ExtraData result = extraData.UseStream
+                ? Generator.ParseStream(extraData.ResponseStream, komServerType, extraData.IsTestData, mtomFiles)
+                : Generator.ParseFile(responseFile, komServerType, extraData.IsTestData, mtomFiles);
+            result.SentBytes = extraData.SentBytes;
+            result.ReceivedBytes = extraData.ReceivedBytes;
+            return result;
+        }
+
         public static ExtraData SendMeldung(ExtraMeldung data, HttpServerSettings httpServerSettings)
         {
             HttpTransfer httpTransfer = null;
@@ -20,8 +42,8 @@ namespace SOLRATIA.ExtraGenerator.Generator
             {
                 // The request XML must be built before the transfer is created, because the send
                 // below reads RequestStream or RequestFile from it.
-                data.CreateXml();
-                httpTransfer = new HttpTransfer() { ServerSettings = httpServerSettings };
+                Generator.CreateXml(data);
+                httpTransfer = new HttpTransfer(NullLogger<HttpTransfer>.Instance) { ServerSettings = httpServerSettings };
                 Stream responseStream = null;
                 // In stream mode the response comes back as a stream and is handed to the result;
                 // in file mode the response is written to ResponseFile and the stream stays null.
@@ -39,7 +61,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
                 ExtraData extraData = new ExtraData() { SentBytes = httpTransfer.GetSentBytes(), ReceivedBytes = httpTransfer.GetReceivedBytes(), IsTestData = data.IsTestData, ResponseStream = responseStream, UseStream = data.UseStream };
                 // The MTOM attachments passed here are the ones received by the transfer, not the
                 // ones sent with the request.
-                extraData.Parse(data.KomServerType, data.ResponseFile, httpTransfer.MtomFiles);
+                extraData = Parse(extraData, data.KomServerType, data.ResponseFile, httpTransfer.MtomFiles);
                 return extraData;
             }
             catch (Exception)
@@ -59,8 +81,8 @@ namespace SOLRATIA.ExtraGenerator.Generator
             HttpTransfer httpTransfer = null;
             try
             {
-                data.CreateXml();
-                httpTransfer = new HttpTransfer() { ServerSettings = httpServerSettings };
+                Generator.CreateXml(data);
+                httpTransfer = new HttpTransfer(NullLogger<HttpTransfer>.Instance) { ServerSettings = httpServerSettings };
                 Stream responseStream = null;
                 if (data.UseStream)
                     responseStream = httpTransfer.SendBinaryRequest(data.RequestStream, data.UseMtom, data.MtomFiles);
@@ -71,7 +93,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
                 ExtraData extraData = new ExtraData() { SentBytes = httpTransfer.GetSentBytes(), ReceivedBytes = httpTransfer.GetReceivedBytes(), IsTestData = data.IsTestData, ResponseStream = responseStream, UseStream = data.UseStream };
                 // Parsing follows the server type of the message, so the same response file can be
                 // read differently per KomServerType.
-                extraData.Parse(data.KomServerType, data.ResponseFile, httpTransfer.MtomFiles);
+                extraData = Parse(extraData, data.KomServerType, data.ResponseFile, httpTransfer.MtomFiles);
                 return extraData;
             }
             catch (Exception)
@@ -88,8 +110,8 @@ namespace SOLRATIA.ExtraGenerator.Generator
             HttpTransfer httpTransfer = null;
             try
             {
-                data.CreateXml();
-                httpTransfer = new HttpTransfer() { ServerSettings = httpServerSettings };
+                Generator.CreateXml(data);
+                httpTransfer = new HttpTransfer(NullLogger<HttpTransfer>.Instance) { ServerSettings = httpServerSettings };
                 Stream responseStream = null;
                 if (data.UseStream)
                     responseStream = httpTransfer.SendBinaryRequest(data.RequestStream, data.UseMtom, data.MtomFiles);
@@ -100,7 +122,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
                 if (!httpTransfer.IsSuccessStatusCode)
                     throw new ExtraGeneratorException(String.Format(@"Die Datei ""{0}"" kann nicht über ""{1}"" und Port {2} übertragen werden! Der Kommunikationsserver ""{3}"" liefert den HTTP-Status-Code ""{4}"". Zur Übertragung wurde die HTTP-Version ""{5}"" genutzt.{6}Information:{6}{7}", data.RequestFile, httpServerSettings.Url, httpServerSettings.Port, ConvertX.GetEnumDescription(data.KomServerType), httpTransfer.GetHttpStatusCode(), httpTransfer.GetHttpVersion(), "\n", httpTransfer.GetHttpResponseError()));
                 ExtraData extraData = new ExtraData() { SentBytes = httpTransfer.GetSentBytes(), ReceivedBytes = httpTransfer.GetReceivedBytes(), IsTestData = data.IsTestData, ResponseStream = responseStream, UseStream = data.UseStream };
-                extraData.Parse(data.KomServerType, data.ResponseFile, httpTransfer.MtomFiles);
+                extraData = Parse(extraData, data.KomServerType, data.ResponseFile, httpTransfer.MtomFiles);
                 return extraData;
             }
             catch (Exception)
@@ -118,8 +140,8 @@ namespace SOLRATIA.ExtraGenerator.Generator
             HttpTransfer httpTransfer = null;
             try
             {
-                data.CreateXml();
-                httpTransfer = new HttpTransfer() { ServerSettings = httpServerSettings };
+                Generator.CreateXml(data);
+                httpTransfer = new HttpTransfer(NullLogger<HttpTransfer>.Instance) { ServerSettings = httpServerSettings };
                 Stream responseStream = null;
                 if (data.UseStream)
                     responseStream = httpTransfer.SendBinaryRequest(data.RequestStream, data.UseMtom, data.MtomFiles);
@@ -128,7 +150,7 @@ namespace SOLRATIA.ExtraGenerator.Generator
                 if (!httpTransfer.IsSuccessStatusCode)
                     throw new ExtraGeneratorException(String.Format(@"Die Datei ""{0}"" kann nicht über ""{1}"" und Port {2} übertragen werden! Der Kommunikationsserver ""{3}"" liefert den HTTP-Status-Code ""{4}"". Zur Übertragung wurde die HTTP-Version ""{5}"" genutzt.{6}Information:{6}{7}", data.RequestFile, httpServerSettings.Url, httpServerSettings.Port, ConvertX.GetEnumDescription(data.KomServerType), httpTransfer.GetHttpStatusCode(), httpTransfer.GetHttpVersion(), "\n", httpTransfer.GetHttpResponseError()));
                 ExtraData extraData = new ExtraData() { SentBytes = httpTransfer.GetSentBytes(), ReceivedBytes = httpTransfer.GetReceivedBytes(), IsTestData = data.IsTestData, ResponseStream = responseStream, UseStream = data.UseStream };
-                extraData.Parse(data.KomServerType, data.ResponseFile, httpTransfer.MtomFiles);
+                extraData = Parse(extraData, data.KomServerType, data.ResponseFile, httpTransfer.MtomFiles);
                 return extraData;
             }
             catch (Exception)
