@@ -12,6 +12,14 @@ namespace SOLRATIA.dakota.KonfigurationBase
 
         #endregion
 
+        /// <summary>
+        /// Without a file of its own the helper works on Konfig.ini in the system folder.
+        /// </summary>
+        protected override string GetDefaultConfigFileName()
+        {
+            return System.IO.Path.Combine(SystemVerzeichnis, "Konfig.ini");
+        }
+
         #region Interface
 
         /// <summary>

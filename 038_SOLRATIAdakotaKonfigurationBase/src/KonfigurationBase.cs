@@ -54,12 +54,12 @@ namespace SOLRATIA.dakota.KonfigurationBase
                     string.Equals(GetExtraServerKuerzel(item), server, StringComparison.OrdinalIgnoreCase) ||
                     string.Equals(GetExtraServerKuerzelExtern(item), server, StringComparison.OrdinalIgnoreCase));
 
-            // Relies on the Undefined member being the enum default, so a failed FirstOrDefault
+            // Relies on the Unbekannt member being the enum default, so a failed FirstOrDefault
             // falls through to the error.
             if (result != default) return result;
 
             err = "Der Wert \"" + server + "\" für einen Kommunikationsserver ist unbekannt!";
-            return ExtraServerType.Undefined;
+            return ExtraServerType.Unbekannt;
         }
 
         /// <summary>
@@ -152,10 +152,10 @@ namespace SOLRATIA.dakota.KonfigurationBase
         }
 
 
-        protected bool FailWithConfigError(string path, ref string err, AccessType zugriff)
+        protected bool FailWithConfigError(string konfigurationsdatei, ref string error, AccessType accessType = AccessType.Read)
         {
             // Always returns false, so callers can use it as a return value.
-            err = zugriff == AccessType.Write ? SetErr(path,err) : GetErr(path,err);
+            error = accessType == AccessType.Write ? SetErr(konfigurationsdatei,error) : GetErr(konfigurationsdatei,error);
             return false;
         }
         #endregion
@@ -399,9 +399,9 @@ namespace SOLRATIA.dakota.KonfigurationBase
             return 0;
         }
 
-        protected bool LoescheWert(string file, string section, string key, out string err)
+        protected bool LoescheWert(string konfigurationsdatei, string section, string key, out string readValue)
         {
-            if (!PfadnamenDerKonfigurationsdateiZulaessig(file, out var fileName, out err))
+            if (!PfadnamenDerKonfigurationsdateiZulaessig(konfigurationsdatei, out var fileName, out readValue))
                 return false;
 
             var typ= ErmittleKonfigurationsTyp(fileName);
@@ -411,7 +411,7 @@ namespace SOLRATIA.dakota.KonfigurationBase
                 case KonfigurationsTyp.Ini:
                     // String.Replace swaps every occurrence of the extension text in the path, not
                     // only the suffix; for example "a.cfg/b.cfg" changes in both places.
-                    path= file.Replace(Path.GetExtension(file),".ini");
+                    path= konfigurationsdatei.Replace(Path.GetExtension(konfigurationsdatei),".ini");
 
                     try
                     {
@@ -420,16 +420,16 @@ namespace SOLRATIA.dakota.KonfigurationBase
                     }
                     catch (Exception e)
                     {
-                        err = $"Der Wert des Schlüssel \"{key}\" aus Abschnitt \"{section}\" der Datei \"{path}\" kann nicht gelöscht werden! {e.Message}";
+                        readValue = $"Der Wert des Schlüssel \"{key}\" aus Abschnitt \"{section}\" der Datei \"{path}\" kann nicht gelöscht werden! {e.Message}";
                         return false;
                     }
 
                 case KonfigurationsTyp.Xml:
-                    path= file.Replace(Path.GetExtension(file),".xml");
+                    path= konfigurationsdatei.Replace(Path.GetExtension(konfigurationsdatei),".xml");
                     GetSetValueXml gsxml= new GetSetValueXml();
-                    return gsxml.DelValue(path, section, key, out err);
+                    return gsxml.DelValue(path, section, key, out readValue);
                 default:
-                    err = $"Der Value-Writer für >{file}<, >{section}<, >{key}< ist nicht implementiert!";
+                    readValue = $"Der Value-Writer für >{konfigurationsdatei}<, >{section}<, >{key}< ist nicht implementiert!";
                     return false;
             }
         }
@@ -438,30 +438,30 @@ namespace SOLRATIA.dakota.KonfigurationBase
         /// DateTime and DateTime? both go through the nullable reader; an empty value yields null,
         /// which is allowed for DateTime? and string but throws for DateTime.
         /// </summary>
-        protected T ReadValueOrThrow<T>(string datei, string section, string key)
+        protected T ReadValueOrThrow<T>(string konfigurationsdatei, string section, string key)
         {
             string err;
             object value;
             var type = typeof(T);
 
             if (type == typeof(bool))
-                value = LeseWertBool(datei, section, key, out err);
+                value = LeseWertBool(konfigurationsdatei, section, key, out err);
             else if (type == typeof(DateTime) || type == typeof(DateTime?))
-                value = LeseWertDateTime(datei, section, key, out err);
+                value = LeseWertDateTime(konfigurationsdatei, section, key, out err);
             else if (type == typeof(int))
-                value = LeseWertInt(datei, section, key, out err);
+                value = LeseWertInt(konfigurationsdatei, section, key, out err);
             else if (type == typeof(string))
-                value = LeseWert(datei, section, key, out err);
+                value = LeseWert(konfigurationsdatei, section, key, out err);
             else
-                throw new NotSupportedException($"Fehler beim Lesen von [{section}:{key}] in \"{datei}\": Typ {typeof(T)} wird nicht unterstützt");
+                throw new NotSupportedException($"Fehler beim Lesen von [{section}:{key}] in \"{konfigurationsdatei}\": Typ {typeof(T)} wird nicht unterstützt");
 
             if (!err.IsEmpty())
-                throw new Common.Exceptions.ConfigReadException($"Fehler beim Lesen von [{section}:{key}] in \"{datei}\": {err}");
+                throw new Common.Exceptions.ConfigReadException($"Fehler beim Lesen von [{section}:{key}] in \"{konfigurationsdatei}\": {err}");
 
             if (value == null)
             {
                 if (default(T) == null) return default!;
-                throw new Common.Exceptions.ConfigReadException($"Fehler beim Lesen von [{section}:{key}] in \"{datei}\": Rückgabewert ist null.");
+                throw new Common.Exceptions.ConfigReadException($"Fehler beim Lesen von [{section}:{key}] in \"{konfigurationsdatei}\": Rückgabewert ist null.");
             }
 
             return (T)value;
@@ -514,8 +514,17 @@ namespace SOLRATIA.dakota.KonfigurationBase
 
         protected bool SchreibeWert(string file, string section, string key, bool value, out string err)
         {
-            // Calls the generic SchreibeWert<T>, which is not a method of this type.
             return SchreibeWert<bool>(file, section, key, value, out err);
+        }
+
+        /// <summary>
+        /// bool is written as "True" or "False", everything else in the German format; LeseWertBool,
+        /// LeseWertInt and LeseWertDateTime read these back.
+        /// </summary>
+        private bool SchreibeWert<T>(string file, string section, string key, T value, out string err)
+        {
+            string s = value is bool b ? (b ? bool.TrueString : bool.FalseString) : Convert.ToString(value, DakotaConstant.FormatProvider);
+            return SchreibeWert(file, section, key, s, out err);
         }
 
         protected bool SchreibeWert(string file, string section, string key, int value, out string err)
@@ -532,23 +541,23 @@ namespace SOLRATIA.dakota.KonfigurationBase
         }
 
         /// <summary>
-        /// An empty datei falls back to configurationFile. A name ending in ".???" is resolved to
+        /// An empty file falls back to currentFile. A name ending in ".???" is resolved to
         /// the .ini or .xml variant, and if none exists the default is used.
         /// </summary>
-        protected bool SetConfigurationFile(string datei, string configurationFile, AccessType access, out string file, out string err)
+        protected bool SetConfigurationFile(string file, string currentFile, AccessType accessType, out string newFile, out string err)
         {
             err = string.Empty;
 
-            file = string.IsNullOrWhiteSpace(datei) ? configurationFile : datei;
-            if (!string.IsNullOrWhiteSpace(datei) && datei.EndsWith(".???"))
-                if (!KonfigurationsdateiExistiert(ref file, access))
-                    file = configurationFile;
+            newFile = string.IsNullOrWhiteSpace(file) ? currentFile : file;
+            if (!string.IsNullOrWhiteSpace(file) && file.EndsWith(".???"))
+                if (!KonfigurationsdateiExistiert(ref newFile, accessType))
+                    newFile = currentFile;
 
-            // KonfigurationsdateiExistiert may rewrite file here, so the message shows the
+            // KonfigurationsdateiExistiert may rewrite newFile here, so the message shows the
             // normalized name.
-            if (string.IsNullOrWhiteSpace(file) || (!KonfigurationsdateiExistiert(ref file, access) && !File.Exists(file)))
+            if (string.IsNullOrWhiteSpace(newFile) || (!KonfigurationsdateiExistiert(ref newFile, accessType) && !File.Exists(newFile)))
             {
-                err = "Die Konfigurationsdatei \"" + file + "\" existiert nicht oder der Zugriff auf die Datei ist nicht möglich!";
+                err = "Die Konfigurationsdatei \"" + newFile + "\" existiert nicht oder der Zugriff auf die Datei ist nicht möglich!";
                 return false;
             }
 
@@ -690,7 +699,13 @@ namespace SOLRATIA.dakota.KonfigurationBase
     { 
         Unknown,
         Read,
-        Write
+        Write,
+        // Other names the callers use for the same two kinds of access
+        ReadOnly = Read,
+        RO = Read,
+        GlobalRead = Read,
+        ReadWrite = Write,
+        GlobalLock = Write
     }
 
     public enum KonfigurationsTyp

@@ -334,10 +334,10 @@ namespace SOLRATIA.dakota.Protokoll
                                Zeitpunkt = GetZeitpunkt(element),
                                AktionErfolgreichAusgefuehrt = Convert.ToBoolean(GetAttributeValue(element, "AktionErfolgreichAusgefuehrt")),
                                Information = GetAttributeValue(element, "Information"),
-                               UebertragungsArt = ToEnum(GetAttributeValue(element, "UebertragungsArt"), TransmissionType.Keine),
+                               UebertragungsArt = ToEnum(GetAttributeValue(element, "UebertragungsArt"), TransmissionType.Unbekannt),
                                EmpfaengerEmailAdresse = GetAttributeValue(element, "EmpfaengerEmailAdresse"),
                                VerzeichnisBeiVerzeichnisAusgabe = GetAttributeValue(element, "Verzeichnis"),
-                               ExtraServer = ToEnum(GetAttributeValue(element, "eXTraServer"), ExtraServerType.KeinExtraServer),
+                               ExtraServer = ToEnum(GetAttributeValue(element, "eXTraServer"), ExtraServerType.Unbekannt),
                                Url = GetAttributeValue(element, "Url"),
                                RequestId = GetAttributeValue(element, "RequestId"),
                                ResponseId = GetAttributeValue(element, "ResponseId"),
@@ -356,7 +356,7 @@ namespace SOLRATIA.dakota.Protokoll
 
                 protokollEintrag.StatusabfrageListe = [.. eintrag.Elements("StatusabfrageDetails").Elements().Select(element => new StatusabfrageItem
                 {
-                    ExtraServer = ToEnum(GetAttributeValue(element, "eXTraServer"), ExtraServerType.KeinExtraServer),
+                    ExtraServer = ToEnum(GetAttributeValue(element, "eXTraServer"), ExtraServerType.Unbekannt),
                     Url = GetAttributeValue(element, "Url"),
                     AbsenderId = GetAttributeValue(element, "AbsenderId"),
                     DatenannahmeStelle = GetAttributeValue(element, "DatenannahmeStelle"),
@@ -386,11 +386,11 @@ namespace SOLRATIA.dakota.Protokoll
         private XElement? GetDataDelivery(ref XElement protokoll, ProtokollItem protokollEintrag) => protokoll.Elements().FirstOrDefault(xElement =>
         {
             // Only entries of type DatenAnnahme count as original data deliveries.
-            if (!string.Equals(xElement.Element("DateiTyp")?.Value, FileType.DatenAnnahme.ToString(), StringComparison.OrdinalIgnoreCase)) return false;
+            if (!string.Equals(xElement.Element("DateiTyp")?.Value, FileType.NutzdatenDatei.ToString(), StringComparison.OrdinalIgnoreCase)) return false;
 
             return xElement.Elements("Aktion").Any(aktion =>
             {
-                if (!string.Equals(aktion.Value, ActionType.Uebertragung.ToString(), StringComparison.OrdinalIgnoreCase)) return false;
+                if (!string.Equals(aktion.Value, ActionType.DateiUebertragen.ToString(), StringComparison.OrdinalIgnoreCase)) return false;
 
                 // OrdinalIgnoreCase also treats two nulls as equal. An action without ResponseId
                 // therefore matches an item whose ResponseId is null, which can link unrelated
@@ -418,7 +418,7 @@ namespace SOLRATIA.dakota.Protokoll
         private void HandleActions(XElement protokoll, XElement eintrag, ProtokollItem item)
         {
             // Unsuccessful transmission attempts of a status query are not recorded as actions.
-            if (item.DateiTyp == FileType.Statusabfrage && item.Aktion == ActionType.UebertragungVersucht) return;
+            if (item.DateiTyp == FileType.ExtraStatusabfrage && item.Aktion == ActionType.DateiUebertragen && !item.AktionErfolgreichAusgefuehrt) return;
 
             // The lookup matches Guid and the entry's first Aktion element. Element returns only
             // the first child with that name. If the first action differs, a new Aktion element is
@@ -500,40 +500,39 @@ namespace SOLRATIA.dakota.Protokoll
                 ("Information", eintrag.Information)
             };
 
-            if (eintrag.Aktion == ActionType.Dateiempfang_Quitterung_Eingang)
+            if (eintrag.Aktion == ActionType.DateiQuittiert)
             {
                 attrs.AddRange(new ValueTuple<string, object?>[] { ("Dateiname", eintrag.Dateiname), ("DateifolgeNummerAg", eintrag.DateifolgeNummerAg), ("DateifolgeNummerDav", eintrag.DateifolgeNummerDav) });
             }
 
             if (
-                eintrag.Aktion == ActionType.Undefiniert
-                || eintrag.Aktion == ActionType.Uebertragung
-                || eintrag.Aktion == ActionType.UebertragungFehlgeschlagen
-                || eintrag.Aktion == ActionType.Dateiempfang_Quitterung_Eingang
-                || eintrag.Aktion == ActionType.Dateiempfang_Verarbeitung_Eingang
-                || eintrag.Aktion == ActionType.Dateiempfang_Weiterleitung
+                eintrag.Aktion == ActionType.Unbekannt
+                || eintrag.Aktion == ActionType.DateiUebertragen
+                || eintrag.Aktion == ActionType.DateiErneutUebertragen
+                || eintrag.Aktion == ActionType.DateiQuittiert
+                || eintrag.Aktion == ActionType.DateiEmpfangen
             )
             {
                 attrs.Add(("UebertragungsArt", eintrag.UebertragungsArt));
 
                 switch (eintrag.UebertragungsArt)
                 {
-                    case TransmissionType.Email:
-                    case TransmissionType.EmailOutlook:
+                    case TransmissionType.Smtp:
+                    case TransmissionType.Mapi:
                         attrs.Add(("EmpfaengerEmailAdresse", eintrag.EmpfaengerEmailAdresse));
                         break;
-                    case TransmissionType.Dateiverzeichnis:
+                    case TransmissionType.VerzeichnisAusgabe:
                         attrs.Add(("Verzeichnis", eintrag.Ausgabepfad));
                         break;
                 }
             }
 
-            if (eintrag.DateiTyp == FileType.DowngradeLeseAnforderung)
+            if (eintrag.DateiTyp == FileType.ZertifizierungsAntrag)
             {
                 attrs.Add(("AuftragsNr", eintrag.AuftragsNr));
             }
 
-            if (eintrag.Aktion == ActionType.Dateiempfang_TechnischerFehler_Eingang)
+            if (eintrag.Aktion == ActionType.TechnischerFehler)
             {
                 attrs.Add(("Archiv", eintrag.ArchivPfad));
             }
@@ -541,11 +540,11 @@ namespace SOLRATIA.dakota.Protokoll
             // The eXTra transport details are stored only for eXTra transmissions, and not for the
             // follow-up actions listed below.
             var uebertragungMitExtra =
-                eintrag.UebertragungsArt is TransmissionType.eXTra
-                or TransmissionType.eXTraKanal
-                or TransmissionType.eXTraServer;
+                eintrag.UebertragungsArt is TransmissionType.Http
+                or TransmissionType.Mtom
+                or TransmissionType.Synchron;
 
-            var aktionenRückgängig = eintrag.Aktion is ActionType.Dateiempfang_TechnischerFehler_Eingang or ActionType.OriginalDatei_Geloescht or ActionType.OriginalDatei_NichtGeloescht or ActionType.Dateiempfang_Quitterung_Löschen;
+            var aktionenRückgängig = eintrag.Aktion is ActionType.TechnischerFehler or ActionType.DateiArchiviert;
 
             if (uebertragungMitExtra && !aktionenRückgängig)
             {
@@ -605,7 +604,7 @@ namespace SOLRATIA.dakota.Protokoll
             SetElement(ref eintrag, "EmpfaengerPhysikalisch", item.EmpfaengerPhysikalisch, leseValid);
 
             // Incoming receipts carry their own sequence numbers as attributes of the action.
-            if (item.Aktion != ActionType.Dateiempfang_Quitterung_Eingang)
+            if (item.Aktion != ActionType.DateiQuittiert)
             {
                 var dateiFolgeNummerAg = item.DateifolgeNummerAg;
                 // The sequence number is normalized through FileNumber. For incoming receipts it
@@ -659,7 +658,7 @@ namespace SOLRATIA.dakota.Protokoll
         private void SetExtraQuittung(ref XElement protokoll, ProtokollItem protokollEintrag)
         {
             // Only a transmitted receipt triggers marking the original delivery.
-            if (protokollEintrag.DateiTyp != FileType.Quittung || protokollEintrag.Aktion != ActionType.Uebertragung) return;
+            if (protokollEintrag.DateiTyp != FileType.ExtraQuittung || protokollEintrag.Aktion != ActionType.DateiUebertragen) return;
 
             // The original delivery is first matched by ResponseId or BusinessProcessId of a
             // transmission action. The fallback matches sequence number, user recipient and
@@ -680,7 +679,7 @@ namespace SOLRATIA.dakota.Protokoll
                                      dateifolgeNummerAg == protokollEintrag.DateifolgeNummerAg.PadLeft(6, '0') &&
                                      empfaengerNutzer == protokollEintrag.EmpfaengerNutzer &&
                                      verfahrensKennung == protokollEintrag.VerfahrensKennung &&
-                                     dateiTyp == FileType.DatenAnnahme.ToString();
+                                     dateiTyp == FileType.NutzdatenDatei.ToString();
                           });
 
             if (eintrag == null) return;
@@ -690,7 +689,7 @@ namespace SOLRATIA.dakota.Protokoll
 
             // If the marker action already exists it is updated. This keeps repeated receipts from
             // adding duplicate markers.
-            var aktionElement = eintrag.Elements("Aktion").FirstOrDefault(x => x.Value == ActionType.UebertragungsquittungErstellt.ToString());
+            var aktionElement = eintrag.Elements("Aktion").FirstOrDefault(x => x.Value == ActionType.DateiBeimExtraServerBestaetigt.ToString());
 
             if (aktionElement == null)
             {
@@ -699,7 +698,7 @@ namespace SOLRATIA.dakota.Protokoll
 
                 if (innerEintrag != null)
                 {
-                    aktionElement = SetElement(ref innerEintrag, "Aktion", ActionType.UebertragungsquittungErstellt);
+                    aktionElement = SetElement(ref innerEintrag, "Aktion", ActionType.DateiBeimExtraServerBestaetigt);
                 }
             }
 
@@ -719,7 +718,7 @@ namespace SOLRATIA.dakota.Protokoll
         {
             // The check "Count == 0" is false for a null list, so null also passes. Select then
             // yields null and nothing is added.
-            if (protokollEintrag.Aktion != ActionType.Uebertragung || protokollEintrag.DateiTyp != FileType.Statusabfrage || protokollEintrag.StatusabfrageListe?.Count == 0) return;
+            if (protokollEintrag.Aktion != ActionType.DateiUebertragen || protokollEintrag.DateiTyp != FileType.ExtraStatusabfrage || protokollEintrag.StatusabfrageListe?.Count == 0) return;
 
             var saElements = protokollEintrag.StatusabfrageListe?.Select(sa => new XElement("Statusabfrage",
             new XAttribute("eXTraServer", sa.ExtraServer),
@@ -756,7 +755,7 @@ namespace SOLRATIA.dakota.Protokoll
 
             if (guidElement == null) return;
 
-            var aktionElement = eintrag.Elements("Aktion").FirstOrDefault(x => x.Value == ActionType.UebertragungsquittungEmpfangErfolgt.ToString());
+            var aktionElement = eintrag.Elements("Aktion").FirstOrDefault(x => x.Value == ActionType.TechnischerFehler.ToString());
 
             if (aktionElement == null)
             {
@@ -764,7 +763,7 @@ namespace SOLRATIA.dakota.Protokoll
 
                 if (eintrag != null)
                 {
-                    aktionElement = SetElement(ref eintrag, "Aktion", ActionType.UebertragungsquittungEmpfangErfolgt);
+                    aktionElement = SetElement(ref eintrag, "Aktion", ActionType.TechnischerFehler);
                 }
             }
 
@@ -800,7 +799,7 @@ namespace SOLRATIA.dakota.Protokoll
         {
             // A deleted original file marks the delivery as having its receipt dispatch triggered,
             // always flagged as successful.
-            if (protokollEintrag.Aktion != ActionType.OriginalDatei_Geloescht) return;
+            if (protokollEintrag.Aktion != ActionType.DateiArchiviert) return;
 
             var eintrag = GetDataDelivery(ref protokoll, protokollEintrag) ??
                           protokoll.Elements().FirstOrDefault(p =>
@@ -817,13 +816,13 @@ namespace SOLRATIA.dakota.Protokoll
                                      dateifolgeNummerAg == protokollEintrag.DateifolgeNummerAg.PadLeft(6, '0') &&
                                      empfaengerNutzer == protokollEintrag.EmpfaengerNutzer &&
                                      verfahrensKennung == protokollEintrag.VerfahrensKennung &&
-                                     dateiTyp == FileType.DatenAnnahme.ToString();
+                                     dateiTyp == FileType.NutzdatenDatei.ToString();
                           });
 
             var guid = eintrag?.Element("Guid")?.Value;
             if (guid == null) return;
 
-            var aktionElement = eintrag?.Elements("Aktion").FirstOrDefault(x => x.Value == ActionType.OriginalDatei_GeloeschtQuittungsversandAngestossen.ToString());
+            var aktionElement = eintrag?.Elements("Aktion").FirstOrDefault(x => x.Value == ActionType.EmpfangsquittungUebertragen.ToString());
 
             if (aktionElement == null)
             {
@@ -831,7 +830,7 @@ namespace SOLRATIA.dakota.Protokoll
 
                 if (eintrag != null)
                 {
-                    aktionElement = SetElement(ref eintrag, "Aktion", ActionType.OriginalDatei_GeloeschtQuittungsversandAngestossen);
+                    aktionElement = SetElement(ref eintrag, "Aktion", ActionType.EmpfangsquittungUebertragen);
                 }
             }
 
@@ -935,7 +934,7 @@ namespace SOLRATIA.dakota.Protokoll
                 return false;
             }
 
-            if (protokollEintrag.Aktion == ActionType.Undefiniert)
+            if (protokollEintrag.Aktion == ActionType.Unbekannt)
             {
                 err = "Die Aktion des Protokolleintrags wurde nicht angegeben!";
                 return false;

@@ -140,7 +140,7 @@ namespace SOLRATIA.dakota.Protokoll
         {
             // The version falls back to the fixed default whenever reading the assembly attributes
             // throws.
-            this.UebertragungsArt = Datentypen.Enumeration.TransmissionType.Unknow;
+            this.UebertragungsArt = Datentypen.Enumeration.TransmissionType.Unbekannt;
 
             this.Version = "8.0.0.0";
             try
@@ -199,12 +199,12 @@ namespace SOLRATIA.dakota.Protokoll
                 // but two nulls also return nonzero, so null entries get no stable order among
                 // themselves.
                 if (p1 == null || p2 == null)
-                    return SortierReihenFolge == SortOrder.Ascending ? 1 : -1;
+                    return SortierReihenFolge == SortOrder.Aufsteigend ? 1 : -1;
 
                 // The sign factor is read on every call, so setting SortierReihenFolge flips all
                 // comparers built below without rebuilding them; Descending multiplies each result
                 // by -1.
-                return comparer(selector(p1), selector(p2)) * (SortierReihenFolge == SortOrder.Ascending ? 1 : -1);
+                return comparer(selector(p1), selector(p2)) * (SortierReihenFolge == SortOrder.Aufsteigend ? 1 : -1);
             };
         }
 
@@ -248,7 +248,7 @@ namespace SOLRATIA.dakota.Protokoll
                 return null;
 
             // "Validieren" ist letztes wichtges Kriterium für die Dateien die nach dem Vergleich von Archiv/Posteingang. übrigbeliebt sind
-            ActionItem? actionItem = AktionsListe.LastOrDefault(a => a.Aktion == DakotaConstant.ActionType.SchemaPruefen);
+            ActionItem? actionItem = AktionsListe.LastOrDefault(a => a.Aktion == DakotaConstant.ActionType.DateiGeprueft);
             if (actionItem != null)
             {
                 ergebnis = actionItem.AktionErfolgreichAusgefuehrt ? ActionResult.Erfolgreich : ActionResult.FehlGeschlagen;
@@ -256,23 +256,9 @@ namespace SOLRATIA.dakota.Protokoll
                 return actionItem.Zeitpunkt;
             }
 
-            if (DateiTyp == ZertifizierungsAntwort || DateiTyp == Bestaetigungsliste)
-            {
-                actionItem = this.AktionsListe.LastOrDefault(a => a.Aktion == DakotaConstant.ActionType.StatusabfrageVerschluesseln || a.Aktion == DakotaConstant.ActionType.ValidateSchema);
-                if (actionItem != null)
-                {
-                    // A Bestaetigungsliste always reports FehlGeschlagen here, even when the
-                    // action itself succeeded, so DateOrErr shows its information instead of a
-                    // date.
-                    ergebnis = DateiTyp == Bestaetigungsliste ? ActionResult.FehlGeschlagen : (actionItem.AktionErfolgreichAusgefuehrt ? ActionResult.Erfolgreich : ActionResult.FehlGeschlagen);
-                    info = actionItem.Information;
-                    return actionItem.Zeitpunkt;
-                }
-            }
-
             // With no matching check action, the first and oldest entry of the list supplies the
             // time and the text; these three types count as successful regardless of its flag.
-            if (DateiTyp == StatusabfrageIn || DateiTyp == Quittung || DateiTyp == TrustCenterAnfrage)
+            if (DateiTyp == ExtraStatusabfrage || DateiTyp == ExtraQuittung || DateiTyp == ZertifizierungsAntrag)
                 ergebnis = ActionResult.Erfolgreich;
             else
                 ergebnis = AktionsListe.First().AktionErfolgreichAusgefuehrt ? ActionResult.Erfolgreich : ActionResult.FehlGeschlagen;
@@ -319,9 +305,9 @@ namespace SOLRATIA.dakota.Protokoll
             // through VerEntschluesselnZeitpunktVergleichen.
             Dictionary<DakotaConstant.FileType, DakotaConstant.ActionType> actionTypeMapping = new()
             {
-                { StatusabfrageIn, DakotaConstant.ActionType.ServerVerschicken },
-                { Quittung, DakotaConstant.ActionType.ServerVerschicken },
-                { TrustCenterAnfrage, DakotaConstant.ActionType.ZertifizierungsAntwortVerschicktQuittung1 }
+                { ExtraStatusabfrage, DakotaConstant.ActionType.DateiUebertragen },
+                { ExtraQuittung, DakotaConstant.ActionType.DateiUebertragen },
+                { ZertifizierungsAntrag, DakotaConstant.ActionType.ZertifizierungsAntragStellen }
             };
             // für TrustCenterAnfrage, StatusabfrageIn und Quittung
             // wird nur auf die Aktion geprüft
@@ -344,7 +330,7 @@ namespace SOLRATIA.dakota.Protokoll
             for (int i = AktionsListe.Count - 1; i >= 0; i--)
             {
                 ActionItem actionItem = AktionsListe[i];
-                if (actionItem.Aktion == DakotaConstant.ActionType.Verschluesseln || actionItem.Aktion == DakotaConstant.ActionType.StatusabfrageVerschluesseln)
+                if (actionItem.Aktion == DakotaConstant.ActionType.DateiVerschluesselt || actionItem.Aktion == DakotaConstant.ActionType.DateiEntschluesselt)
                 {
                     actionResult = actionItem.AktionErfolgreichAusgefuehrt ? ActionResult.Erfolgreich : ActionResult.FehlGeschlagen;
                     information = actionItem.Information;
@@ -377,21 +363,17 @@ namespace SOLRATIA.dakota.Protokoll
             Func<ActionItem, bool> condition;
             switch (this.DateiTyp)
             {
-                case TrustCenterAnfrage:
-                    condition = ae => ae.Aktion == DakotaConstant.ActionType.ZertifizierungsAntwortVerschicktQuittung1
-                                   || ae.Aktion == DakotaConstant.ActionType.ZertifizierungsAntwortVerschicktQuittung2
-                                   || ae.Aktion == DakotaConstant.ActionType.ZertifizierungsAntwortVerschicken
-                                   || ae.Aktion == DakotaConstant.ActionType.ZertifizierungsAntwortVerschicktQuittungSystemfehler;
+                case ZertifizierungsAntrag:
+                    condition = ae => ae.Aktion == DakotaConstant.ActionType.ZertifizierungsAntragStellen
+                                   || ae.Aktion == DakotaConstant.ActionType.ZertifizierungsAntragBestaetigt
+                                   || ae.Aktion == DakotaConstant.ActionType.ZertifizierungsAntwortEinlesen
+                                   || ae.Aktion == DakotaConstant.ActionType.ZertifizierungsFolgeAntragStellen;
                     break;
-                case ZertifizierungsAntwort:
-                case Bestaetigungsliste:
-                    condition = ae => ae.Aktion == DakotaConstant.ActionType.ValidateSchema;
-                    break;
-                case StatusabfrageIn:
-                    condition = ae => ae.Aktion == DakotaConstant.ActionType.ServerVerschicken || ae.Aktion == DakotaConstant.ActionType.AgVerschicken;
+                case ExtraStatusabfrage:
+                    condition = ae => ae.Aktion == DakotaConstant.ActionType.DateiUebertragen || ae.Aktion == DakotaConstant.ActionType.DateiErneutUebertragen;
                     break;
                 default:
-                    condition = ae => ae.Aktion == DakotaConstant.ActionType.ServerVerschicken || ae.Aktion == DakotaConstant.ActionType.AgVerschicken;
+                    condition = ae => ae.Aktion == DakotaConstant.ActionType.DateiUebertragen || ae.Aktion == DakotaConstant.ActionType.DateiErneutUebertragen;
                     break;
             }
 
@@ -410,7 +392,7 @@ namespace SOLRATIA.dakota.Protokoll
 
                     // Each trust center step becomes one line shaped like "date - action text:
                     // information - AuftragsNr: n", and a part is left out when it is empty.
-                    if (this.DateiTyp == TrustCenterAnfrage)
+                    if (this.DateiTyp == ZertifizierungsAntrag)
                     {
                         if (infoSB.Length > 0)
                             infoSB.AppendLine();
@@ -439,23 +421,23 @@ namespace SOLRATIA.dakota.Protokoll
                         this.AppendInformation(infoSB, ai);
 
                         // Informationen für die Statusabfrage sammeln
-                        if (this.DateiTyp == StatusabfrageIn && !string.IsNullOrWhiteSpace(ai.Information))
+                        if (this.DateiTyp == ExtraStatusabfrage && !string.IsNullOrWhiteSpace(ai.Information))
                         {
                             if (!string.IsNullOrWhiteSpace(sAktionen))
                                 sAktionen += Environment.NewLine;
                             sAktionen += ai.Information;
                         }
 
-                        // ZertifizierungsAntwort and StatusabfrageIn add no trailing line break
-                        // after each entry; every other type does.
-                        if (this.DateiTyp != ZertifizierungsAntwort && this.DateiTyp != StatusabfrageIn)
+                        // ExtraStatusabfrage adds no trailing line break after each entry; every
+                        // other type does.
+                        if (this.DateiTyp != ExtraStatusabfrage)
                             infoSB.AppendLine();
                     }
                 }
             }
 
             // nur bei Statusabfrage
-            if (this.DateiTyp == StatusabfrageIn && this.StatusabfrageListe != null && this.StatusabfrageListe.Count > 0)
+            if (this.DateiTyp == ExtraStatusabfrage && this.StatusabfrageListe != null && this.StatusabfrageListe.Count > 0)
             {
                 // The status query list replaces everything gathered from the action loop above,
                 // so the per-action texts reach the output only through sAktionen.
@@ -501,7 +483,7 @@ namespace SOLRATIA.dakota.Protokoll
             for (int i = AktionsListe.Count - 1; i >= 0; i--)
             {
                 ActionItem ai = AktionsListe[i];
-                if (ai.Aktion == DakotaConstant.ActionType.ErrorServerVerschicken)
+                if (ai.Aktion == DakotaConstant.ActionType.TechnischerFehler)
                 {
                     actionResult = ActionResult.TechnischerFehler;
                     if (infoSB.Length > 0)
@@ -521,20 +503,20 @@ namespace SOLRATIA.dakota.Protokoll
 
             // For TrustCenterAnfrage the joined history lives in information only, and the date is
             // always null, so sorting by this column places those items with the missing dates.
-            return this.DateiTyp == TrustCenterAnfrage ? null : result;
+            return this.DateiTyp == ZertifizierungsAntrag ? null : result;
         }
 
         private string GetAktion(DakotaConstant.ActionType aktion)
         {
             switch (aktion)
             {
-                case DakotaConstant.ActionType.ZertifizierungsAntwortVerschicktQuittung1:
+                case DakotaConstant.ActionType.ZertifizierungsAntragStellen:
                     return "Zertifizierungs-Erstantrag gestellt";
-                case DakotaConstant.ActionType.ZertifizierungsAntwortVerschicktQuittung2:
+                case DakotaConstant.ActionType.ZertifizierungsAntragBestaetigt:
                     return "Zertifizierungs-Antrag bestätigt";
-                case DakotaConstant.ActionType.ZertifizierungsAntwortVerschicken:
+                case DakotaConstant.ActionType.ZertifizierungsAntwortEinlesen:
                     return "Zertifizierungs-Antwort eingelesen";
-                case DakotaConstant.ActionType.ZertifizierungsAntwortVerschicktQuittungSystemfehler:
+                case DakotaConstant.ActionType.ZertifizierungsFolgeAntragStellen:
                     return "Zertifizierungs-Folgeantrag gestellt";
                 default:
                     return aktion.ToString();
@@ -597,13 +579,13 @@ namespace SOLRATIA.dakota.Protokoll
 
             // Only XJustiz documents have a deletion time; an empty list simply runs the loop zero
             // times and returns null.
-            if (this.DateiTyp != XJustizDokument || this.AktionsListe == null)
+            if (this.DateiTyp != NutzdatenDatei || this.AktionsListe == null)
                 return null;
 
             for (int i = AktionsListe.Count - 1; i >= 0; i--)
             {
                 ActionItem actionItem = AktionsListe[i];
-                if (actionItem.Aktion == DakotaConstant.ActionType.AktiveSendedateiBereinigen)
+                if (actionItem.Aktion == DakotaConstant.ActionType.DateiArchiviert)
                 {
                     actionResult = actionItem.AktionErfolgreichAusgefuehrt ? ActionResult.Erfolgreich : ActionResult.FehlGeschlagen;
                     information = actionItem.Information;
@@ -627,13 +609,13 @@ namespace SOLRATIA.dakota.Protokoll
             actionResult = ActionResult.Ignorieren;
             information = string.Empty;
 
-            if (DateiTyp != XJustizDokument || AktionsListe == null)
+            if (DateiTyp != NutzdatenDatei || AktionsListe == null)
                 return null;
 
             for (int i = AktionsListe.Count - 1; i >= 0; i--)
             {
                 ActionItem actionItem = AktionsListe[i];
-                if (actionItem.Aktion == DakotaConstant.ActionType.VearbeitungsbestaetigungVerschicken)
+                if (actionItem.Aktion == DakotaConstant.ActionType.EmpfangsquittungUebertragen)
                 {
                     // Any processing confirmation entry counts as successful; its own success flag
                     // is not read.
@@ -656,24 +638,8 @@ namespace SOLRATIA.dakota.Protokoll
         /// </summary>
         public string GetDateifolgeNummerWert()
         {
-            if (DateiTyp == XJustizDokument || DateiTyp == XJustizDokumentDarstellung)
+            if (DateiTyp == NutzdatenDatei || DateiTyp == VerschluesselteDatei)
                 return DateifolgeNummerAg;
-
-            if (DateiTyp == ZertifizierungsAntwort || DateiTyp == Bestaetigungsliste)
-            {
-                if (AktionsListe != null)
-                {
-                    // The oldest ValidateSchema entry supplies the number: the DAV number for
-                    // certification answers, the AG number for confirmation lists.
-                    ActionItem? actionItem = AktionsListe.FirstOrDefault(a => a.Aktion == DakotaConstant.ActionType.ValidateSchema);
-                    if (actionItem != null)
-                        return DateiTyp == ZertifizierungsAntwort ? actionItem.DateifolgeNummerDav : actionItem.DateifolgeNummerAg;
-                }
-                return string.Empty;
-            }
-
-            if (DateiTyp == ProtokollAbholungsauftrag)
-                return DateifolgeNummerDav;
 
             return string.Empty;
         }
@@ -681,7 +647,7 @@ namespace SOLRATIA.dakota.Protokoll
         /// <summary>
         /// Dateiname
         /// </summary>
-        public string GetDateinamenWert() => this.DateiTyp == StatusabfrageIn ? "Statusabfrage" : this.DateiTyp == Quittung ? "Quittung" : this.Dateiname;
+        public string GetDateinamenWert() => this.DateiTyp == ExtraStatusabfrage ? "Statusabfrage" : this.DateiTyp == ExtraQuittung ? "Quittung" : this.Dateiname;
 
         /// <summary>
         /// Kassenart
@@ -690,18 +656,13 @@ namespace SOLRATIA.dakota.Protokoll
         {
             switch (DateiTyp)
             {
-                case XJustizDokument:
-                case XJustizDokumentDarstellung:
-                case ZertifizierungsAntwort:
-                case ProtokollAbholungsauftrag:
-                case StatusabfrageOut:
-                case BestaetigungslisteDarstellung:
-                case Bestaetigungsliste:
+                case NutzdatenDatei:
+                case VerschluesselteDatei:
                     return KassenArt;
-                case StatusabfrageIn:
-                case Quittung:
+                case ExtraStatusabfrage:
+                case ExtraQuittung:
                     return "KomServer";
-                case TrustCenterAnfrage:
+                case ZertifizierungsAntrag:
                     return "TrustCenter";
                 default:
                     return string.Empty;
@@ -715,24 +676,14 @@ namespace SOLRATIA.dakota.Protokoll
         {
             switch (DateiTyp)
             {
-                case XJustizDokument:
-                case XJustizDokumentDarstellung:
-                case ProtokollAbholungsauftrag:
-                case Quittung:
-                case Bestaetigungsliste:
+                case NutzdatenDatei:
+                case VerschluesselteDatei:
+                case ExtraQuittung:
                     return AbsenderEigner;
 
-                case ZertifizierungsAntwort:
-                    // Once a ValidateSchema entry exists, the certification answer shows the
-                    // recipient as sender and its Id as recipient, so both columns swap roles
-                    // after validation.
-                    return this.AktionsListe?.LastOrDefault(a => a.Aktion == DakotaConstant.ActionType.ValidateSchema) == null ? AbsenderEigner : this.EmpfaengerNutzer;
-
-                case StatusabfrageOut:
-                case StatusabfrageIn:
-                case BestaetigungslisteDarstellung:
+                case ExtraStatusabfrage:
                     return string.Empty;
-                case TrustCenterAnfrage:
+                case ZertifizierungsAntrag:
                     // A trust center request shows its Id in the sender column.
                     return Id;
                 default:
@@ -747,20 +698,13 @@ namespace SOLRATIA.dakota.Protokoll
         {
             switch (DateiTyp)
             {
-                case XJustizDokument:
-                case XJustizDokumentDarstellung:
-                case ProtokollAbholungsauftrag:
-                case Quittung:
-                case Bestaetigungsliste:
+                case NutzdatenDatei:
+                case VerschluesselteDatei:
+                case ExtraQuittung:
                     return EmpfaengerNutzer;
 
-                case ZertifizierungsAntwort:
-                    return this.AktionsListe?.LastOrDefault(a => a.Aktion == DakotaConstant.ActionType.ValidateSchema) == null ? this.EmpfaengerNutzer : this.Id;
-
-                case StatusabfrageOut:
-                case StatusabfrageIn:
-                case TrustCenterAnfrage:
-                case BestaetigungslisteDarstellung:
+                case ExtraStatusabfrage:
+                case ZertifizierungsAntrag:
                     return string.Empty;
 
                 default:
@@ -775,7 +719,7 @@ namespace SOLRATIA.dakota.Protokoll
         {
             // The newest send or validation entry decides the transfer kind; items without one
             // show an empty text.
-            ActionItem? ai = AktionsListe?.LastOrDefault(a => a.Aktion == DakotaConstant.ActionType.ServerVerschicken || a.Aktion == DakotaConstant.ActionType.AgVerschicken || a.Aktion == DakotaConstant.ActionType.ValidateSchema);
+            ActionItem? ai = AktionsListe?.LastOrDefault(a => a.Aktion == DakotaConstant.ActionType.DateiUebertragen || a.Aktion == DakotaConstant.ActionType.DateiErneutUebertragen || a.Aktion == DakotaConstant.ActionType.DateiEmpfangen);
             if (ai != null)
             {
                 return Datentypen.Transmission.GetShortDescription(ai.UebertragungsArt);

@@ -3,8 +3,6 @@ using System.Text;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-// StringHelper (053, flaches SOLRATIA.dakota) liefert dieselben Werte wie DakotaConstant; 053 ist kein Projekt dieses Builds.
-using StringHelper = SOLRATIA.dakota.Konstanten.DakotaConstant;
 
 namespace SOLRATIA.dakota
 {

@@ -198,7 +198,7 @@ public class DakotaXml
         object? xmlObjekt = null;
         // ReadFile may return true and still leave xmlObjekt null. Both cases count as failure,
         // and err is filled in only if the helper left it blank.
-        if (!XmlHelper.ReadFile(datei, typeof(QuittungItem), ref xmlObjekt, ref err) || xmlObjekt == null)
+        if (!XmlHelper.ReadFile(datei, typeof(QuittungItem), out xmlObjekt, out err) || xmlObjekt == null)
         {
             if (string.IsNullOrWhiteSpace(err))
             {
@@ -250,7 +250,7 @@ public class DakotaXml
         }
 
         object? xmlObjekt = null;
-        if (!XmlHelper.ReadFile(datei, typeof(StatusabfrageFile), ref xmlObjekt, ref err) || xmlObjekt == null)
+        if (!XmlHelper.ReadFile(datei, typeof(StatusabfrageFile), out xmlObjekt, out err) || xmlObjekt == null)
         {
             if (string.IsNullOrWhiteSpace(err))
             {
@@ -596,11 +596,11 @@ public class DakotaXml
             err = $"Der Wert des Absenders (Package-Sender-Id) \"{quittung.PackageSenderID}\" ist nicht zulässig! {variante.ArtikelGrossUndIdBezeichnung} muss \"{zertifikatId}\" entsprechen!";
             return false;
         }
-        // && binds tighter than ||, so each variant checks its own length: LKV needs 8 characters
-        // and KVDNT needs 9. Other variants skip the length check.
-        if (variante.VarianteTyp == DakotaVariante.LKV && quittung.PackageSenderID.Length != 8 || variante.VarianteTyp == DakotaVariante.KVDNT && quittung.PackageSenderID.Length != 9)
+        // && binds tighter than ||, so each variant checks its own length: AG needs 8 characters
+        // and LE needs 9. Other variants skip the length check.
+        if (variante.VarianteTyp == DakotaVariante.AG && quittung.PackageSenderID.Length != 8 || variante.VarianteTyp == DakotaVariante.LE && quittung.PackageSenderID.Length != 9)
         {
-            err = $"Der Wert des Absenders (Package-Sender-Id) muss {(variante.VarianteTyp == DakotaVariante.LKV ? 8 : 9)}-stellig angegeben werden!";
+            err = $"Der Wert des Absenders (Package-Sender-Id) muss {(variante.VarianteTyp == DakotaVariante.AG ? 8 : 9)}-stellig angegeben werden!";
             return false;
         }
         if (quittung.PackageReceiverID.IsEmpty())
@@ -608,9 +608,9 @@ public class DakotaXml
             err = "Der Wert für die Package-Receiver-Id wurde nicht angegeben!";
             return false;
         }
-        if (variante.VarianteTyp == DakotaVariante.LKV && quittung.PackageReceiverID.Length != 8 || variante.VarianteTyp == DakotaVariante.KVDNT && quittung.PackageReceiverID.Length != 9)
+        if (variante.VarianteTyp == DakotaVariante.AG && quittung.PackageReceiverID.Length != 8 || variante.VarianteTyp == DakotaVariante.LE && quittung.PackageReceiverID.Length != 9)
         {
-            err = $"Der Wert für die Package-Receiver-Id muss {(variante.VarianteTyp == DakotaVariante.LKV ? 8 : 9)}-stellig angegeben werden!";
+            err = $"Der Wert für die Package-Receiver-Id muss {(variante.VarianteTyp == DakotaVariante.AG ? 8 : 9)}-stellig angegeben werden!";
             return false;
         }
         if (quittung.PackageResponseID.IsEmpty())
@@ -706,9 +706,9 @@ public class DakotaXml
         }
         if (statusabfrage.Datenannahmestelle.Length != 1)
         {
-            if (variante.VarianteTyp == DakotaVariante.LKV && statusabfrage.Datenannahmestelle.Length != 8 || variante.VarianteTyp == DakotaVariante.KVDNT && statusabfrage.Datenannahmestelle.Length != 9)
+            if (variante.VarianteTyp == DakotaVariante.AG && statusabfrage.Datenannahmestelle.Length != 8 || variante.VarianteTyp == DakotaVariante.LE && statusabfrage.Datenannahmestelle.Length != 9)
             {
-                err = $"Der Wert für die Datenannahmestelle muss {(variante.VarianteTyp == DakotaVariante.LKV ? 8 : 9)}-stellig angegeben werden!";
+                err = $"Der Wert für die Datenannahmestelle muss {(variante.VarianteTyp == DakotaVariante.AG ? 8 : 9)}-stellig angegeben werden!";
                 return false;
             }
         }
@@ -726,10 +726,9 @@ public class DakotaXml
         }
         if (statusabfrage.Server.Length != 1)
         {
-            // Valid names are the external short names of all valid servers except the test error
-            // server. Matching ignores case.
+            // Valid names are the external short names of all valid servers (this version has no
+            // test error server to leave out). Matching ignores case.
             string[] serverNamen = DakotaExtra.GetValidExtraServer()
-                                              .Where(extraServer => extraServer != DakotaExtra.ExtraServerType.TestServerFehler)
                                               .Select(extraServer => DakotaExtra.GetExtraServerKuerzelExtern(extraServer))
                                               .ToArray();
             bool found = false;

@@ -24,6 +24,9 @@ namespace SOLRATIA.dakota.extraCore
         [XmlElement("Verfahren")]
         public string Verfahren { get; set; } = string.Empty;
 
+        [XmlElement("Schluessel")]
+        public string Schluessel { get; set; } = string.Empty;
+
         /// <summary>
         /// Shallow copy; only strings are held, so changing the copy does not affect the original.
         /// </summary>

@@ -232,7 +232,7 @@ namespace SOLRATIA.dakota.Http
         private bool IsRedirectStatusCode(HttpStatusCode statusCode) =>
             statusCode == HttpStatusCode.Moved || statusCode == HttpStatusCode.Found ||
             statusCode == HttpStatusCode.RedirectMethod || statusCode == HttpStatusCode.RedirectKeepVerb ||
-            statusCode == HttpStatusCode.PermanentRedirect;
+            statusCode == (HttpStatusCode)308; // PermanentRedirect (fehlt in net48)
 
         private void LogAuthInfo(HttpAuthMethod method, NetworkCredential credential)
         {
@@ -434,7 +434,7 @@ namespace SOLRATIA.dakota.Http
                     return SendFileResult.UebertragungFehlgeschlagen;
                 }
 
-                return SaveResponseToFile(response, responseFile, out err) ? SendFileResult.VerbindungErfolgreich : SendFileResult.UebertragungFehlgeschlagen;
+                return SaveResponseToFile(response, responseFile, out err) ? SendFileResult.UebertragungErfolgreich : SendFileResult.UebertragungFehlgeschlagen;
             }
             catch (TaskCanceledException ex)
             {
@@ -590,7 +590,7 @@ namespace SOLRATIA.dakota.Http
                     return HttpPostResult.UebertragungFehlgeschlagen;
                 }
 
-                return SaveResponseToFile(response, targetPath, out err) ? HttpPostResult.VerbindungErfolgreich : HttpPostResult.UebertragungFehlgeschlagen;
+                return SaveResponseToFile(response, targetPath, out err) ? HttpPostResult.UebertragungErfolgreich : HttpPostResult.UebertragungFehlgeschlagen;
             }
             catch (TaskCanceledException ex)
             {

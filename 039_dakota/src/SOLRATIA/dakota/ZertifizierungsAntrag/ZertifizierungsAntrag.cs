@@ -11,7 +11,7 @@ namespace SOLRATIA.dakota.ZertifizierungsAntrag
     /// empty values are left out of the output.
     /// </summary>
     [Serializable]
-    public class ZertifizierungsAntrag : ZertifikatsDaten
+    public class ZertifizierungsAntrag : Datentypen.ZertifikatsDaten
     {
         private string ansprechPartner;
         public string AnredeAnsprechPartner { get; set; }

@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using SOLRATIA.dakota.Datentypen;
+using SOLRATIA.dakota.Kommunikation;
 
 namespace SOLRATIA.dakota.ZertifizierungsAntrag
 {
@@ -190,7 +191,7 @@ namespace SOLRATIA.dakota.ZertifizierungsAntrag
 
             // Only an explicit INVALID result is rejected, so any other verification result
             // passes. The hint from that result is added to the message.
-            if (antrag.EmailAdresse?.IsValid == EmailAdresse.VerifyResult.INVALID)
+            if (antrag.EmailAdresse?.IsValid == EmailAdresse.VerifyResult.Invalid)
             {
                 info = @"Die E-Mail-Adresse der Kontaktperson ist ungültig! " + antrag.EmailAdresse.VerifyHint;
                 pruefFeld = FieldContactPerson.EmailAdresse;

@@ -63,6 +63,88 @@ namespace SOLRATIA.dakota.Crypt
       return true;
     }
 
+    public bool ErstelleSicherungsKopie(string datei,
+      out string err)
+    {
+      err = String.Empty;
+
+      string sicherungsKopie = datei + ".SICH";
+
+      try
+      {
+        IOFile.Copy(datei, sicherungsKopie, true);
+      }
+      catch (Exception ex)
+      {
+        err = $"Die Datei \"{datei}\" kann nicht nach \"{sicherungsKopie}\" kopiert werden! {ex.Message}";
+        return false;
+      }
+
+      if (IOFile.Exists(datei + ".AUF"))
+      {
+        sicherungsKopie = datei + ".SICH.AUF";
+
+        try
+        {
+          IOFile.Copy(datei + ".AUF", sicherungsKopie, true);
+        }
+        catch (Exception ex)
+        {
+          err = $"Die Datei \"{datei}.AUF\" kann nicht nach \"{sicherungsKopie}\" kopiert werden! {ex.Message}";
+          return false;
+        }
+      }
+
+      return true;
+    }
+
+    public bool ErstelleSicherungsKopieDesZertifikats(string zertifikatsVerzeichnis,
+      out string verzeichnisDerSicherung,
+      out string err)
+    {
+      verzeichnisDerSicherung = String.Empty;
+
+      try
+      {
+        verzeichnisDerSicherung = IOPath.Combine(zertifikatsVerzeichnis, Helper.GetRandomTempFileName());
+      }
+      catch (Exception ex)
+      {
+        err = $"Das Verzeichnis für die Zertifikatssicherung kann nicht ermittelt werden! {ex.Message}";
+        return false;
+      }
+
+      if (!Helper.CreateDirectory(verzeichnisDerSicherung, out err))
+      {
+        Helper.DeleteDirectory(verzeichnisDerSicherung, true);
+        return false;
+      }
+
+      try
+      {
+        foreach (string verzeichnis in ZertifikatsUnterverzeichnisse)
+        {
+          if (!Helper.CreateDirectory(IOPath.Combine(verzeichnisDerSicherung, verzeichnis), out err))
+          {
+            return false;
+          }
+
+          if (!Helper.CopyDirectory(IOPath.Combine(zertifikatsVerzeichnis, verzeichnis), IOPath.Combine(verzeichnisDerSicherung, verzeichnis), true, null, null, out err))
+          {
+            return false;
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        err = $"Das Zertifikat kann nicht gesichert werden! {ex.Message}";
+        Helper.DeleteDirectory(verzeichnisDerSicherung, true);
+        return false;
+      }
+
+      return true;
+    }
+
     public SignatureAlgorithm GetSignaturalgorithmusDerZertifikatsdatei(string zertifikatsDatei,
       ProcedurePrefix verfahrensPraefix,
       bool validateCertificateIssuer,
@@ -83,7 +165,7 @@ namespace SOLRATIA.dakota.Crypt
 
     public ProcedurePrefix GetVerfahrenPrefix(DakotaVariante dakotaVariante)
     {
-      return dakotaVariante == DakotaVariante.Krankenhausvariante
+      return dakotaVariante == DakotaVariante.AG
         ? ProcedurePrefix.BN
         : ProcedurePrefix.IK;
     }
@@ -118,6 +200,39 @@ namespace SOLRATIA.dakota.Crypt
         err = $"Das Zertifikat kann nicht geladen werden! {ex.Message}";
         return null;
       }
+    }
+
+    /// <summary>
+    /// Löscht den Zertifikatsspeicher (Smile.cst) und die Kennwortdateien (*.pwd) im Zertifikatsverzeichnis.
+    /// </summary>
+    public static bool InitialisiereZertifikatsverzeichnis(string zertifikatsVerzeichnis,
+      out string err)
+    {
+      err = String.Empty;
+
+      try
+      {
+        foreach (string verzeichnis in new[] { "CertStor", "UserKeys" })
+        {
+          foreach (string datei in System.IO.Directory.GetFiles(IOPath.Combine(zertifikatsVerzeichnis, verzeichnis)))
+          {
+            string dateiName = IOPath.GetFileName(datei);
+
+            if (String.Equals(dateiName, "Smile.cst", StringComparison.OrdinalIgnoreCase)
+                || (String.Equals(verzeichnis, "UserKeys", StringComparison.OrdinalIgnoreCase) && dateiName.EndsWith(".pwd", StringComparison.OrdinalIgnoreCase)))
+            {
+              IOFile.Delete(datei);
+            }
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        err = $"Das Zertifikatsverzeichnis kann nicht initialisiert werden! {ex.Message}";
+        return false;
+      }
+
+      return true;
     }
 
     public bool IsRootCertificate(X509Certificate2? x509Certificate)
@@ -257,6 +372,12 @@ namespace SOLRATIA.dakota.Crypt
       }
 
       return zertifikate;
+    }
+
+    public bool LoescheSicherungsKopie(string datei,
+      out string err)
+    {
+      return DeleteBackup(datei, out err);
     }
 
     /// <summary>
@@ -429,6 +550,81 @@ namespace SOLRATIA.dakota.Crypt
       }
     }
 
+    public bool SicherungsKopieWiederherstellen(string datei,
+      out string err)
+    {
+      return RestoreBackup(datei, out err);
+    }
+
+    public bool StelleSicherungskopieDesZertifikatsWiederHer(string zertifikatsVerzeichnis,
+      string verzeichnisDerSicherung,
+      out string err)
+    {
+      err = String.Empty;
+
+      try
+      {
+        foreach (string verzeichnis in ZertifikatsUnterverzeichnisse)
+        {
+          if (!Helper.CreateDirectory(IOPath.Combine(zertifikatsVerzeichnis, verzeichnis), out err))
+          {
+            return false;
+          }
+
+          if (!Helper.CopyDirectory(IOPath.Combine(verzeichnisDerSicherung, verzeichnis), IOPath.Combine(zertifikatsVerzeichnis, verzeichnis), true, null, null, out err))
+          {
+            return false;
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        err = $"Das Zertifikat kann nicht rückgesichert werden! {ex.Message}";
+        Helper.DeleteDirectory(verzeichnisDerSicherung, true);
+        return false;
+      }
+
+      Helper.DeleteDirectory(verzeichnisDerSicherung, true);
+
+      return true;
+    }
+
+    public bool VerschiebeDatei(string quellDateiname,
+      string zielDateiname,
+      bool ueberschreiben,
+      out string err)
+    {
+      err = String.Empty;
+
+      if (ueberschreiben && IOFile.Exists(zielDateiname))
+      {
+        try
+        {
+          IOFile.Delete(zielDateiname);
+        }
+        catch (Exception ex)
+        {
+          err = $"Die Datei \"{zielDateiname}\" kann nicht gelöscht werden! {ex.Message}";
+          return false;
+        }
+      }
+
+      if (IOFile.Exists(quellDateiname))
+      {
+        try
+        {
+          IOFile.Move(quellDateiname, zielDateiname);
+        }
+        catch (Exception ex)
+        {
+          err = $"Die Datei \"{quellDateiname}\" kann nicht in \"{zielDateiname}\" umbenannt werden! {ex.Message}";
+          return false;
+        }
+      }
+
+      return true;
+    }
+
     /// <summary>
     /// Prüft ob die übergebene Datei als Entschlüsselungszertifikat verwendet werden kann.
     /// </summary>
@@ -585,7 +781,7 @@ namespace SOLRATIA.dakota.Crypt
         }
       }
 
-      return keyLength == 4096 ? SignatureAlgorithm.RsaPss : SignatureAlgorithm.Unbekannt;
+      return keyLength == 4096 ? SignatureAlgorithm.RSASSA_PSS : SignatureAlgorithm.Unbekannt;
     }
 
     private bool IsCertificateValid(X509Certificate2 x509Certificate,
@@ -821,6 +1017,8 @@ namespace SOLRATIA.dakota.Crypt
       public int position;
       public int wert;
     }
+
+    private static readonly string[] ZertifikatsUnterverzeichnisse = ["CertReqs", "CertRpls", "CertStor", "UserKeys"];
 
     internal static List<string> ZulaessigeAussteller =
     [

@@ -7,6 +7,8 @@ namespace SOLRATIA.dakota.Crypt
     ParameterInvalid,
     ErrorOccurred,
     RecipientHasNoValidKey,
-    RecipientHasNoKey
+    RecipientHasNoKey,
+    Ok = Success,
+    ParameterNichtGueltig = ParameterInvalid
   }
 }
