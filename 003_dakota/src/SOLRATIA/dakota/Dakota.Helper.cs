@@ -1461,6 +1461,11 @@ namespace SOLRATIA.dakota.Helper
                 //    mit nachfolgendem Buchstaben beginnen dürfen.
 
                 var fullPath = Path.GetFullPath(path);
+                // Unix (Mono): the normalized path is rooted at "/", which the rule below cannot match.
+                if (Path.DirectorySeparatorChar == '/')
+                {
+                    return Path.IsPathRooted(fullPath);
+                }
                 // After normalizing, the path must start with a drive letter and colon or with
                 // "\\". Each later part must not start with a backslash and must not contain / : *
                 // ? < > " |.

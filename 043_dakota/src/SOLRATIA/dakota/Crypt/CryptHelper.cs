@@ -177,7 +177,7 @@ namespace SOLRATIA.dakota.Crypt
 
       try
       {
-        return X509CertificateLoader.LoadCertificate(Encoding.ASCII.GetBytes(zertifikat));
+        return new X509Certificate2(Encoding.ASCII.GetBytes(zertifikat)); // X509CertificateLoader calls crypt32.dll, which Mono lacks
       }
       catch (Exception ex)
       {
@@ -193,7 +193,7 @@ namespace SOLRATIA.dakota.Crypt
 
       try
       {
-        return X509CertificateLoader.LoadCertificate(zertifikat);
+        return new X509Certificate2(zertifikat);
       }
       catch (Exception ex)
       {

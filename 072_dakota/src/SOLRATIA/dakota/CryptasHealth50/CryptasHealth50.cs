@@ -73,7 +73,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 		{
 			get
 			{
-				return EncryptionType.CMS;
+				return EncryptionType.PKCS7;
 			}
 		}
 
@@ -591,7 +591,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				err = "Der private Schlüssel \"" + privaterSchluessel + "\" existiert nicht!";
 				// ErmittleZertifikatsStatus reports this value when InitConnector fails. This is
 				// the only place that sets the property to anything other than Unbekannt.
-				CertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.Fehlt;
+				CertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.KeinPrivaterSchluessel;
 				return false;
 			}
 
@@ -673,7 +673,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			//// Initialize Decrypt
 			if (!InitializeDecrypt(id, kennwort.Unverschluesselt, quellDatei, zielDatei, zertifikatsVerzeichnis, protokollierung, out err))
 			{
-				return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+				return DecryptionResult.FehlerAufgetreten;
 			}
 
 			HealthProcessingInfo l_objhealthProcessingInfo;
@@ -695,14 +695,14 @@ namespace SOLRATIA.dakota.CryptasHealth50
 					err = err + " " + l_str;
 				}
 
-				return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+				return DecryptionResult.FehlerAufgetreten;
 			}
 
 			// This must run before DisposeHealthModular because its default branch asks
 			// healthConnector for the error text. After disposal that field is null.
 			var l_eResult = GetEntschluesselungsErgebnis(quellDatei, l_objhealthProcessingInfo, out err);
 			DisposeHealthModular();
-			if (l_eResult != DecryptionResult.Erfolgreich)
+			if (l_eResult != DecryptionResult.Ok)
 			{
 				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str))
 				{
@@ -713,7 +713,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 
 			//// Entschlüsselte Datei prüfen
 			l_eResult = ValidDecryptedFile(quellDatei, zielDatei, out err);
-			if (l_eResult != DecryptionResult.Erfolgreich)
+			if (l_eResult != DecryptionResult.Ok)
 			{
 				return l_eResult;
 			}
@@ -722,10 +722,10 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (protokollierung != null)
 			{
 				// The decryption is logged only after the output file has been checked.
-				_ = protokollierung.ProtokolliereEntschluesseln(DateTime.Now, zielDatei);
+				protokollierung.ProtokolliereEntschluesseln(DateTime.Now, zielDatei);
 			}
 
-			return DecryptionResult.Erfolgreich;
+			return DecryptionResult.Ok;
 		}
 
 		/// <summary>
@@ -1016,7 +1016,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (ergebnis == null)
 			{
 				err = "Die Datei \"" + l_strdateiname + "\" kann nicht entschlüsselt werden! Das Entschlüsselungsergebnis ist leer!";
-				return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+				return DecryptionResult.FehlerAufgetreten;
 			}
 
 			EnumHealthConnectorErrors l_errEntschluesselungsErgebnis;
@@ -1027,12 +1027,12 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			catch (Exception ex)
 			{
 				err = string.Format("Die Datei \"{0}\" kann nicht entschlüsselt werden! {1} ", l_strdateiname, ex);
-				return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+				return DecryptionResult.FehlerAufgetreten;
 			}
 
 			if (l_errEntschluesselungsErgebnis == EnumHealthConnectorErrors.errSuccess)
 			{
-				return DecryptionResult.Erfolgreich;
+				return DecryptionResult.Ok;
 			}
 
 			switch (l_errEntschluesselungsErgebnis)
@@ -1042,27 +1042,27 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// GescheitertBeiAbarbeitungEingelesenerNachricht.
 				case EnumHealthConnectorErrors.errDecryptGeneralError:
 					err = string.Format("Die Datei \"{0}\" kann nicht entschlüsselt werden (Fehlercode {1})!", l_strdateiname, l_errEntschluesselungsErgebnis);
-					return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+					return DecryptionResult.FehlerAufgetreten;
 
 				case EnumHealthConnectorErrors.errDecryptWrongCipherKeys:
 					err = string.Format("Die Datei \"{0}\" kann nicht entschlüsselt werden (Fehlercode {1}), da der Inhalt der Daten fehlerhaft ist!", l_strdateiname, l_errEntschluesselungsErgebnis);
-					return DecryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+					return DecryptionResult.BeschaedigtOderNichtVerschluesselt;
 
 				case EnumHealthConnectorErrors.errDecryptWrongReceiver:
 					err = string.Format("Die Datei \"{0}\" kann nicht entschlüsselt werden (Fehlercode {1}), da sie für einen anderen Empfänger verschlüsselt wurde!", l_strdateiname, l_errEntschluesselungsErgebnis);
-					return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+					return DecryptionResult.FehlerAufgetreten;
 
 				case EnumHealthConnectorErrors.errDecryptWrongSender:
 					err = string.Format("Die Datei \"{0}\" kann nicht entschlüsselt werden (Fehlercode {1}), da sie von einem unbekannten Absender verschlüsselt wurde!", l_strdateiname, l_errEntschluesselungsErgebnis);
-					return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+					return DecryptionResult.FehlerAufgetreten;
 
 				case EnumHealthConnectorErrors.errDecryptSelfSigned:
 					err = string.Format("Die Datei \"{0}\" kann nicht entschlüsselt werden (Fehlercode {1}), da sie mit einem selbst unterzeichneten Zertifikat unterschrieben wurde!", l_strdateiname, l_errEntschluesselungsErgebnis);
-					return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+					return DecryptionResult.FehlerAufgetreten;
 
 				default:
 					err = "Die Datei \"" + l_strdateiname + "\" kann nicht entschlüsselt werden! " + healthConnector.getErrorText(l_errEntschluesselungsErgebnis) + " ";
-					return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+					return DecryptionResult.FehlerAufgetreten;
 			}
 		}
 
@@ -1084,7 +1084,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				{
 					err += " " + l_str1;
 				}
-				return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+				return DecryptionResult.FehlerAufgetreten;
 			}
 
 			// The source .AUF moves only when its path differs from the target .AUF, which is the
@@ -1096,7 +1096,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				{
 					err += " " + l_str2;
 				}
-				return DecryptionResult.GescheitertBeiAbarbeitungEingelesenerNachricht;
+				return DecryptionResult.FehlerAufgetreten;
 			}
 
 			//// Die entschlüsselte Datei testen
@@ -1109,10 +1109,10 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				{
 					err = err + " " + l_str3;
 				}
-				return DecryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return DecryptionResult.BeschaedigtOderNichtVerschluesselt;
 			}
 
-			return DecryptionResult.Erfolgreich;
+			return DecryptionResult.Ok;
 		}
 
 		/// <summary>
@@ -1645,23 +1645,23 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			switch (l_ePrivateKeyStatus)
 			{
 				case EnumHealthPrivateKeyStatus.errPrivateKeyStatusNoKey:
-					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.Fehlt;
+					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.KeinPrivaterSchluessel;
 					break;
 
 				case EnumHealthPrivateKeyStatus.errPrivateKeyStatusImported:
-					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.Unvollst;
+					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.ZertifizierungsAntragNichtGestellt;
 					break;
 
 				case EnumHealthPrivateKeyStatus.errPrivateKeyStatusKeyWaitingForApproval:
-					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.InArb;
+					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.ZertifizierungsAntwortNichtEingelesen;
 					break;
 
 				case EnumHealthPrivateKeyStatus.errPrivateKeyStatusApproved:
-					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.Error;
+					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.FertigKonfiguriert;
 					break;
 
 				default:
-					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.Fehlt;
+					l_eCertificateStatusBeimImportDesPrivatenSchluessels = CertificateStatus.KeinPrivaterSchluessel;
 					break;
 			}
 
@@ -1700,7 +1700,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// recipient certificate checks return before the backup exists, so they need no
 			// cleanup.
 			var l_eInitResult = InitializeEncrypt(id, kennwort, zertifikatsVerzeichnis, quellDatei, protokollierung, empfaenger, l_strzielVerzeichnis, l_blnzielVerzeichnisIstTemporaer, out err);
-			if (l_eInitResult != EncryptionResult.Erfolgreich)
+			if (l_eInitResult != EncryptionResult.Ok)
 			{
 				return l_eInitResult;
 			}
@@ -1712,7 +1712,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// removed.
 				DisposeHealthModular();
 				VerschluesselnCleanup(quellDatei, l_strstandardDatei, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out var l_str1);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			HealthProcessingInfo healthProcessingInfo;
@@ -1728,7 +1728,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			{
 				err = string.Format("Das Verschlüsseln mit {0} ist nicht möglich! {1}", SchnittstellenName, _ex);
 				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out var l_str2);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			// This must run before DisposeHealthModular because the default branch of
@@ -1738,7 +1738,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 
 			DisposeHealthModular();
 
-			if (l_eResult != EncryptionResult.Erfolgreich)
+			if (l_eResult != EncryptionResult.Ok)
 			{
 				VerschluesselnCleanup(quellDatei, l_strstandardDatei, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out var l_str2);
 				return l_eResult;
@@ -1766,7 +1766,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!Helper.Helper.LoescheDatei(standardDateiPfad, out err))
 			{
 				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			// This moves the .AUF found under the standard name in the target directory to
@@ -1774,7 +1774,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!CryptHelper.VerschiebeDatei(Path.Combine(zielVerzeichnis, standardDateiName + ".AUF"), zielDatei + ".AUF", true, out err))
 			{
 				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			// The .AUF just moved is deleted again. The companion file that zielDatei ends up with
@@ -1782,7 +1782,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!Helper.Helper.LoescheDatei(zielDatei + ".AUF", out err))
 			{
 				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			// After this step zielDatei with .AUF appended holds the .AUF that belonged to the
@@ -1790,7 +1790,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!CryptHelper.VerschiebeDatei(standardDateiPfad + ".AUF", zielDatei + ".AUF", true, out err))
 			{
 				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			// This runs only for the temporary target directory that SetDestinationPath created. A
@@ -1800,7 +1800,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				Helper.Helper.DeleteDirectory(zielVerzeichnis, true, out _);
 			}
 
-			return EncryptionResult.Erfolgreich;
+			return EncryptionResult.Ok;
 		}
 
 		/// <summary>
@@ -1855,7 +1855,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// up.
 			if (!err.IsEmpty())
 			{
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			// When the store is empty, GetCertificatesFromCertStor either returns no entry
@@ -1864,7 +1864,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (l_lstzertifikatsDetails.Count == 0)
 			{
 				err = "Die Datei \"" + l_strquellDateiName + "\" kann nicht verschlüsselt werden, da der Empfänger \"" + empfaenger + "\" über kein Zertifikat verfügt!";
-				return EncryptionResult.ZertifikatFehlt;
+				return EncryptionResult.RecipientHasNoKey;
 			}
 
 			// The comparison with a nullable GueltigBis is false when the date is null, so a
@@ -1873,13 +1873,13 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!l_lstzertifikatsDetails.Any(zertifikat => zertifikat.GueltigBis >= DateTime.Now))
 			{
 				err = "Die Datei \"" + l_strquellDateiName + "\" kann nicht verschlüsselt werden, da der Empfänger \"" + empfaenger + "\" über kein gültiges Zertifikat verfügt!";
-				return EncryptionResult.ZertifikatFehlt;
+				return EncryptionResult.RecipientHasNoValidKey;
 			}
 
 			if (!CryptHelper.ErstelleSicherungsKopie(quellDatei, out err))
 			{
 				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			// This lookup sets up and disposes its own connector and also imports the private key,
@@ -1889,10 +1889,10 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// Only the three algorithms listed are accepted for encryption. Unbekannt, keiner, or
 			// any error from the lookup ends the encryption and restores the source from its
 			// backup.
-			if ((l_eSignaturalgorithmus != SignatureAlgorithm.RSA_SHA1 && l_eSignaturalgorithmus != SignatureAlgorithm.RSA_PSS_SHA256_MGF1_SHA256_2048 && l_eSignaturalgorithmus != SignatureAlgorithm.RSA_PSS_SHA256_MGF1_SHA256_4096) || !err.IsEmpty())
+			if ((l_eSignaturalgorithmus != SignatureAlgorithm.Sha1 && l_eSignaturalgorithmus != SignatureAlgorithm.Sha256 && l_eSignaturalgorithmus != SignatureAlgorithm.RSASSA_PSS) || !err.IsEmpty())
 			{
 				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str2);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			if (!InitConnector(zertifikatsVerzeichnis, id, protokollierung, kennwort.Unverschluesselt, out err))
@@ -1900,7 +1900,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// InitConnector imports the private key again through an administrator, which is
 				// why the data processor is created only after it.
 				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str3);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			if (!InitialisiereHealthModularDataProcessor(id, out err))
@@ -1909,10 +1909,10 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// discard it.
 				DisposeHealthModular();
 				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str4);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
-			return EncryptionResult.Erfolgreich;
+			return EncryptionResult.Ok;
 		}
 
 		/// <summary>
@@ -1957,7 +1957,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			}
 
 			//// Prüfung des Verfahrensprefix
-			if (verfahrensPraefix == ProcedurePrefix.Unknown)
+			if (verfahrensPraefix == ProcedurePrefix.Unbekannt)
 			{
 				// ProcedurePrefix.Unknown is the only prefix rejected here. Encryption does not
 				// restrict the prefix to BN or IK.
@@ -2244,12 +2244,12 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			catch (Exception ex)
 			{
 				err = string.Format("Die Datei \"{0}\" kann nicht verschlüsselt werden! {1} ", l_strdateiname, ex);
-				return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+				return EncryptionResult.ErrorOccurred;
 			}
 
 			if (l_errVerschluesselungsErgebnis == EnumHealthConnectorErrors.errSuccess)
 			{
-				return EncryptionResult.Erfolgreich;
+				return EncryptionResult.Ok;
 			}
 
 			switch (l_errVerschluesselungsErgebnis)
@@ -2258,27 +2258,27 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// Every other failure code maps to GescheitertBeiAbarbeitungAusgehenderNachricht.
 				case EnumHealthConnectorErrors.errEncryptGeneralError:
 					err = string.Format("Die Datei \"{0}\" kann nicht verschlüsselt werden (Fehlercode {1})!", l_strdateiname, l_errVerschluesselungsErgebnis);
-					return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+					return EncryptionResult.ErrorOccurred;
 
 				case EnumHealthConnectorErrors.errEncryptCertificateNotFound:
 					err = string.Format("Die Datei \"{0}\" kann nicht verschlüsselt werden (Fehlercode {1}), da der Empfänger unbekannt ist!", l_strdateiname, l_errVerschluesselungsErgebnis);
-					return EncryptionResult.ZertifikatFehlt;
+					return EncryptionResult.RecipientHasNoKey;
 
 				case EnumHealthConnectorErrors.errEncryptWrongCipherKeys:
 					err = string.Format("Die Datei \"{0}\" kann nicht verschlüsselt werden (Fehlercode {1}), da der Absender unbekannt ist!", l_strdateiname, l_errVerschluesselungsErgebnis);
-					return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+					return EncryptionResult.ErrorOccurred;
 
 				case EnumHealthConnectorErrors.errEncryptReceiverSignatureNotVerified:
 					err = string.Format("Die Datei \"{0}\" kann nicht verschlüsselt werden (Fehlercode {1}), da für den Empfänger kein gültiges Zertifikat gefunden wurde!", l_strdateiname, l_errVerschluesselungsErgebnis);
-					return EncryptionResult.ZertifikatFehlt;
+					return EncryptionResult.RecipientHasNoValidKey;
 
 				case EnumHealthConnectorErrors.errEncryptSenderSignatureNotVerified:
 					err = string.Format("Die Datei \"{0}\" kann nicht verschlüsselt werden (Fehlercode {1}), da für den Absender kein gültiges Zertifikat gefunden wurde!", l_strdateiname, l_errVerschluesselungsErgebnis);
-					return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+					return EncryptionResult.ErrorOccurred;
 
 				default:
 					err = "Die Datei \"" + l_strdateiname + "\" kann nicht verschlüsselt werden! " + healthConnector.getErrorText(l_errVerschluesselungsErgebnis) + " ";
-					return EncryptionResult.GescheitertBeiAbarbeitungAusgehenderNachricht;
+					return EncryptionResult.ErrorOccurred;
 			}
 		}
 
@@ -2392,7 +2392,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!Directory.Exists(zertifikatsVerzeichnis))
 			{
 				err = "Das Verzeichnis \"" + zertifikatsVerzeichnis + "\" ist nicht vorhanden!";
-				return UpdateCertificateStoreResult.VerzNichtVorh;
+				return UpdateCertificateStoreResult.ParameterNichtGueltig;
 			}
 
 			if (!File.Exists(zertfikatsDatei))
@@ -2400,7 +2400,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				err = "Die Datei \"" + zertfikatsDatei + "\" mit den Zertifikaten existiert nicht!";
 				// A missing certificate file returns the same code as a missing directory, and
 				// only err tells them apart.
-				return UpdateCertificateStoreResult.VerzNichtVorh;
+				return UpdateCertificateStoreResult.ParameterNichtGueltig;
 			}
 
 			var l_sigSignaturAlgorithmusZugelassen = ErmittleSignaturAlgorithmusDesZertifikats(zertifikatsVerzeichnis, id, kennwort, protokollierung, out err);
@@ -2408,9 +2408,9 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// The allowed algorithm comes from the caller's own private key.
 			// ZertifikatsdateiZulaessig checks the certificate file against it, and this step runs
 			// before any backup is taken.
-			if (l_sigSignaturAlgorithmusZugelassen == SignatureAlgorithm.Unbekannt || l_sigSignaturAlgorithmusZugelassen == SignatureAlgorithm.keiner || !err.IsEmpty())
+			if (l_sigSignaturAlgorithmusZugelassen == SignatureAlgorithm.Unbekannt || !err.IsEmpty())
 			{
-				return UpdateCertificateStoreResult.SignaturalgorithmusNichtBestimmbar;
+				return UpdateCertificateStoreResult.SignaturAlgorithmusNichtZulaessig;
 			}
 
 			var l_ergUpdateCertificateStoreResult = ZertifikatsdateiZulaessig(zertfikatsDatei, verfahrensPraefix, l_sigSignaturAlgorithmusZugelassen, validateCertificateIssuer, out err);
@@ -2425,7 +2425,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			{
 				// This discards whatever the failed backup attempt left behind.
 				Helper.Helper.DeleteDirectory(l_strsicherungsKopieVerzeichnisName, true);
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			//// alle Zertifikate löschen.
@@ -2437,7 +2437,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 
 				err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
 
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			//// Initialisiere fideaAS-Health-Konnektor
@@ -2446,7 +2446,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				var l_stralterErrorText = err;
 				err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			if (!InitialisiereHealthModularAdministrator(id, out err))
@@ -2454,7 +2454,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				var l_stralterErrorText = err;
 				err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			// When initialisiereZertifikatsSpeicher is true, the store was emptied just before
@@ -2468,7 +2468,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				var l_stralterErrorText = err;
 				err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			//// Importiere privaten Schlüssel und erzeuge Kennwortdatei. Kennwort muss nur beim Entschlüsseln vorhanden sein
@@ -2481,7 +2481,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 					DisposeHealthModular();
 					var l_stralterErrorText = err;
 					err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
-					return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+					return UpdateCertificateStoreResult.FehlerAufgetreten;
 				}
 			}
 
@@ -2511,21 +2511,21 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!Directory.Exists(zertifikatsVerzeichnis))
 			{
 				err = "Das Verzeichnis \"" + zertifikatsVerzeichnis + "\" ist nicht vorhanden!";
-				return UpdateCertificateStoreResult.VerzNichtVorh;
+				return UpdateCertificateStoreResult.ParameterNichtGueltig;
 			}
 
 			if (!File.Exists(zertfikatsDatei))
 			{
 				err = "Die Datei \"" + zertfikatsDatei + "\" mit dem Zertifikat existiert nicht!";
-				return UpdateCertificateStoreResult.VerzNichtVorh;
+				return UpdateCertificateStoreResult.ParameterNichtGueltig;
 			}
 
 			//// Übernimmt die Signaturalgorithmen des Zertifikats als zulässig
 			var l_sigSignaturAlgorithmusZugelassen = ErmittleSignaturAlgorithmusDesZertifikats(zertifikatsVerzeichnis, id, kennwort, protokollierung, out err);
 
-			if (l_sigSignaturAlgorithmusZugelassen == SignatureAlgorithm.Unbekannt || l_sigSignaturAlgorithmusZugelassen == SignatureAlgorithm.keiner || !err.IsEmpty())
+			if (l_sigSignaturAlgorithmusZugelassen == SignatureAlgorithm.Unbekannt || !err.IsEmpty())
 			{
-				return UpdateCertificateStoreResult.SignaturalgorithmusNichtBestimmbar;
+				return UpdateCertificateStoreResult.SignaturAlgorithmusNichtZulaessig;
 			}
 
 			//// Prüfe das Zertifikat, ob alles valide ist und mit den Präfix stimmt
@@ -2538,7 +2538,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!CryptHelper.ErstelleSicherungsKopieDesZertifikats(zertifikatsVerzeichnis, out var l_strsicherungsKopieVerzeichnisName, out err))
 			{
 				Helper.Helper.DeleteDirectory(l_strsicherungsKopieVerzeichnisName, true);
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			//// Initialisiere fideaAS-Health-Konnektor
@@ -2547,7 +2547,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				var l_stralterErrorText = err;
 				err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			if (!InitialisiereHealthModularAdministrator(id, out err))
@@ -2555,7 +2555,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				var l_stralterErrorText = err;
 				err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			//// Das Zertifikat wird in den Zertifikatsspeicher importiert
@@ -2566,7 +2566,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				var l_stralterErrorText = err;
 				err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			//// Importiere privaten Schlüssel und erzeuge Kennwortdatei. Kennwort muss nur beim Entschlüsseln vorhanden sein
@@ -2577,7 +2577,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				var l_stralterErrorText = err;
 				err = !CryptHelper.StelleSicherungskopieDesZertifikatsWiederHer(zertifikatsVerzeichnis, l_strsicherungsKopieVerzeichnisName, out err) ? l_stralterErrorText + " " + err : l_stralterErrorText;
-				return UpdateCertificateStoreResult.ImportkonnektorfehlerFatal;
+				return UpdateCertificateStoreResult.FehlerAufgetreten;
 			}
 
 			DisposeHealthModular();
@@ -2599,7 +2599,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 		public UpdateCertificateStoreResult ZertifikatsdateiZulaessig(string zertfikatsDatei, ProcedurePrefix verfahrensPraefix, SignatureAlgorithm signaturAlgorithmusZugelassen, bool validateCertificateIssuer, out string err)
 		{
 			///// Prüfe das Zertifikat, ob alles valide ist und mit den Präfix stimmt
-			return CryptHelper.ZertifikatsdateiZulaessig(zertfikatsDatei, verfahrensPraefix, signaturAlgorithmusZugelassen, validateCertificateIssuer, out err);
+			return CryptHelper.ZertifikatsdateiZulaessig(zertfikatsDatei, verfahrensPraefix, signaturAlgorithmusZugelassen, validateCertificateIssuer, out err) ? UpdateCertificateStoreResult.Ok : UpdateCertificateStoreResult.NichtZulaessig;
 		}
 
 		/// <summary>
@@ -2655,14 +2655,14 @@ namespace SOLRATIA.dakota.CryptasHealth50
 					switch (l_eHashAlg.Value)
 					{
 						case EnumHealthHashAlg.errHashAlgSHA1:
-							l_ergerr = SignatureAlgorithm.RSA_SHA1;
+							l_ergerr = SignatureAlgorithm.Sha1;
 							break;
 
 						case EnumHealthHashAlg.errHashAlgSHA256:
 							// SHA-256 keys of exactly 4096 bits map to the 4096 variant, and every
 							// other length maps to the 2048 variant. Example: a 3072-bit key gives
 							// RSA_PSS_SHA256_MGF1_SHA256_2048.
-							l_ergerr = (healthPrivateUserKey.KeyBitLength == 4096) ? SignatureAlgorithm.RSA_PSS_SHA256_MGF1_SHA256_4096 : SignatureAlgorithm.RSA_PSS_SHA256_MGF1_SHA256_2048;
+							l_ergerr = (healthPrivateUserKey.KeyBitLength == 4096) ? SignatureAlgorithm.RSASSA_PSS : SignatureAlgorithm.Sha256;
 							break;
 
 						default:
@@ -2761,7 +2761,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!Directory.Exists(zertifikatsVerzeichnis))
 			{
 				err = "Das Verzeichnis \"" + zertifikatsVerzeichnis + "\" ist nicht vorhanden!";
-				return DeleteCertificateResult.VerzeichnisNichtVorhanden;
+				return DeleteCertificateResult.ParameterNichtGueltig;
 			}
 
 			//// Initialisiere fideaAS-Health-Konnektor
@@ -2786,7 +2786,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			{
 				DisposeHealthModular();
 				err = "Der Zertifikatsspeicher ist leer!";
-				return DeleteCertificateResult.ZertifikatsSpeicherIstLeer;
+				return DeleteCertificateResult.ZertifikatNichtGefunden;
 			}
 
 			// The list is built with ToList before any removal, so removing certificates does not
@@ -2805,10 +2805,10 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// ZertifikatsSpeicherIstLeer, with err still empty from the administrator setup.
 			if (l_errerrorCode != EnumHealthConnectorErrors.errSuccess)
 			{
-				return DeleteCertificateResult.ZertifikatsSpeicherIstLeer;
+				return DeleteCertificateResult.ZertifikatNichtGefunden;
 			}
 
-			return DeleteCertificateResult.Erfolgreich;
+			return DeleteCertificateResult.Ok;
 		}
 
 		/// <summary>
@@ -2972,14 +2972,14 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			switch (healthCertificate.HashAlg)
 			{
 				case EnumHealthHashAlg.errHashAlgSHA1:
-					l_objzertifikatsDetails.Signaturalgorithmus = SignatureAlgorithm.RSA_SHA1;
+					l_objzertifikatsDetails.Signaturalgorithmus = SignatureAlgorithm.Sha1;
 					break;
 
 				case EnumHealthHashAlg.errHashAlgSHA256:
 					// This uses the same mapping as ErmittleSignaturAlgorithmusDesZertifikats:
 					// SHA-1 gives RSA_SHA1, and SHA-256 depends on whether the key has exactly
 					// 4096 bits.
-					l_objzertifikatsDetails.Signaturalgorithmus = l_objzertifikatsDetails.KeyBitLength == 4096 ? SignatureAlgorithm.RSA_PSS_SHA256_MGF1_SHA256_4096 : SignatureAlgorithm.RSA_PSS_SHA256_MGF1_SHA256_2048;
+					l_objzertifikatsDetails.Signaturalgorithmus = l_objzertifikatsDetails.KeyBitLength == 4096 ? SignatureAlgorithm.RSASSA_PSS : SignatureAlgorithm.Sha256;
 					break;
 
 				default:
@@ -3051,7 +3051,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// A missing store file and a non-empty store file both give one entry with status
 				// Fehlt and no Id. A caller filtering by ID never matches such an entry, because
 				// its Id is null.
-				result = new ZertifikatsDetails() { CertificateStatus = CertificateStatus.Fehlt };
+				result = new ZertifikatsDetails() { CertificateStatus = CertificateStatus.KeinPrivaterSchluessel };
 			}
 			else
 			{
@@ -3064,7 +3064,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 					// leer!".
 					if (fileInfo.Length > 0)
 					{
-						result = new ZertifikatsDetails() { CertificateStatus = CertificateStatus.Fehlt };
+						result = new ZertifikatsDetails() { CertificateStatus = CertificateStatus.KeinPrivaterSchluessel };
 					}
 				}
 				catch (Exception ex)
@@ -3443,17 +3443,17 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// Taken together, the two checks for RSA_PSS_SHA256_MGF1_SHA256_2048 only require
 			// SHA-256, whatever the key length. RSA_PSS_SHA256_MGF1_SHA256_4096 and every other
 			// value accept all trust centers.
-			if (signaturalgorithmus == SignatureAlgorithm.RSA_PSS_SHA256_MGF1_SHA256_2048 && healthTrustCenter.KeyBitLength == 4096 && healthTrustCenter.HashAlg != EnumHealthHashAlg.errHashAlgSHA256)
+			if (signaturalgorithmus == SignatureAlgorithm.Sha256 && healthTrustCenter.KeyBitLength == 4096 && healthTrustCenter.HashAlg != EnumHealthHashAlg.errHashAlgSHA256)
 			{
 				return false;
 			}
 
-			if (signaturalgorithmus == SignatureAlgorithm.RSA_PSS_SHA256_MGF1_SHA256_2048 && healthTrustCenter.KeyBitLength != 4096 && healthTrustCenter.HashAlg != EnumHealthHashAlg.errHashAlgSHA256)
+			if (signaturalgorithmus == SignatureAlgorithm.Sha256 && healthTrustCenter.KeyBitLength != 4096 && healthTrustCenter.HashAlg != EnumHealthHashAlg.errHashAlgSHA256)
 			{
 				return false;
 			}
 
-			if (signaturalgorithmus == SignatureAlgorithm.RSA_SHA1 && healthTrustCenter.HashAlg != EnumHealthHashAlg.errHashAlgSHA1)
+			if (signaturalgorithmus == SignatureAlgorithm.Sha1 && healthTrustCenter.HashAlg != EnumHealthHashAlg.errHashAlgSHA1)
 			{
 				return false;
 			}
@@ -3494,7 +3494,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 		/// <returns>true = keine Fehler aufgetretten, false sonst</returns>
 		public bool ZertifizierungsantwortEinlesen(string zertifikatsVerzeichnis, string id, VerschlWort kennwort, string zertifzierungsAnwortDatei, out CertificateResponse zertifizierungsantwortInfo, ICryptProtokollierung protokollierung, out string err)
 		{
-			zertifizierungsantwortInfo = CertificateResponse.Unbekannt;
+			zertifizierungsantwortInfo = CertificateResponse.DateiIstOk;
 
 			//// Parameter prüfen
 			if (!ParameterFuerZertifizierungsantwortEinlesenGueltig(zertifikatsVerzeichnis, id, zertifzierungsAnwortDatei, out err))
@@ -3571,12 +3571,12 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// certificate chain, gives FalscheAntwort. Every other code gives
 				// UnbekannterFehler.
 				err = string.Format("Die Datei \"{0}\" kann nicht eingelesen werden (Fehlercode {1})! Die Datei passt nicht zu Ihrem privaten Schlüssel.", zertifzierungsAnwortDatei, l_errerrorCode);
-				zertifizierungsantwortInfo = CertificateResponse.FalscheAntwort;
+				zertifizierungsantwortInfo = CertificateResponse.DateiPasstNichtZumPrivatenSchluessel;
 				return false;
 			}
 
 			err = string.Format("Die Datei \"{0}\" kann nicht eingelesen werden (Fehlercode {1})! {2}.", zertifzierungsAnwortDatei, l_errerrorCode, l_strerrorText);
-			zertifizierungsantwortInfo = CertificateResponse.UnbekannterFehler;
+			zertifizierungsantwortInfo = CertificateResponse.DateiIstBeschaedigt;
 
 			return false;
 		}
