@@ -8,6 +8,7 @@ using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.KonfigurationBase;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Variante;
 using Microsoft.Extensions.Logging;
 
@@ -169,7 +170,7 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
   }
 
   /// <summary>
-  /// Returns "Sonstige" when no entry matches. Outside the BKK variant the first 8 characters of
+  /// Returns "Sonstige" when no entry matches. Outside the AG variant the first 8 characters of
   /// the Id are returned, so a shorter Id throws ArgumentOutOfRangeException.
   /// </summary>
   public string? GetKassenArt(string? empfaengerId, EncryptionType verschluesselungsverfahren, DakotaVariante variante)
@@ -182,7 +183,7 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
     if (annahmestelle is null)
       return "Sonstige";
 
-    if (variante == DakotaVariante.BKK)
+    if (variante == DakotaVariante.AG)
     {
       return annahmestelle.KassenArt;
     }
@@ -331,7 +332,7 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
   }
 
   /// <summary>
-  /// The section name must parse as an encryption type. The Id key is "BN" for the BKK variant and
+  /// The section name must parse as an encryption type. The Id key is "BN" for the AG variant and
   /// "IK" otherwise, and it has to match the key used when writing.
   /// </summary>
   private bool GetAnnahmestelle(string datei, string section, Annahmestelle annahmestelle, out string err)
@@ -344,7 +345,7 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
         return false;
       }
 
-      string id = GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.BKK ? "BN" : "IK";
+      string id = GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "BN" : "IK";
       annahmestelle.Id = ReadValueOrThrow<string>(datei, section, id);
       annahmestelle.KassenArt = ReadValueOrThrow<string>(datei, section, "KASSENART");
       annahmestelle.IdPhysikalischerEmpfaenger = ReadValueOrThrow<string>(datei, section, "PEMP");
@@ -401,7 +402,7 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
   private bool SetAnnahmestelle(string datei, Annahmestelle annahmestelle, int lfdNr, out string err)
   {
     var verschluesselungsverfahrenText = EncryptionTypeHelper.GetVerschluesselungsverfahrenText(annahmestelle.VerschluesselungsVerfahren, out err);
-    var id = GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.BKK ? "BN" : "IK";
+    var id = GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "BN" : "IK";
     // The section is the encryption type text, then the Id key, then the running number, e.g.
     // "<text>IK3". GetAnnahmestelle has to be able to parse the encryption type back from it.
     var section = $"{verschluesselungsverfahrenText}{id}{lfdNr}";
@@ -428,12 +429,12 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
     err = string.Empty;
     try
     {
-      string id = GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.BKK ? "BN" : "IK";
+      string id = GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "BN" : "IK";
 
       WriteValueOrThrow(datei, section, id, annahmestelle.Id, AccessType.Write);
-      // KASSENART is written only for BKK, so in other variants a value read from the file is lost
+      // KASSENART is written only for AG, so in other variants a value read from the file is lost
       // on the next save.
-      if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.BKK)
+      if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
       {
         WriteValueOrThrow(datei, section, "KASSENART", annahmestelle.KassenArt, AccessType.Write);
       }

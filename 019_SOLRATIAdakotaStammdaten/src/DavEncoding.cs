@@ -41,12 +41,12 @@ namespace SOLRATIA.dakota.Stammdaten
 
       foreach (var pruefling in prueflinge)
       {
-        var characterEncoding = CharacterEncoding.US_Amerika;
+        var characterEncoding = CharacterEncoding.None;
         try
         {
           var tag = ReadValueOrThrow<string>(file, "ENCODING", pruefling);
           // An empty value is skipped, so that key gets no entry at all instead of the default
-          // US_Amerika.
+          // None.
           if (!tag.IsEmpty())
           {
             // TryParse also accepts numeric strings that are not enum members, so IsDefined is

@@ -3,6 +3,7 @@ using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.KonfigurationBase;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Common.Exceptions;
 using SOLRATIA.dakota.Extensions;
 
@@ -147,7 +148,7 @@ namespace SOLRATIA.dakota.Stammdaten
 		#region private Methoden
 
 		/// <summary>
-		/// Never throws a ConfigReadException. On failure it returns CharacterEncoding.Unknown and
+		/// Never throws a ConfigReadException. On failure it returns CharacterEncoding.None and
 		/// sets err, and on success err is empty.
 		/// </summary>
 		private CharacterEncoding GetDestFileEncoding(out string err)
@@ -159,22 +160,22 @@ namespace SOLRATIA.dakota.Stammdaten
 				string destFileEncoding = ReadValueOrThrow<string>(Konfigurationsdatei, "OPTIONEN", "DEST_FILE_ENCODING");
 				if (string.IsNullOrWhiteSpace(destFileEncoding))
 				{
-					// A blank DEST_FILE_ENCODING falls back to UTF8.
-					destFileEncoding = CharacterEncoding.UTF8.ToString();
+					// A blank DEST_FILE_ENCODING falls back to U8.
+					destFileEncoding = CharacterEncoding.U8.ToString();
 				}
 				// TryParse also accepts numeric strings such as "99" that match no member.
 				// IsDefined rejects those, so only named values pass.
 				if (!Enum.TryParse(destFileEncoding, true, out CharacterEncoding resultEncoding) || !Enum.IsDefined(typeof(CharacterEncoding), resultEncoding))
 				{
 					err = "Ungültiger Wert für DEST_FILE_ENCODING: \"" + destFileEncoding + "\"";
-					return CharacterEncoding.Unknown;
+					return CharacterEncoding.None;
 				}
 				return resultEncoding;
 			}
 			catch (Common.Exceptions.ConfigReadException ex)
 			{
 				err = $"Fehler beim Lesen der Konfigurationsdatei \"{Konfigurationsdatei}\"! {ex}";
-				return CharacterEncoding.Unknown;
+				return CharacterEncoding.None;
 			}
 		}
 		#endregion

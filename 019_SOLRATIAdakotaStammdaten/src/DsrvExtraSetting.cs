@@ -48,9 +48,9 @@ namespace SOLRATIA.dakota.Stammdaten
 		{
 			err = string.Empty;
 
-			// Only the DSRV variant reads this file. Other variants return success with the
+			// Only the AG variant reads this file. Other variants return success with the
 			// constructor's empty list, so every lookup yields an empty string.
-			if (GetSystemVerzeichnis.Variante.VarianteTyp != Variante.DakotaVariante.DSRV)
+			if (GetSystemVerzeichnis.Variante.VarianteTyp != Variante.DakotaVariante.AG)
 			{
 				return true;
 			}
@@ -93,7 +93,7 @@ namespace SOLRATIA.dakota.Stammdaten
 			object xmlObject = null;
 			// A successful read that still yields null is treated as a failure, with a fallback
 			// message when the reader left err empty.
-			if (!new XmlHelper(Helper).ReadFile(Konfigurationsdatei, typeof(DsrvTransportHeaderSetting), ref xmlObject, ref err) || xmlObject == null)
+			if (!new XmlHelper(Helper).ReadFile(Konfigurationsdatei, typeof(DsrvTransportHeaderSetting), out xmlObject, out err) || xmlObject == null)
 			{
 				if (string.IsNullOrWhiteSpace(err))
 				{
@@ -127,13 +127,13 @@ namespace SOLRATIA.dakota.Stammdaten
 				return string.Empty;
 			}
 
-			// File types other than MeldungA, Anfrage and Quittung, and a missing child element,
+			// File types other than NutzdatenDatei, ExtraStatusabfrage and ExtraQuittung, and a missing child element,
 			// both give an empty string.
 			string value = dateiTyp switch
 			{
-				DakotaConstant.FileType.MeldungA => procedureSetting.Meldung?.Procedure ?? string.Empty,
-				DakotaConstant.FileType.Anfrage => procedureSetting.Anfrage?.Procedure ?? string.Empty,
-				DakotaConstant.FileType.Quittung => procedureSetting.Quittung?.Procedure ?? string.Empty,
+				DakotaConstant.FileType.NutzdatenDatei => procedureSetting.Meldung?.Procedure ?? string.Empty,
+				DakotaConstant.FileType.ExtraStatusabfrage => procedureSetting.Anfrage?.Procedure ?? string.Empty,
+				DakotaConstant.FileType.ExtraQuittung => procedureSetting.Quittung?.Procedure ?? string.Empty,
 				_ => string.Empty
 			};
 

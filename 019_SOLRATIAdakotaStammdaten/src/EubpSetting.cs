@@ -14,14 +14,14 @@ namespace SOLRATIA.dakota.Stammdaten
 	/// <summary>
 	/// Konfigurationsdatei-Inhalt für euBPSetting.ini
 	/// </summary>
-	public class EubpSetting : KonfigurationBase.KonfigurationBase
+	public class EubpSetting : KonfigurationBase
 	{
 		#region Konstruktoren
 
 		/// <summary>
 		/// constructor
 		/// </summary>
-		public EubpSetting(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper helper) : base(getSystemVerzeichnis, helper)
+		public EubpSetting(IGetSystemVerzeichnis getSystemVerzeichnis, Helper helper) : base(getSystemVerzeichnis, helper)
 		{
 			Settings = new List<EubpSettingEintrag>();
 		}
@@ -62,9 +62,9 @@ namespace SOLRATIA.dakota.Stammdaten
 		{
 			err = string.Empty;
 
-			// Only the DSRV variant reads this file. Other variants report success and leave
+			// Only the AG variant reads this file. Other variants report success and leave
 			// Settings empty.
-			if (GetSystemVerzeichnis.Variante.VarianteTyp != Variante.DakotaVariante.DSRV)
+			if (GetSystemVerzeichnis.Variante.VarianteTyp != Variante.DakotaVariante.AG)
 			{
 				return true;
 			}

@@ -8,7 +8,7 @@ using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.KonfigurationBase;
 using SOLRATIA.dakota.Konstanten;
-using SOLRATIA.dakota.Konstanten.DakotaConstant;
+using static SOLRATIA.dakota.Konstanten.DakotaConstant;
 using SOLRATIA.dakota.Variante;
 using ExtraKonstanten = SOLRATIA.dakota.Konstanten.DakotaConstant.Extra;
 using ExtraServerType = SOLRATIA.dakota.Konstanten.DakotaConstant.Extra.ExtraServerType;
@@ -73,8 +73,8 @@ namespace SOLRATIA.dakota.Stammdaten
 		/// <returns>Der Extra-Server der ersten passenden Verfahrenseinstellung, sonst der Standardwert.</returns>
 		public ExtraServerType GetExtraServerType(string verfahrensKuerzel, string datenannahmeStelle)
 		{
-			// Returns the enum default when nothing matches. GetExtraServer returns Undefined
-			// explicitly, and the two agree only if Undefined is the default value.
+			// Returns the enum default when nothing matches. GetExtraServer returns Unbekannt
+			// explicitly, and the two agree only if Unbekannt is the default value.
 			return Verfahren.Where(verfahrensEinstellung => string.Equals(verfahrensEinstellung.VerfahrensKuerzel, verfahrensKuerzel, StringComparison.OrdinalIgnoreCase)
 				&& string.Equals(verfahrensEinstellung.Id, datenannahmeStelle, StringComparison.OrdinalIgnoreCase))
 				.Select(verfahrensEinstellung => verfahrensEinstellung.ExtraServer)
@@ -93,9 +93,9 @@ namespace SOLRATIA.dakota.Stammdaten
 
 			#endregion
 
-			// Outside the EXTRA variant nothing is loaded and the call counts as successful, so
+			// Outside the AG variant nothing is loaded and the call counts as successful, so
 			// all lookups then see empty lists.
-			if (GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.EXTRA)
+			if (GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
 			{
 				return true;
 			}
@@ -160,9 +160,9 @@ namespace SOLRATIA.dakota.Stammdaten
 		public CharacterEncoding GetEnvelopEncodingMeldung(ExtraServerType extraServer)
 		{
 			var ex = KommunikationsEinstellungen.FirstOrDefault(k => k.ExtraServer == extraServer);
-			// With no entry for the server, UTF8 is the fallback. The same holds for the
+			// With no entry for the server, U8 is the fallback. The same holds for the
 			// acknowledgement and status lookups.
-			return ex?.Meldung.EnvelopEncoding ?? CharacterEncoding.UTF8;
+			return ex?.Meldung.EnvelopEncoding ?? CharacterEncoding.U8;
 		}
 
 		/// <summary>
@@ -172,7 +172,7 @@ namespace SOLRATIA.dakota.Stammdaten
 		public CharacterEncoding GetEnvelopEncodingQuittung(ExtraServerType extraServer)
 		{
 			var ex = KommunikationsEinstellungen.FirstOrDefault(k => k.ExtraServer == extraServer);
-			return ex?.Quittung.EnvelopEncoding ?? CharacterEncoding.UTF8;
+			return ex?.Quittung.EnvelopEncoding ?? CharacterEncoding.U8;
 		}
 
 		/// <summary>
@@ -182,7 +182,7 @@ namespace SOLRATIA.dakota.Stammdaten
 		public CharacterEncoding GetEnvelopEncodingStatusabfrage(ExtraServerType extraServer)
 		{
 			var ex = KommunikationsEinstellungen.FirstOrDefault(k => k.ExtraServer == extraServer);
-			return ex?.Statusabfrage.EnvelopEncoding ?? CharacterEncoding.UTF8;
+			return ex?.Statusabfrage.EnvelopEncoding ?? CharacterEncoding.U8;
 		}
 
 		/// <summary>
@@ -213,8 +213,8 @@ namespace SOLRATIA.dakota.Stammdaten
 				}
 			}
 
-			// Also returned when the list is empty, for example outside the EXTRA variant.
-			return ExtraServerType.Undefined;
+			// Also returned when the list is empty, for example outside the AG variant.
+			return ExtraServerType.Unbekannt;
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace SOLRATIA.dakota.Stammdaten
 				// A new object is returned on a miss, with empty URLs, so callers never get null.
 				// Changes to it are not stored in the list.
 				ex = new ExtraKommunikation();
-				ex.ExtraServer = ExtraServerType.Undefined;
+				ex.ExtraServer = ExtraServerType.Unbekannt;
 			}
 			return ex;
 		}
@@ -338,10 +338,10 @@ namespace SOLRATIA.dakota.Stammdaten
 
 			foreach (ExtraServerType server in ExtraKonstanten.GetValidExtraServer())
 			{
-				// RELAY is never read from the file, and KV264 only when enabled. This skip list
+				// EMAIL_TRANSFER is never read from the file, and KV264 only when enabled. This skip list
 				// must stay the same as in GetKommunikationsDaten, so codes and communication
 				// entries cover the same servers.
-				if (server == ExtraServerType.RELAY || (server == ExtraServerType.KV264 && !IsKV264Enabled))
+				if (server == ExtraServerType.EMAIL_TRANSFER || (server == ExtraServerType.KV264 && !IsKV264Enabled))
 				{
 					continue;
 				}
@@ -512,8 +512,8 @@ namespace SOLRATIA.dakota.Stammdaten
 			foreach (ExtraServerType server in ExtraKonstanten.GetValidExtraServer())
 			{
 				// Same skip list as in GetExtraCodes. A skipped server has no entry, so its URL
-				// lookups return an empty string and its encodings default to UTF8.
-				if (server == ExtraServerType.RELAY || (server == ExtraServerType.KV264 && !IsKV264Enabled))
+				// lookups return an empty string and its encodings default to U8.
+				if (server == ExtraServerType.EMAIL_TRANSFER || (server == ExtraServerType.KV264 && !IsKV264Enabled))
 				{
 					continue;
 				}
@@ -602,7 +602,7 @@ namespace SOLRATIA.dakota.Stammdaten
 					// The server is parsed from the same value that carries the ",q" suffix; an
 					// error reported through err aborts the whole load, leaving the entries
 					// already added in Verfahren.
-					item.ExtraServer = GetExtraServerValue(value, ref err);
+					item.ExtraServer = GetExtraServerValue(value, out err);
 
 					if (!string.IsNullOrWhiteSpace(err))
 						return false;
@@ -694,7 +694,7 @@ namespace SOLRATIA.dakota.Stammdaten
 
 			#endregion
 
-			if (GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.EXTRA)
+			if (GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
 			{
 				return true;
 			}
@@ -754,7 +754,7 @@ namespace SOLRATIA.dakota.Stammdaten
 	{
 		public ExtraEinstellungen()
 		{
-			// One entry is created for every valid server, including RELAY and KV264, unlike the
+			// One entry is created for every valid server, including EMAIL_TRANSFER and KV264, unlike the
 			// configuration readers above.
 			ExtraServer = ExtraKonstanten.GetValidExtraServer()
 				.Select(server => new ExtraServerEintrag { ExtraServer = server })

@@ -61,12 +61,12 @@ namespace SOLRATIA.dakota.Stammdaten
             var auftragsSatz = new AuftragsSatz();
             // Entries of another variant, entries shorter than the compared prefix and entries
             // longer than the name are skipped, so the Substring calls below stay in range.
-            foreach (var item in KennungListe.Where(x => x.DakotaVariante == GetSystemVerzeichnis.Variante.VarianteTyp && x.VerfahrensKennung.Length >= auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.EmpfaengerKennung) - 1 && fileName.Length >= x.VerfahrensKennung.Length))
+            foreach (var item in KennungListe.Where(x => x.DakotaVariante == GetSystemVerzeichnis.Variante.VarianteTyp && x.VerfahrensKennung.Length >= auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VERFAHREN_KENNUNG) - 1 && fileName.Length >= x.VerfahrensKennung.Length))
             {
                 // Compares only the first EmpfaengerKennung length minus one characters, so
                 // entries differing after that prefix are treated as the same identifier.
-                if (string.Equals(fileName.Substring(0, auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.EmpfaengerKennung) - 1),
-                                  item.VerfahrensKennung.Substring(0, auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.EmpfaengerKennung) - 1),
+                if (string.Equals(fileName.Substring(0, auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VERFAHREN_KENNUNG) - 1),
+                                  item.VerfahrensKennung.Substring(0, auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VERFAHREN_KENNUNG) - 1),
                                   StringComparison.OrdinalIgnoreCase))
                 {
                     res = true;
@@ -93,7 +93,7 @@ namespace SOLRATIA.dakota.Stammdaten
                 return string.Empty;
 
             var auftragsSatz = new AuftragsSatz();
-            var kennungLength = auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.EmpfaengerKennung);
+            var kennungLength = auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VERFAHREN_KENNUNG);
 
             // Names shorter than the EmpfaengerKennung length yield an empty result, which also
             // keeps AsSpan below in range.
@@ -156,7 +156,7 @@ namespace SOLRATIA.dakota.Stammdaten
 
         /// <summary>
         /// Expects "identifier;pattern;variant"; lines with fewer than two fields are ignored.
-        /// Variant "10" means Ag, "30" means Sdv.
+        /// Variant "10" means AG, "30" means LE.
         /// </summary>
         private void AddKennung(string s, ref List<Kennung> kennungen)
         {
@@ -167,7 +167,7 @@ namespace SOLRATIA.dakota.Stammdaten
             if (parts.Length < 2)
                 return;
 
-            var kennung = new Kennung { VerfahrensKennung = parts[0], DateiMuster = parts[1], DakotaVariante = DakotaVariante.Undefined };
+            var kennung = new Kennung { VerfahrensKennung = parts[0], DateiMuster = parts[1], DakotaVariante = DakotaVariante.Invalid };
 
             var isGesamt = false;
             if (parts.Length >= 3)
@@ -175,15 +175,15 @@ namespace SOLRATIA.dakota.Stammdaten
                 var var = parts[2];
 
                 if (var == "10")
-                    kennung.DakotaVariante = DakotaVariante.Ag;
+                    kennung.DakotaVariante = DakotaVariante.AG;
                 else if (var == "30")
-                    kennung.DakotaVariante = DakotaVariante.Sdv;
+                    kennung.DakotaVariante = DakotaVariante.LE;
                 else if (var == "*")
                     isGesamt = true;
             }
             
             // The line "*;*;*" switches on AlleDateiKennungenSindZugelassen; it is then dropped
-            // below because its variant stays Undefined.
+            // below because its variant stays Invalid.
             if (isGesamt && kennung.VerfahrensKennung == "*" &&
                 kennung.DateiMuster == "*")
             {
@@ -192,7 +192,7 @@ namespace SOLRATIA.dakota.Stammdaten
 
             // Entries without identifier, pattern or a known variant are not added.
             if (string.IsNullOrWhiteSpace(kennung.VerfahrensKennung) || string.IsNullOrWhiteSpace(kennung.DateiMuster) ||
-                kennung.DakotaVariante == DakotaVariante.Undefined)
+                kennung.DakotaVariante == DakotaVariante.Invalid)
             {
                 return;
             }

@@ -126,7 +126,7 @@ namespace SOLRATIA.dakota.Stammdaten
         protected override string GetDefaultConfigFileName()
         {
             var variante = GetSystemVerzeichnis.Variante.VarianteTyp;
-            string ini = variante == DakotaVariante.Ag ? "KuServerAg.ini" : "KuServerLe.ini";
+            string ini = variante == DakotaVariante.AG ? "KuServerAg.ini" : "KuServerLe.ini";
 
             return Path.Combine(SystemVerzeichnis, ini);
         }

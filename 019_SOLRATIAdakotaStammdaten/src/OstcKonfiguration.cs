@@ -131,7 +131,7 @@ namespace SOLRATIA.dakota.Stammdaten
                         GetSystemVerzeichnis.Variante.ArtikelGrossUndIdBezeichnung);
                     
                     text = text.Replace("$ID", 
-                        (dakotaVariante == DakotaVariante.Ag ? "Ihre" : "Ihr") + GetSystemVerzeichnis.Variante.IdBezeichnung);
+                        (dakotaVariante == DakotaVariante.AG ? "Ihre" : "Ihr") + GetSystemVerzeichnis.Variante.IdBezeichnung);
                     return text;
                 }
             }
@@ -215,7 +215,7 @@ namespace SOLRATIA.dakota.Stammdaten
         protected override string GetDefaultConfigFileName()
         {
             var variante = GetSystemVerzeichnis.Variante.VarianteTyp;
-            string ini = variante == DakotaVariante.Ag ? "OSTCAG.ini" : "OSTCLE.ini";
+            string ini = variante == DakotaVariante.AG ? "OSTCAG.ini" : "OSTCLE.ini";
 
             return Path.Combine(SystemVerzeichnis, ini);
         }
@@ -245,7 +245,7 @@ namespace SOLRATIA.dakota.Stammdaten
 
                 foreach (var s in fehler)
                 {
-                    var text = LeseWert(pathErr, "ERR", s, ref err);
+                    var text = LeseWert(pathErr, "ERR", s, out err);
                     if (!string.IsNullOrWhiteSpace(err))
                         return FailWithConfigError(pathErr, ref err, AccessType.Read);
 

@@ -90,7 +90,7 @@ namespace SOLRATIA.dakota.Stammdaten
         }
 
        /// <summary>
-       /// Without SMTPLOGONTYPE the type is Anonymous when no user is set, otherwise Plain.
+       /// Without SMTPLOGONTYPE the type is None when no user is set, otherwise UserNamePassword.
        /// </summary>
        private LogonType GetLogonType(string file, string parent, out string err)
         {
@@ -103,8 +103,8 @@ namespace SOLRATIA.dakota.Stammdaten
                 if (string.IsNullOrWhiteSpace(typeString))
                 {
                     typeString = string.IsNullOrWhiteSpace(ReadValueOrThrow<string>(file, parent, "Benutzer"))
-                        ? LogonType.Anonymous.ToString()
-                        : LogonType.Plain.ToString();
+                        ? LogonType.None.ToString()
+                        : LogonType.UserNamePassword.ToString();
                 }
 
                 // IsDefined also rejects numeric strings that TryParse accepts but that name no
@@ -112,7 +112,7 @@ namespace SOLRATIA.dakota.Stammdaten
                 if (!Enum.TryParse<LogonType>(typeString, out var result) || !Enum.IsDefined(typeof(LogonType), result))
                 {
                     err = $"Ungültiger Wert für SMTPLOGONTYPE: \"{typeString}\"";
-                    return LogonType.Anonymous;
+                    return LogonType.None;
                 }
 
                 return result;
@@ -120,7 +120,7 @@ namespace SOLRATIA.dakota.Stammdaten
             catch (Exception e)
             {
                 err = $"Fehler beim Lesen von SMTPLOGONTYPE in \"{file}\": {e.Message}";
-                return LogonType.Anonymous;
+                return LogonType.None;
             }
         }
 

@@ -53,7 +53,7 @@ namespace SOLRATIA.dakota.Stammdaten
 
             // Decrypts into the temporary file; on failure the file is removed here because the
             // finally below is not yet active.
-            if (!new AesCrypt.AesCrypt().EntschluessleDatei(filePath, entschluesseltePath, ref err))
+            if (!new AesCrypt.AesCrypt().EntschluessleDatei(filePath, entschluesseltePath, out err))
             {
                 err = $"Die Sperrliste kann nicht gelesen werden! {err}";
                 Helper.FileDelete(entschluesseltePath);
@@ -85,7 +85,7 @@ namespace SOLRATIA.dakota.Stammdaten
         protected override string GetDefaultConfigFileName()
         {
             var variante = GetSystemVerzeichnis.Variante.VarianteTyp;
-            return Path.Combine(SystemVerzeichnis, variante == DakotaVariante.Ag ? "SPRLSTAG.ini" : "SPRLSTLE.ini");
+            return Path.Combine(SystemVerzeichnis, variante == DakotaVariante.AG ? "SPRLSTAG.ini" : "SPRLSTLE.ini");
         }
 
         #endregion Internal Protected Private

@@ -44,12 +44,12 @@ public class Synchron(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper 
     public ExtraKommunikation GetKommunikationsDaten(DakotaConstant.Extra.ExtraServerType extraServer)
     {
         var ret = KommunikationsEinstellungen.FirstOrDefault(k => k.ExtraServer == extraServer);
-        // Never returns null. A miss gives a fresh object marked Unknown, so callers can test
+        // Never returns null. A miss gives a fresh object marked Unbekannt, so callers can test
         // ExtraServer instead of checking for null.
         if (ret == null)
         {
             ret = new ExtraKommunikation();
-            ret.ExtraServer = DakotaConstant.Extra.ExtraServerType.Unknown;
+            ret.ExtraServer = DakotaConstant.Extra.ExtraServerType.Unbekannt;
         }
 
         return ret;
@@ -71,7 +71,7 @@ public class Synchron(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper 
 
         // Other variants have no synchronous configuration, so they report success without reading
         // anything.
-        if (this.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.DakotaMV)
+        if (this.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
         {
             return true;
         }
@@ -100,7 +100,7 @@ public class Synchron(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper 
         {
             // A failed read and a null result are both handled as errors, and a generic message is
             // supplied when the reader left err empty.
-            if (!helper.ReadFile(this.Konfigurationsdatei, typeof(SynchronData), ref xmlObject, ref err) || xmlObject == null)
+            if (!helper.ReadFile(this.Konfigurationsdatei, typeof(SynchronData), out xmlObject, out err) || xmlObject == null)
             {
                 if (string.IsNullOrWhiteSpace(err))
                 {
@@ -154,7 +154,7 @@ public class Synchron(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper 
                     Senden = true,
                     Statusabfrage = false,
                     Quittung = false,
-                    ExtraServer = this.GetExtraServerValue(procedure.Server, ref serverFehler)
+                    ExtraServer = this.GetExtraServerValue(procedure.Server, out serverFehler)
                 };
 
                 this.Verfahren.Add(verfahrensEinstellung);

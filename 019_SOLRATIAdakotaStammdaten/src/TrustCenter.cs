@@ -1,4 +1,5 @@
 using SOLRATIA.dakota.Datentypen;
+using SOLRATIA.dakota.Kommunikation;
 
 namespace SOLRATIA.dakota.Stammdaten;
 

@@ -29,9 +29,9 @@ public class Verfahren(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper
     {
         err = string.Empty;
 
-        // For variants other than DakotaMV, nothing is read, the list stays empty and the result
+        // For variants other than AG, nothing is read, the list stays empty and the result
         // is success.
-        if (this.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaMV)
+        if (this.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
         {
             //#5324 Anpassung Konfigurationsdateien
             if (!this.SetConfigurationFile(datei, this.Konfigurationsdatei, KonfigurationBase.AccessType.ReadOnly, out var newConfigFile, out err))

@@ -30,7 +30,7 @@ public class VerfahrenEncoding(IGetSystemVerzeichnis getSystemVerzeichnis, Helpe
 
         foreach (var kuerzel in entries)
         {
-            var raw = LeseWert(file, "ENCODING", kuerzel, ref err);
+            var raw = LeseWert(file, "ENCODING", kuerzel, out err);
             if (!err.IsEmpty())
             {
                 return FailWithConfigError(file, ref err, AccessType.ReadOnly);

@@ -25,3 +25,11 @@ public sealed class TestVerzeichnis : IDisposable
         try { Directory.Delete(Path, true); } catch (IOException) { }
     }
 }
+
+/// <summary>Das Systemverzeichnis einer Variante, hier ein Testverzeichnis statt des Registry-Eintrags.</summary>
+public sealed class TestSystemVerzeichnis(string path, SOLRATIA.dakota.Variante.DakotaVariante variante) : SOLRATIA.dakota.KonfigurationBase.IGetSystemVerzeichnis
+{
+    public string ErrorText => string.Empty;
+    public string Path { get; } = path;
+    public SOLRATIA.dakota.Variante.Variante Variante { get; } = new(new SOLRATIA.dakota.Variante.DakotaVariantenContext(variante));
+}
