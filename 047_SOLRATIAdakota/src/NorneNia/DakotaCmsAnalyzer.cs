@@ -9,7 +9,7 @@ namespace SOLRATIA.dakota.NorneNia;
 
 public static class DakotaCmsAnalyzer
 {
-    private static byte[] ReadCmsData(string fileName)
+    internal static byte[] ReadCmsData(string fileName)
     {
         var rawData = File.ReadAllBytes(fileName);
         // A leading 0x30 is taken as binary DER; anything else is treated as Base64 text, so a

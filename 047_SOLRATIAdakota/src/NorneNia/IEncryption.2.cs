@@ -1,30 +1,28 @@
 using SOLRATIA.Crypt.Api;
-using SOLRATIA.Crypt.Enums;
-using SOLRATIA.dakota.Config.Encryption;
 using SOLRATIA.dakota.Crypt;
 using SOLRATIA.dakota.Datentypen.Enumeration;
-using SOLRATIA.dakota.Datentypen.Interface;
 using SOLRATIA.dakota.SolratiaFunctions;
-using SOLRATIA.dakota.Protokollierung;
 using System.Collections.Generic;
 using System.Security;
+using CertificateStatus = SOLRATIA.dakota.Datentypen.Enumeration.CertificateStatus;
+using EncryptionType = SOLRATIA.dakota.Datentypen.Enumeration.EncryptionType;
 
 namespace SOLRATIA.dakota.NorneNia
 {
-    public interface IEncryption
+    public partial interface IEncryption
     {
         /// <summary>
         /// These defaults are interface members, so they are reached only through an IEncryption
         /// reference, and an implementing type may override them with its own member.
         /// </summary>
-        public string ElektronischeUnterschrift => "03";
-        public EncryptionType EncryptionType => EncryptionType.solratia;
+        string ElektronischeUnterschrift { get; }
+        EncryptionType EncryptionType { get; }
         /// <summary>
         /// This is derived from EncryptionType when it is read, so an implementation that overrides
         /// EncryptionType also changes this text without overriding it here.
         /// </summary>
-        public string EncryptionTypeExtra => SolratiaFunctions.SolratiaFunctions.GetEnumDescription(EncryptionType);
-        public string Verschluesselungsart => "03";
+        string EncryptionTypeExtra { get; }
+        string Verschluesselungsart { get; }
 
         /// <summary>
         /// Callers that omit the last two arguments get a 4096-bit key and "RSAESPSS". Changing

@@ -10,7 +10,7 @@ namespace SOLRATIA.dakota.NorneNia
     /// <summary>
     /// Contract for message and file encryption plus revocation list loading.
     /// </summary>
-    public interface IEncryption
+    public partial interface IEncryption
     {
         message EncryptMessage(message message, CertificateType certificateType);
         DecryptMessageRS DecrytMessage(DecryptMessageRQ decryptMessageWS);

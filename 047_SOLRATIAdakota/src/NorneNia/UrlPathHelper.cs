@@ -1,4 +1,3 @@
-using SOLRATIA.Crypt.Enums;
 using System;
 using System.IO;
 
