@@ -1,4 +1,3 @@
-using SOLRATIA.dakota.Helper.Common;
 using System.Xml.Serialization;
 
 namespace SOLRATIA.dakota.StammdatenServer

@@ -1,6 +1,3 @@
-using SOLRATIA.dakota.Helper.Hash;
-using SOLRATIA.dakota.KonfigurationBase.Konfiguration;
-using SOLRATIA.dakota.StammdatenServer.Common;
 using SOLRATIA.dakota.ZertifizierungsAntrag;
 using System.Xml.Serialization;
 

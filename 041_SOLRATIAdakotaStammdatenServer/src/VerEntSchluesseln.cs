@@ -43,9 +43,9 @@ namespace SOLRATIA.dakota.StammdatenServer
 
 			// Datei verschlüsseln
 			var aesCrypt = new AesCrypt.AesCrypt();
-			// err is passed by ref, so text already set by WriteFile is handed to the encryption
-			// call.
-			if (!aesCrypt.VerschluessleDatei(tempFile, verschluesselteDatei, ref err))
+			// err is an out parameter of the encryption call, so it holds only the encryption
+			// error.
+			if (!aesCrypt.VerschluessleDatei(tempFile, verschluesselteDatei, out err))
 			{
 				err = "Das Verschlüsseln der Datei ist nicht möglich! " + err;
 				Helper.Helper.LoescheDatei(tempFile);
