@@ -79,10 +79,8 @@ public class C1FlexGrid : DataGridView
         set
         {
             _selectionMode = value;
-            base.SelectionMode = value is SelectionModeEnum.Row or SelectionModeEnum.RowRange or SelectionModeEnum.ListBox
-                ? DataGridViewSelectionMode.FullRowSelect
-                : DataGridViewSelectionMode.CellSelect;
-            MultiSelect = value is SelectionModeEnum.CellRange or SelectionModeEnum.RowRange or SelectionModeEnum.ListBox;
+            base.SelectionMode = value == SelectionModeEnum.Row ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.CellSelect;
+            MultiSelect = value == SelectionModeEnum.CellRange;
         }
     }
 
@@ -153,7 +151,7 @@ public class C1FlexGrid : DataGridView
     /// <summary>Sets a check box cell.</summary>
     public void SetCellCheck(int row, int col, CheckEnum check)
     {
-        this[row, col] = check == CheckEnum.Checked || check == CheckEnum.TSChecked;
+        this[row, col] = check == CheckEnum.Checked;
     }
 
     /// <summary>Sorts the data rows by the values of a column.</summary>
@@ -621,11 +619,8 @@ public enum AllowMergingEnum
 
 public enum CheckEnum
 {
-    None,
     Checked,
     Unchecked,
-    TSChecked,
-    TSUnchecked,
 }
 
 public enum DrawModeEnum
@@ -649,17 +644,13 @@ public enum ImageAlignEnum
 public enum SelectionModeEnum
 {
     Default,
-    Cell,
     CellRange,
     Row,
-    RowRange,
-    ListBox,
 }
 
 [Flags]
 public enum SortFlags
 {
     None = 0,
-    Ascending = 1,
     Descending = 2,
 }

@@ -115,9 +115,6 @@ public enum FocusRectEnum
 public enum SelectionModeEnum
 {
     Default,
-    Cell,
     CellRange,
     Row,
-    RowRange,
-    ListBox,
 }

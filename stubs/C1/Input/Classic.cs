@@ -5,7 +5,6 @@ namespace C1.Win.C1Input;
 /// <summary>The look of a C1Input control.</summary>
 public enum VisualStyle
 {
-    Custom,
     System,
 }
 
@@ -13,7 +12,7 @@ public enum VisualStyle
 public class C1Button : C1.Win.Input.C1Button
 {
     /// <summary>The look; System leaves the system button.</summary>
-    public VisualStyle VisualStyle { get; set; } = VisualStyle.System;
+    public VisualStyle VisualStyle { get; set; }
 }
 
 /// <summary>Shows an image (see <see cref="C1.Win.Input.C1PictureBox"/>).</summary>

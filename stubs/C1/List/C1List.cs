@@ -65,12 +65,6 @@ public class C1List : DataGridView, ISupportInitialize
         }
     }
 
-    public int ColumnCaptionHeight
-    {
-        get => ColumnHeadersHeight;
-        set => ColumnHeadersHeight = Math.Max(4, value);
-    }
-
     public DataModeEnum DataMode { get; set; } = DataModeEnum.AddItem;
 
     /// <summary>Background of the area without rows.</summary>
@@ -168,8 +162,15 @@ public class C1List : DataGridView, ISupportInitialize
 
         var werte = new object[Columns.Count];
         Array.Copy(teile, werte, Math.Min(teile.Length, werte.Length));
+        bool ohneAuswahl = SelectedRows.Count == 0;
         int index = Rows.Add(werte);
         Rows[index].Height = RowTemplate.Height;
+
+        // The grid makes the first row current and selected; a new list has no selected items.
+        if (ohneAuswahl)
+        {
+            ClearSelection();
+        }
     }
 
     /// <summary>Sets the columns and their headings; the titles are separated by AddItemSeparator.</summary>
@@ -212,6 +213,16 @@ public class C1List : DataGridView, ISupportInitialize
 
     public void EndInit()
     {
+    }
+
+    protected override void OnHandleCreated(EventArgs e)
+    {
+        OhneAutoAuswahl(() => base.OnHandleCreated(e));
+    }
+
+    protected override void OnBindingContextChanged(EventArgs e)
+    {
+        OhneAutoAuswahl(() => base.OnBindingContextChanged(e));
     }
 
     protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
@@ -269,6 +280,20 @@ public class C1List : DataGridView, ISupportInitialize
         TextRenderer.DrawText(e.Graphics, Convert.ToString(e.FormattedValue), e.CellStyle.Font, innen, farbe,
             TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
         e.Handled = true;
+    }
+
+    /// <summary>Only the items selected before stay selected, not the row the grid makes current.</summary>
+    private void OhneAutoAuswahl(Action basis)
+    {
+        var vorher = new HashSet<int>(SelectedIndices);
+        basis();
+        foreach (DataGridViewRow row in SelectedRows)
+        {
+            if (!vorher.Contains(row.Index))
+            {
+                row.Selected = false;
+            }
+        }
     }
 
     private void SpaltenAnlegen(string[] titel)
@@ -471,15 +496,9 @@ public class Style
         int spalte = _horizontalAlignment switch
         {
             AlignHorzEnum.Center => 1,
-            AlignHorzEnum.Far => 2,
             _ => 0,
         };
-        int zeile = _verticalAlignment switch
-        {
-            AlignVertEnum.Top => 0,
-            AlignVertEnum.Bottom => 2,
-            _ => 1,
-        };
+        int zeile = _verticalAlignment == AlignVertEnum.Top ? 0 : 1;
 
         // DataGridViewContentAlignment: TopLeft = 1, TopCenter = 2, TopRight = 4, MiddleLeft = 16 ...
         return (DataGridViewContentAlignment)(1 << (zeile * 4 + spalte));
@@ -503,14 +522,12 @@ public enum AlignHorzEnum
     General,
     Near,
     Center,
-    Far,
 }
 
 public enum AlignVertEnum
 {
     Top,
     Center,
-    Bottom,
 }
 
 public enum CellTipEnum
