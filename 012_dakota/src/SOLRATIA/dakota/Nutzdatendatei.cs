@@ -36,20 +36,20 @@ public static class NutzdatenDatei
         err = string.Empty;
 
         // Referenzdatei ist bei DAV-Variante die Nutzdatendatei
-        if (dakotaVariante == DakotaVariante.DavNachDS && !File.Exists(nutzDatenDatei))
+        if (dakotaVariante == DakotaVariante.LE && !File.Exists(nutzDatenDatei))
         {
             err = $"Die Nutzdatendatei \"{nutzDatenDatei}\" existiert nicht!";
             return false;
         }
 
         // Referenzdatei ist bei AG-Variante die Auftragssatzdatei
-        if (dakotaVariante == DakotaVariante.AgNachDS && !File.Exists(auftragsSatztDatei))
+        if (dakotaVariante == DakotaVariante.AG && !File.Exists(auftragsSatztDatei))
         {
             err = $"Die Auftragssatzdatei \"{auftragsSatztDatei}\" existiert nicht!";
             return false;
         }
 
-        if (dakotaVariante == DakotaVariante.DavNachDS)
+        if (dakotaVariante == DakotaVariante.LE)
         {
             // Datei dateinummer.vvv.R rrr.rrr.n, Verfahrenskennung wird aus dem Dateinamen übernommen
             var fileName = Path.GetFileName(nutzDatenDatei);
@@ -214,10 +214,10 @@ public static class NutzdatenDatei
                 return false;
             }
         }
-        else if (dakotaVariante == DakotaVariante.AgNachDS)
+        else if (dakotaVariante == DakotaVariante.AG)
         {
             AuftragsSatz auftragsSatz = new AuftragsSatz();
-            if (!auftragsSatz.Read(auftragsSatztDatei, ref err))
+            if (!auftragsSatz.Read(auftragsSatztDatei, out err))
             {
                 return false;
             }

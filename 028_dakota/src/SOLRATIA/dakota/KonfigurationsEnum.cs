@@ -1,5 +1,3 @@
-using Solratia.dakota.Helper.Model;
-
 namespace Solratia.dakota
 {
     /// <summary>
