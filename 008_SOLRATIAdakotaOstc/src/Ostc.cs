@@ -3,6 +3,7 @@ using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.NorneNia;
 using SOLRATIA.dakota.SolratiaFunctions;
 using SOLRATIA.dakota.Konstanten;
@@ -382,7 +383,7 @@ namespace SOLRATIA.dakota.Ostc
         EmailAdresse emailAdresse = new() { Adresse = antragsteller.Email };
         // Only the result Error rejects the address. Other results from the address check are
         // accepted.
-        if (emailAdresse.IsValid == EmailAdresse.VerifyResult.Error)
+        if (emailAdresse.IsValid == EmailAdresse.VerifyResult.Invalid)
         {
           err = $"Die E-Mail-Adresse des {location}s ist ungültig! " + emailAdresse.VerifyHint;
           return false;
@@ -1336,7 +1337,7 @@ namespace SOLRATIA.dakota.Ostc
       const string bestaetigenUndAbbrechen = "<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>\"OK\"</b>.</li><li>Wählen Sie anschließend <b>\"Abbrechen\"</b>, um den Vorgang abzubrechen.</li></ul>";
       // The choice between the words "Ihre" and "Ihr" depends on the variant, so that the article
       // matches the id name shown to the user.
-      bool isWeiblich = config.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.KOMMFCH;
+      bool isWeiblich = config.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.AG;
 
       return code switch
       {
@@ -1458,7 +1459,7 @@ namespace SOLRATIA.dakota.Ostc
     /// <param name="transportHeaderResponse">Transportdaten</param>
     /// <param name="err">Fehlermeldung bei nicht korrekter Bearbeitung</param>
     /// <returns>true, wenn die Transportdaten ok sind: false, wenn es Probleme mit den Transportdaten gibt</returns>
-    private bool ReponseGueltig(TransportHeaderResponse transportHeaderResponse, out string err)
+    private bool ReponseGueltig(Extra.TransportHeaderResponse transportHeaderResponse, out string err)
     {
       if (transportHeaderResponse == null)
       {
@@ -1491,7 +1492,7 @@ namespace SOLRATIA.dakota.Ostc
     /// <param name="transportBody">Transportdaten</param>
     /// <param name="err">Fehlermeldung bei nicht korrekter Bearbeitung</param>
     /// <returns>true, wenn die Transportdaten ok sind: false, wenn es Probleme mit den Transportdaten gibt</returns>
-    private bool ReponseGueltig(TransportHeaderResponse transportHeaderResponse, TransportBody transportBody,
+    private bool ReponseGueltig(Extra.TransportHeaderResponse transportHeaderResponse, Extra.TransportBody transportBody,
                                 out string err)
     {
       if (!ReponseGueltig(transportHeaderResponse, out err))
@@ -1709,7 +1710,7 @@ namespace SOLRATIA.dakota.Ostc
     /// <param name="response">Baut die Log-Daten auf</param>
     private void SetResponseAuftrag(AuftragResponse auftragResponse, out ResponseAuftrag response)
     {
-      TransportHeaderResponse transportHeader = auftragResponse.TransportHeaderResponse;
+      Extra.TransportHeaderResponse transportHeader = auftragResponse.TransportHeaderResponse;
       ResponseDetails responseDetails = transportHeader.ResponseDetails;
 
       // An order reply may label its id as either an order confirmation or an order number. In
@@ -2464,7 +2465,7 @@ namespace SOLRATIA.dakota.Ostc
         [21] = () => FormatiereFehler("Die Zertifikatserstellung ist in Bearbeitung!"),
         [90] = () => FormatiereFehler("Die verschlüsselten Antragsdaten können nicht entschlüsselt werden!"),
         [91] = () => FormatiereFehler("Es wurde innerhalb von 24 Stunden erneut ein Zertifizierungsantrag gestellt!"),
-        [92] = () => FormatiereFehler($"Die Beantragung wird abgewiesen, weil {(config.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.KOMMFCH ? "Ihre" : "Ihr")} {config.GetSystemVerzeichnis.Variante.IdBezeichnung} von einer Annahmestelle für einen Zertifizierungsantrag benutzt wird!"),
+        [92] = () => FormatiereFehler($"Die Beantragung wird abgewiesen, weil {(config.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.AG ? "Ihre" : "Ihr")} {config.GetSystemVerzeichnis.Variante.IdBezeichnung} von einer Annahmestelle für einen Zertifizierungsantrag benutzt wird!"),
         [93] = () => FormatiereFehler($"Die Beantragung wird abgewiesen, weil {config.GetSystemVerzeichnis.Variante.ArtikelUndIdBezeichnung} von einem gesperrten Kunden verwendet wird!"),
         [94] = () => FormatiereFehler($"Ihr Antrag wurde abgewiesen. Wenden Sie sich zur Klärung an <a href=\"{UrlTrustcenterHotline}\">die Hotline des {SolratiaTrustCenters}</a>!"),
         [95] = () => FormatiereFehler("Die Eingabedaten sind nicht korrekt!"),

@@ -3,7 +3,6 @@ namespace SOLRATIA.dakota.Ostc;
 
 using Extensions;
 using Extra;
-using Persistenz;
 using System.Xml.Serialization;
 
 /// <summary>

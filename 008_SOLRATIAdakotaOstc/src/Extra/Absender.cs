@@ -2,7 +2,6 @@
 namespace SOLRATIA.dakota.Ostc.Extra;
 
 using Extensions;
-using Persistenz;
 using System.Xml.Serialization;
 
 /// <summary>

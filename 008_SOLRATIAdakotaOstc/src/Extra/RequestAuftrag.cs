@@ -2,7 +2,6 @@ namespace SOLRATIA.dakota.Ostc.Extra;
 
 using Extensions;
 using SOLRATIA.dakota.Ostc.Extra;
-using SOLRATIA.dakota.Ostc.Persistenz;
 using System;
 using System.Xml.Serialization;
 
