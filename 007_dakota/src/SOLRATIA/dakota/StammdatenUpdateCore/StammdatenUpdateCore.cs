@@ -1,5 +1,4 @@
 using SOLRATIA.dakota.CryptServices;
-using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.KonfigurationBase;
 using SOLRATIA.dakota.Stammdaten;
 using SOLRATIA.dakota.Variante;
@@ -46,7 +45,7 @@ public class StammdatenUpdateCore
 
     private readonly Dictionary<string, DateiHandler> _dateiHandler;
 
-    public StammdatenUpdateCore(IServiceProvider serviceProvider, Variante.Variante variante, KonfigurationService konfigurationService, CryptServices.CryptServices cryptServices)
+    public StammdatenUpdateCore(IServiceProvider serviceProvider, Variante.Variante variante, Konfiguration.KonfigurationService konfigurationService, CryptServices.CryptServices cryptServices)
     {
         ArgumentNullException.ThrowIfNull(serviceProvider);
         ArgumentNullException.ThrowIfNull(variante);
@@ -62,7 +61,7 @@ public class StammdatenUpdateCore
     
     private CryptServices.CryptServices CryptServices { get; }
     private bool IsKV264Enabled { get; set; }
-    private KonfigurationService KonfigurationService { get; }
+    private Konfiguration.KonfigurationService KonfigurationService { get; }
     private IServiceProvider ServiceProvider { get; }
     private Variante.Variante Variante { get; }
     /// <summary>
@@ -122,8 +121,8 @@ public class StammdatenUpdateCore
                 continue;
             }
 
-            var versionsDatei = new VersionStammdaten(Variante.VarianteTyp, KonfigurationService.GetSystemVerzeichnis, KonfigurationService.Helper, CryptServices);
-            if (!versionsDatei.GetStammdatenVersion(datei, ref err))
+            var versionsDatei = new Konfiguration.VersionStammdaten(Variante.VarianteTyp, KonfigurationService.GetSystemVerzeichnis, KonfigurationService.Helper, CryptServices);
+            if (!versionsDatei.GetStammdatenVersion(datei, out err))
             {
                 KonfigurationService.Helper.DeleteDirectory(verzeichnis, true);
                 return string.Empty;
@@ -203,8 +202,8 @@ public class StammdatenUpdateCore
         zertifikatsDateien = new List<string>();
         annahmeStellenStammdatenDatei = string.Empty;
         versionsDatei = string.Empty;
-        // Sozialhilfe archives must end in .DUA and all other variants in .DUE. Case is ignored.
-        var dateiSuffix = Variante.VarianteTyp == DakotaVariante.Sozialhilfe ? ".DUA" : ".DUE";
+        // AG archives must end in .DUA and all other variants in .DUE. Case is ignored.
+        var dateiSuffix = Variante.VarianteTyp == DakotaVariante.AG ? ".DUA" : ".DUE";
         if (!string.Equals(Path.GetExtension(stammdatenDatei),
                            dateiSuffix,
                            StringComparison.OrdinalIgnoreCase))

@@ -699,8 +699,8 @@ public class ProgArg
     {
         // .dag is accepted only in the Arbeitgeber variant and .dle only in the Leistungserbringer
         // variant. Any other variant never has a valid backup file.
-        return (datei.EndsWith(".dag", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.Arbeitgeber)
-               || (datei.EndsWith(".dle", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.Leistungserbringer);
+        return (datei.EndsWith(".dag", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.AG)
+               || (datei.EndsWith(".dle", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.LE);
     }
 
     /// <summary>
@@ -757,7 +757,7 @@ public class ProgArg
             }
 
             IsDialogModus = true;
-            if (Variante.VarianteTyp == DakotaVariante.Arbeitgeber)
+            if (Variante.VarianteTyp == DakotaVariante.AG)
             {
                 Programmfunktion = funktion;
                 return;
@@ -949,8 +949,8 @@ public class ProgArg
 
         // Checks the extension against the variant again, because ParseProgArgU and
         // ParseProgArgWork only test for .agv/.key in general.
-        if ((datei.EndsWith(".agv", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.Arbeitgeber)
-            || (datei.EndsWith(".key", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.Leistungserbringer))
+        if ((datei.EndsWith(".agv", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.AG)
+            || (datei.EndsWith(".key", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.LE))
         {
             AnnahmestellenDatei = datei;
             return ProgramFunction.AnnahmestellenEinlesen;
@@ -1059,7 +1059,7 @@ public class ProgArg
             return string.Empty;
         }
 
-        var istArbeitgeber = Variante.VarianteTyp == DakotaVariante.Arbeitgeber;
+        var istArbeitgeber = Variante.VarianteTyp == DakotaVariante.AG;
         var laenge = istArbeitgeber ? 8 : 9;
         var bezeichnung = istArbeitgeber ? "Arbeitgebernummer" : "Institutionskennzeichen";
         var gueltig = istArbeitgeber
@@ -1301,8 +1301,8 @@ public class ProgArg
             return ProgramFunction.UngueltigesArgument;
         }
 
-        if ((datei.EndsWith(".dua", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.Arbeitgeber)
-            || (datei.EndsWith(".due", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.Leistungserbringer))
+        if ((datei.EndsWith(".dua", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.AG)
+            || (datei.EndsWith(".due", StringComparison.OrdinalIgnoreCase) && Variante.VarianteTyp == DakotaVariante.LE))
         {
             StammdatenDatei = datei;
             return ProgramFunction.StammdatenupdateMitDatei;
@@ -1351,8 +1351,8 @@ public class ProgArg
         }
 
         IsExecuteModus = true;
-        var istArbeitgeber = Variante.VarianteTyp == DakotaVariante.Arbeitgeber;
-        var istLeistungserbringer = Variante.VarianteTyp == DakotaVariante.Leistungserbringer;
+        var istArbeitgeber = Variante.VarianteTyp == DakotaVariante.AG;
+        var istLeistungserbringer = Variante.VarianteTyp == DakotaVariante.LE;
         var praefix = istArbeitgeber ? "BN" : "IK";
         var id = args[startAt + 1].Trim();
 
@@ -1447,14 +1447,14 @@ public class ProgArg
             case ProgramFunction.ImportNeuerSchluessel:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
-                    case CertificateStatus.PublikSchluesselNotwendig:
+                    case CertificateStatus.FertigKonfiguriert:
+                    case CertificateStatus.ZuWenigZertifikate:
                         return progArgOriginal;
 
-                    case CertificateStatus.ZertifikatAntrNotwendig:
-                    case CertificateStatus.AgvObsolet:
-                    case CertificateStatus.KeinOderUngueltigerSchluessel:
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
+                    case CertificateStatus.Unbekannt:
+                    case CertificateStatus.KeinPrivaterSchluessel:
+                    case CertificateStatus.Abgelaufen:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
@@ -1464,8 +1464,8 @@ public class ProgArg
                             IsOleModus = progArgOriginal.IsOleModus
                         };
 
-                    case CertificateStatus.AccAntwortNotwendig:
-                    case CertificateStatus.AgvFormatNotwendig:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
@@ -1489,7 +1489,7 @@ public class ProgArg
                 // must not be null here.
                 foreach (var zert in zertifikate!.ZertifikatsListe)
                 {
-                    if (zert.Antrag.CertificateStatus == CertificateStatus.AccAntwortNotwendig)
+                    if (zert.Antrag.CertificateStatus == CertificateStatus.Beantragt)
                     {
                         // The cast with the null-forgiving operator is safe to rely on, because
                         // the comparison just above already guarantees AccAntwortNotwendig.
@@ -1500,16 +1500,16 @@ public class ProgArg
 
                 switch (checkCert)
                 {
-                    case CertificateStatus.OK:
-                    case CertificateStatus.AccAntwortNotwendig:
-                    case CertificateStatus.PublikSchluesselNotwendig:
-                    case CertificateStatus.AgvFormatNotwendig:
+                    case CertificateStatus.FertigKonfiguriert:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.ZuWenigZertifikate:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
                         return progArgOriginal;
 
-                    case CertificateStatus.ZertifikatAntrNotwendig:
-                    case CertificateStatus.AgvObsolet:
-                    case CertificateStatus.KeinOderUngueltigerSchluessel:
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
+                    case CertificateStatus.Unbekannt:
+                    case CertificateStatus.KeinPrivaterSchluessel:
+                    case CertificateStatus.Abgelaufen:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
@@ -1553,15 +1553,15 @@ public class ProgArg
             case ProgramFunction.StammdatenupdateMitDatei:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.FertigKonfiguriert:
+                    case CertificateStatus.Abgelaufen:
                         return progArgOriginal;
 
                     default:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
-                            ExitCode = (certificateStatus == CertificateStatus.AccAntwortNotwendig ? 6 : 20),
+                            ExitCode = (certificateStatus == CertificateStatus.Beantragt ? 6 : 20),
                             IsDialogModus = progArgOriginal.IsDialogModus,
                             IsExecuteModus = progArgOriginal.IsExecuteModus,
                             IsOleModus = progArgOriginal.IsOleModus
@@ -1572,8 +1572,8 @@ public class ProgArg
             case ProgramFunction.ZertifikatsAntragVonKopie:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.FertigKonfiguriert:
+                    case CertificateStatus.Abgelaufen:
                         return progArgOriginal;
 
                     default:
@@ -1590,9 +1590,9 @@ public class ProgArg
             case ProgramFunction.VersandartAendern:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.ZertifikatAntrNotwendig:
-                    case CertificateStatus.AgvObsolet:
-                    case CertificateStatus.KeinOderUngueltigerSchluessel:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
+                    case CertificateStatus.Unbekannt:
+                    case CertificateStatus.KeinPrivaterSchluessel:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
@@ -1631,7 +1631,7 @@ public class ProgArg
             case ProgramFunction.Assistent:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
+                    case CertificateStatus.FertigKonfiguriert:
                         // The assistant is requested but everything is already configured. The
                         // function is then finished with success.
                         return new ProgArg(Helper, progArgOriginal.Variante)
@@ -1643,7 +1643,7 @@ public class ProgArg
                             IsOleModus = progArgOriginal.IsOleModus
                         };
 
-                    case CertificateStatus.PublikSchluesselNotwendig:
+                    case CertificateStatus.ZuWenigZertifikate:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.AnnahmestellenEinlesen,
@@ -1653,10 +1653,10 @@ public class ProgArg
                             IsOleModus = progArgOriginal.IsOleModus
                         };
 
-                    case CertificateStatus.ZertifikatAntrNotwendig:
-                    case CertificateStatus.AgvObsolet:
-                    case CertificateStatus.KeinOderUngueltigerSchluessel:
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
+                    case CertificateStatus.Unbekannt:
+                    case CertificateStatus.KeinPrivaterSchluessel:
+                    case CertificateStatus.Abgelaufen:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.ZertifikatAntragErster,
@@ -1666,8 +1666,8 @@ public class ProgArg
                             IsOleModus = progArgOriginal.IsOleModus
                         };
 
-                    case CertificateStatus.AccAntwortNotwendig:
-                    case CertificateStatus.AgvFormatNotwendig:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
                         // Reading in the response runs as the assistant, so the pre-flight checks
                         // and the handling downstream use the assistant rules.
                         return new ProgArg(Helper, progArgOriginal.Variante)
@@ -1689,7 +1689,7 @@ public class ProgArg
             case ProgramFunction.DateiEntschluesseln:
             case ProgramFunction.Entschluesseln:
             case ProgramFunction.Verarbeiten:
-                if (certificateStatus == CertificateStatus.OK)
+                if (certificateStatus == CertificateStatus.FertigKonfiguriert)
                 {
                     return progArgOriginal;
                 }
@@ -1701,7 +1701,7 @@ public class ProgArg
             case ProgramFunction.RueckmeldungenVerwalten:
             case ProgramFunction.StatusabfrageKomServerErstellen:
             case ProgramFunction.VersicherungsnummernAnzeigen:
-                if (certificateStatus == CertificateStatus.OK)
+                if (certificateStatus == CertificateStatus.FertigKonfiguriert)
                 {
                     return progArgOriginal;
                 }
@@ -1713,9 +1713,9 @@ public class ProgArg
             case ProgramFunction.KurzprotokollAnzeigen:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
-                    case CertificateStatus.AccAntwortNotwendig:
-                    case CertificateStatus.AgvFormatNotwendig:
+                    case CertificateStatus.FertigKonfiguriert:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
                         return progArgOriginal;
 
                     default:
@@ -1729,10 +1729,10 @@ public class ProgArg
             case ProgramFunction.Programm:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
+                    case CertificateStatus.FertigKonfiguriert:
                         return progArgOriginal;
 
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.Abgelaufen:
                         // Without a valid certificate, the interactive request from a copy always
                         // starts in the assistant's dialog mode. Exit code 0 when the caller was
                         // in dialog mode, otherwise 10.
@@ -1746,7 +1746,7 @@ public class ProgArg
                             ExitCode = progArgOriginal.IsDialogModus ? 0 : 10  // success
                         };
 
-                    case CertificateStatus.PublikSchluesselNotwendig:
+                    case CertificateStatus.ZuWenigZertifikate:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.AnnahmestellenEinlesen,
@@ -1756,9 +1756,9 @@ public class ProgArg
                             ExitCode = progArgOriginal.IsDialogModus ? 0 : 10  // success
                         };
 
-                    case CertificateStatus.ZertifikatAntrNotwendig:
-                    case CertificateStatus.AgvObsolet:
-                    case CertificateStatus.KeinOderUngueltigerSchluessel:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
+                    case CertificateStatus.Unbekannt:
+                    case CertificateStatus.KeinPrivaterSchluessel:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.ZertifikatAntragErster,
@@ -1768,8 +1768,8 @@ public class ProgArg
                             ExitCode = progArgOriginal.IsDialogModus ? 0 : 10  // success
                         };
 
-                    case CertificateStatus.AccAntwortNotwendig:
-                    case CertificateStatus.AgvFormatNotwendig:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.ZertifizierungsantwortEinlesen,
@@ -1806,14 +1806,14 @@ public class ProgArg
             case ProgramFunction.ZertifikatAuswaehlen:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.FertigKonfiguriert:
+                    case CertificateStatus.Abgelaufen:
                         return progArgOriginal;
 
-                    case CertificateStatus.ZertifikatAntrNotwendig:
-                    case CertificateStatus.AgvObsolet:
-                    case CertificateStatus.KeinOderUngueltigerSchluessel:
-                    case CertificateStatus.PublikSchluesselNotwendig:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
+                    case CertificateStatus.Unbekannt:
+                    case CertificateStatus.KeinPrivaterSchluessel:
+                    case CertificateStatus.ZuWenigZertifikate:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
@@ -1823,8 +1823,8 @@ public class ProgArg
                             IsOleModus = progArgOriginal.IsOleModus
                         };
 
-                    case CertificateStatus.AccAntwortNotwendig:
-                    case CertificateStatus.AgvFormatNotwendig:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
@@ -1843,15 +1843,15 @@ public class ProgArg
             case ProgramFunction.StammdatenUpdateAutomatisch:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.FertigKonfiguriert:
+                    case CertificateStatus.Abgelaufen:
                         return progArgOriginal;
 
                     default:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
-                            ExitCode = (certificateStatus == CertificateStatus.AccAntwortNotwendig ? 6 : 20),
+                            ExitCode = (certificateStatus == CertificateStatus.Beantragt ? 6 : 20),
                             IsDialogModus = progArgOriginal.IsDialogModus,
                             IsExecuteModus = progArgOriginal.IsExecuteModus,
                             IsOleModus = progArgOriginal.IsOleModus
@@ -1882,14 +1882,14 @@ public class ProgArg
             case ProgramFunction.Zertifikatsverwaltung:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
-                    case CertificateStatus.KeinGueltigesZertifikat:
+                    case CertificateStatus.FertigKonfiguriert:
+                    case CertificateStatus.Abgelaufen:
                         return progArgOriginal;
 
-                    case CertificateStatus.ZertifikatAntrNotwendig:
-                    case CertificateStatus.AgvObsolet:
-                    case CertificateStatus.KeinOderUngueltigerSchluessel:
-                    case CertificateStatus.PublikSchluesselNotwendig:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
+                    case CertificateStatus.Unbekannt:
+                    case CertificateStatus.KeinPrivaterSchluessel:
+                    case CertificateStatus.ZuWenigZertifikate:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
@@ -1899,8 +1899,8 @@ public class ProgArg
                             IsOleModus = progArgOriginal.IsOleModus
                         };
 
-                    case CertificateStatus.AccAntwortNotwendig:
-                    case CertificateStatus.AgvFormatNotwendig:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
@@ -1923,14 +1923,14 @@ public class ProgArg
             case ProgramFunction.ZertifikatsAntragVonKopie:
                 switch (certificateStatus)
                 {
-                    case CertificateStatus.OK:
+                    case CertificateStatus.FertigKonfiguriert:
                         return progArgOriginal;
 
-                    case CertificateStatus.ZertifikatAntrNotwendig:
-                    case CertificateStatus.AgvObsolet:
-                    case CertificateStatus.AccAntwortNotwendig:
-                    case CertificateStatus.KeinGueltigesZertifikat:
-                    case CertificateStatus.AgvFormatNotwendig:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
+                    case CertificateStatus.Unbekannt:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.Abgelaufen:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
                         // Not every certificate is valid for a follow-up or copy request. The call
                         // is redirected to a first request and forced into dialog mode; the exit
                         // code stays at the default of 0.
@@ -1942,8 +1942,8 @@ public class ProgArg
                             IsOleModus = false
                         };
 
-                    case CertificateStatus.KeinOderUngueltigerSchluessel:
-                    case CertificateStatus.PublikSchluesselNotwendig:
+                    case CertificateStatus.KeinPrivaterSchluessel:
+                    case CertificateStatus.ZuWenigZertifikate:
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,

@@ -8,6 +8,7 @@ using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.KonfigurationBase;
 using Microsoft.Extensions.Logging;
@@ -448,8 +449,8 @@ public class Allgemein : KonfigurationBase
             // GetOptionenAllgemein, so GetOptionen must run before this method; GetConfiguration
             // keeps that order.
             foreach (var serverType in Extra.GetValidExtraServer()
-                                            .Where(s => s != Extra.ExtraServerType.Extra_KIMNachricht)
-                                            .Where(s => s != Extra.ExtraServerType.eVPT_nachricht || Optionen.IsKV264Enabled))
+                                            .Where(s => s != Extra.ExtraServerType.EMAIL_TRANSFER)
+                                            .Where(s => s != Extra.ExtraServerType.KV264 || Optionen.IsKV264Enabled))
             {
                 var sectionKonfigurationsdatei = "EXTRA_" + Extra.GetExtraServerKuerzel(serverType);
                 var index = ExtraServerEinstellungen.GetIndex(serverType);
@@ -472,7 +473,7 @@ public class Allgemein : KonfigurationBase
                     }
 
                     // AUTOQUITT.
-                    ExtraServerEinstellungen.ExtraServer[index].QuittiereAutomatisch = serverType != Extra.ExtraServerType.eVPT_nachricht &&
+                    ExtraServerEinstellungen.ExtraServer[index].QuittiereAutomatisch = serverType != Extra.ExtraServerType.KV264 &&
                                                                                        base.ReadValueOrThrow<bool>(konfigurationsdatei: base.Konfigurationsdatei,
                                                                                                                    section: sectionKonfigurationsdatei,
                                                                                                                    key: "AUTOQUITT");
@@ -759,7 +760,7 @@ public class Allgemein : KonfigurationBase
 
             // These options exist only in the EXTRA variant. In other variants the properties keep
             // whatever values they had before.
-            if (base.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.EXTRA)
+            if (base.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
             {
                 Optionen.MaximaleDateiGroesseBeiExtra =
                     base.ReadValueOrThrow<int>(konfigurationsdatei: base.Konfigurationsdatei,
@@ -988,7 +989,7 @@ public class Allgemein : KonfigurationBase
 
             // Status query options exist only in the EXTRA variant. Other variants return success
             // without reading them.
-            if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.EXTRA)
+            if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
             {
                 return true;
             }
@@ -1040,7 +1041,7 @@ public class Allgemein : KonfigurationBase
 
             // Insurance-number options exist only in the EXTRA variant. Other variants return
             // success without reading them.
-            if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.EXTRA)
+            if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
             {
                 return true;
             }
@@ -1259,7 +1260,7 @@ public class Allgemein : KonfigurationBase
             // A missing or empty value counts as Windows1252.
             if (string.IsNullOrWhiteSpace(value))
             {
-                value = CharacterEncoding.Windows1252.ToString();
+                value = CharacterEncoding.I1.ToString();
             }
 
             // Enum.TryParse also accepts numeric strings such as "99". IsDefined rejects those
@@ -1483,7 +1484,7 @@ public class Allgemein : KonfigurationBase
 
         // Nothing EXTRA-specific is written outside the EXTRA variant, and this still counts as
         // success.
-        if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.EXTRA)
+        if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
         {
             return true;
         }
@@ -1577,7 +1578,7 @@ public class Allgemein : KonfigurationBase
 
             // Keys after this point are written only for the EXTRA variant. An early return here
             // still counts as success.
-            if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.EXTRA)
+            if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
             {
                 return true;
             }
@@ -1753,7 +1754,7 @@ public class Allgemein : KonfigurationBase
     /// </summary>
     private bool SetExtraServerEinstellungen(out string err)
     {
-        if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.EXTRA)
+        if (base.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
         {
             err = string.Empty;
             return true;
@@ -1764,7 +1765,7 @@ public class Allgemein : KonfigurationBase
         // Every ExtraServer entry of a valid type is written, including entries with more than one
         // match. Only TIMEOUT and AUTOQUITT are saved; MaximumPackages and MaximumSize are only
         // read. eVPT is written here without checking IsKV264Enabled.
-        foreach (var serverType in Extra.GetValidExtraServer().Where(serverType => serverType != Extra.ExtraServerType.Extra_KIMNachricht))
+        foreach (var serverType in Extra.GetValidExtraServer().Where(serverType => serverType != Extra.ExtraServerType.EMAIL_TRANSFER))
         {
             for (var i = 0; i < ExtraServerEinstellungen.ExtraServer.Count; i++)
             {

@@ -2,6 +2,7 @@ using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.KonfigurationBase;
 using SOLRATIA.dakota.Smtp;
@@ -201,7 +202,7 @@ namespace SOLRATIA.dakota.Konfiguration
                     // The value is cast to TransmissionType and only three types are accepted. Any
                     // other number, including the result of unparsable text, fails the whole read.
                     var uebertragungsArt = LeseWertInt(v, out var err);
-                    if (!(((TransmissionType)uebertragungsArt) is TransmissionType.Internet_mit_SMTP || ((TransmissionType)uebertragungsArt) is TransmissionType.Verzeichnisausgabe || ((TransmissionType)uebertragungsArt) is TransmissionType.Manuell))
+                    if (!(((TransmissionType)uebertragungsArt) is TransmissionType.Smtp || ((TransmissionType)uebertragungsArt) is TransmissionType.VerzeichnisAusgabe || ((TransmissionType)uebertragungsArt) is TransmissionType.Http))
                     {
                         return (false, $"Ungültige Übertragungsart \"{uebertragungsArt}\" in Zeile {i + 1}!");
                     }
@@ -212,7 +213,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 },
                 [18] = (v, i, a) =>
                 {
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         Smtp.Einstellungen.SenderEmailAdress.Adresse = v;
                     }
@@ -228,7 +229,7 @@ namespace SOLRATIA.dakota.Konfiguration
                     // The same line means two things. With SMTP it is the logon user. Otherwise
                     // the value is collected as the fallback sender address, which is applied
                     // after all lines are read.
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         Smtp.Einstellungen.LogonData.User = v;
                     }
@@ -241,7 +242,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 },
                 [20] = (v, i, a) =>
                 {
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         Smtp.Einstellungen.LogonData.Password.Unverschluesselt = v;
                     }
@@ -254,7 +255,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 },
                 [21] = (v, i, a) =>
                 {
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         Smtp.Einstellungen.Server = v;
                     }
@@ -268,7 +269,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 [22] = (v, i, a) =>
                 {
                     var error = string.Empty;
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         // A parse failure is returned as an error and ends the read. When the
                         // transmission type is not SMTP, the line is skipped without a log entry
@@ -283,7 +284,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 [23] = (v, i, a) =>
                 {
                     var error = string.Empty;
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         if (SetIfValid(ParseInt, v, out int port, $"Ungültiger SMTP Port-Wert \"{v}\" in Zeile {i + 1}!", out error))
                         {
@@ -296,7 +297,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 [24] = (v, i, a) =>
                 {
                     var error = string.Empty;
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         if (SetIfValid(ParseInt, v, out int konnektSendeVersiche, $"Ungültiger SMTP Verbindungs-/Sendeversuche \"{v}\" in Zeile {i + 1}!", out error))
                         {
@@ -321,7 +322,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 {
                     // The output folder applies only to directory output. For every other type it
                     // is logged and dropped.
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Verzeichnisausgabe)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.VerzeichnisAusgabe)
                     {
                         VerzeichnisAusgabe.Einstellungen.AusgabeVerzeichnis = v;
                     }
@@ -344,7 +345,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 {
                     // Here an unparsable value does not fail the read. It is logged twice: once as
                     // a parse warning and once as ignored.
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP && SetIfValid(ParseBool, v, out bool SPARequired, $"Ungültiger Wert für 'SMTP SPA erforderlich' in Zeile {i + 1}!", out var _))
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp && SetIfValid(ParseBool, v, out bool SPARequired, $"Ungültiger Wert für 'SMTP SPA erforderlich' in Zeile {i + 1}!", out var _))
                     {
                         Smtp.Einstellungen.SPARequired = SPARequired;
                     }
@@ -358,7 +359,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 [42] = (v, i, a) =>
                 {
                     var error = string.Empty;
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         //Testen ob denn ein int vorhanden ist, bei älteren Anwenderdats war die SSL Verbindung als bool Wert hinterlegt und nicht als Verschlüsselungsverfahren
                         if (Enum.TryParse(v, out EncryptedConnectionType eConnection) && Enum.IsDefined(typeof(EncryptedConnectionType), eConnection))
@@ -396,7 +397,7 @@ namespace SOLRATIA.dakota.Konfiguration
                     // The contact address is taken from the file only for manual transmission. For
                     // the other types it is filled later by the sender fallback, if it is still
                     // blank.
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Manuell)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Http)
                     {
                         Zertifikat.KontaktEmailAdresse.Adresse = v;
                     }
@@ -409,7 +410,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 },
                 [47] = (v, i, a) =>
                 {
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         Smtp.Einstellungen.EhloDomain = v;
                     }
@@ -422,7 +423,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 },
                 [48] = (v, i, a) =>
                 {
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp)
                     {
                         // Unlike the other SMTP lines, an invalid logon type fails the whole read
                         // instead of being ignored.
@@ -447,7 +448,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 {
                     // This line is used only if index 48 appeared earlier and set OAuth_Outlook.
                     // Otherwise it is logged as ignored, even for SMTP.
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP && Smtp.Einstellungen.LogonType is LogonType.OAuth_Outlook)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp && Smtp.Einstellungen.LogonType is LogonType.OutlookOAuth)
                     {
                         OAuthOutlook.ClientId = v;
                     }
@@ -460,7 +461,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 },
                 [50] = (v, i, a) =>
                 {
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP && Smtp.Einstellungen.LogonType is LogonType.OAuth_Outlook)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp && Smtp.Einstellungen.LogonType is LogonType.OutlookOAuth)
                     {
                         OAuthOutlook.TenantId = v;
                     }
@@ -473,7 +474,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 },
                 [51] = (v, i, a) =>
                 {
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP && Smtp.Einstellungen.LogonType is LogonType.OAuth_Outlook)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp && Smtp.Einstellungen.LogonType is LogonType.OutlookOAuth)
                     {
                         OAuthOutlook.RedirectUri = v;
                     }
@@ -486,7 +487,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 },
                 [52] = (v, i, a) =>
                 {
-                    if (Zertifikat.UebertragungsArt is TransmissionType.Internet_mit_SMTP && Smtp.Einstellungen.LogonType is LogonType.OAuth_Outlook)
+                    if (Zertifikat.UebertragungsArt is TransmissionType.Smtp && Smtp.Einstellungen.LogonType is LogonType.OutlookOAuth)
                     {
                         OAuthOutlook.Scopes = v;
                     }

@@ -1,4 +1,5 @@
 using SOLRATIA.dakota.Datentypen;
+using SOLRATIA.dakota.Stammdaten;
 using SOLRATIA.dakota.Variante;
 using System;
 using System.Collections.Generic;
@@ -42,15 +43,15 @@ namespace SOLRATIA.dakota.Konfiguration
             // Codes shorter than the element length minus one are skipped, so the Substring below
             // cannot go out of range.
             var kennungen = Kennungen.Where(x => x.DakotaVariante == dakotaVariante 
-                                                 && x.VerfahrensKennung.Length >= auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VerfahrensKennung) - 1 // -1, da die letzte Stelle kann eine Ziffer sein kann 
+                                                 && x.VerfahrensKennung.Length >= auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VERFAHREN_KENNUNG) - 1 // -1, da die letzte Stelle kann eine Ziffer sein kann 
                                                  && fileName.Length >= x.VerfahrensKennung.Length);
 
             foreach (var kennungsEintrag in kennungen)
             {
                 // Compares one character less than the full code length, so a code is accepted
                 // whatever its last character is.
-                if (string.Equals(fileName.Substring(0, auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VerfahrensKennung) - 1)
-                                                , kennungsEintrag.VerfahrensKennung.Substring(0, auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VerfahrensKennung) - 1), StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(fileName.Substring(0, auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VERFAHREN_KENNUNG) - 1)
+                                                , kennungsEintrag.VerfahrensKennung.Substring(0, auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VERFAHREN_KENNUNG) - 1), StringComparison.OrdinalIgnoreCase))
                 {
                     dateiKennungZulaessig = true;
                     break;
@@ -82,7 +83,7 @@ namespace SOLRATIA.dakota.Konfiguration
             var fileName = dateiName.ToUpper(CultureInfo.InvariantCulture);
             // Unlike DateiKennungZulaessig, the full code length is compared here and the name is
             // not cut to 8 characters.
-            var kennungLength = auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VerfahrensKennung);
+            var kennungLength = auftragsSatz.GetElementLength(AuftragsSatz.ElementTypes.VERFAHREN_KENNUNG);
 
             var kennungen = Kennungen.Where(x => x.DakotaVariante == dakotaVariante
                                                  && x.VerfahrensKennung.Length >= kennungLength

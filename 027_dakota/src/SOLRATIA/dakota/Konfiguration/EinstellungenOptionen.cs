@@ -1,5 +1,6 @@
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
+using SOLRATIA.dakota.Kommunikation;
 
 namespace SOLRATIA.dakota.Konfiguration;
 

@@ -2,7 +2,6 @@ using SOLRATIA.dakota.Common.DependencyInjection;
 using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Extensions;
-using SOLRATIA.dakota.NorneNia.CryptHelper;
 using SOLRATIA.dakota.KonfigurationBase;
 using SOLRATIA.dakota.Ostc;
 using SOLRATIA.dakota.Stammdaten;
@@ -112,7 +111,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
             // When AlleKonfigurationsdatenLesen is false the receiving offices were not read, so
             // there would be nothing to create.
-            if (!AlleKonfigurationsdatenLesen || GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.Transportprotokoll5)
+            if (!AlleKonfigurationsdatenLesen || GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.LE)
                 return true;
 
             var daten = konfigurationGesamt.Allgemein.Verzeichnis.Daten;
@@ -301,7 +300,7 @@ namespace SOLRATIA.dakota.Konfiguration
         private bool LoadEubpSetting(KonfigurationGesamt gesamt, out string err)
         {
             // Read only for the euBotschafterService variant and only when all data is to be read.
-            if (GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.euBotschafterService ||
+            if (GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG ||
                 !AlleKonfigurationsdatenLesen)
             {
                 err = string.Empty;

@@ -63,7 +63,7 @@ public class VersionStammdaten : KonfigurationBase.KonfigurationBase
     {
       // GetAllParents reports problems through err, not by throwing, so err has to be checked
       // before the list is used.
-      var files = GetAllParents(datei, ref err);
+      var files = GetAllParents(datei, out err);
       if (!String.IsNullOrWhiteSpace(err))
       {
         return FailWithConfigError(datei, ref err, AccessType.ReadOnly);

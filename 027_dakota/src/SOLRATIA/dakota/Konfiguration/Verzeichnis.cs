@@ -140,7 +140,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
         {
           Backup = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                                 "SOLRATIA",
-                                GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LeCloud ? "dakota_s" : "dakota_le");
+                                GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE ? "dakota_s" : "dakota_le");
 
           try
           {
@@ -161,12 +161,12 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
 
       // Extra folders are read only for LeCloud and the IMG folder only for ImgCloud; for other
       // variants those properties keep their earlier values.
-      if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LeCloud)
+      if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
       {
         Extra = ReadDir("EXTRA");
         ExtraInfo = ReadDir("KOMMAILFUNC");
       }
-      else if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ImgCloud)
+      if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
       {
         ImgVerzeichnis = ReadDir("IMG");
         // Default for the IMG folder: every "System" in the system directory path is removed, and
@@ -265,7 +265,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
         return true;
       }
 
-      if (!SchreibeWert(file, "VERZEICHNIS", key, value, ref localErr))
+      if (!SchreibeWert(file, "VERZEICHNIS", key, value, out localErr))
       {
         FailWithConfigError(file, ref localErr, AccessType.ReadWrite);
         return false;
@@ -395,7 +395,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
       return false;
     }
 
-    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LeCloud)
+    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
     {
       if (!CheckDir(Extra, DirectoryType.Extra, out err))
       {
@@ -408,7 +408,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
       }
     }
 
-    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ImgCloud)
+    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
     {
       if (!CheckDir(ImgVerzeichnis, DirectoryType.ImgVerzeichnis, out err, optional: true))
       {
@@ -600,7 +600,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
       return false;
     }
 
-    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LeCloud)
+    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
     {
       if (!CreateDirectory(Extra, out err))
       {
@@ -616,7 +616,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
       }
     }
 
-    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ImgCloud)
+    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
     {
       if (!String.IsNullOrWhiteSpace(ImgVerzeichnis))
       {

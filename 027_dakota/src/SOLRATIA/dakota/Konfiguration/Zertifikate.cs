@@ -363,7 +363,7 @@ namespace SOLRATIA.dakota.Konfiguration
             }
 
             var stammListe = this.ZertifikatsListe
-                .Where(z => !z.IstGeloescht && (z.Antrag.CertificateStatus == CertificateStatus.Active || z.Antrag.CertificateStatus == CertificateStatus.Expired))
+                .Where(z => !z.IstGeloescht && (z.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert || z.Antrag.CertificateStatus == CertificateStatus.Abgelaufen))
                 .Select(z => new ZertifikatInfo
                 {
                     Anzahl = 1,
@@ -607,7 +607,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
             var now = DateTime.Now;
             var gueltigeActive = liste.Where(z =>
-                z.CertificateStatus == CertificateStatus.Active &&
+                z.CertificateStatus == CertificateStatus.FertigKonfiguriert &&
                 z.ZertifikatGueltigVon <= now &&
                 z.ZertifikatGueltigBis >= now
             ).ToList();

@@ -6,6 +6,7 @@ using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.SolratiaFunctions;
 using SOLRATIA.dakota.KonfigurationBase;
 using SOLRATIA.dakota.Ostc.Extra;
@@ -19,6 +20,9 @@ using System.Xml.Linq;
 
 namespace SOLRATIA.dakota.Konfiguration
 {
+    // The namespace SOLRATIA.dakota.ZertifizierungsAntrag would hide its class of the same name here
+    using ZertifizierungsAntrag = SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag;
+
     /// <summary>
     /// Settings of one certificate, held in its own config file inside the certificate directory.
     /// Loading can write back to that file (imported flag, defaults, corrected dates, normalised
@@ -73,7 +77,7 @@ namespace SOLRATIA.dakota.Konfiguration
             {
                 // The primary source depends on the transmission type: in SMTP mode the sender
                 // address of the SMTP settings, otherwise the application's contact address.
-                EmailAdresse? adresse = UebertragungsArt == TransmissionType.SmtpServer ? SmtpEinstellungen?.Einstellungen?.SenderEmailAdress : Antrag?.EmailAdresse;
+                EmailAdresse? adresse = UebertragungsArt == TransmissionType.Smtp ? SmtpEinstellungen?.Einstellungen?.SenderEmailAdress : Antrag?.EmailAdresse;
 
                 // Fallback chain, first non-blank value wins. If no SMTP settings are loaded,
                 // adresse is null, the two SMTP entries yield null, and the result comes from the
@@ -141,7 +145,7 @@ namespace SOLRATIA.dakota.Konfiguration
                     // into Faulty and therefore into "N".
                     if (!error.IsEmpty() || IstAbgelaufen(certStatus, Antrag))
                     {
-                        certStatus = CertificateStatus.Fehlerhaft;
+                        certStatus = CertificateStatus.Abgelaufen;
                     }
                 }
 
@@ -149,8 +153,8 @@ namespace SOLRATIA.dakota.Konfiguration
                 // date is set it maps to "B".
                 return certStatus switch
                 {
-                    CertificateStatus.Gueltig => "A",
-                    CertificateStatus.NichtValidBenutzbar => (Antrag.AntragBestaetigtAm == null) ? "A" : "B",
+                    CertificateStatus.FertigKonfiguriert => "A",
+                    CertificateStatus.ZuWenigZertifikate => (Antrag.AntragBestaetigtAm == null) ? "A" : "B",
                     _ => "N"
                 };
             }
@@ -203,7 +207,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
                 // The Zertifizierungsstelle variant reads KeyListPath:AG; every other variant
                 // reads KeyListPath:LE.
-                var ns = dakotaVariante == DakotaVariante.Zertifizierungsstelle
+                var ns = dakotaVariante == DakotaVariante.AG
                     ? config.GetSection("KeyListPath:AG")
                     : config.GetSection("KeyListPath:LE");
 
@@ -218,7 +222,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
                 // Source files are UserKeys/{id}.p12 and CertRpls/{id}.p7c under path. err is
                 // passed by ref, so the import can fill in the error message.
-                if (!cryptServices.CryptService.ImportFideasHealthCertificate(path, id, pathToKeyList, System.IO.Path.Combine(path, "UserKeys", $"{id}.p12"), password, System.IO.Path.Combine(path, "CertRpls", $"{id}.p7c"), ref err))
+                if (!cryptServices.CryptService.ImportFideasHealthCertificate(path, id, pathToKeyList, System.IO.Path.Combine(path, "UserKeys", $"{id}.p12"), password, System.IO.Path.Combine(path, "CertRpls", $"{id}.p7c"), out err))
                 {
                     return false;
                 }
@@ -628,8 +632,8 @@ namespace SOLRATIA.dakota.Konfiguration
                 if (string.IsNullOrWhiteSpace(logonTypeString))
                 {
                     logonTypeString = !string.IsNullOrWhiteSpace(ReadValueOrThrow<string>(Konfigurationsdatei, "VERSAND", "SMTPUID"))
-                        ? LogonType.LegacyPassword.ToString()
-                        : LogonType.LegacyAnonymous.ToString();
+                        ? LogonType.UserNamePassword.ToString()
+                        : LogonType.None.ToString();
 
                     DateiAktualisieren = true;
                 }
@@ -639,7 +643,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 if (!Enum.TryParse(logonTypeString, out LogonType logonType) || !Enum.IsDefined(typeof(LogonType), logonType))
                 {
                     err = $"Ungültiger Wert für SMTPLOGONTYPE: \"{logonTypeString}\"";
-                    return LogonType.LegacyAnonymous;
+                    return LogonType.None;
                 }
 
                 return logonType;
@@ -647,12 +651,12 @@ namespace SOLRATIA.dakota.Konfiguration
             catch (Common.Exceptions.ConfigReadException ex)
             {
                 err = $"Fehler beim Lesen von SMTPLOGONTYPE: {ex.Message}";
-                return LogonType.LegacyAnonymous;
+                return LogonType.None;
             }
             catch (Exception ex)
             {
                 err = $"Fehler beim Lesen von SMTPLOGONTYPE: {ex.Message}";
-                return LogonType.LegacyAnonymous;
+                return LogonType.None;
             }
         }
 
@@ -710,12 +714,12 @@ namespace SOLRATIA.dakota.Konfiguration
                 // An invalid logon type is not an error here, because err is discarded, and it
                 // loads as anonymous.
                 smtpEinstellungen.Einstellungen.LogonType = GetLogonType(out _);
-                if (smtpEinstellungen.Einstellungen.LogonType == LogonType.LegacyPassword)
+                if (smtpEinstellungen.Einstellungen.LogonType == LogonType.UserNamePassword)
                 {
                     smtpEinstellungen.Einstellungen.LogonData.User = ReadValueOrThrow<string>(Konfigurationsdatei, "VERSAND", "SMTPUID");
                     smtpEinstellungen.Einstellungen.LogonData.Password.Verschluesselt = ReadValueOrThrow<string>(Konfigurationsdatei, "VERSAND", "SMTPPWD");
                 }
-                else if (smtpEinstellungen.Einstellungen.LogonType == LogonType.LegacyOAuth20)
+                else if (smtpEinstellungen.Einstellungen.LogonType == LogonType.OutlookOAuth)
                 {
                     smtpEinstellungen.Einstellungen.OAuthOulook = new OAuthOutlookSettings(
                         ReadValueOrThrow<string>(Konfigurationsdatei, "VERSAND", "OAUTHOUTLOOK_CLIENTID"),
@@ -795,7 +799,7 @@ namespace SOLRATIA.dakota.Konfiguration
             {
                 // In legacy mode both SMTP and directory output are optional. Each one is taken
                 // only if it loads and has its key value set; read errors are swallowed.
-                case TransmissionType.LegacyDakota:
+                case TransmissionType.Http:
                     DakotaSmtp smtpSettings = new(ServiceProvider.GetRequiredService<ILogger<DakotaSmtp>>());
                     if (GetSmtpEinstellungen(ref smtpSettings, out _) && !string.IsNullOrWhiteSpace(smtpSettings.Einstellungen.Server) && !string.IsNullOrWhiteSpace(smtpSettings.Einstellungen.SenderEmailAdress.Adresse))
                     {
@@ -813,7 +817,7 @@ namespace SOLRATIA.dakota.Konfiguration
                     break;
                 // In SMTP and directory mode the matching settings are required, and a read error
                 // fails the whole load.
-                case TransmissionType.SmtpServer:
+                case TransmissionType.Smtp:
                     var smtpSettings1 = new DakotaSmtp(ServiceProvider.GetRequiredService<ILogger<DakotaSmtp>>());
                     if (!GetSmtpEinstellungen(ref smtpSettings1, out err))
                     {
@@ -822,7 +826,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
                     SmtpEinstellungen = smtpSettings1;
                     break;
-                case TransmissionType.Directory:
+                case TransmissionType.VerzeichnisAusgabe:
                     var outSettings1 = new VerzeichnisAusgabe.VerzeichnisAusgabe();
                     if (!GetVerzeichnisAusgabeEinstellungen(ref outSettings1, out err))
                     {
@@ -933,8 +937,8 @@ namespace SOLRATIA.dakota.Konfiguration
 
                 // Lookup by serial number when one is already known, otherwise by application id.
                 Crypt.ZertifikatsDetails? certDetails = !string.IsNullOrWhiteSpace(Antrag.SerienNummer)
-                        ? CryptServices.CryptService.GetCertificateDetailsFromSerial(ZertifikatsVerzeichnis, Antrag.SerienNummer, ref msg)
-                        : CryptServices.CryptService.GetCertificateDetailsFromId(ZertifikatsVerzeichnis, Antrag.Id, ref msg);
+                        ? CryptServices.CryptService.GetCertificateDetailsFromSerial(ZertifikatsVerzeichnis, Antrag.SerienNummer, out msg)
+                        : CryptServices.CryptService.GetCertificateDetailsFromId(ZertifikatsVerzeichnis, Antrag.Id, out msg);
 
                 // Gelöschte Zertifikate behalten ihre Gültigkeitsdaten.
                 if (!IstGeloescht)
@@ -945,7 +949,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
                 // For NichtValidBenutzbar the validity dates are cleared even for deleted
                 // certificates, so this step must stay after the IstGeloescht check.
-                if (certDetails is not null && certDetails.CertificateStatus == CertificateStatus.NichtValidBenutzbar)
+                if (certDetails is not null && certDetails.CertificateStatus == Crypt.CertificateStatus.ZuWenigZertifikate)
                 {
                     Antrag.ZertifikatGueltigVon = null;
                     Antrag.ZertifikatGueltigBis = null;
@@ -953,7 +957,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
                 CertificateStatus? certStatus = !string.IsNullOrWhiteSpace(Antrag.SerienNummer)
                         ? CryptServices.CryptService.GetCertificateStatusFromSerial(ZertifikatsVerzeichnis, Antrag.SerienNummer, out msg)
-                        : CryptServices.CryptService.GetCertificateStatusFromId(ZertifikatsVerzeichnis, Antrag.Id, ref msg);
+                        : CryptServices.CryptService.GetCertificateStatusFromId(ZertifikatsVerzeichnis, Antrag.Id, out msg);
 
                 // If the store has no status: application created and confirmed but no response
                 // read yet means Unvollstaendig; any other case means Abgelaufen.
@@ -962,26 +966,26 @@ namespace SOLRATIA.dakota.Konfiguration
                     certStatus = Antrag.AntragGestelltAm is not null
                         && Antrag.AntragBestaetigtAm is not null
                         && Antrag.ZertifizierungsAntwortEingelesenAm is null
-                        ? CertificateStatus.Unvollstaendig
+                        ? CertificateStatus.ZertifizierungsAntwortNichtEingelesen
                         : CertificateStatus.Abgelaufen;
                 }
 
                 // Same validity window rule as IstAbgelaufen. A null date compares as false and
                 // does not mark the certificate as faulty.
-                if (certStatus == CertificateStatus.Benutzbar
+                if (certStatus == CertificateStatus.FertigKonfiguriert
                     && (Antrag.ZertifikatGueltigBis < DateTime.Now || Antrag.ZertifikatGueltigVon > DateTime.Now))
                 {
-                    certStatus = CertificateStatus.Fehlerhaft;
+                    certStatus = CertificateStatus.Abgelaufen;
                 }
 
                 Antrag.CertificateStatus = certStatus;
                 Antrag.SerienNummer = certDetails?.SerienNummer;
                 Antrag.KeyBitLength = certDetails?.KeyBitLength ?? 0;
-                Antrag.Signaturalgorithmus = certDetails?.Signaturalgorithmus ?? SignatureAlgorithm.Unknown;
+                Antrag.Signaturalgorithmus = (SignatureAlgorithm)(certDetails?.Signaturalgorithmus ?? Crypt.SignatureAlgorithm.Unbekannt);
                 LizenzNummer = CryptServices.CryptHelper.ReadMfDat(Path.Combine(ZertifikatsVerzeichnis, "mf.dat"), out _, out msg);
 
                 // Falls das Zertifikat importiert wurde bzw. aus der Sicherung stammt, existiert KEINE p12-Datei!
-                if (Antrag.CertificateStatus == CertificateStatus.Benutzbar
+                if (Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert
                     && !TryCreateP12File(CryptServices, ZertifikatsVerzeichnis, Antrag.SerienNummer, Antrag.Id, Antrag.Kennwort.Unverschluesselt.GetSecureString(), out err))
                 {
                     return false;
@@ -1061,7 +1065,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
         private bool IstAbgelaufen(CertificateStatus? status, ZertifizierungsAntrag antrag)
         {
-            return status == CertificateStatus.Benutzbar && (antrag.ZertifikatGueltigBis < DateTime.Now || antrag.ZertifikatGueltigVon > DateTime.Now);
+            return status == CertificateStatus.FertigKonfiguriert && (antrag.ZertifikatGueltigBis < DateTime.Now || antrag.ZertifikatGueltigVon > DateTime.Now);
         }
 
         /// <summary>
@@ -1075,7 +1079,7 @@ namespace SOLRATIA.dakota.Konfiguration
 
             // && binds tighter than ||. For any non-usable status the method returns true without
             // changing anything.
-            if (getDatum.Invoke() is not null && getDatum.Invoke() >= new DateTime(1900, 1, 1) || Antrag.CertificateStatus != CertificateStatus.Benutzbar)
+            if (getDatum.Invoke() is not null && getDatum.Invoke() >= new DateTime(1900, 1, 1) || Antrag.CertificateStatus != CertificateStatus.FertigKonfiguriert)
             {
                 return true;
             }
@@ -1337,12 +1341,12 @@ namespace SOLRATIA.dakota.Konfiguration
                 return false;
             }
 
-            if (!TryDeleteKeys(Konfigurationsdatei, "VERSAND", VersandSmtpAuthKeys, ref err))
+            if (!TryDeleteKeys(Konfigurationsdatei, "VERSAND", VersandSmtpAuthKeys, out err))
             {
                 return false;
             }
 
-            if (einstellungen.LogonType == LogonType.LegacyPassword)
+            if (einstellungen.LogonType == LogonType.UserNamePassword)
             {
                 (string Key, object? Value)[] legacyPasswordKeyValues =
                 [
@@ -1355,12 +1359,12 @@ namespace SOLRATIA.dakota.Konfiguration
                     return false;
                 }
             }
-            else if (!TryDeleteKeys(Konfigurationsdatei, "VERSAND", VersandLogonKeys, ref err))
+            else if (!TryDeleteKeys(Konfigurationsdatei, "VERSAND", VersandLogonKeys, out err))
             {
                 return false;
             }
 
-            if (einstellungen.LogonType == LogonType.LegacyOAuth20 && einstellungen.OAuthOulook is not null)
+            if (einstellungen.LogonType == LogonType.OutlookOAuth && einstellungen.OAuthOulook is not null)
             {
                 (string Key, object? Value)[] oauthKeyValues =
                 [
@@ -1405,7 +1409,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 // In legacy mode an empty contact is filled from the EmailAdresse fallback. SMTP
                 // and output settings are kept only if complete and are removed from the file
                 // otherwise.
-                case TransmissionType.LegacyDakota:
+                case TransmissionType.Http:
                     if (string.IsNullOrWhiteSpace(KontaktEmailAdresse.Adresse))
                     {
                         KontaktEmailAdresse.Adresse = EmailAdresse?.Adresse;
@@ -1447,8 +1451,8 @@ namespace SOLRATIA.dakota.Konfiguration
 
                     break;
 
-                case TransmissionType.SmtpServer:
-                    if (!TryDeleteKeys(Konfigurationsdatei, "VERSAND", VersandExtraKontaktKeys, ref err))
+                case TransmissionType.Smtp:
+                    if (!TryDeleteKeys(Konfigurationsdatei, "VERSAND", VersandExtraKontaktKeys, out err))
                     {
                         return false;
                     }
@@ -1466,8 +1470,8 @@ namespace SOLRATIA.dakota.Konfiguration
 
                     break;
 
-                case TransmissionType.Directory:
-                    if (!TryDeleteKeys(Konfigurationsdatei, "VERSAND", VersandExtraKontaktKeys, ref err))
+                case TransmissionType.VerzeichnisAusgabe:
+                    if (!TryDeleteKeys(Konfigurationsdatei, "VERSAND", VersandExtraKontaktKeys, out err))
                     {
                         return false;
                     }
@@ -1574,7 +1578,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 return true;
             }
 
-            return cryptServices.CryptService.CreatePrivateKeyFile(zertifikatsVerzeichnis, serial ?? string.Empty, id, secureString, ref err);
+            return cryptServices.CryptService.CreatePrivateKeyFile(zertifikatsVerzeichnis, serial ?? string.Empty, id, secureString, out err);
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using SOLRATIA.dakota.StammdatenServer;
 using SOLRATIA.dakota.ZertifizierungsAntrag;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.DependencyInjection;
+using VerEntSchluesseln = SOLRATIA.dakota.Helper.VerEntSchluesseln;
 
 namespace SOLRATIA.dakota.Registrierung {
     public class RegistrierungCore {
@@ -85,7 +86,7 @@ namespace SOLRATIA.dakota.Registrierung {
             registrierungsDatei = Path.Combine(SystemVerzeichnis, "Registrierung.xml");
             // If encryption fails, the file is deleted. The next read then finds no file and
             // treats the product as unregistered instead of reading a partial file.
-            if (!VerEntSchluesseln.Verschluesseln(typeof(RegisterRequest), registerRequest, registrierungsDatei, ref err))
+            if (!VerEntSchluesseln.Verschluesseln(typeof(RegisterRequest), registerRequest, registrierungsDatei, out err))
                 Helper.FileDelete(registrierungsDatei);
         }
 
@@ -102,7 +103,7 @@ namespace SOLRATIA.dakota.Registrierung {
             isDataChanged &= ZertifikatsdatenIdentisch(registerRequest);
             registerRequest.RegistrierDatenGeaendert = !isDataChanged;
             registrierungsDatei = Path.Combine(SystemVerzeichnis, "Registrierung.xml");
-            if (!VerEntSchluesseln.Verschluesseln(typeof(RegisterRequest), registerRequest, registrierungsDatei, ref err))
+            if (!VerEntSchluesseln.Verschluesseln(typeof(RegisterRequest), registerRequest, registrierungsDatei, out err))
                 Helper.FileDelete(registrierungsDatei);
         }
 
@@ -162,7 +163,7 @@ namespace SOLRATIA.dakota.Registrierung {
             registrierDateiVorhanden = true;
             // A registration date is reported only for activated or expired licences. Every other
             // check result yields null.
-            registrierDatum = registerRequest.LizenzPruefung is LicenceValidationResult.Activated or LicenceValidationResult.Expired
+            registrierDatum = registerRequest.LizenzPruefung is LicenceValidationResult.LizenzFreigeschaltet or LicenceValidationResult.LizenzAbgelaufen
                     ? registerRequest.RegistriertAm
                     : null;
             // The licence number is compared case-insensitively, for example "ab-12" equals
