@@ -1,7 +1,6 @@
 namespace Solratia.svnet.Baustein
 {
     using System.Text;
-    using Solratia.svnet.Feld;
 
     /// <summary>
     /// Klasse der StringBuilder
