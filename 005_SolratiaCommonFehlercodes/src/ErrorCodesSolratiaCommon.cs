@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
-using Solratia.Common.Tracing;
 
 namespace Solratia.Common.Fehlercodes
 {

@@ -1,4 +1,3 @@
-using Solratia.Common.Tracing;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

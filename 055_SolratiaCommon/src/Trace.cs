@@ -64,7 +64,7 @@ namespace Solratia.Common {
         /// <summary>
         /// Tracelevel, welches alle Tracemeldungen, die ein höheres Level haben, ausgibt
         /// </summary>
-        public static Tracelevel Tracelevel { get; set; } = Tracelevel.Hinweis;
+        public static Tracelevel Tracelevel { get; set; } = Tracelevel.Info;
         #region Trace-Funktionen
         /// <summary>
         /// Debugausgabe - wird in Version 1.0.0.0 noch nicht umgesetzt.

@@ -1,5 +1,6 @@
 using System;
 using Solratia.Common.Enumeration;
+using SOLRATIA.dakota.Datentypen;
 
 namespace Solratia.Common
 {

@@ -1,5 +1,4 @@
 using System.Globalization;
-using Solratia.Common.Konstanten;
 
 namespace Solratia.Common
 {

@@ -1,5 +1,3 @@
-using Solratia.Common.Properties;
-
 namespace Solratia.Common.Einstellungen
 {
     /// <summary>

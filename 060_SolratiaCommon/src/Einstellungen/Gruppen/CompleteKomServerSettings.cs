@@ -42,7 +42,7 @@ namespace Solratia.Common.Einstellungen.Gruppen {
                     // An empty list is an error only if a specific server id was requested.
                     // Without an id, the absence of a server is reported as null.
                     if (this.filter?.KomServerId != null) {
-                        throw new InvalidSettingsException(new SystemMessage(eErrorCode.ConfigurationKomServerNotFound, this.filter.KomServerId.Value));
+                        throw new InvalidSettingsException(new SystemMessage((int)eErrorCode.ConfigurationKomServerNotFound, this.filter.KomServerId.Value));
                     } else {
                         return null;
                     }

@@ -13,6 +13,6 @@ namespace Solratia.Common.Einstellungen.Gruppen
         /// <summary>
         /// Bekommt Auflistung der Verzeichnisse
         /// </summary>
-        public virtual Collection<Directory> Directories { get; }
+        public virtual Collection<Editierbar.Directory> Directories { get; }
     }
 }
