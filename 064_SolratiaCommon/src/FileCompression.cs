@@ -102,7 +102,7 @@ namespace Solratia.Common
                var zipFileInfo = new FileInfo(archiveFile);
                // The length is formatted with the shared FormatProvider, while the unzip and list
                // methods use the current culture.
-               zipFile.FileSize = zipFileInfo.Length.ToString(ConstantSolratiaCommon.FormatProvider);
+               zipFile.FileSize = zipFileInfo.Length.ToString(Constant.FormatProvider);
                return zipFile;
             }
             catch (Exception ex)

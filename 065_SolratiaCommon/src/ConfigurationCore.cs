@@ -109,7 +109,7 @@ namespace Solratia.Common
                 // always gets the merged state, not just this group.
                 mapper.Save(this.parameter, settings);
                 // Konfiguration speichern
-                configLoader.Save(parameter, ConstantSolratiaCommon.ConfigFile);
+                configLoader.Save(parameter, Constant.ConfigFile);
                 // Invalid settings never reach the mapper or the file; they end in
                 // InvalidSettingsException below.
                 return;
@@ -240,8 +240,8 @@ namespace Solratia.Common
         private static void AssertHomeVariableExists()
         {
             // Checks ob HOME-Variable in Umgebungsvariable existiert
-            if (string.IsNullOrEmpty(ConstantSolratiaCommon.PathHomeDir))
-                throw new SolratiaException(new SystemMessage(ErrorCodesSolratiaCommon.UmgebungsVariableNichtGefunden, ConstantSolratiaCommon.PathHomeDir));
+            if (string.IsNullOrEmpty(Constant.PathHomeDir))
+                throw new SolratiaException(new SystemMessage(ErrorCodesSolratiaCommon.UmgebungsVariableNichtGefunden, Constant.PathHomeDir));
         }
 
         /// <summary>
@@ -250,8 +250,8 @@ namespace Solratia.Common
         public virtual void AssertFilesExist()
         {
             // Checks ob Konfigurationsdatei existiert
-            if (!fileSystem.FileExists(ConstantSolratiaCommon.ConfigFile))
-                throw new SolratiaException(new SystemMessage(ErrorCodesSolratiaCommon.CriticalFileNotFound, ConstantSolratiaCommon.ConfigFile));
+            if (!fileSystem.FileExists(Constant.ConfigFile))
+                throw new SolratiaException(new SystemMessage(ErrorCodesSolratiaCommon.CriticalFileNotFound, Constant.ConfigFile));
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace Solratia.Common
         public void InitializeProgram()
         {
             // Die benoetigten Meldungstexte laden
-            SetErrorMessages(ConstantSolratiaCommon.FILE_ERROR_CODES);
+            SetErrorMessages(Constant.FILE_ERROR_CODES);
             // The file check comes after the messages are loaded, so its error code can be turned
             // into text, and before loading, so no load is tried without the file.
             AssertFilesExist();

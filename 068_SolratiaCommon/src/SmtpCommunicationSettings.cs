@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
+using SOLRATIA.ExtraGenerator.Datentypen;
 
 namespace Solratia.Common {
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using Solratia.Common.Enumeration;
+using SOLRATIA.ExtraGenerator.Datentypen;
 
 namespace Solratia.Common {
     /// <summary>

@@ -1,7 +1,5 @@
 using Solratia.Common.Einstellungen.Gruppen;
 using Solratia.Common.Enumeration;
-using Solratia.Common.Extension;
-using Solratia.Common.Tracing;
 using System;
 using System.Diagnostics;
 using System.Linq;

@@ -1,4 +1,4 @@
-namespace Solratia.Common;
+namespace SOLRATIA.dakota;
 
 using System;
 using System.Collections.Generic;
