@@ -34,7 +34,7 @@ namespace SOLRATIA
                     /// Both dependencies are required. CryptServices is used only to find the
                     /// directory that holds the client certificate file.
                     /// </summary>
-                    public ExtraRequestBuilderService(ILogger<ExtraRequestBuilderService> logger, CryptServices cryptServices)
+                    public ExtraRequestBuilderService(ILogger<ExtraRequestBuilderService> logger, CryptServices.CryptServices cryptServices)
                     {
                         ArgumentNullException.ThrowIfNull(logger, nameof(logger));
                         ArgumentNullException.ThrowIfNull(cryptServices, nameof(cryptServices));
@@ -49,7 +49,7 @@ namespace SOLRATIA
 
                     private ILogger Logger { get; }
 
-                    private CryptServices CryptServices { get; }
+                    private CryptServices.CryptServices CryptServices { get; }
 
                     #endregion
 
@@ -93,15 +93,15 @@ namespace SOLRATIA
                         // Sync files use the synchronous receiver and ExtraSyncMeldung. Every
                         // other transmission type falls back to the user receiver and
                         // ExtraMeldung.
-                        if (datei.UebertragungsArt == SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType.Sync)
+                        if (datei.UebertragungsArt == SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType.Synchron)
                         {
                             receiverId = datei.EmpfaengerSynchron;
-                            extraData = new ExtraSyncMeldung(this.MapKomServer(extraServer), this.IsTestData(datei), cfg.Zertifikate.AktivesZertifikat.Antrag.Id, createdFrom, extraEncoding);
+                            extraData = new ExtraSyncMeldung(this.MapKomServer(extraServer), this.IsTestData(datei), cfg.Zertifikate.AktivesZertifikat.Antrag.Id, createdFrom, extraEncoding, false, false);
                         }
                         else
                         {
                             receiverId = datei.EmpfaengerNutzer;
-                            extraData = new ExtraMeldung(this.MapKomServer(extraServer), false, this.IsTestData(datei), cfg.Zertifikate.AktivesZertifikat.Antrag.Id, createdFrom, extraEncoding);
+                            extraData = new ExtraMeldung(this.MapKomServer(extraServer), false, this.IsTestData(datei), cfg.Zertifikate.AktivesZertifikat.Antrag.Id, createdFrom, extraEncoding, true, false, false);
                         }
 
                         extraData.Manufacturer = cfg.DakotaApplication.Manufacturer;
@@ -109,7 +109,7 @@ namespace SOLRATIA
 
                         // The envelope tracking number must be set before the package is built,
                         // because the package number is derived from it.
-                        extraData.TrackingNummer = TrackingNumber.GetNumber();
+                        extraData.TrackingNummer = TrackingNumber.GetNumber(1, TrackingNumberType.TransportHeader);
                         extraData.WorkingDirectory = cfg.Allgemein.Verzeichnis.Extra;
 
                         // Procedure and DataType stay unset for all other servers. Note that
@@ -143,7 +143,7 @@ namespace SOLRATIA
                                 Length2Compression = datei.DateiGroesse,
                                 Length3Encrypted = datei.DateiGroesseVerschluesselt,
                                 CompressionAlg = CompressionAlg.NONE,
-                                EnryptionAlg = EnryptionAlg.AES256CBC
+                                EnryptionAlg = EnryptionAlg.PKCS7
                             },
                         };
 
@@ -206,16 +206,16 @@ namespace SOLRATIA
                             false,
                             extraProfilType)
                         {
-                            TrackingNummer = TrackingNumber.GetNumber(),
+                            TrackingNummer = TrackingNumber.GetNumber(1, TrackingNumberType.TransportHeader),
                             WorkingDirectory = cfg.Allgemein.Verzeichnis.Extra,
                             Manufacturer = cfg.DakotaApplication.Manufacturer,
                             Product = cfg.DakotaApplication.Product
                         };
 
-                        // The XPTA3 profile uses a fixed DeliveryServer procedure. Other profiles
+                        // The G131 profile uses a fixed DeliveryServer procedure. Other profiles
                         // look up the procedure in the master data, and that lookup gives an empty
                         // string for servers other than DSRV.
-                        if (extraProfilType == ExtraProfilType.XPTA3)
+                        if (extraProfilType == ExtraProfilType.G131)
                         {
                             quittung.Procedure = "DeliveryServer";
                             quittung.DataType = "http://www.extra-standard.de/datatypes/ConfirmationOfReceipt";
@@ -261,7 +261,7 @@ namespace SOLRATIA
                             false,
                             statusabfrage.ExtraProfil)
                         {
-                            TrackingNummer = TrackingNumber.GetNumber(),
+                            TrackingNummer = TrackingNumber.GetNumber(1, TrackingNumberType.TransportHeader),
                             MaximumPackages = statusabfrage.MaximumPackages,
                             MaximumSize = statusabfrage.MaximumSize,
                             WorkingDirectory = cfg.Allgemein.Verzeichnis.Extra,
@@ -273,7 +273,7 @@ namespace SOLRATIA
                         if (statusabfrage.ExtraServer == DakotaConstant.Extra.ExtraServerType.DSRV)
                         {
                             // LOCAL-OSCI-Parameter nur für DSRV-Server setzen.
-                            if (statusabfrage.ExtraProfil == ExtraProfilType.XPTA3)
+                            if (statusabfrage.ExtraProfil == ExtraProfilType.G131)
                             {
                                 extraAbfrage.Procedure = "DeliveryServer";
                                 extraAbfrage.DataType = "http://www.extra-standard.de/datatypes/DataRequest";
@@ -307,7 +307,7 @@ namespace SOLRATIA
                         // Sync requests read the synchronous communication settings, and all other
                         // types read the eXTra settings. If no entry matches, the method throws
                         // rather than returning null.
-                        ExtraKommunikation? extraKommunikation = extraType == ExtraType.Sync
+                        ExtraKommunikation? extraKommunikation = extraType == ExtraType.SyncMeldung
                                 ? cfg.Synchron.KommunikationsEinstellungen.FirstOrDefault(k => k.ExtraServer == extraServer)
                                 : cfg.Extra.KommunikationsEinstellungen.FirstOrDefault(k => k.ExtraServer == extraServer);
 
@@ -341,16 +341,16 @@ namespace SOLRATIA
                         switch (extraType)
                         {
                             case ExtraType.Meldung:
-                            case ExtraType.Sync:
+                            case ExtraType.SyncMeldung:
                                 httpServerSettings.Url = extraCom.Meldung.URI;
                                 httpServerSettings.Port = extraCom.Meldung.Port;
                                 httpServerSettings.UseSsl = extraCom.Meldung.SSL;
                                 // For Sync, the per-endpoint Meldung timeout is used. Asynchronous
                                 // Meldung uses the server-wide timeout instead.
-                                httpServerSettings.ReadTimeOut = extraType == ExtraType.Sync ? extraCom.Meldung.TimeOut : extraSetting.Timeout;
+                                httpServerSettings.ReadTimeOut = extraType == ExtraType.SyncMeldung ? extraCom.Meldung.TimeOut : extraSetting.Timeout;
                                 break;
 
-                            case ExtraType.Statusabfrage:
+                            case ExtraType.Statusanfrage:
                                 httpServerSettings.Url = extraCom.Statusabfrage.URI;
                                 httpServerSettings.Port = extraCom.Statusabfrage.Port;
                                 httpServerSettings.UseSsl = extraCom.Statusabfrage.SSL;
@@ -431,7 +431,7 @@ namespace SOLRATIA
                     /// <param name="procedure">Prozedurname wie im Vefahrenskatalog hinterlegt</param>
                     /// <param name="dateiTyp">Angabe der Dateityps der vom Server erwartet wird</param>
                     /// <returns>string: Prozedurname</returns>
-                    private string GetProcedureTransportHeader(DakotaConstant.Extra.ExtraServerType server, string procedure, DakotaConstant.FileType dateiTyp = DakotaConstant.FileType.normal)
+                    private string GetProcedureTransportHeader(DakotaConstant.Extra.ExtraServerType server, string procedure, DakotaConstant.FileType dateiTyp = DakotaConstant.FileType.NutzdatenDatei)
                     {
                         return server == DakotaConstant.Extra.ExtraServerType.DSRV
                             ? FunktionenCore.KonfigurationGesamt.DsrvExtraSetting.GetTransportHeaderProcedure(procedure, dateiTyp)
@@ -462,13 +462,10 @@ namespace SOLRATIA
                         // which aborts building the request.
                         return characterEncoding switch
                         {
-                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.UTF8 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.UTF_8,
-                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.ISO_8859_1 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.ISO_8859_1,
-                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.ISO_8859_2 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.ISO_8859_2,
-                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.ISO_8859_4 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.ISO_8859_4,
-                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.ISO_8859_5 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.ISO_8859_5,
-                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.ISO_8859_7 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.ISO_8859_7,
-                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.ISO_8859_9 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.ISO_8859_9,
+                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.U8 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.U8,
+                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.I1 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.I1,
+                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.I5 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.I5,
+                            SOLRATIA.dakota.Datentypen.Enumeration.CharacterEncoding.I7 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding.I7,
                             _ => throw new ArgumentException($"Die Zeichenkodierung ist nicht zulässig: {characterEncoding}", nameof(characterEncoding)),
                         };
                     }
@@ -484,9 +481,9 @@ namespace SOLRATIA
                         // not throw.
                         return extraServer switch
                         {
-                            DakotaConstant.Extra.ExtraServerType.DSRV => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.KomServerType.dsrv,
-                            DakotaConstant.Extra.ExtraServerType.USRV => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.KomServerType.server,
-                            DakotaConstant.Extra.ExtraServerType.SipsExtraKom => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.KomServerType.sipsExtraKom,
+                            DakotaConstant.Extra.ExtraServerType.DSRV => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.KomServerType.DSRV,
+                            DakotaConstant.Extra.ExtraServerType.GKV => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.KomServerType.GKV,
+                            DakotaConstant.Extra.ExtraServerType.KV264 => SOLRATIA.ExtraGenerator.Datentypen.Enumeration.KomServerType.KV264,
                             _ => default,
                         };
                     }

@@ -21,18 +21,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using static SOLRATIA.dakota.Konstanten.DakotaConstant;
+using CertificateStatus = SOLRATIA.dakota.Datentypen.Enumeration.CertificateStatus;
 
 namespace SOLRATIA.dakota
 {
     public partial class Verarbeiten
     {
-        private CryptServices.CryptServices CryptServices { get; }
-        private Helper.Helper Helper { get; }
-
-        private ILogger Logger { get; }
-
-        private string VerzeichnisMitZeitStempel { get; }
-
         /// <summary>
         /// Looks up the configured certificate whose request serial matches the serial of the given
         /// certificate, then checks it in two ways. The serial read from the file itself must match
@@ -68,7 +62,7 @@ namespace SOLRATIA.dakota
             // encrypted before expiry can still be decrypted.
             if (!(CryptServices.CryptService.GetCertificateStatusFromSerial(alternateZertifikat.ZertifikatsVerzeichnis,
                                                                             alternateZertifikat.Antrag?.SerienNummer ?? string.Empty,
-                                                                            out _) is CertificateStatus.IsCompleteOnly or CertificateStatus.IsExpiredOnly))
+                                                                            out _) is CertificateStatus.FertigKonfiguriert or CertificateStatus.Abgelaufen))
             {
                 datei.VerOderEntschluesselungsFehler = $@"Das Zertifikat ""{alternateZertifikat.ZertifikatsNummer}"" mit der Seriennummer ""{alternateZertifikat.Antrag?.SerienNummer}"" ist nicht fertig konfiguriert oder abgelaufen. Bitte setzen Sie sich mit dem Absender in Verbindung.";
                 Logger.LogError(@"Das Zertifikat ""{ZertifikatsNummer}"" mit der Seriennummer ""{ZertifikatSerial}"" ist nicht fertig konfiguriert oder abgelaufen.", alternateZertifikat.ZertifikatsNummer, alternateZertifikat.Antrag?.SerienNummer);
@@ -139,7 +133,7 @@ namespace SOLRATIA.dakota
             AuftragsSatz auftragsSatz = null;
             var auftragsDatei = datei.Ausgabepfad + ".AUF";
             // ggf. AUF-Datei auslesen
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.SenderEmpfaenger &&
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE &&
                 FunktionenCore.FunktionenCore.KonfigurationGesamt.Kennungen.AlleDateiKennungenSindZugelassen == false)
             {
                 // A failed read aborts the step instead of regenerating, because the file may
@@ -152,8 +146,8 @@ namespace SOLRATIA.dakota
             }
 
             // ggf. AUF-Datei erzeugen
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Empfaenger ||
-                FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.SenderEmpfaenger && !File.Exists(auftragsDatei))
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ||
+                FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE && !File.Exists(auftragsDatei))
             {
                 if (ErzeugeAuftragssatzDatei(datei, out err) == false)
                 {
@@ -171,7 +165,7 @@ namespace SOLRATIA.dakota
                 }
             }
 
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.SenderEmpfaenger)
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
             {
                 if (!AktualisiereAuftragssatzDatei(datei, auftragsSatz, out err))
                 {
@@ -195,7 +189,7 @@ namespace SOLRATIA.dakota
             {
                 if (string.Equals(zertifikat.Antrag!.Id, id, StringComparison.OrdinalIgnoreCase) &&
                     !string.Equals(zertifikat.Antrag.SerienNummer, seriennummer, StringComparison.OrdinalIgnoreCase) &&
-                    zertifikat.Antrag.CertificateStatus == CertificateStatus.IsCompleteOnly)
+                    zertifikat.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert)
                 {
                     target.ZertifikatsVerzeichnis = zertifikat.ZertifikatsVerzeichnis;
                     target.Antrag!.Id = zertifikat.Antrag.Id;
@@ -241,7 +235,7 @@ namespace SOLRATIA.dakota
             }
 
             // These functions end after encryption or decryption, without transferring.
-            if (programFunktion is ProgramFunction.VerarbeiteUebertrage or ProgramFunction.VerOderEntschluessle)
+            if (programFunktion is ProgramFunction.Entschluesseln or ProgramFunction.DateiEntschluesseln)
             {
                 return true;
             }
@@ -269,7 +263,7 @@ namespace SOLRATIA.dakota
                     $"{nameof(FunktionenCore)}.{nameof(FunktionenCore.FunktionenCore)}.{nameof(FunktionenCore.FunktionenCore.KonfigurationGesamt)}.{nameof(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate)}.{nameof(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat)} ist null.");
             }
 
-            if (gefundeneDatei.UebertragungsArt is TransmissionType.TypBDoppeltGesichert or TransmissionType.TypCEinfachGesichert or TransmissionType.TypESynchron)
+            if (gefundeneDatei.UebertragungsArt is TransmissionType.Http or TransmissionType.Mtom or TransmissionType.Synchron)
             {
                 if (string.IsNullOrWhiteSpace(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.KontaktEmailAdresse.Adresse))
                 {
@@ -336,9 +330,9 @@ namespace SOLRATIA.dakota
         /// </summary>
         private EncryptionResult VerschluessleDatei(GefundeneDatei datei)
         {
-            if (datei.IgnoriereDatei || datei.Verarbeitet || datei.VerzeichnisTyp != ProcessDirectoryType.Eingang || datei.DateiTyp != FileType.DatadatDaten)
+            if (datei.IgnoriereDatei || datei.Verarbeitet || datei.VerzeichnisTyp != VerzeichnisTypEnum.Datenverzeichnis || datei.DateiTyp != FileType.NutzdatenDatei)
             {
-                return EncryptionResult.Ignored;
+                return EncryptionResult.NotEncrypted;
             }
 
             datei.Verschluesselungsverfahren = CryptServices.CryptService.EncryptionType;
@@ -355,7 +349,7 @@ namespace SOLRATIA.dakota
 
             // Synchronous transfer (type E) addresses the synchronous recipient instead of the
             // user recipient.
-            string destinationId = datei.UebertragungsArt == TransmissionType.TypESynchron
+            string destinationId = datei.UebertragungsArt == TransmissionType.Synchron
                 ? datei.EmpfaengerSynchron
                 : datei.EmpfaengerNutzer;
 
@@ -392,7 +386,7 @@ namespace SOLRATIA.dakota
             {
                 datei.VerOderEntschluesselungsFehler = err;
 
-                return EncryptionResult.Failed;
+                return EncryptionResult.ErrorOccurred;
             }
 
             bool success = CryptServices.CryptService.FileEncrypt(
@@ -407,7 +401,7 @@ namespace SOLRATIA.dakota
 
             // The result, signature and encryption type are recorded even on failure, so the
             // caller can report them.
-            datei.EncryptionResult = success ? EncryptionResult.Success : EncryptionResult.Failed;
+            datei.EncryptionResult = success ? EncryptionResult.Success : EncryptionResult.ErrorOccurred;
             datei.ElektronischeUnterschrift = CryptServices.CryptService.ElektronischeUnterschrift;
             datei.Verschluesselungsart = CryptServices.CryptService.Verschluesselungsart;
 
@@ -453,22 +447,24 @@ namespace SOLRATIA.dakota
         }
 
         /// <summary>
-        /// Overwrites an existing destination. Exceptions are turned into a message, and nothing is
-        /// thrown.
+        /// Prüft vor dem Verschlüsseln, ob die Datei vorhanden und nicht leer ist.
         /// </summary>
-        internal static bool KopiereDatei(string source, string destination, out string error)
+        private bool StellePlausibilitätFest(GefundeneDatei datei, string dateipfad, out string err)
         {
-            error = string.Empty;
-            try
+            err = string.Empty;
+            if (!File.Exists(dateipfad))
             {
-                File.Copy(source, destination, true);
-                return true;
-            }
-            catch (Exception e)
-            {
-                error = $"Die Datei \"{source}\" kann nicht nach \"{destination}\" kopiert werden! {e.Message}";
+                err = $"Die Datei \"{dateipfad}\" ist nicht vorhanden!";
                 return false;
             }
+
+            if (new FileInfo(dateipfad).Length == 0)
+            {
+                err = $"Die Datei \"{dateipfad}\" ist leer!";
+                return false;
+            }
+
+            return true;
         }
 
         private bool EntferneDatei(string path, out string error)
@@ -550,7 +546,7 @@ namespace SOLRATIA.dakota
 
                 if (x.DateiTyp == y.DateiTyp)
                 {
-                    if (x.DateiTyp == FileType.DatadatDaten)
+                    if (x.DateiTyp == FileType.NutzdatenDatei)
                     {
                         if (string.Equals(x.VerfahrenKennung, y.VerfahrenKennung, StringComparison.OrdinalIgnoreCase))
                         {
@@ -568,22 +564,22 @@ namespace SOLRATIA.dakota
 
                 // Only reached when the types differ. A receipt beats any other type, whichever
                 // side it is on.
-                if (x.DateiTyp == FileType.DatadatQuittung)
+                if (x.DateiTyp == FileType.ExtraQuittung)
                 {
                     return -1;
                 }
 
-                if (y.DateiTyp == FileType.DatadatQuittung)
+                if (y.DateiTyp == FileType.ExtraQuittung)
                 {
                     return 1;
                 }
 
-                if (x.DateiTyp == FileType.Warning)
+                if (x.DateiTyp == FileType.TechnischerFehler)
                 {
                     return -1;
                 }
 
-                if (y.DateiTyp == FileType.Warning)
+                if (y.DateiTyp == FileType.TechnischerFehler)
                 {
                     return 1;
                 }

@@ -1,16 +1,13 @@
-using SOLRATIA.dakota.Crypt.Services.Interfaces;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Extensions;
-using SOLRATIA.dakota.Extra;
 using SOLRATIA.dakota.extraCore;
-using SOLRATIA.dakota.Funktionen;
+using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.FunktionenCore.Services;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.Http;
 using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.Protokoll;
-using SOLRATIA.ExtraGenerator.Coder;
 using SOLRATIA.ExtraGenerator.Datentypen;
 using SOLRATIA.ExtraGenerator.Datentypen.Enumeration;
 using SOLRATIA.ExtraGenerator.Generator;
@@ -79,7 +76,7 @@ namespace SOLRATIA.dakota
                     }
                     // Success is set only after the send call returns; any exception skips these
                     // three lines, so the byte counts stay unset on failure.
-                    param.HttpSendResult = SendFileResult.Success;
+                    param.HttpSendResult = SendFileResult.UebertragungErfolgreich;
                     param.SentBytes = res.SentBytes;
                     param.ReceivedBytes = res.ReceivedBytes;
                 }
@@ -93,10 +90,10 @@ namespace SOLRATIA.dakota
                     if (ex is HttpTransferException or HttpTransferRequestException or HttpTransferTaskCanceledException)
                     {
                         param.IsHttpException = true;
-                        param.HttpSendResult = SendFileResult.HttpException;
+                        param.HttpSendResult = SendFileResult.UebertragungFehlgeschlagen;
                     }
                     else
-                        param.HttpSendResult = SendFileResult.Error;
+                        param.HttpSendResult = SendFileResult.UebertragungFehlgeschlagen;
                 }
                 finally
                 {
@@ -138,11 +135,11 @@ namespace SOLRATIA.dakota
 
             // A file resent from the archive is already there, and archiving can be switched off;
             // both count as success so the caller goes on sending.
-            if (datei.NeuversandAusArchiv || !KonfigurationGesamt.Allgemein.Optionen.DateienArchivieren)
+            if (datei.NeuversandAusArchiv || !FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.DateienArchivieren)
                 return true;
 
             // Pfad des Archivs
-            if (KonfigurationGesamt.Zertifikate.AktivesZertifikat == null || string.IsNullOrWhiteSpace(KonfigurationGesamt.Zertifikate.AktivesZertifikat.ZertifikatsVerzeichnis))
+            if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat == null || string.IsNullOrWhiteSpace(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.ZertifikatsVerzeichnis))
             {
                 err = "Das aktive Zertifikat ist nicht korrekt konfiguriert! Das Zertifikatsverzeichnis ist leer.";
                 Logger.LogWarning("{Warning}", err);
@@ -153,7 +150,7 @@ namespace SOLRATIA.dakota
             {
                 // The archive is kept per certificate directory and subdivided by KassenArt, e.g.
                 // <ZertifikatsVerzeichnis>\Archiv\<KassenArt>.
-                string archivPfad = Path.Combine(KonfigurationGesamt.Zertifikate.AktivesZertifikat.ZertifikatsVerzeichnis, "Archiv", datei.KassenArt);
+                string archivPfad = Path.Combine(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.ZertifikatsVerzeichnis, "Archiv", datei.KassenArt);
                 if (!Helper.CreateDirectory(archivPfad, out err))
                     return false;
 
@@ -202,7 +199,7 @@ namespace SOLRATIA.dakota
         /// <param name="ziel">Pfad zu der Datei, die erstellt/überschrieben werden soll</param>
         /// <param name="err">Fehlermeldung, falls beim Kopieren ein Fehler auftritt</param>
         /// <returns>True, wenn die Datei kopiert werden konnte, ansonsten false</returns>
-        [ExcludeFromCodeCoverage(Justification = "dauert lange bei großen Dateien und wird bereits im Integrationstest getestet")]
+        [ExcludeFromCodeCoverage] // dauert lange bei großen Dateien und wird bereits im Integrationstest getestet
         private bool KopiereDatei(string quelle, string ziel, out string err)
         {
             err = string.Empty;
@@ -352,7 +349,7 @@ namespace SOLRATIA.dakota
             }
 
             // A file meant for online push never falls back when there is no synchronous error.
-            if (!IsSynchronousContentError && !IsSynchronousTechnicalError && datei.UebertragungsArt == TransmissionType.ExtraOnlinePush)
+            if (!IsSynchronousContentError && !IsSynchronousTechnicalError && datei.UebertragungsArt == TransmissionType.Synchron)
                 return false;
 
             // A fallback needs a failed first attempt, a known alternative route that differs from
@@ -364,9 +361,9 @@ namespace SOLRATIA.dakota
             {
                 // The log entry is written only when a deadline is set; otherwise the refusal is
                 // silent.
-                if (KonfigurationGesamt.DefaultWerte.AlternativeVersandartPerEmailBis is DateTime dt)
+                if (FunktionenCore.FunktionenCore.KonfigurationGesamt.DefaultWerte.AlternativeVersandartPerEmailBis is DateTime dt)
                 {
-                    string versandart = GetDescription(datei.UebertragungsArtAlternativ);
+                    string versandart = GetShortDescription(datei.UebertragungsArtAlternativ);
                     Logger.LogInformation("Der alternative Versand per {VersandArt} darf seit {BisDatum} nicht mehr genutzt werden", versandart, dt);
                 }
                 return false;
@@ -380,7 +377,7 @@ namespace SOLRATIA.dakota
             {
                 // Versand per Email
 
-                string art = GetDescription(datei.UebertragungsArtAlternativ);
+                string art = GetShortDescription(datei.UebertragungsArtAlternativ);
 #pragma warning disable IDE0059
                 string caption = MessageBoxService.Caption;
 #pragma warning restore IDE0059
@@ -391,7 +388,7 @@ namespace SOLRATIA.dakota
                 // offers only Yes or No.
                 if (!datei.NeuversandAusArchiv)
                 {
-                    string uebArt = GetDescription(datei.UebertragungsArt);
+                    string uebArt = GetShortDescription(datei.UebertragungsArt);
                     message = $"Die Übertragung an den {uebArt} ist nicht möglich!{Environment.NewLine}" + $"Soll die Datei alternativ per {art} übertragen werden?" + $"{Environment.NewLine}" + $"{Environment.NewLine}Wenn Sie \"Abbrechen\" auswählen, wird die gesamte Übertragung abgebrochen.";
                     res = MessageBoxService.Show(owner, MessageBoxIcon.Question, message, MessageBoxButtons.YesNoCancel);
                 }
@@ -574,7 +571,7 @@ namespace SOLRATIA.dakota
             Label Label1 = new()
             {
                 Text = "Bitte haben Sie etwas Geduld!\n\n" +
-                    $"{GetSystemVerzeichnis.Variante.Name} überträgt {(data.ExtraType is ExtraType.Meldung or ExtraType.SyncMeldung ? "Meldungen" : data.ExtraType == ExtraType.Anfrage ? "eine Statusabfrage" : "Quittungen") }" +
+                    $"{GetSystemVerzeichnis.Variante.Name} überträgt {(data.ExtraType is ExtraType.Meldung or ExtraType.SyncMeldung ? "Meldungen" : data.ExtraType == ExtraType.Statusanfrage ? "eine Statusabfrage" : "Quittungen") }" +
                     $" an den {GetExtraServerBezeichnung(extraServer)}!\n\n" +
                     "Dieser Vorgang kann mehrere Minuten dauern.",
                 AutoSize = false,
@@ -651,7 +648,7 @@ namespace SOLRATIA.dakota
                     return false;
             }
 
-            Logger.LogInformation("{SentBytes} Bytes übertragen; {ReceivedBytes} Bytes empfangen", response?.SentBytes.ToString(NfiDE.FmtThousand1), response?.ReceivedBytes.ToString(NfiDE.FmtThousand1));
+            Logger.LogInformation("{SentBytes} Bytes übertragen; {ReceivedBytes} Bytes empfangen", response?.SentBytes.ToString("N0", System.Globalization.CultureInfo.GetCultureInfo("de-DE")), response?.ReceivedBytes.ToString("N0", System.Globalization.CultureInfo.GetCultureInfo("de-DE")));
 
             // Response validieren (Extra-Typ, Authentizität, Fehlermeldung, Nachrichtendaten)
             if (!ValidResponse(response, destHost, datei, extraServer, out err) || response == null)
@@ -673,7 +670,7 @@ namespace SOLRATIA.dakota
 
             // Only an accepted online-push send processes the reply further, and a failure there
             // marks the file as not accepted.
-            if (datei.ExtraInformation.AnnahmeBestaetigt && datei.UebertragungsArt == TransmissionType.ExtraOnlinePush)
+            if (datei.ExtraInformation.AnnahmeBestaetigt && datei.UebertragungsArt == TransmissionType.Synchron)
             {
                 if (!SendenResponseVerarbeiten(extraServer, response, datei.UebertragungsArt, destHost, out err))
                 {
@@ -685,12 +682,12 @@ namespace SOLRATIA.dakota
             var xml = new DakotaXml(ServiceProvider.GetRequiredService<ILogger<DakotaXml>>(), Helper);
             if (datei.ExtraInformation.AnnahmeBestaetigt)
             {
-                xml.SchreibeErgebnisdatei(response, KonfigurationGesamt.Allgemein.Verzeichnis.Extra);
+                xml.SchreibeErgebnisdatei(response, FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra);
             }
             else
             {
                 xml.SchreibeFehlerdatei(response, datei.Dateiname, datei.DateifolgeNummer, datei.AbsenderEigner,
-                    datei.EmpfaengerNutzer, KonfigurationGesamt.Allgemein.Verzeichnis.Extra);
+                    datei.EmpfaengerNutzer, FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra);
             }
 
             // err is kept if it was already set, for example by SendenResponseVerarbeiten;
@@ -707,8 +704,8 @@ namespace SOLRATIA.dakota
         {
             return enryptionAlg switch
             {
-                EnryptionAlg.AES256 => EncryptionType.AES256,
-                EnryptionAlg.PKCS1 => EncryptionType.PKCS1,
+                EnryptionAlg.PKCS7 => EncryptionType.PKCS7,
+                EnryptionAlg.NONE => EncryptionType.Unverschluesselt,
                 _ => EncryptionType.Unbekannt
             };
         }

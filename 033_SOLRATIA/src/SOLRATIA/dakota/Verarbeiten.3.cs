@@ -40,8 +40,8 @@ namespace SOLRATIA.dakota
 
             switch (extraServer)
             {
-                case Extra.ExtraServerType.ExtraMq:
-                case Extra.ExtraServerType.ExtraMqvd:
+                case Extra.ExtraServerType.GKV:
+                case Extra.ExtraServerType.DSRV:
                 {
                     // A reply with no package list has nothing to file and counts as success.
                     if (response.Packages == null)
@@ -114,8 +114,8 @@ namespace SOLRATIA.dakota
                         // Only encrypted packages are written to disk here; packages with no
                         // encryption or double encryption skip the write, the decryption and the
                         // backup deletion below.
-                        if (datei.Verschluesselungsverfahren != EncryptionType.NoEncryption &&
-                            datei.Verschluesselungsverfahren != EncryptionType.DoubleEncryption)
+                        if (datei.Verschluesselungsverfahren != EncryptionType.Unverschluesselt &&
+                            datei.Verschluesselungsverfahren != EncryptionType.Unbekannt)
                         {
                             // If the stream cannot be written, the partial file and the whole temp
                             // directory are removed and the package is skipped without being
@@ -136,12 +136,12 @@ namespace SOLRATIA.dakota
                         datei.IgnoriereDatei = false;
                         datei.Verarbeitet = false;
                         datei.VerzeichnisTyp = VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien;
-                        datei.DateiTyp = FileType.EncryptedApplicationData;
+                        datei.DateiTyp = FileType.VerschluesselteDatei;
 
-                        if (datei.Verschluesselungsverfahren != EncryptionType.NoEncryption &&
-                            datei.Verschluesselungsverfahren != EncryptionType.DoubleEncryption &&
+                        if (datei.Verschluesselungsverfahren != EncryptionType.Unverschluesselt &&
+                            datei.Verschluesselungsverfahren != EncryptionType.Unbekannt &&
                             FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp ==
-                            DakotaVariante.Dakota8Konnektor &&
+                            DakotaVariante.AG &&
                             FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.Debug)
                         {
                             try
@@ -160,14 +160,14 @@ namespace SOLRATIA.dakota
                             }
                         }
 
-                        if (datei.Verschluesselungsverfahren != EncryptionType.NoEncryption &&
-                            datei.Verschluesselungsverfahren != EncryptionType.DoubleEncryption)
+                        if (datei.Verschluesselungsverfahren != EncryptionType.Unverschluesselt &&
+                            datei.Verschluesselungsverfahren != EncryptionType.Unbekannt)
                         {
                             bool entschluesselt = EntschluessleDatei(datei);
 
                             if (!entschluesselt)
                             {
-                                ProtokolliereDatei(datei, ActionType.PackageEncryption, entschluesselt,
+                                ProtokolliereDatei(datei, ActionType.DateiEntschluesselt, entschluesselt,
                                     datei.VerOderEntschluesselungsFehler);
                                 Helper.FileDelete(datei.Dateipfad);
                                 Helper.FileDelete(datei.Zielpfad);
@@ -181,7 +181,7 @@ namespace SOLRATIA.dakota
                             }
 
                             Helper.DeleteDirectory(tempVerzeichnis, true);
-                            ProtokolliereDatei(datei, ActionType.PackageEncryption, entschluesselt,
+                            ProtokolliereDatei(datei, ActionType.DateiEntschluesselt, entschluesselt,
                                 datei.VerOderEntschluesselungsFehler);
                         }
 
@@ -208,7 +208,7 @@ namespace SOLRATIA.dakota
                         // to 3 of the container file name, e.g. "EDAV0001" gives "DAV"; the name
                         // must be longer than three characters.
                         if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp ==
-                            DakotaVariante.Dakota8Konnektor &&
+                            DakotaVariante.AG &&
                             !string.IsNullOrWhiteSpace(package.DataContainer?.DateiName) &&
                             package.DataContainer?.DateiName?.Length > 3 &&
                             !IsEuBpSpecialDataType(package.DataType))
@@ -219,7 +219,7 @@ namespace SOLRATIA.dakota
 
                         // Every package that gets this far is logged as a normal package, even
                         // when the file-info step above has already removed its temp directory.
-                        ProtokolliereDatei(datei, ActionType.PackageNormal, true, string.Empty);
+                        ProtokolliereDatei(datei, ActionType.DateiEmpfangen, true, string.Empty);
                         Helper.FileDelete(datei.Dateipfad);
                         Helper.DeleteDirectory(tempVerzeichnis, true);
                     }
@@ -266,7 +266,7 @@ namespace SOLRATIA.dakota
                 ? datei.VerfahrenKennung.Substring(1, 3)
                 : "<leer>";
 
-            if (datei.UebertragungsArt == TransmissionType.ExtraSyncService)
+            if (datei.UebertragungsArt == TransmissionType.Synchron)
             {
                 server = FunktionenCore.FunktionenCore.KonfigurationGesamt.Synchron
                     .GetExtraServer(verfahrenKennung, datei.EmpfaengerSynchron);
@@ -281,7 +281,7 @@ namespace SOLRATIA.dakota
 
             if (server is Extra.ExtraServerType.Unbekannt)
             {
-                string zielKennung = datei.UebertragungsArt == TransmissionType.ExtraSyncService
+                string zielKennung = datei.UebertragungsArt == TransmissionType.Synchron
                     ? datei.EmpfaengerSynchron
                     : datei.EmpfaengerNutzer;
                 err =
@@ -311,11 +311,11 @@ namespace SOLRATIA.dakota
             {
                 switch (data)
                 {
-                    case ExtraMeldung meldung:
-                        response = ExtraGeneratorService.SendMeldung(meldung, settings);
-                        break;
                     case ExtraSyncMeldung syncMeldung:
                         response = ExtraGeneratorService.SendMeldung(syncMeldung, settings);
+                        break;
+                    case ExtraMeldung meldung:
+                        response = ExtraGeneratorService.SendMeldung(meldung, settings);
                         break;
                     default:
                         // Only plain and synchronous messages can be sent; any other type ends up
@@ -391,13 +391,13 @@ namespace SOLRATIA.dakota
 
                 // Only HTTP failures are recorded as server transfer failures; other failures just
                 // return false with the message.
-                if (result != SendFileResult.Erfolgreich && SendingParameter.IsHttpException)
+                if (result != SendFileResult.UebertragungErfolgreich && SendingParameter.IsHttpException)
                 {
                     ProtokolliereExtraServerUebertragungsFehler(server,
                         FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis);
                 }
 
-                return result == SendFileResult.Erfolgreich;
+                return result == SendFileResult.UebertragungErfolgreich;
             }
             finally
             {

@@ -15,6 +15,7 @@ using SOLRATIA.ExtraGenerator.Datentypen.Enumeration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using GefundeneDatei = SOLRATIA.dakota.FunktionenCore.GefundeneDatei;
+using EncryptionType = SOLRATIA.dakota.Datentypen.Enumeration.EncryptionType;
 
 namespace SOLRATIA.dakota;
 
@@ -97,7 +98,7 @@ public partial class Verarbeiten
             // The header is read from the still encrypted bytes only when the server sent no file
             // number; the new T131 profile and the EuBP special data types carry no readable
             // header and are skipped.
-            if (extra == 0 && extraProfil != ExtraProfilType.T131NeueVersion &&
+            if (extra == 0 && extraProfil != ExtraProfilType.G131 &&
                 !IsEuBpSpecialDataType(package.DataType))
             {
                 var b = package.Base64Stream.ToArray();
@@ -129,7 +130,7 @@ public partial class Verarbeiten
             quittungsCounter++;
             // For the new T131 profile the header is never read, so a missing number is replaced
             // by the running receipt counter: the first package gets 1, the second 2, and so on.
-            if (extraProfil == ExtraProfilType.T131NeueVersion && extra == 0)
+            if (extraProfil == ExtraProfilType.G131 && extra == 0)
             {
                 extra = quittungsCounter;
             }
@@ -162,7 +163,7 @@ public partial class Verarbeiten
                 },
                 Dateiname = dakotaXml.GetDateiName(tempVerzeichnis, package, quittungsCounter),
                 DataType = package.DataType,
-                UebertragungsArt = TransmissionType.GemischtRestricted,
+                UebertragungsArt = TransmissionType.Http,
             };
             if (package.Report != null)
             {
@@ -171,7 +172,7 @@ public partial class Verarbeiten
             }
 
             // Datei speichern.
-            if (datei.Verschluesselungsverfahren != EncryptionType.KeineVerschluesselung &&
+            if (datei.Verschluesselungsverfahren != EncryptionType.Unverschluesselt &&
                 !Helper.ByteArrayToFile(package.Base64Stream.ToArray(), datei.Dateipfad, ref errB2A))
             {
                 err = !err.IsEmpty()
@@ -192,15 +193,15 @@ public partial class Verarbeiten
             datei.IgnoriereDatei = false;
             datei.Verarbeitet = false;
             datei.VerzeichnisTyp = VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien;
-            datei.DateiTyp = DakotaConstant.FileType.Crtext;
+            datei.DateiTyp = DakotaConstant.FileType.VerschluesselteDatei;
 
             #region Debug
 
             // The extra copy is made only for the eXTra interface variant with debug switched on;
             // a failed copy is only a warning and does not stop the package.
-            if (datei.Verschluesselungsverfahren != EncryptionType.KeineVerschluesselung &&
+            if (datei.Verschluesselungsverfahren != EncryptionType.Unverschluesselt &&
                 FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp ==
-                DakotaVariante.ExtraSchnittstelle && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein
+                DakotaVariante.AG && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein
                     .ExtraServerEinstellungen.Debug)
             {
                 try
@@ -224,7 +225,7 @@ public partial class Verarbeiten
             #endregion Debug
 
             // Verschlüsselte Dateien entschlüsseln.
-            if (datei.Verschluesselungsverfahren != EncryptionType.KeineVerschluesselung)
+            if (datei.Verschluesselungsverfahren != EncryptionType.Unverschluesselt)
             {
                 // On failure the file is logged as rejected and both the encrypted source and any
                 // partial target are removed before moving to the next package.
@@ -235,7 +236,7 @@ public partial class Verarbeiten
                         ? $"{err} Die Datei der Tracking-ID \"{package.TrackingNummer}\" kann nicht entschlüsselt werden. {datei.VerOderEntschluesselungsFehler}"
                         : $"Die Datei der Tracking-ID \"{package.TrackingNummer}\" kann nicht entschlüsselt werden. {datei.VerOderEntschluesselungsFehler}";
                     Logger.LogError("{Fehler}", err);
-                    ProtokolliereDatei(datei, DakotaConstant.ActionType.Abgelehnt, verOderEntschluesselt,
+                    ProtokolliereDatei(datei, DakotaConstant.ActionType.DateiEntschluesselt, verOderEntschluesselt,
                         datei.VerOderEntschluesselungsFehler);
                     Helper.FileDelete(datei.Dateipfad);
                     Helper.FileDelete(datei.Zielpfad);
@@ -257,11 +258,11 @@ public partial class Verarbeiten
             // Datei entpacken.
             FileDecompress(package, datei);
 
-            ProtokolliereDatei(datei, DakotaConstant.ActionType.Abgelehnt, true, datei.VerOderEntschluesselungsFehler);
+            ProtokolliereDatei(datei, DakotaConstant.ActionType.DateiEntschluesselt, true, datei.VerOderEntschluesselungsFehler);
 
             // Dateiinformation der Nutzdatendatei ermitteln
             if (dniAppend == null && !IsEuBpSpecialDataType(package.DataType) &&
-                extraProfil != ExtraProfilType.T131NeueVersion &&
+                extraProfil != ExtraProfilType.G131 &&
                 !NutzdatenDatei.GetDateiInfo(FunktionenCore.FunktionenCore.KonfigurationGesamt.EuBPSetting, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp, datei.Zielpfad,
                     string.Empty, true, out dniAppend, out var errNutzDatei))
             {
@@ -314,7 +315,7 @@ public partial class Verarbeiten
                 datei.EmpfaengerPhysikalisch = package.ReceiverId;
                 datei.VerarbeitungsBestaetigung = false;
                 var datencontainerdateiname = package.DataContainer?.DateiName;
-                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ExtraSchnittstelle)
+                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
                 {
                     //Bei G133/G131.NEU kommt zwar ein VAA-Verfahren, aber das ist in Extra nichts. => Bei der Datenart nachschauen.
                     if (!string.IsNullOrWhiteSpace(datencontainerdateiname))
@@ -330,7 +331,7 @@ public partial class Verarbeiten
 
             // Logged as taking part only after the header or fallback fields are set, so the log
             // entry carries them.
-            ProtokolliereDatei(datei, DakotaConstant.ActionType.Teilgenommen, true, string.Empty);
+            ProtokolliereDatei(datei, DakotaConstant.ActionType.DateiEmpfangen, true, string.Empty);
 
             // Datei und Verzeichnis aufräumen.
             Helper.FileDelete(datei.Dateipfad);
@@ -434,7 +435,7 @@ public partial class Verarbeiten
         // Metainformation zur Datei zusammenstellen
         var datei = new GefundeneDatei
         {
-            DateiTyp = DakotaConstant.FileType.Crtext,
+            DateiTyp = DakotaConstant.FileType.VerschluesselteDatei,
             Dateipfad = b64File,
             Zielpfad = b64File + ".out",
         };
@@ -458,7 +459,7 @@ public partial class Verarbeiten
         ICryptProtokollierung protokollierung =
             new CryptProtokollierung(konfig.Allgemein.Verzeichnis.AusgangEntschluesselt);
         if (!CryptServices.CryptService.FileDecrypt(konfig.Zertifikate.AktivesZertifikat!.ZertifikatsVerzeichnis,
-                datei.Dateipfad, datei.Zielpfad, protokollierung, ref err))
+                datei.Dateipfad, datei.Zielpfad, protokollierung, out err))
         {
             Logger.LogWarning("{Meldung}", datei.VerOderEntschluesselungsFehler);
             // On failed decryption the backup copy is removed as well as the partial target; a
@@ -524,7 +525,7 @@ public partial class Verarbeiten
             switch (dataTransforms.EnryptionAlg)
             {
                 // Datei ist B64 verschlüsselt
-                case EnryptionAlg.B64:
+                case EnryptionAlg.PKCS7:
                     // The same variable is reused for the decrypted ".out" path, so the finally
                     // block deletes the decrypted file; the encrypted copy is removed with the
                     // directory.
@@ -534,7 +535,7 @@ public partial class Verarbeiten
                     }
 
                     break;
-                case EnryptionAlg.NoEnryptionAlg:
+                case EnryptionAlg.NONE:
                     // Nichts machen, Datei liegt unverschlüsselt vor.
                     break;
                 default:
@@ -547,14 +548,14 @@ public partial class Verarbeiten
             {
                 // Datei ist zip oder gzip komprimiert
                 case CompressionAlg.ZIP:
-                case CompressionAlg.GZ:
+                case CompressionAlg.GZIP:
                     if (!DekomprimiereDatei(dateinameC, dataTransforms.CompressionAlg, out err))
                     {
                         return false;
                     }
 
                     break;
-                case CompressionAlg.NoCompressionAlg:
+                case CompressionAlg.NONE:
                     // Nichts machen, Datei liegt unkomprimiert vor.
                     break;
                 default:
@@ -593,7 +594,7 @@ public partial class Verarbeiten
     private void FileDecompress(ExtraData package, GefundeneDatei datei)
     {
         // Nur Zip oder Gz entpacken
-        if (package.DataTransforms.CompressionAlg == CompressionAlg.NoCompressionAlg)
+        if (package.DataTransforms.CompressionAlg == CompressionAlg.NONE)
         {
             return;
         }
@@ -601,7 +602,7 @@ public partial class Verarbeiten
         // Unknown algorithms are only warned about; the file stays as it is and processing goes
         // on.
         if (package.DataTransforms.CompressionAlg != CompressionAlg.ZIP &&
-            package.DataTransforms.CompressionAlg != CompressionAlg.GZ)
+            package.DataTransforms.CompressionAlg != CompressionAlg.GZIP)
         {
             Logger.LogWarning(
                 "Das Kompressionsverfahren \"{CompressionAlg}\" der Tracking-ID \"{TrackingNummer}\" wird nicht unterstützt",
@@ -627,7 +628,7 @@ public partial class Verarbeiten
         }
 
         // Datei ist gzip komprimiert
-        if (package.DataTransforms.CompressionAlg == CompressionAlg.GZ &&
+        if (package.DataTransforms.CompressionAlg == CompressionAlg.GZIP &&
             !UnGzip(datei.Dateiname, datei.Zielpfad, tempVerzeichnis, out var fehler))
         {
             Helper.FileDelete(Path.Combine(tempVerzeichnis, datei.Dateiname));
@@ -687,7 +688,7 @@ public partial class Verarbeiten
     {
         // Only the new T131 profile gets generated names; packages that already have a name keep
         // it.
-        if (statusabfrage.ExtraProfil == ExtraProfilType.T131NeueVersion && response.Packages is not null)
+        if (statusabfrage.ExtraProfil == ExtraProfilType.G131 && response.Packages is not null)
         {
             for (var i = 0; i < response.Packages.Count; i++)
             {

@@ -8,6 +8,7 @@ using SOLRATIA.dakota.extraCore;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.ProgArg;
 using SOLRATIA.dakota.Protokoll;
@@ -15,11 +16,13 @@ using SOLRATIA.dakota.Stammdaten;
 using SOLRATIA.dakota.Variante;
 using SOLRATIA.dakota.Zip;
 using SOLRATIA.ExtraGenerator.Datentypen.Enumeration;
+using SOLRATIA.ExtraGenerator.Din66303Drv8;
 using Microsoft.Extensions.Logging;
 using static SOLRATIA.dakota.Konstanten.DakotaConstant;
 using static SOLRATIA.dakota.Konstanten.DakotaConstant.Extra;
 using KonfigurationGesamt = SOLRATIA.dakota.Konfiguration.KonfigurationGesamt;
 using FunktionenDakotaVariante = SOLRATIA.dakota.FunktionenCore.Functions.Variante.FunktionenDakotaVariante;
+using EncryptionType = SOLRATIA.dakota.Datentypen.Enumeration.EncryptionType;
 using DakotaConstant = SOLRATIA.dakota.Konstanten.DakotaConstant;
 using ProcessingResult = SOLRATIA.dakota.Protokoll.ProcessingResult;
 using CharacterEncoding = SOLRATIA.ExtraGenerator.Datentypen.Enumeration.CharacterEncoding;
@@ -46,8 +49,8 @@ public partial class Verarbeiten
         // The Dakota server is never queried. The external KV264 server is queried only when the
         // KV264 option is enabled.
         foreach (VerfahrensEinstellung verfahren in FunktionenCore.FunktionenCore.KonfigurationGesamt.Extra.Verfahren
-                     .Where(verfahrenseinstellung => verfahrenseinstellung.ExtraServer != ExtraServerType.DakotaServer)
-                     .Where(verfahrenseinstellung => verfahrenseinstellung.ExtraServer != ExtraServerType.ExternerKV264Server || FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein!.Optionen!.IsKV264Enabled))
+                     .Where(verfahrenseinstellung => verfahrenseinstellung.ExtraServer != ExtraServerType.EMAIL_TRANSFER)
+                     .Where(verfahrenseinstellung => verfahrenseinstellung.ExtraServer != ExtraServerType.KV264 || FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein!.Optionen!.IsKV264Enabled))
         {
             string serverKuerzel = DakotaConstant.Extra.GetExtraServerKuerzelExtern(verfahren.ExtraServer);
 
@@ -60,7 +63,7 @@ public partial class Verarbeiten
                 && EintragFuerServerZugelassen(verfahren.ExtraServer, dakotaStatusabfrage.Datenannahmestelle, dakotaStatusabfrage.Verfahren)
                 && !ExtraStatusabfrageVorhanden(verfahren, statusabfrageListe))
             {
-                string transportHeaderProcedure = FunktionenCore.FunktionenCore.KonfigurationGesamt!.DsrvExtraSetting!.GetTransportHeaderProcedure(verfahren.VerfahrensKuerzel, FileType.Statusabfrage);
+                string transportHeaderProcedure = FunktionenCore.FunktionenCore.KonfigurationGesamt!.DsrvExtraSetting!.GetTransportHeaderProcedure(verfahren.VerfahrensKuerzel, FileType.ExtraStatusabfrage);
                 (maximumPackages, maximumSize) = GetMaximumPackagesAndSize(verfahren.ExtraServer, DefaultMaximumPackages, DefaultMaximumSize);
 
                 if (IsVerfahrenPassend(dakotaStatusabfrage.Verfahren, verfahren.VerfahrensKuerzel))
@@ -75,7 +78,7 @@ public partial class Verarbeiten
                         Verfahren = dakotaStatusabfrage.Verfahren,
                         TransportHeaderProcedure = transportHeaderProcedure,
                         ExtraProfil = FunktionenCore.FunktionenCore.KonfigurationGesamt.Extra!.GetExtraProfil(verfahren.VerfahrensKuerzel) == "G131"
-                                                      ? ExtraProfilType.Ppf3 : ExtraProfilType.Pkv2
+                                                      ? ExtraProfilType.G131 : ExtraProfilType.Standard
                     };
 
                     statusabfrageListe!.Add(statusabfrageItem);
@@ -95,7 +98,7 @@ public partial class Verarbeiten
             // The extra data acceptance centre queries reuse the server, URL and size limits of
             // the first KOM or external KV264 entry. If no such entry was built above, none of
             // them are added, even when the option is on.
-            targetServerItem = statusabfrageListe.FirstOrDefault(s => s.ExtraServer == ExtraServerType.KOMServer || s.ExtraServer == ExtraServerType.ExternerKV264Server);
+            targetServerItem = statusabfrageListe.FirstOrDefault(s => s.ExtraServer == ExtraServerType.GKV || s.ExtraServer == ExtraServerType.KV264);
 
             if (targetServerItem is not null)
             {
@@ -133,13 +136,13 @@ public partial class Verarbeiten
         // throws. MapEncoding, by contrast, accepts Utf7.
         return characterEncoding switch
         {
-            Datentypen.Enumeration.CharacterEncoding.Iso => CharacterEncoding.MonoByte,
-            Datentypen.Enumeration.CharacterEncoding.Iso15 => CharacterEncoding.Iso15,
-            Datentypen.Enumeration.CharacterEncoding.Din66303 => CharacterEncoding.Din66003_Drv8,
-            Datentypen.Enumeration.CharacterEncoding.Code273 => CharacterEncoding.Din273BrdOesterreich,
-            Datentypen.Enumeration.CharacterEncoding.Code850 => CharacterEncoding.CodePage850,
-            Datentypen.Enumeration.CharacterEncoding.ASCII => CharacterEncoding.Ascii,
-            Datentypen.Enumeration.CharacterEncoding.Utf8 => CharacterEncoding.Utf8,
+            Datentypen.Enumeration.CharacterEncoding.I1 => CharacterEncoding.I1,
+            Datentypen.Enumeration.CharacterEncoding.I5 => CharacterEncoding.I5,
+            Datentypen.Enumeration.CharacterEncoding.I8 => CharacterEncoding.I8,
+            Datentypen.Enumeration.CharacterEncoding.EB => CharacterEncoding.EB,
+            Datentypen.Enumeration.CharacterEncoding.P8 => CharacterEncoding.P8,
+            Datentypen.Enumeration.CharacterEncoding.BI => CharacterEncoding.BI,
+            Datentypen.Enumeration.CharacterEncoding.U8 => CharacterEncoding.U8,
             _ => throw new ArgumentException($"Die Zeichenkodierung ist nicht zulässig: {characterEncoding}", nameof(characterEncoding))
         };
     }
@@ -152,14 +155,14 @@ public partial class Verarbeiten
     {
         return characterEncoding switch
         {
-            Datentypen.Enumeration.CharacterEncoding.Iso => Encoding.GetEncoding("iso-8859-1"),
-            Datentypen.Enumeration.CharacterEncoding.Iso15 => Encoding.GetEncoding("iso-8859-15"),
-            Datentypen.Enumeration.CharacterEncoding.Utf7 => Encoding.UTF7,
-            Datentypen.Enumeration.CharacterEncoding.Din66303 => new Din66303Drv8(),
-            Datentypen.Enumeration.CharacterEncoding.Code273 => Encoding.GetEncoding("IBM273"),
-            Datentypen.Enumeration.CharacterEncoding.Code850 => Encoding.GetEncoding("ibm850"),
-            Datentypen.Enumeration.CharacterEncoding.ASCII => Encoding.ASCII,
-            Datentypen.Enumeration.CharacterEncoding.Utf8 => DakotaConstant.Utf8Encoding,
+            Datentypen.Enumeration.CharacterEncoding.I1 => Encoding.GetEncoding("iso-8859-1"),
+            Datentypen.Enumeration.CharacterEncoding.I5 => Encoding.GetEncoding("iso-8859-15"),
+            Datentypen.Enumeration.CharacterEncoding.I7 => Encoding.UTF7,
+            Datentypen.Enumeration.CharacterEncoding.I8 => new Din66303Drv8(),
+            Datentypen.Enumeration.CharacterEncoding.EB => Encoding.GetEncoding("IBM273"),
+            Datentypen.Enumeration.CharacterEncoding.P8 => Encoding.GetEncoding("ibm850"),
+            Datentypen.Enumeration.CharacterEncoding.BI => Encoding.ASCII,
+            Datentypen.Enumeration.CharacterEncoding.U8 => DakotaConstant.Utf8Encoding,
             _ => throw new ArgumentException($"Die Zeichenkodierung ist nicht zulässig: {characterEncoding}", nameof(characterEncoding))
         };
     }
@@ -203,7 +206,7 @@ public partial class Verarbeiten
             Ausgabepfad = GetAusgabepfad(gefundeneDatei),
             VerarbeitungsBestaetigung = gefundeneDatei.VerarbeitungsBestaetigung,
             ArchivPfad = gefundeneDatei.ArchivPfad,
-            VerschluesselungsVerfahren = gefundeneDatei.Verschluesselungsverfahren == EncryptionType.Ohne
+            VerschluesselungsVerfahren = gefundeneDatei.Verschluesselungsverfahren == EncryptionType.Unbekannt
                 ? GetVerschluesselungsVerfahren() : gefundeneDatei.Verschluesselungsverfahren
         };
 
@@ -255,7 +258,7 @@ public partial class Verarbeiten
             protokollItem.EmpfaengerEmailAdresse = gefundeneDatei.EmpfaengerEmailAdresse.Adresse;
         }
 
-        if (gefundeneDatei.DateiTyp == FileType.Statusabfrage && gefundeneDatei.StatusabfrageInformationen?.Count > 0)
+        if (gefundeneDatei.DateiTyp == FileType.ExtraStatusabfrage && gefundeneDatei.StatusabfrageInformationen?.Count > 0)
         {
             protokollItem.StatusabfrageListe = gefundeneDatei.StatusabfrageInformationen
                 .Select(s =>
@@ -291,7 +294,7 @@ public partial class Verarbeiten
         };
         string writeLogEntryError = string.Empty;
 
-        if (protokoll.TryWriteLogEntry(protokollItem, ref writeLogEntryError) != ProcessingResult.ItemAdded)
+        if (protokoll.TryWriteLogEntry(protokollItem, out writeLogEntryError) != ProcessingResult.Erfolgreich)
         {
             Logger.LogWarning("{Warning}", writeLogEntryError);
         }
@@ -314,8 +317,8 @@ public partial class Verarbeiten
         err = string.Empty;
 
         DakotaVariante variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp;
-        OptionenEinstellung optionen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein!.Optionen!;
-        bool artikel = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelGrossUndIdBezeichnung;
+        EinstellungenOptionen optionen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein!.Optionen!;
+        string artikel = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelGrossUndIdBezeichnung;
         string zertifikatId = FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag!.Id;
 
         if (!FunktionenDakotaVariante.IsValidFileAbsenderEigner(datei, out string errorMessage, variante, optionen) && !FunktionenDakotaVariante.IsKassenartPruefungDeaktiviert(optionen))
@@ -356,22 +359,22 @@ public partial class Verarbeiten
             }
         }
 
-        if (datei.UebertragungsArt == TransmissionType.App)
+        if (datei.UebertragungsArt == TransmissionType.Unbekannt)
         {
             // VerfahrenKennung[1..4] takes characters two to four. For "ABCD" that gives "BCD".
             string verfahren = datei.VerfahrenKennung.Length >= 4 ? datei.VerfahrenKennung[1..4] : "<leer>";
             string empfaenger = "<leer>";
 
-            if (variante == DakotaVariante.Kv264)
+            if (variante == DakotaVariante.AG)
             {
                 empfaenger = datei.UebertragungsArt == TransmissionType.Synchron ? datei.EmpfaengerSynchron : datei.EmpfaengerNutzer;
             }
-            else if (variante == DakotaVariante.Kv)
+            else if (variante == DakotaVariante.LE)
             {
                 empfaenger = datei.EmpfaengerNutzer;
             }
 
-            err = variante == DakotaVariante.Kv264
+            err = variante == DakotaVariante.AG
                     ? $"Der zuständige Kommunikationsserver des Verfahrens \"{verfahren}\" und der Datenannahmestelle \"{empfaenger}\" kann nicht ermittelt werden!"
                     : $"Die Übertragungsart des Verfahrens \"{verfahren}\" und der Datenannahmestelle \"{empfaenger}\" kann nicht ermittelt werden!";
 
@@ -450,10 +453,10 @@ public partial class Verarbeiten
         {
             GefundeneDatei gefundeneDatei = gefundeneDateien[i];
 
-            ProtokolliereDatei(gefundeneDatei, ActionType.Generieren, string.IsNullOrWhiteSpace(gefundeneDatei.PruefFehler), gefundeneDatei.PruefFehler);
+            ProtokolliereDatei(gefundeneDatei, ActionType.DateiGeprueft, string.IsNullOrWhiteSpace(gefundeneDatei.PruefFehler), gefundeneDatei.PruefFehler);
         }
 
-        if (programFunktion != ProgramFunction.UserDataDecryption  && programFunktion != ProgramFunction.ExtraDataDecryption
+        if (programFunktion != ProgramFunction.Entschluesseln  && programFunktion != ProgramFunction.DateiEntschluesseln
                                                       && !UebertrageExtraQuittungen(gefundeneDateien, out string packageMessage))
         {
             errorCode = 4;
@@ -475,7 +478,7 @@ public partial class Verarbeiten
             FileType dateiTyp = gefundeneDatei.DateiTyp;
 
             if (dateiTyp
-                is FileType.Statusabfrage or FileType.ExtraQuittung)
+                is FileType.ExtraStatusabfrage or FileType.ExtraQuittung)
             {
                 continue;
             }
@@ -487,7 +490,7 @@ public partial class Verarbeiten
         }
 
         // Decryption runs stop here, so status queries are never processed in those modes.
-        if (programFunktion == ProgramFunction.ExtraDataDecryption || programFunktion == ProgramFunction.UserDataDecryption)
+        if (programFunktion == ProgramFunction.DateiEntschluesseln || programFunktion == ProgramFunction.Entschluesseln)
         {
             return errorCode;
         }
@@ -496,7 +499,7 @@ public partial class Verarbeiten
         {
             GefundeneDatei gefundeneDatei = gefundeneDateien[i];
 
-            if (gefundeneDatei.DateiTyp != FileType.Statusabfrage)
+            if (gefundeneDatei.DateiTyp != FileType.ExtraStatusabfrage)
             {
                 continue;
             }
@@ -516,14 +519,16 @@ public partial class Verarbeiten
 
         // Outside the decryption modes the file is encrypted first. EntschluessleDatei is then
         // called in every mode.
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.UserDataDecryption
-            && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.ExtraDataDecryption)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Entschluesseln
+            && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.DateiEntschluesseln)
         {
             EncryptionResult encryptionResult = VerschluessleDatei(datei);
 
-            if (encryptionResult != EncryptionResult.Ok)
+            // NotEncrypted means the file was skipped (not an incoming data file); only a real
+            // encryption error stops here.
+            if (encryptionResult != EncryptionResult.Ok && encryptionResult != EncryptionResult.NotEncrypted)
             {
-                ProtokolliereDatei(datei, ActionType.Verschluesseln, encryptionResult == EncryptionResult.Ok, datei.VerOderEntschluesselungsFehler);
+                ProtokolliereDatei(datei, ActionType.DateiVerschluesselt, encryptionResult == EncryptionResult.Ok, datei.VerOderEntschluesselungsFehler);
 
                 err = datei.VerOderEntschluesselungsFehler;
 
@@ -535,7 +540,7 @@ public partial class Verarbeiten
 
         if (!ok)
         {
-            ProtokolliereDatei(datei, ActionType.Entschluesseln, ok, datei.VerOderEntschluesselungsFehler);
+            ProtokolliereDatei(datei, ActionType.DateiEntschluesselt, ok, datei.VerOderEntschluesselungsFehler);
 
             err = datei.VerOderEntschluesselungsFehler;
 
@@ -544,12 +549,12 @@ public partial class Verarbeiten
 
         // Only user data files are counted as processed. The final log entry is labelled
         // Entschluesseln for user data and Verschluesseln for everything else.
-        if (datei.DateiTyp == FileType.UserData)
+        if (datei.DateiTyp == FileType.VerschluesselteDatei)
         {
             AnzahlVerarbeiteteDateien++;
         }
 
-        ProtokolliereDatei(datei, datei.DateiTyp == FileType.UserData ? ActionType.Entschluesseln : ActionType.Verschluesseln, ok, datei.VerOderEntschluesselungsFehler);
+        ProtokolliereDatei(datei, datei.DateiTyp == FileType.VerschluesselteDatei ? ActionType.DateiEntschluesselt : ActionType.DateiVerschluesselt, ok, datei.VerOderEntschluesselungsFehler);
 
         return true;
     }

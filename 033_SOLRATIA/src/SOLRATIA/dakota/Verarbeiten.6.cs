@@ -3,7 +3,6 @@ using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.extraCore;
-using SOLRATIA.dakota.extraCore.Statusabfrage;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
@@ -22,6 +21,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Versioning;
 using System.Text;
+using EncryptionType = SOLRATIA.dakota.Datentypen.Enumeration.EncryptionType;
 
 namespace SOLRATIA.dakota
 {
@@ -34,7 +34,7 @@ namespace SOLRATIA.dakota
             // (case-insensitive) is deleted recursively, so that directory is removed too. For
             // example, "C:\out\AOK\x" with KassenArt "AOK" deletes "C:\out\". If KassenArt is not
             // found, nothing is deleted.
-            if (datei.UebertragungsArt == TransmissionType.MultipartRequestResponse)
+            if (datei.UebertragungsArt == TransmissionType.VerzeichnisAusgabe)
             {
                 var pos = datei.Ausgabepfad.LastIndexOf(datei.KassenArt, StringComparison.OrdinalIgnoreCase);
                 if (pos >= 0)
@@ -176,9 +176,9 @@ namespace SOLRATIA.dakota
 
             Logger.LogInformation("\"{Dateiname}\" (Id = {Guid}) gefunden unter \"{Verzeichnis}\"", fileData.Dateiname, fileData.Guid, verzeichnis);
 
-            // Only files from the encrypted input directory get an output path at creation. Other
-            // files leave Ausgabepfad unset.
-            if (fileData.VerzeichnisTyp == VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien)
+            // Only files from the data directory (to be encrypted into the send folder) get an output
+            // path at creation. Other files leave Ausgabepfad unset.
+            if (fileData.VerzeichnisTyp == VerzeichnisTypEnum.Datenverzeichnis)
             {
                 fileData.Ausgabepfad = ErmittleAusgabepfad();
             }
@@ -209,7 +209,7 @@ namespace SOLRATIA.dakota
 
         private void DateiUebertragungCleanup(GefundeneDatei gefundeneDatei)
         {
-            if (gefundeneDatei.UebertragungsArt == TransmissionType.MultipartRequestResponse)
+            if (gefundeneDatei.UebertragungsArt == TransmissionType.VerzeichnisAusgabe)
             {
                 LoescheTemporaeresAusgabeVerzeichnis(gefundeneDatei);
             }
@@ -243,7 +243,7 @@ namespace SOLRATIA.dakota
             // Temporäre Datei löschen
             Helper!.FileDelete(backupFile);
 
-            if (gefundeneDatei.UebertragungsArt == TransmissionType.MultipartRequestResponse)
+            if (gefundeneDatei.UebertragungsArt == TransmissionType.VerzeichnisAusgabe)
             {
                 LoescheTemporaeresAusgabeVerzeichnis(gefundeneDatei);
             }
@@ -328,7 +328,7 @@ namespace SOLRATIA.dakota
         /// </summary>
         private bool EchtUndTestDatenGemischt(IReadOnlyCollection<GefundeneDatei> gefundeneDateien)
         {
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.Transfer)
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
             {
                 return false;
             }
@@ -336,7 +336,7 @@ namespace SOLRATIA.dakota
             var testdatenGefunden = false;
             var echtdatenGefunden = false;
             var pruefDateien = gefundeneDateien
-                .Where(fd => !fd.IgnoriereDatei && string.IsNullOrWhiteSpace(fd.PruefFehler) && fd.DateiTyp != DakotaConstant.FileType.VerschluesselteDatei && fd.DateiTyp != DakotaConstant.FileType.VerschluesselteDateiOhneEndung)
+                .Where(fd => !fd.IgnoriereDatei && string.IsNullOrWhiteSpace(fd.PruefFehler) && fd.DateiTyp != DakotaConstant.FileType.VerschluesselteDatei && fd.DateiTyp != DakotaConstant.FileType.AuftragsSatzDateiDerVerschluesseltenDatei)
                 .ToList();
 
             foreach (var fd in pruefDateien)
@@ -381,7 +381,7 @@ namespace SOLRATIA.dakota
                 // Other file types fall through with no action.
                 switch (datei.DateiTyp)
                 {
-                    case DakotaConstant.FileType.UnbekannteDatei:
+                    case DakotaConstant.FileType.Unbekannt:
                         var pruefFehler = $"Die Datei \"{datei.Dateipfad}\" ist unbekannt! Sie wird nicht verarbeitet und gelöscht.";
                         datei.IgnoriereDatei = true;
                         datei.PruefFehler = pruefFehler;
@@ -393,23 +393,23 @@ namespace SOLRATIA.dakota
 
                         break;
 
-                    case DakotaConstant.FileType.EchteDatei:
+                    case DakotaConstant.FileType.NutzdatenDatei:
                     case DakotaConstant.FileType.VerschluesselteDatei:
-                    case DakotaConstant.FileType.VerschluesselteDateiOhneEndung:
-                    case DakotaConstant.FileType.ReloadDatei:
-                    case DakotaConstant.FileType.TestDatei:
-                        if (!Helper!.LoescheSchreibschutz(datei.Dateipfad, ref error))
+                    case DakotaConstant.FileType.NutzdatenDateiOhneAuftragssatzDatei:
+                    case DakotaConstant.FileType.AuftragsSatzDateiDerNutzdatenDatei:
+                    case DakotaConstant.FileType.AuftragsSatzDateiDerVerschluesseltenDatei:
+                        if (!Helper!.LoescheSchreibschutz(datei.Dateipfad, out error))
                         {
                             Logger.LogWarning("{Warning}", error);
                         }
 
                         break;
 
-                    case DakotaConstant.FileType.WhitelistDatei:
+                    case DakotaConstant.FileType.TechnischerFehler:
                         datei.IgnoriereDatei = true;
                         switch (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp)
                         {
-                            case DakotaVariante.Transfer:
+                            case DakotaVariante.AG:
                                 Logger.LogWarning("Die Datei \"{Datei}\" wird nicht verarbeitet und gelöscht", datei.Dateipfad);
                                 if (!Helper!.LoescheDatei(datei.Dateipfad, out error))
                                 {
@@ -417,8 +417,8 @@ namespace SOLRATIA.dakota
                                 }
 
                                 break;
-                            case DakotaVariante.Mitarbeiter:
-                                if (!Helper!.LoescheSchreibschutz(datei.Dateipfad, ref error))
+                            case DakotaVariante.LE:
+                                if (!Helper!.LoescheSchreibschutz(datei.Dateipfad, out error))
                                 {
                                     Logger.LogWarning("{Warning}", error);
                                 }
@@ -447,7 +447,7 @@ namespace SOLRATIA.dakota
                 datei.Verarbeitet ||
                 datei.VerzeichnisTyp != VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien ||
                 datei.DateiTyp != DakotaConstant.FileType.VerschluesselteDatei &&
-                datei.DateiTyp != DakotaConstant.FileType.VerschluesselteDateiOhneEndung)
+                datei.DateiTyp != DakotaConstant.FileType.NutzdatenDateiOhneAuftragssatzDatei)
             {
                 return true;
             }
@@ -470,7 +470,7 @@ namespace SOLRATIA.dakota
 
             // Files of the encrypted type without extension are only moved to the target path and
             // never decrypted.
-            if (datei.DateiTyp == DakotaConstant.FileType.VerschluesselteDateiOhneEndung)
+            if (datei.DateiTyp == DakotaConstant.FileType.NutzdatenDateiOhneAuftragssatzDatei)
             {
                 return MoveFileIfExists(datei);
             }
@@ -480,7 +480,7 @@ namespace SOLRATIA.dakota
 
             // A non-empty error overrides the encrypted/not-encrypted verdict. The file is then
             // failed rather than treated as plain text.
-            EncryptionType fileEncrypted = CryptServices.CryptService.IsEncrypted(zertifikat.ZertifikatsVerzeichnis, datei.Dateipfad, ref error) ? EncryptionType.Verschluesselt : EncryptionType.NichtVerschluesselt;
+            EncryptionType fileEncrypted = CryptServices.CryptService.IsEncrypted(zertifikat.ZertifikatsVerzeichnis, datei.Dateipfad, out error) ? EncryptionType.PKCS7 : EncryptionType.Unverschluesselt;
             if (!error.IsEmpty())
             {
                 // Fehlermeldung, z.B. Datei kann nicht zugegriffen werden, oder
@@ -488,7 +488,7 @@ namespace SOLRATIA.dakota
                 return HandleFehler(datei, error);
             }
 
-            if (fileEncrypted == EncryptionType.NichtVerschluesselt)
+            if (fileEncrypted == EncryptionType.Unverschluesselt)
             {
                 return HandleUnverschluesselteDatei(datei);
             }
@@ -500,7 +500,7 @@ namespace SOLRATIA.dakota
             }
 
             var cryptProtokollierung = new CryptProtokollierung(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt);
-            var result = CryptServices.CryptService.FileDecrypt(zertifikat.ZertifikatsVerzeichnis, datei.Dateipfad, datei.Zielpfad, cryptProtokollierung, ref error);
+            var result = CryptServices.CryptService.FileDecrypt(zertifikat.ZertifikatsVerzeichnis, datei.Dateipfad, datei.Zielpfad, cryptProtokollierung, out error);
             Logger.LogDebug("Entschlüsselungsergebnis: {Result}", result);
             datei.DecryptionResult = result;
             if (!result)

@@ -9,7 +9,6 @@ using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.Konstanten;
-using SOLRATIA.dakota.Nutzdatendatei;
 using SOLRATIA.dakota.ProgArg;
 using SOLRATIA.dakota.Stammdaten;
 using SOLRATIA.dakota.Variante;
@@ -35,7 +34,7 @@ public partial class Verarbeiten
 
         switch (variante.VarianteTyp)
         {
-            case DakotaVariante.BPS:
+            case DakotaVariante.AG:
                 var konfigurationGesamt = FunktionenCore.FunktionenCore.KonfigurationGesamt;
                 var arguments = FunktionenCore.FunktionenCore.ProgrammArgumente;
                 if (konfigurationGesamt.Kennungen.AlleDateiKennungenSindZugelassen &&
@@ -76,7 +75,7 @@ public partial class Verarbeiten
                 }
 
                 break;
-            case DakotaVariante.AGS:
+            case DakotaVariante.LE:
             {
                 var auftragsSatz = new AuftragsSatz();
                 if (File.Exists(gefundeneDatei.Dateipfad + ".AUF") &&
@@ -84,7 +83,7 @@ public partial class Verarbeiten
                 {
                     // Inside the AGS branch the variant is never BPS, so digit is always 9 here;
                     // the ternary only matters if this block is reused elsewhere.
-                    var digit = variante.VarianteTyp == DakotaVariante.BPS ? 8 : 9;
+                    var digit = variante.VarianteTyp == DakotaVariante.AG ? 8 : 9;
                     var absenderEigner = auftragsSatz.AbsenderEigner.Trim();
                     if (!IdNummer.IsValid(absenderEigner, digit, name, out var error))
                     {
@@ -180,7 +179,7 @@ public partial class Verarbeiten
         gefundeneDatei.EmpfaengerPhysikalisch = ErmittlePhysikalischerEmpfaenger(dateiInfo, gefundeneDatei.EmpfaengerNutzer);
         // BPS looks up the e-mail address by the user recipient, AGS by the physical recipient.
         gefundeneDatei.EmpfaengerEmailAdresse = FunktionenCore.FunktionenCore.KonfigurationGesamt.Annahmestellen.GetEmailAdresse(
-            FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.BPS
+            FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG
                 ? gefundeneDatei.EmpfaengerNutzer
                 : gefundeneDatei.EmpfaengerPhysikalisch, GetVerschluesselungsVerfahren());
         gefundeneDatei.VerfahrenKennung = VerarbeitenService.ErmittleVerfahrensKennung(gefundeneDatei.Dateiname,
@@ -196,14 +195,14 @@ public partial class Verarbeiten
         // A file routed to directory output always overrides the computed transfer type with
         // DirectOutput.
         if (gefundeneDatei.IsFileTransmissionVerzeichnisAusgabe &&
-            gefundeneDatei.UebertragungsArt != Datentypen.Enumeration.TransmissionType.DirectOutput)
-            gefundeneDatei.UebertragungsArt = Datentypen.Enumeration.TransmissionType.DirectOutput;
+            gefundeneDatei.UebertragungsArt != Datentypen.Enumeration.TransmissionType.VerzeichnisAusgabe)
+            gefundeneDatei.UebertragungsArt = Datentypen.Enumeration.TransmissionType.VerzeichnisAusgabe;
 
         gefundeneDatei.UebertragungsArtAlternativ = VerarbeitenService.ErmittleAlternativeUebertragungsArt(gefundeneDatei,
             gefundeneDatei.VerfahrenKennung, gefundeneDatei.EmpfaengerNutzer);
         // For DirectOutput the output base becomes a temp directory; the fund type folder and file
         // name are appended below in both cases, e.g. temp\KassenArt\Dateiname.
-        if (gefundeneDatei.UebertragungsArt == Datentypen.Enumeration.TransmissionType.DirectOutput)
+        if (gefundeneDatei.UebertragungsArt == Datentypen.Enumeration.TransmissionType.VerzeichnisAusgabe)
             gefundeneDatei.Ausgabepfad = Helper.GetTempDirectory();
 
         gefundeneDatei.DateifolgeNummer = GetDateifolgeNummer(dateiInfo.DateifolgeNummerAg);
@@ -287,7 +286,7 @@ public partial class Verarbeiten
             return FunktionenCore.FunktionenCore.KonfigurationGesamt.VorbelegungAuftragssatz.EmpfaengerPhysikalisch;
         if (FunktionenCore.FunktionenCore.ProgrammArgumente.VerschluesselnFuerBestimmtenEmpfaenger)
             return FunktionenCore.FunktionenCore.ProgrammArgumente.VerschluesselnFuerId;
-        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AGS &&
+        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE &&
             !string.IsNullOrWhiteSpace(dateiInfo.EmpfaengerPhysikalisch))
             return dateiInfo.EmpfaengerPhysikalisch;
         // Only the first matching office with a non-blank physical recipient id is used; further
@@ -331,7 +330,7 @@ public partial class Verarbeiten
             DateigroesseUebertragung = (gefundeneDatei.DateiGroesseVerschluesselt.ToString() ?? ""),
             DateinamePhysikalischOderEmail = gefundeneDatei.DateinamePhysikalischOderEmail,
             DateiBezeichnung = gefundeneDatei.DateiBezeichnung,
-            DatumErstellung = gefundeneDatei.DateiErstellungsZeitpunkt.ToString("yyyyMMddHHmm") + "00",
+            DatumErstellung = gefundeneDatei.DateiErstellungsZeitpunkt?.ToString("yyyyMMddHHmm") + "00",
             ElektronischeUnterschrift = gefundeneDatei.ElektronischeUnterschrift,
             EmpfaengerNutzer = gefundeneDatei.EmpfaengerNutzer,
             EmpfaengerPhysikalisch = gefundeneDatei.EmpfaengerPhysikalisch,
@@ -343,7 +342,7 @@ public partial class Verarbeiten
         };
         // For KnappDirect both recipients are replaced by the synchronous recipient, overriding
         // the values taken from the file.
-        if (gefundeneDatei.UebertragungsArt == Datentypen.Enumeration.TransmissionType.KnappDirect)
+        if (gefundeneDatei.UebertragungsArt == Datentypen.Enumeration.TransmissionType.Synchron)
         {
             dateiInfo.EmpfaengerNutzer = gefundeneDatei.EmpfaengerSynchron;
             dateiInfo.EmpfaengerPhysikalisch = gefundeneDatei.EmpfaengerSynchron;
@@ -351,7 +350,7 @@ public partial class Verarbeiten
 
         // BPS builds the name from procedure id plus file sequence number; AGS takes the file name
         // without dots, cut to at most 11 characters, e.g. "ABC.DEF.GHIJKL" gives "ABCDEFGHIJK".
-        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.BPS)
+        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
             dateiInfo.Dateiname = gefundeneDatei.VerfahrenKennung + gefundeneDatei.DateifolgeNummer;
         else
         {
@@ -377,11 +376,11 @@ public partial class Verarbeiten
             // the general profile.
             var extraProfilType = FunktionenCore.FunktionenCore.KonfigurationGesamt.Extra.GetExtraProfil(neuEintrag.VerfahrensKuerzel) == "G131"
                 ? ExtraProfilType.G131
-                : ExtraProfilType.Allgemein;
+                : ExtraProfilType.Standard;
             if (statusabfrageItem.ExtraServer == neuEintrag.ExtraServer &&
                 statusabfrageItem.TransportHeaderProcedure ==
                 FunktionenCore.FunktionenCore.KonfigurationGesamt.DsrvExtraSetting.GetTransportHeaderProcedure(
-                    neuEintrag.VerfahrensKuerzel, DakotaConstant.FileType.Status) &&
+                    neuEintrag.VerfahrensKuerzel, DakotaConstant.FileType.ExtraStatusabfrage) &&
                 statusabfrageItem.ExtraProfil == extraProfilType)
                 return true;
         }
@@ -464,7 +463,7 @@ public partial class Verarbeiten
 
     private string GetSuchVerzeichnis(VerzeichnisTypEnum verzeichnisTyp)
     {
-        return verzeichnisTyp == VerzeichnisTypEnum.Abhol
+        return verzeichnisTyp == VerzeichnisTypEnum.Datenverzeichnis
             ? FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Daten
             : FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.EingangVerschluesselt;
     }
@@ -492,10 +491,10 @@ public partial class Verarbeiten
     {
         datei.VerOderEntschluesselungsFehler = err;
         Logger.LogWarning("{Meldung}", logMessage);
-        if (deleteAusgabepfad && datei.UebertragungsArt == Datentypen.Enumeration.TransmissionType.DirectOutput)
+        if (deleteAusgabepfad && datei.UebertragungsArt == Datentypen.Enumeration.TransmissionType.VerzeichnisAusgabe)
             Helper.DeleteDirectory(datei.Ausgabepfad, true);
         DateiVerschluesselungCleanup(datei, backupFile);
-        return EncryptionResult.Error;
+        return EncryptionResult.ErrorOccurred;
     }
 
     /// <summary>

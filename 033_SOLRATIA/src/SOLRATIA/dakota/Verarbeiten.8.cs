@@ -21,6 +21,7 @@ using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.Variante;
 using Microsoft.Extensions.Logging;
 using static SOLRATIA.dakota.Konstanten.DakotaConstant;
+using CertificateStatus = SOLRATIA.dakota.Datentypen.Enumeration.CertificateStatus;
 
 namespace SOLRATIA.dakota;
 
@@ -78,16 +79,15 @@ public partial class Verarbeiten
 	/// Prüft, ob Dateien, entschlüsselt werden sollen oder nicht
 	/// </summary>
 	private bool IsEntschluesseln(VerzeichnisTypEnum verzeichnisTyp)
-		=> verzeichnisTyp == VerzeichnisTypEnum.EingabeEntschluesseln &&
-		   (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.EingabeBearbeitenEntschluesseln ||
-		    FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.EingabeBearbeitenNichtEntschluesseln);
+		=> verzeichnisTyp == VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien &&
+		   FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.DateiEntschluesseln;
 
 	private bool IsFileTransmissionVerzeichnisAusgabe(string value, TransmissionType uebertragungsArt)
 	{
 		// Only the Zst variant uses transmission output folders. The check compares path prefixes
 		// and ignores case.
-		if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.Zst) return false;
-		return uebertragungsArt == TransmissionType.File && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.TransmissionVerzeichnisAusgabe.Any(s => value.StartsWith(s, StringComparison.InvariantCultureIgnoreCase));
+		if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG) return false;
+		return uebertragungsArt == TransmissionType.VerzeichnisAusgabe && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.TransmissionVerzeichnisAusgabe.Any(s => value.StartsWith(s, StringComparison.InvariantCultureIgnoreCase));
 	}
 
 	private bool IstDatenMitPräfix(GefundeneDatei datei, string präfix)
@@ -95,7 +95,7 @@ public partial class Verarbeiten
 		if (!datei.Dateiname.StartsWith(präfix, StringComparison.OrdinalIgnoreCase)) return false;
 		// The prefix alone is not enough. Only data, response, unencrypted response and ZIP files
 		// count as test or real data.
-		return datei.DateiTyp == FileType.Daten || datei.DateiTyp == FileType.Response || datei.DateiTyp == FileType.UnverschluesselterResponse || datei.DateiTyp == FileType.ZIP;
+		return datei.DateiTyp == FileType.NutzdatenDatei || datei.DateiTyp == FileType.VerschluesselteDatei || datei.DateiTyp == FileType.NutzdatenDatei || datei.DateiTyp == FileType.VerschluesselteDatei;
 	}
 
 	private bool IstEchtDaten(GefundeneDatei datei) => IstDatenMitPräfix(datei, "E");
@@ -118,7 +118,7 @@ public partial class Verarbeiten
 	{
 		err = string.Empty;
 		// LpVerwaltung never shortens names, whatever the option says.
-		if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LpVerwaltung)
+		if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
 			return true;
 
 		if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.DateinameKuerzen)
@@ -180,6 +180,93 @@ public partial class Verarbeiten
 	}
 
 	/// <summary>
+	/// Ermittelt Dateiname, Dateiname ohne Erweiterung, Erweiterung und Verzeichnis der zu kürzenden Datei.
+	/// </summary>
+	private bool GetAndValidateFunctionFiles(string file, out string fileName, out string fileNameWithoutExtension, out string extension, out string dir, out string err)
+	{
+		err = string.Empty;
+		fileName = string.Empty;
+		fileNameWithoutExtension = string.Empty;
+		extension = string.Empty;
+		dir = string.Empty;
+		try
+		{
+			fileName = Path.GetFileName(file);
+			fileNameWithoutExtension = Path.GetFileNameWithoutExtension(file);
+			extension = Path.GetExtension(file);
+			var verzeichnis = Path.GetDirectoryName(file);
+			// Ohne Verzeichnis kann der gekürzte Zielpfad nicht gebildet werden.
+			if (verzeichnis == null)
+			{
+				err = "Der Verzeichnisname der Datei \"" + file + "\" kann nicht bestimmt und daher nicht gekürzt werden!";
+				return false;
+			}
+
+			dir = verzeichnis;
+			return true;
+		}
+		catch (Exception e)
+		{
+			err = "Der Dateiname der Datei \"" + file + "\" kann nicht bestimmt und daher nicht gekürzt werden! " + e.Message;
+			return false;
+		}
+	}
+
+	/// <summary>
+	/// Benennt die Datei in den gekürzten Dateinamen um.
+	/// </summary>
+	private bool RenamefileWithNewFilename(string file, string dir, string newFileNameWithoutExtension, string newFileExtension, out string err)
+	{
+		err = string.Empty;
+		var ziel = Path.Combine(dir, newFileNameWithoutExtension + newFileExtension);
+		try
+		{
+			// Ein nicht entfernbarer Schreibschutz wird nur protokolliert; das Umbenennen wird trotzdem versucht.
+			if (!Helper.LoescheSchreibschutz(ziel, out var warnung))
+				Logger.LogWarning("{Warning}", warnung);
+			File.Move(file, ziel);
+			return true;
+		}
+		catch (Exception e)
+		{
+			err = "Die Datei \"" + file + "\" kann nicht umbenannt und daher nicht gekürzt werden! " + e.Message;
+			return false;
+		}
+	}
+
+	/// <summary>
+	/// Benennt die zugehörigen Dateien (gleicher Dateiname, andere Erweiterung) in den gekürzten Dateinamen um;
+	/// außer ".AUF" entfällt die Erweiterung, vorhandene Zieldateien werden nicht überschrieben.
+	/// </summary>
+	private bool RenameFileWithSameFilenameInDirectory(string dir, string fileNameWithoutExtension, string newFileNameWithoutExtension, out string err)
+	{
+		err = string.Empty;
+		string[] zugehoerigeDateien;
+		try
+		{
+			zugehoerigeDateien = Directory.GetFiles(dir, fileNameWithoutExtension + ".*", SearchOption.TopDirectoryOnly);
+		}
+		catch (Exception e)
+		{
+			err = "Das Verzeichnis \"" + dir + "\" kann nicht durchsucht werden! " + e.Message;
+			return false;
+		}
+
+		foreach (var zugehoerigeDatei in zugehoerigeDateien)
+		{
+			var erweiterung = Path.GetExtension(zugehoerigeDatei);
+			if (!string.Equals(erweiterung, ".AUF", StringComparison.OrdinalIgnoreCase))
+				erweiterung = string.Empty;
+			if (File.Exists(Path.Combine(dir, newFileNameWithoutExtension + erweiterung)))
+				continue;
+			if (!RenamefileWithNewFilename(zugehoerigeDatei, dir, newFileNameWithoutExtension, erweiterung, out err))
+				return false;
+		}
+
+		return true;
+	}
+
+	/// <summary>
 	/// Die Datei einlesen
 	/// </summary>
 	private bool LeseAuftragssatzDatei(string path, out AuftragsSatz auftragsSatz, out string err)
@@ -219,7 +306,7 @@ public partial class Verarbeiten
 
 	private void LogEmpfaengerInfos(GefundeneDatei datei)
 	{
-		if (datei.UebertragungsArt == TransmissionType.SyncFile)
+		if (datei.UebertragungsArt == TransmissionType.Synchron)
 			Logger.LogInformation("Verschlüssele \"{Dateipfad}\" für Synchron-Empfänger {Empfaenger}", datei.Dateipfad, datei.EmpfaengerSynchron);
 		else
 			Logger.LogInformation("Verschlüssele \"{Dateipfad}\" für {Empfaenger}", datei.Dateipfad, datei.EmpfaengerNutzer);
@@ -227,7 +314,7 @@ public partial class Verarbeiten
 		Logger.LogDebug("AbsenderPhysikalisch: {AbsenderPhysikalisch}", datei.AbsenderPhysikalisch);
 
 		// Synchronous transfers log the synchronous receiver, all others log the user receiver.
-		var empfaenger = datei.UebertragungsArt == TransmissionType.SyncFile ? datei.EmpfaengerSynchron : datei.EmpfaengerNutzer;
+		var empfaenger = datei.UebertragungsArt == TransmissionType.Synchron ? datei.EmpfaengerSynchron : datei.EmpfaengerNutzer;
 		Logger.LogDebug("Empfänger Nutzer: {Empfaenger}", empfaenger);
 		Logger.LogDebug("Empfänger Physikalisch: {Empfaenger}", empfaenger);
 	}
@@ -269,7 +356,7 @@ public partial class Verarbeiten
 		entschluesselungsZertifikat = CreateAktivesZertifikat();
 		// Unencrypted responses have no serial numbers to read, so the active certificate is
 		// returned unchecked.
-		if (gefundeneDatei.DateiTyp == FileType.UnverschluesselterResponse)
+		if (gefundeneDatei.DateiTyp == FileType.NutzdatenDatei)
 			return true;
 		HashSet<string> serials;
 		try
@@ -386,14 +473,14 @@ public partial class Verarbeiten
 
 		// The search for a Zahlstellen certificate applies only to the ItvVerwaltung variant, and
 		// only when the sender differs from the active Id and is a valid Zahlstellennummer.
-		if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.ItvVerwaltung) return true;
+		if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG) return true;
 		if (string.Equals(encryptionCertificate.Antrag.Id, datei.AbsenderEigner, StringComparison.OrdinalIgnoreCase)) return true;
 		if (!ZahlstellenNummer.IsValid(datei.AbsenderEigner)) return true;
 
 		var senderId = datei.AbsenderEigner;
 		// Only granted certificates whose applicant Id is the sender are considered. The first one
 		// decides the result, whether it matches or not.
-		foreach (var zl in cfg.Zertifikate.ZertifikatsListe.Where(z => string.Equals(z.Antrag.Id, senderId, StringComparison.OrdinalIgnoreCase) && z.Antrag.CertificateStatus == CertificateStatus.Erteilt))
+		foreach (var zl in cfg.Zertifikate.ZertifikatsListe.Where(z => string.Equals(z.Antrag.Id, senderId, StringComparison.OrdinalIgnoreCase) && z.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert))
 		{
 			if (!ReceiverIsInCertificateStore(zl.ZertifikatsVerzeichnis, datei.EmpfaengerNutzer, out err))
 			{

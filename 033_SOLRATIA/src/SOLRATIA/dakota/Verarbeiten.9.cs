@@ -6,14 +6,12 @@ using SOLRATIA.dakota.extraCore;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Http;
-using SOLRATIA.dakota.Konfiguration.Entities;
+using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.Konstanten;
-using SOLRATIA.dakota.Nutzdatendatei;
 using SOLRATIA.dakota.Variante;
 using SOLRATIA.dakota.VerzeichnisAusgabe;
 using SOLRATIA.dakota.ZertifizierungsAntrag;
 using SOLRATIA.dakota.Zip;
-using SOLRATIA.ExtraGenerator.Generator.Literale;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -34,7 +32,7 @@ public partial class Verarbeiten
     err = string.Empty;
     if (gefundeneDatei.VerzeichnisTyp == VerzeichnisTypEnum.Datenverzeichnis)
     {
-      gefundeneDatei.DateiTyp = DakotaConstant.FileType.AuftragsSatz;
+      gefundeneDatei.DateiTyp = DakotaConstant.FileType.AuftragsSatzDateiDerNutzdatenDatei;
       if (gefundeneDatei.Dateiname.EndsWith(".sich.auf", StringComparison.OrdinalIgnoreCase))
       {
         // Datei wiederhergestellen (.sich.auf -> .auf)
@@ -72,7 +70,7 @@ public partial class Verarbeiten
       // deleted.
       if (!File.Exists(Helper.GetNutzdatenDatei(gefundeneDatei.Dateipfad, out err)))
       {
-        gefundeneDatei.DateiTyp = DakotaConstant.FileType.Keine;
+        gefundeneDatei.DateiTyp = DakotaConstant.FileType.AuftragsSatzDateiOhneNutzdatenDatei;
         string warning;
         if (!err.IsEmpty())
         {
@@ -91,7 +89,7 @@ public partial class Verarbeiten
         Logger.LogWarning("{Meldung}", gefundeneDatei.PruefFehler);
         return;
       }
-      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.Tax4You)
+      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.LE)
       {
         // With Tax4You the order record must have exactly AuftragsSatz.Length bytes. A read error
         // from GetFileLength is reported as is instead of as a size error.
@@ -114,10 +112,10 @@ public partial class Verarbeiten
     }
     else if (gefundeneDatei.VerzeichnisTyp == VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien)
     {
-      gefundeneDatei.DateiTyp = DakotaConstant.FileType.VerschluesselteDatei;
+      gefundeneDatei.DateiTyp = DakotaConstant.FileType.AuftragsSatzDateiDerVerschluesseltenDatei;
       if (!File.Exists(Helper.GetNutzdatenDatei(gefundeneDatei.Dateipfad, out err)))
       {
-        gefundeneDatei.DateiTyp = DakotaConstant.FileType.Keine;
+        gefundeneDatei.DateiTyp = DakotaConstant.FileType.AuftragsSatzDateiOhneNutzdatenDatei;
         string warning;
         if (!err.IsEmpty())
         {
@@ -149,7 +147,7 @@ public partial class Verarbeiten
   /// </summary>
   private void SetzeWerteFuerNutzdatenDatei(GefundeneDatei gefundeneDatei)
   {
-    if (gefundeneDatei.DateiTyp != DakotaConstant.FileType.Unverschluesselt)
+    if (gefundeneDatei.DateiTyp != DakotaConstant.FileType.NutzdatenDatei)
     {
       return;
     }
@@ -175,7 +173,7 @@ public partial class Verarbeiten
             {
               // With Tax4You the matching order record "<name>.sich.AUF" is renamed first, so
               // payload and record stay paired after the restore.
-              if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.Tax4You)
+              if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.LE)
               {
                 // AUF-Datei mit umbenennen
                 if (File.Exists(gefundeneDatei.Dateipfad + ".AUF"))
@@ -206,7 +204,7 @@ public partial class Verarbeiten
       // exists; the backup is then reported as breaking the naming rule.
       if (!istSichWiederhergestellt)
       {
-        string meldung = $"Die Datei \"{gefundeneDatei.Dateiname}\" entspricht nicht der Namenskonvention (z.B. {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.VSNfD ? "EDUA0xxx" : "ESOL0xxx")})! Führen Sie ggf. ein Stammdatenupdate aus.";
+        string meldung = $"Die Datei \"{gefundeneDatei.Dateiname}\" entspricht nicht der Namenskonvention (z.B. {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "EDUA0xxx" : "ESOL0xxx")})! Führen Sie ggf. ein Stammdatenupdate aus.";
         gefundeneDatei.IgnoriereDatei = true;
         gefundeneDatei.PruefFehler = meldung;
         Logger.LogWarning("{Meldung}", gefundeneDatei.PruefFehler);
@@ -214,7 +212,7 @@ public partial class Verarbeiten
       }
     }
     #endregion
-    if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.Tax4You && !File.Exists(gefundeneDatei.Dateipfad + ".AUF"))
+    if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.LE && !File.Exists(gefundeneDatei.Dateipfad + ".AUF"))
     {
       // A missing order record is accepted only when all IDs are allowed and a preset order record
       // is configured, or when encryption for a given recipient with a non-blank ID was requested.
@@ -222,7 +220,7 @@ public partial class Verarbeiten
       {
         if (!FunktionenCore.FunktionenCore.ProgrammArgumente.VerschluesselnFuerBestimmtenEmpfaenger || string.IsNullOrWhiteSpace(FunktionenCore.FunktionenCore.ProgrammArgumente.VerschluesselnFuerId))
         {
-          gefundeneDatei.DateiTyp = DakotaConstant.FileType.Ungueltig;
+          gefundeneDatei.DateiTyp = DakotaConstant.FileType.NutzdatenDateiOhneAuftragssatzDatei;
           gefundeneDatei.PruefFehler = $"Die Auftragssatzdatei \"{gefundeneDatei.Dateipfad}.AUF\" ist nicht vorhanden! Bitte setzen Sie sich mit dem Lieferanten des Abrechnungsprogramms in Verbindung!";
           gefundeneDatei.IgnoriereDatei = true;
           Logger.LogWarning("{Meldung}", gefundeneDatei.PruefFehler);
@@ -232,7 +230,7 @@ public partial class Verarbeiten
     }
     // Size check for an existing order record; a read error from GetFileLength is passed on as the
     // failure message.
-    if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.Tax4You && File.Exists(gefundeneDatei.Dateipfad + ".AUF") && (Helper.GetFileLength(gefundeneDatei.Dateipfad + ".AUF", out string err) != AuftragsSatz.Length))
+    if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.LE && File.Exists(gefundeneDatei.Dateipfad + ".AUF") && (Helper.GetFileLength(gefundeneDatei.Dateipfad + ".AUF", out string err) != AuftragsSatz.Length))
     {
       if (!err.IsEmpty())
       {
@@ -273,11 +271,11 @@ public partial class Verarbeiten
   private void SetzeWerteFuerQuittung(GefundeneDatei gefundeneDatei, out string err)
   {
     err = string.Empty;
-    gefundeneDatei.UebertragungsArt = TransmissionType.Extra;
-    gefundeneDatei.DateiTyp = DakotaConstant.FileType.Quittung;
+    gefundeneDatei.UebertragungsArt = TransmissionType.Http;
+    gefundeneDatei.DateiTyp = DakotaConstant.FileType.ExtraQuittung;
     Variante.Variante variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante;
     Konfiguration.Zertifikat cert = FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat ?? throw new InvalidOperationException("aktivesZertifikat ist null.");
-    if (variante.VarianteTyp is not DakotaVariante.VSNfD)
+    if (variante.VarianteTyp is not DakotaVariante.AG)
     {
       string warning = $"Die Datei \"{gefundeneDatei.Dateipfad}\" wird mit {variante.Name} nicht verarbeitet und gelöscht!";
       gefundeneDatei.IgnoriereDatei = true;
@@ -343,10 +341,10 @@ public partial class Verarbeiten
   private void SetzeWerteFuerStatusabfrage(GefundeneDatei gefundeneDatei, out string err)
   {
     err = string.Empty;
-    gefundeneDatei.DateiTyp = DakotaConstant.FileType.Statusabfrage;
+    gefundeneDatei.DateiTyp = DakotaConstant.FileType.ExtraStatusabfrage;
 
     Variante.Variante variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante;
-    if(variante.VarianteTyp is not DakotaVariante.VSNfD)
+    if(variante.VarianteTyp is not DakotaVariante.AG)
     {
       string warning = $"Die Datei \"{gefundeneDatei.Dateipfad}\" wird mit {variante.Name} nicht verarbeitet und gelöscht!";
       gefundeneDatei.IgnoriereDatei = true;
@@ -359,7 +357,7 @@ public partial class Verarbeiten
       }
       return;
     }
-    gefundeneDatei.UebertragungsArt = TransmissionType.Extra;
+    gefundeneDatei.UebertragungsArt = TransmissionType.Http;
     var extraCore = new DakotaXml(ServiceProvider.GetRequiredService<ILogger<DakotaXml>>(), Helper);
     if (!extraCore.LeseStatusabfrage(gefundeneDatei.Dateipfad, out var dakotaStatusabfrage, variante, out err) ||
         dakotaStatusabfrage == null)
@@ -390,7 +388,7 @@ public partial class Verarbeiten
   {
     switch (gefundeneDatei.DateiTyp)
     {
-      case DakotaConstant.FileType.AuftragsSatZDatei:
+      case DakotaConstant.FileType.VerschluesselteDatei:
         // Default values used when no order record exists or it cannot be read; the real values
         // are filled in below.
         gefundeneDatei.AbsenderEigner = FunktionenCore.FunktionenCore.KonfigurationGesamt.Annahmestellen.GetKassenArt(null, GetVerschluesselungsVerfahren(), FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp);
@@ -414,7 +412,7 @@ public partial class Verarbeiten
         // one folder name.
         gefundeneDatei.VerzeichnisMitZeitStempel = $"{DateTime.Now:yyyyMMdd_HHmmss}";
         break;
-      case DakotaConstant.FileType.VerschluesselteDatei:
+      case DakotaConstant.FileType.AuftragsSatzDateiDerVerschluesseltenDatei:
         // Drops the last four characters, for example "X.AUF" becomes "X", so the entry can be
         // matched with its payload file.
         string dateipfad = gefundeneDatei.Dateipfad[0..^4];
@@ -422,7 +420,7 @@ public partial class Verarbeiten
         // is used.
         foreach (GefundeneDatei datei in gefundeneDateien)
         {
-          if (datei.DateiTyp is DakotaConstant.FileType.AuftragsSatZDatei && string.Equals(datei.Dateipfad, dateipfad, StringComparison.OrdinalIgnoreCase))
+          if (datei.DateiTyp is DakotaConstant.FileType.VerschluesselteDatei && string.Equals(datei.Dateipfad, dateipfad, StringComparison.OrdinalIgnoreCase))
           {
             gefundeneDatei.AbsenderEigner = datei.AbsenderEigner;
             gefundeneDatei.AbsenderPhysikalisch = datei.AbsenderPhysikalisch;
@@ -445,11 +443,11 @@ public partial class Verarbeiten
   /// </summary>
   private bool SicherungsKopieLoeschen(GefundeneDatei datei, out string err)
   {
-    if (!LoescheDatei($"{datei.Dateipfad}.SICH", out err))
+    if (!EntferneDatei($"{datei.Dateipfad}.SICH", out err))
     {
       return false;
     }
-    if (!LoescheDatei($"{datei.Dateipfad}.SICH.AUF", out err))
+    if (!EntferneDatei($"{datei.Dateipfad}.SICH.AUF", out err))
     {
       return false;
     }
@@ -457,7 +455,7 @@ public partial class Verarbeiten
     {
       string dateipfad = datei.Dateipfad[..^4]; // xxx.zip -> xxx
       dateipfad += ".auf"; // xxx.auf
-      if (!LoescheDatei(dateipfad, out err))
+      if (!EntferneDatei(dateipfad, out err))
       {
         return false;
       }
@@ -512,7 +510,7 @@ public partial class Verarbeiten
       }
       Logger.LogInformation("Durchsuche Verzeichnis \"{SuchVerzeichnis}\"", suchVerzeichnis);
       // Das Eingangsverzeichnis für verschlüsselte Dateien hat keine UVs
-      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.Tax4You && verzeichnisTyp == VerzeichnisTypEnum.Datenverzeichnis)
+      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.LE && verzeichnisTyp == VerzeichnisTypEnum.Datenverzeichnis)
       {
         try
         {
@@ -539,7 +537,7 @@ public partial class Verarbeiten
 
       // Dateien im Hauptverzeichnis
 
-      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.VSNfD || verzeichnisTyp == VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien)
+      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp is DakotaVariante.AG || verzeichnisTyp == VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien)
       {
 
         if (!TrageDateienInDieListeEin(suchVerzeichnis, verzeichnisTyp, out var gefundeneDateienImEingang, out err))
@@ -615,13 +613,13 @@ public partial class Verarbeiten
         {
           case VerzeichnisTypEnum.Datenverzeichnis:
             AnzahlNutzdatenDateien++;
-            gefundeneDatei.DateiTyp = DakotaConstant.FileType.Unverschluesselt;
+            gefundeneDatei.DateiTyp = DakotaConstant.FileType.NutzdatenDatei;
             gefundeneDatei.SourceFileEncoding = VerarbeitenService.GetSourceFileEncoding();
             SetzeWerteFuerNutzdatenDatei(gefundeneDatei);
             break;
           case VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien:
             AnzahlVerschluesselteDateien++;
-            gefundeneDatei.DateiTyp = DakotaConstant.FileType.AuftragsSatZDatei;
+            gefundeneDatei.DateiTyp = DakotaConstant.FileType.VerschluesselteDatei;
             SetzeWerteFuerVerschluesselteDatei(gefundeneDatei, gefundeneDateien);
             break;
         }

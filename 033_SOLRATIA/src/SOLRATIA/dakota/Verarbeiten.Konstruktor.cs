@@ -6,7 +6,6 @@ using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Extensions;
-using SOLRATIA.dakota.FileService;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.FunktionenCore.Services;
 using SOLRATIA.dakota.Helper;
@@ -15,19 +14,13 @@ using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.Stammdaten;
 
 using SOLRATIA.ExtraGenerator.Datentypen;
-using SOLRATIA.ExtraGenerator.Datentypen.Dekodierung;
-using SOLRATIA.ExtraGenerator.Datentypen.Dekodierung.Exceptions;
 
 using SOLRATIA.ExtraGenerator.Datentypen.Exceptions;
-using SOLRATIA.ExtraGenerator.Datentypen.Extensions;
 
-using SOLRATIA.ExtraGenerator.Datentypen.Validierung;
-using SOLRATIA.ExtraGenerator.Datentypen.Validierung.Exceptions;
 
 using SOLRATIA.ExtraGenerator.Generator;
 using SOLRATIA.ExtraGenerator.Http;
 
-using SOLRATIA.SolratiaFunctions.Functions;
 
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
@@ -241,17 +234,16 @@ public partial class Verarbeiten
 
             // Size limits apply only to the HttpRueckmeldung2022 variant; every other variant
             // passes.
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != Variante.DakotaVariante.HttpRueckmeldung2022)
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != Variante.DakotaVariante.AG)
             {
                 return false;
             }
 
             switch (uebertragungsArt)
             {
-                case TransmissionType.Extra:
-                case TransmissionType.ExtraEmpfangsquittung:
-                case TransmissionType.ExtraStatusabfrage:
-                case TransmissionType.ExtraStatusinformation:
+                case TransmissionType.Http:
+                case TransmissionType.Mtom:
+                case TransmissionType.Synchron:
                     break;
 
                 default:
@@ -260,7 +252,7 @@ public partial class Verarbeiten
 
             // Plain eXTra sends pass without a size check when the option for output with the
             // payload file is set.
-            if (uebertragungsArt == TransmissionType.Extra && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.VerzeichnisAusgabeMitNutzdatenDatei)
+            if (uebertragungsArt == TransmissionType.Http && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.VerzeichnisAusgabeMitNutzdatenDatei)
             {
                 return false;
             }
@@ -270,7 +262,7 @@ public partial class Verarbeiten
 
             // Status queries first check the MTOM limit. If they exceed it, they are still allowed
             // when they are within the eXTra limit, but the message then names the MTOM limit.
-            if ((uebertragungsArt == TransmissionType.ExtraStatusabfrage) && (groesse <= FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiMtom))
+            if ((uebertragungsArt == TransmissionType.Mtom) && (groesse <= FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiMtom))
             {
                 return false;
             }
@@ -281,14 +273,14 @@ public partial class Verarbeiten
             }
 
             // The limit is converted from MiB to bytes for display, e.g. 10 gives 10485760.
-            err = (uebertragungsArt == TransmissionType.ExtraStatusabfrage) ? "Die verschlüsselte Datei ist größer als " + Helper.FormatiereBytes((long)(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiMtom * 1024 * 1024)) + " und kann nicht per SOAP/MTOM übertragen werden" : "Die verschlüsselte Datei ist größer als " + Helper.FormatiereBytes((long)(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiExtra * 1024 * 1024)) + " und kann nicht per HTTPS übertragen werden";
+            err = (uebertragungsArt == TransmissionType.Mtom) ? "Die verschlüsselte Datei ist größer als " + Helper.FormatiereBytes((long)(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiMtom * 1024 * 1024)) + " und kann nicht per SOAP/MTOM übertragen werden" : "Die verschlüsselte Datei ist größer als " + Helper.FormatiereBytes((long)(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiExtra * 1024 * 1024)) + " und kann nicht per HTTPS übertragen werden";
 
             datei.Uebertragen = false;
             datei.UebertragungsFehler = err;
 
             // The rejection is logged as a new transfer or a resend, depending on whether the file
             // came from the archive.
-            ProtokolliereDatei(datei, datei.NeuversandAusArchiv == false ? DakotaConstant.ActionType.Uebertragung : DakotaConstant.ActionType.Neuuebertragung, datei.Uebertragen, datei.UebertragungsFehler);
+            ProtokolliereDatei(datei, datei.NeuversandAusArchiv == false ? DakotaConstant.ActionType.DateiUebertragen : DakotaConstant.ActionType.DateiErneutUebertragen, datei.Uebertragen, datei.UebertragungsFehler);
 
             if (!datei.Uebertragen)
             {
@@ -340,9 +332,9 @@ public partial class Verarbeiten
 
             var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
 
-            // Returns the send folder for any transfer type other than Extra; for Extra it returns
+            // Returns the send folder for any configured transfer type; for an unknown one it returns
             // an empty string.
-            if (aktivesZertifikat.UebertragungsArt != TransmissionType.Extra)
+            if (aktivesZertifikat.UebertragungsArt != TransmissionType.Unbekannt)
             {
                 return verzeichnis.Versand;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
@@ -7,8 +8,6 @@ using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.Konstanten;
 
 using SOLRATIA.ExtraGenerator.Datentypen;
-using SOLRATIA.ExtraGenerator.Datentypen.Validierung;
-using SOLRATIA.ExtraGenerator.Datentypen.Validierung.Exceptions;
 
 using SOLRATIA.ExtraGenerator.Http;
 
@@ -95,7 +94,7 @@ namespace SOLRATIA.dakota
                 var result = SendingParameter.HttpSendResult;
                 response = SendingParameter.Response;
 
-                if (result != Http.SendFileResult.Successful)
+                if (result != Http.SendFileResult.UebertragungErfolgreich)
                 {
                     // Only transport failures are written to the server transfer-error log; other
                     // failures only produce the message in err.
@@ -150,7 +149,7 @@ namespace SOLRATIA.dakota
         /// </summary>
         private void SetStatusabfrageRequestFail(FunktionenCore.GefundeneDatei datei, FunktionenCore.ExtraInformation statusabfrageInformation, string url, string info)
         {
-            datei.UebertragungsArt = Datentypen.Enumeration.TransmissionType.ExtraStatusabfrage;
+            datei.UebertragungsArt = Datentypen.Enumeration.TransmissionType.Mtom;
             datei.Uebertragen = false;
 
             // A message is added only if it is not already in the error text (case-insensitive),
@@ -244,6 +243,192 @@ namespace SOLRATIA.dakota
 
         #endregion
 
+        #region UebertrageExtraQuittungen
+
+        /// <summary>
+        /// Versendet die gefundenen eXTra-Quittungen je eXTra-Server und Transport-Verfahren an den Server und wertet die Rückmeldungen aus.
+        /// </summary>
+        /// <param name="gefundeneDateien">Die gefundenen Dateien; nur nicht ignorierte eXTra-Quittungen werden versandt.</param>
+        /// <param name="err">Gibt eine Fehlermeldung zurück, wenn nicht alle Quittungen übertragen werden konnten.</param>
+        /// <returns>true, wenn alle Quittungen übertragen wurden.</returns>
+        public bool UebertrageExtraQuittungen(List<FunktionenCore.GefundeneDatei> gefundeneDateien, out string err)
+        {
+            err = string.Empty;
+
+            var konfiguration = FunktionenCore.FunktionenCore.KonfigurationGesamt;
+            var quittungsDateien = gefundeneDateien.Where(d => !d.IgnoriereDatei && d.DateiTyp == DakotaConstant.FileType.ExtraQuittung).ToList();
+
+            if (quittungsDateien.Count == 0)
+            {
+                return true;
+            }
+
+            // liegt 1h zurück, damit eine nachfolgende Statusabfrage nicht warten muss
+            FunktionenCore.FunktionenCore.LetzteQuittungsUebertragung = DateTime.Now.AddHours(-1);
+
+            // Trägt den Fehler bei allen Quittungsdateien der Gruppe ein und protokolliert ihn.
+            void SetzeQuittungsFehler(List<FunktionenCore.GefundeneDatei> dateien, DakotaConstant.Extra.ExtraServerType server, string url, string info)
+            {
+                foreach (var datei in dateien)
+                {
+                    datei.ExtraInformation ??= new FunktionenCore.ExtraInformation { ExtraServer = server, Url = url };
+                    datei.Uebertragen = false;
+                    datei.UebertragungsFehler = $"Die Quittung an den {DakotaConstant.Extra.GetExtraServerBezeichnung(server)} (URL: {url}, Datenannahmestelle: {datei.DakotaQuittung.PackageReceiverID}, Verfahren: {datei.DakotaQuittung.Verfahren}, Tracking-ID: {datei.DakotaQuittung.PackageResponseID}) {info}";
+                    Logger.LogWarning("{Meldung}", datei.UebertragungsFehler);
+                    ProtokolliereDatei(datei, DakotaConstant.ActionType.EmpfangsquittungUebertragen, false, datei.UebertragungsFehler);
+                }
+            }
+
+            foreach (var gruppe in quittungsDateien.GroupBy(d => (d.DakotaQuittung.ExtraServer, d.DakotaQuittung.TransportHeaderProcedure)))
+            {
+                var server = gruppe.Key.ExtraServer;
+                var dateien = gruppe.ToList();
+                var quittungen = dateien.Select(d => d.DakotaQuittung).ToList();
+                var startZeitpunkt = DateTime.Now;
+
+                foreach (var datei in dateien)
+                {
+                    datei.UebertragungsVersuche++;
+                    datei.UebertragungsArt = Datentypen.Enumeration.TransmissionType.Http;
+                    datei.Uebertragen = false;
+                    datei.UebertragungsFehler = string.Empty;
+                    datei.UebertragungsZeitpunkt = startZeitpunkt;
+                }
+
+                var url = konfiguration.Extra.GetExtraServerUrlQuittung(server);
+                Logger.LogInformation("{Versuch}. Übertragungsversuch von {Anzahl} Quittung(en) an \"{ExtraServer}\" ({Url})", dateien[0].UebertragungsVersuche, quittungen.Count, DakotaConstant.Extra.GetExtraServerKuerzelExtern(server), url);
+
+                var verfahren = quittungen[0].Verfahren;
+                var extraProfil = konfiguration.Extra.GetExtraProfil(verfahren) == "G131" ? ExtraGenerator.Datentypen.Enumeration.ExtraProfilType.G131 : ExtraGenerator.Datentypen.Enumeration.ExtraProfilType.Standard;
+                var request = ExtraRequestBuilderService.BuildQuittungRequest(quittungen, verfahren, server, extraProfil);
+                var httpSettings = ExtraRequestBuilderService.GetHttpServerSettings(server, request.TrackingNummer, request.ExtraType);
+
+                ExtraGenerator.Datentypen.ExtraData? response = null;
+                var sendeFehler = string.Empty;
+
+                if (DateiVersand.ZeigeFortschrittsFormularAn)
+                {
+                    BackgroundWorker? bgw = null;
+                    try
+                    {
+                        SetProgressSending(request, new ExtraGenerator.Datentypen.ExtraData(), httpSettings, server, null, out bgw, out BgwSendingParameter versandParam);
+                        SendingParameter = versandParam;
+                        FortschrittFormular!.Shown += (a, b) => bgw.RunWorkerAsync(versandParam);
+                        FortschrittFormular.FormClosing += (sender, e) => e.Cancel = bgw.IsBusy;
+                        FortschrittFormular.ShowDialog(FortschrittFormularOwner);
+                    }
+                    finally
+                    {
+                        bgw?.Dispose();
+                    }
+
+                    if (SendingParameter.HttpSendResult == Http.SendFileResult.UebertragungErfolgreich)
+                    {
+                        response = SendingParameter.Response;
+                    }
+                    else
+                    {
+                        if (SendingParameter.IsHttpException)
+                        {
+                            ProtokolliereExtraServerUebertragungsFehler(server, konfiguration.Allgemein.Verzeichnis);
+                        }
+
+                        sendeFehler = SendingParameter.FehlerMeldung.IfEmpty("unbekannt");
+                    }
+                }
+                else
+                {
+                    try
+                    {
+                        response = ExtraGeneratorService.SendQuittung(request, httpSettings);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.LogWarning("{Meldung}", ex);
+                        if (ex is ExtraGenerator.Http.HttpTransferException || ex is ExtraGenerator.Http.HttpTransferRequestException || ex is ExtraGenerator.Http.HttpTransferTaskCanceledException)
+                        {
+                            ProtokolliereExtraServerUebertragungsFehler(server, konfiguration.Allgemein.Verzeichnis);
+                        }
+
+                        sendeFehler = ex.Message;
+                    }
+                    finally
+                    {
+                        DeleteExtraFiles(request);
+                    }
+                }
+
+                if (!sendeFehler.IsEmpty())
+                {
+                    SetzeQuittungsFehler(dateien, server, url, $"konnte nicht übertragen werden! {sendeFehler}");
+                    continue;
+                }
+
+                FunktionenCore.FunktionenCore.LetzteQuittungsUebertragung = startZeitpunkt;
+
+                if (response?.Report is null)
+                {
+                    SetzeQuittungsFehler(dateien, server, url, "wurde übertragen. Die Rückmeldung enthält jedoch keine Angaben!");
+                    continue;
+                }
+
+                DeleteHttpLogFiles(httpSettings);
+
+                // Rückmeldung auswerten und jeder versandten Quittung zuordnen
+                var rueckmeldung = new FunktionenCore.GefundeneDatei();
+                ExtraResponseLesen(server, rueckmeldung, response);
+
+                foreach (var datei in dateien)
+                {
+                    datei.Uebertragen = rueckmeldung.ExtraInformation?.AnnahmeBestaetigt ?? false;
+                    datei.ExtraInformation ??= new FunktionenCore.ExtraInformation
+                    {
+                        ExtraServer = server,
+                        Url = url,
+                        EmpfaengerId = rueckmeldung.ExtraInformation?.EmpfaengerId ?? string.Empty,
+                        AbsenderId = rueckmeldung.ExtraInformation?.AbsenderId ?? string.Empty,
+                        Verfahren = datei.DakotaQuittung.Verfahren,
+                        RequestId = rueckmeldung.ExtraInformation?.RequestId ?? string.Empty,
+                        ResponseId = rueckmeldung.ExtraInformation?.ResponseId ?? string.Empty,
+                        BusinessProcessId = datei.DakotaQuittung.BusinessProcessID,
+                        euBPResponseId = string.Empty,
+                        ReportCode = rueckmeldung.ExtraInformation?.ReportCode ?? string.Empty,
+                        ReportText = rueckmeldung.ExtraInformation?.ReportText ?? string.Empty,
+                    };
+                    datei.ExtraInformation.Response = (ExtraGenerator.Datentypen.ExtraData)response.Clone();
+
+                    if (datei.Uebertragen)
+                    {
+                        if (!Helper.LoescheDatei(datei.Dateipfad, out var loeschFehler))
+                        {
+                            Logger.LogWarning("{Warning}", loeschFehler);
+                        }
+
+                        AnzahlVerarbeiteteDateien++;
+                    }
+                    else
+                    {
+                        datei.UebertragungsFehler = $"Die Quittung an den {DakotaConstant.Extra.GetExtraServerBezeichnung(server)} (Datenannahmestelle: {datei.DakotaQuittung.PackageReceiverID}, Verfahren: {datei.DakotaQuittung.Verfahren}, Request-ID: {datei.DakotaQuittung.PackageRequestID}, Tracking-ID: {datei.DakotaQuittung.PackageResponseID}) wurde übertragen. Die Rückmeldung enthält folgende Information: {datei.ExtraInformation.ReportText.IfEmpty("Der Server antwortet nicht.")}!";
+                    }
+
+                    ProtokolliereDatei(datei, DakotaConstant.ActionType.EmpfangsquittungUebertragen, datei.Uebertragen, datei.UebertragungsFehler);
+                }
+            }
+
+            // Fehlermeldung, wenn nicht alle Quittungsdateien versendet werden konnten
+            var anzahl = quittungsDateien.Count;
+            var anzahlUebertragen = quittungsDateien.Count(d => d.Uebertragen);
+            if (anzahlUebertragen == anzahl)
+            {
+                return true;
+            }
+
+            err = $"Es konnte{(anzahlUebertragen == 1 ? string.Empty : "n")} nur {anzahlUebertragen} von {anzahl} Quittung{(anzahl == 1 ? string.Empty : "en")} übertragen werden!";
+            return false;
+        }
+
+        #endregion
+
         #region UebertrageExtraStatusabfrage
         /// <summary>
         /// Überträgt die Statusabfragen an die Server und wertet die Rückmeldungen aus.
@@ -306,7 +491,7 @@ namespace SOLRATIA.dakota
                     var url = FunktionenCore.FunktionenCore.KonfigurationGesamt.Extra.GetExtraServerUrlStatusabfrage(item.ExtraServer);
 
                     datei.ExtraInformation = null; // Lösche ExtraInformation
-                    datei.UebertragungsArt = Datentypen.Enumeration.TransmissionType.ExtraStatusabfrage;
+                    datei.UebertragungsArt = Datentypen.Enumeration.TransmissionType.Mtom;
 
                     var extraRequest = ExtraRequestBuilderService.BuildStatusabfrageRequest(item, statusabfrageInformation);
 
@@ -321,7 +506,7 @@ namespace SOLRATIA.dakota
                             // to have at least one character.
                             var verfahren = statusabfragen[j].Verfahren.Substring(1);
 
-                            if (statusabfragen[j].ExtraProfil == ExtraGenerator.Datentypen.Enumeration.ExtraProfilType.Extra131)
+                            if (statusabfragen[j].ExtraProfil == ExtraGenerator.Datentypen.Enumeration.ExtraProfilType.G131)
                             {
                                 extraRequest.AddQueryArgument(new ExtraGenerator.Datentypen.QueryArgument { Receiver = statusabfragen[j].DatenannahmeStelle, Procedure = verfahren });
                             }

@@ -1,3 +1,16 @@
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Windows.Forms;
+using SOLRATIA.dakota.Datentypen.Enumeration;
+using SOLRATIA.dakota.Extensions;
+using SOLRATIA.dakota.FunktionenCore;
+using SOLRATIA.dakota.Konfiguration;
+using SOLRATIA.dakota.Konstanten;
+using SOLRATIA.dakota.Stammdaten;
+using Microsoft.Extensions.Logging;
+using SOLRATIA.ExtraGenerator.Datentypen;
+using static SOLRATIA.dakota.Konstanten.DakotaConstant.Extra;
+
 namespace SOLRATIA.dakota;
 
 /// <summary>
@@ -54,7 +67,7 @@ public partial class Verarbeiten
                 bool warning = false;
 
                 // prüfen auf Report-Art
-                if (response.Report.ReportKind == ReportKind.WARNUNG)
+                if (response.Report.ReportKind == ReportKind.WARNING)
                 {
                     warning = true;
 
@@ -63,13 +76,13 @@ public partial class Verarbeiten
                     // the package ones.
                     datei.UebertragungsFehler += this.GetUebertragungsFehler(datei, extraServer, true);
                 }
-                else if (response.Report.ReportKind == ReportKind.FEHLER)
+                else if (response.Report.ReportKind == ReportKind.ERROR)
                 {
                     akzeptiert = false;
 
                     // Synchronous error codes are checked only for synchronous eXTra transfers;
                     // the call sets the IsSynchronous flags as a side effect.
-                    if (datei.UebertragungsArt == TransmissionType.ExtraSync)
+                    if (datei.UebertragungsArt == TransmissionType.Synchron)
                     {
                         // prüfen ob synchroner Fehler vorliegt
                         this.IsSynchronError(extraServer, datei, response);
@@ -116,20 +129,20 @@ public partial class Verarbeiten
                     datei.ExtraInformation.ReportText = package.Report.Text;
 
                     // prüfen auf Report-Art
-                    if (package.Report.ReportKind == ReportKind.WARNUNG)
+                    if (package.Report.ReportKind == ReportKind.WARNING)
                     {
                         warning = true;
 
                         datei.Warnung = true;
                         datei.UebertragungsFehler += this.GetUebertragungsFehler(datei, extraServer, false);
                     }
-                    else if (package.Report.ReportKind == ReportKind.FEHLER)
+                    else if (package.Report.ReportKind == ReportKind.ERROR)
                     {
                         // The whole response is passed, so the check covers the transport report
                         // and every package, not only the current one.
                         akzeptiert = false;
 
-                        if (datei.UebertragungsArt == TransmissionType.ExtraSync)
+                        if (datei.UebertragungsArt == TransmissionType.Synchron)
                         {
                             // prüfen ob synchroner Fehler vorliegt
                             this.IsSynchronError(extraServer, datei, response);
@@ -140,7 +153,7 @@ public partial class Verarbeiten
                     {
                         // Synchronous errors may arrive without a report kind, so for synchronous
                         // transfers the code lists decide whether the report is an error.
-                        if (datei.UebertragungsArt == TransmissionType.ExtraSync)
+                        if (datei.UebertragungsArt == TransmissionType.Synchron)
                         {
                             // Report-Art kann fehlen bei Synchronen Fehlern 
                             // prüfen ob synchroner Fehler vorliegt
@@ -250,13 +263,13 @@ public partial class Verarbeiten
                             // For a status query an existing report code and text are kept; every
                             // other file type takes the package values.
                             if (string.IsNullOrWhiteSpace(datei.ExtraInformation.ReportCode) ||
-                                datei.DateiTyp != DakotaConstant.FileType.eXTraStatusabfrage)
+                                datei.DateiTyp != DakotaConstant.FileType.ExtraStatusabfrage)
                             {
                                 datei.ExtraInformation.ReportCode = package.Report.Code;
                             }
 
                             if (string.IsNullOrWhiteSpace(datei.ExtraInformation.ReportText) ||
-                                datei.DateiTyp != DakotaConstant.FileType.eXTraStatusabfrage)
+                                datei.DateiTyp != DakotaConstant.FileType.ExtraStatusabfrage)
                             {
                                 datei.ExtraInformation.ReportText = package.Report.Text;
                             }
@@ -286,13 +299,13 @@ public partial class Verarbeiten
                         datei.ExtraInformation.euBPResponseId = string.Empty;
 
                         if (string.IsNullOrWhiteSpace(datei.ExtraInformation.ReportCode) ||
-                            datei.DateiTyp != DakotaConstant.FileType.eXTraStatusabfrage)
+                            datei.DateiTyp != DakotaConstant.FileType.ExtraStatusabfrage)
                         {
                             datei.ExtraInformation.ReportCode = package.Report.Code;
                         }
 
                         if (string.IsNullOrWhiteSpace(datei.ExtraInformation.ReportText) ||
-                            datei.DateiTyp != DakotaConstant.FileType.eXTraStatusabfrage)
+                            datei.DateiTyp != DakotaConstant.FileType.ExtraStatusabfrage)
                         {
                             datei.ExtraInformation.ReportText = package.Report.Text;
                         }
@@ -344,7 +357,7 @@ public partial class Verarbeiten
         }
 
         // Extra-Statusabfrage gesondert behandeln
-        if (datei.DateiTyp == DakotaConstant.FileType.eXTraStatusabfrage)
+        if (datei.DateiTyp == DakotaConstant.FileType.ExtraStatusabfrage)
         {
             // Status queries take their own path before the file type check below, which would
             // otherwise reject them as not Normal.
@@ -352,7 +365,7 @@ public partial class Verarbeiten
         }
 
         // Extra-Quittung dürfen hier nicht auftauchen
-        if (datei.DateiTyp == DakotaConstant.FileType.eXTraQuittung)
+        if (datei.DateiTyp == DakotaConstant.FileType.ExtraQuittung)
         {
             // Acknowledgements reaching this method are treated as a calling error and raise an
             // exception instead of returning false.
@@ -360,14 +373,14 @@ public partial class Verarbeiten
         }
 
         // Alte Übertragungsart behandeln
-        if (uebertragungsArt == TransmissionType.Email)
+        if (uebertragungsArt == TransmissionType.Mapi)
         {
             // The old e-mail program transport always fails here, before size or address checks.
             return this.UebertragungsartNichtUnterstuetzt(datei, out err);
         }
 
         // Dateityp prüfen
-        if (datei.DateiTyp != DakotaConstant.FileType.Normal)
+        if (datei.DateiTyp != DakotaConstant.FileType.NutzdatenDatei)
         {
             // Only normal files are sent; any other type fails with cleanup.
             return this.Erfolglos(datei, $"Die Datei \"{datei.Dateipfad}\" mit Dateityp \"{datei.DateiTyp}\" kann nicht versandt werden");
@@ -408,7 +421,7 @@ public partial class Verarbeiten
         this.VerarbeiteUebertragungsergebnis(datei, uebertragungsArt, uebertragen, err);
 
         // Logging
-        this.ProtokolliereDatei(datei, datei.NeuversandAusArchiv ? DakotaConstant.ActionType.Resent : DakotaConstant.ActionType.Delivered, datei.Uebertragen, datei.UebertragungsFehler);
+        this.ProtokolliereDatei(datei, datei.NeuversandAusArchiv ? DakotaConstant.ActionType.DateiErneutUebertragen : DakotaConstant.ActionType.DateiUebertragen, datei.Uebertragen, datei.UebertragungsFehler);
 
         // Bei Fehler die Alternative Übertragungsart verwenden
         if (this.SendeAlternativ(datei, uebertragen, uebertragungsArtIstAlternativ, owner, out uebertragungAbbrechen))
@@ -493,7 +506,7 @@ public partial class Verarbeiten
         // Status queries skip the retry, fallback and post-processing steps of normal files.
         datei.UebertragungsFehler = err;
 
-        this.ProtokolliereDatei(datei, DakotaConstant.ActionType.Delivered, uebertragen, err);
+        this.ProtokolliereDatei(datei, DakotaConstant.ActionType.DateiUebertragen, uebertragen, err);
 
         if (!uebertragen)
         {
@@ -539,7 +552,7 @@ public partial class Verarbeiten
 
         // The wording depends on the installed variant: DOMEA names the user recipient, others the
         // physical recipient.
-        err = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.DOMEA
+        err = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.AG
             ? $"Die E-Mail-Adresse für den Empfänger \"{this.ErmittleBezeichnungDesEmpfaengers(datei.EmpfaengerNutzer)}\" konnte nicht ermittelt werden!"
             : $"Die E-Mail-Adresse des physikalischen Empfängers \"{this.ErmittleBezeichnungDesPhysikalischerEmpfaengers(datei.EmpfaengerPhysikalisch)}\" konnte nicht ermittelt werden!";
         return false;
@@ -565,14 +578,14 @@ public partial class Verarbeiten
             case TransmissionType.Smtp:
                 uebertragen = this.DateiVersand.TryUebertrageDateiViaSmtp(datei, nachrichtenText, out err);
                 break;
-            case TransmissionType.Vsv:
+            case TransmissionType.VerzeichnisAusgabe:
                 uebertragen = this.DateiVersand.TryUebertrageDateiViaVerzeichnisausgabe(datei, nachrichtenText, verzeichnisMitZeitStempel, out err);
                 break;
             case TransmissionType.Http:
             // HTTP and both eXTra types share one path, which also picks up the synchronous error
             // flags.
-            case TransmissionType.Extra:
-            case TransmissionType.ExtraSync:
+            case TransmissionType.Mtom:
+            case TransmissionType.Synchron:
                 uebertragen = this.FuehreHttpUebertragungAus(datei, art, out err);
                 break;
             default:
@@ -640,16 +653,16 @@ public partial class Verarbeiten
 
         // For synchronous eXTra the backup copy is restored and encrypted again before the
         // alternative transfer; a failure in either step ends with false and no transfer.
-        if (datei.UebertragungsArt == TransmissionType.ExtraSync)
+        if (datei.UebertragungsArt == TransmissionType.Synchron)
         {
-            if (!this.CryptServices.CryptHelper.RestoreBackup(datei.Dateipfad, ref err))
+            if (!this.CryptServices.CryptHelper.RestoreBackup(datei.Dateipfad, out err))
             {
                 this.Logger.LogError("{Fehler}", err);
                 return false;
             }
 
             Crypt.EncryptionResult ergebnis = this.VerschluessleDatei(datei);
-            this.ProtokolliereDatei(datei, DakotaConstant.ActionType.Encrypted, ergebnis == Crypt.EncryptionResult.Success, datei.VerOderEntschluesselungsFehler);
+            this.ProtokolliereDatei(datei, DakotaConstant.ActionType.DateiVerschluesselt, ergebnis == Crypt.EncryptionResult.Success, datei.VerOderEntschluesselungsFehler);
 
             if (ergebnis != Crypt.EncryptionResult.Success)
             {
@@ -685,7 +698,7 @@ public partial class Verarbeiten
 
             // Directory output files are not archived, and neither is the deletion logged for
             // them.
-            if (art != TransmissionType.Vsv) // Dateien der Verzeichnisausgabe werden nicht archiviert
+            if (art != TransmissionType.VerzeichnisAusgabe) // Dateien der Verzeichnisausgabe werden nicht archiviert
             {
                 if (!this.DateiArchivieren(datei, out string tmpErr1))
                 {
@@ -697,7 +710,7 @@ public partial class Verarbeiten
                     {
                         // The deletion is logged only for files not resent from the archive and
                         // only after archiving succeeded.
-                        this.ProtokolliereDatei(datei, DakotaConstant.ActionType.Deleted, true, string.Empty);
+                        this.ProtokolliereDatei(datei, DakotaConstant.ActionType.DateiArchiviert, true, string.Empty);
                     }
                 }
             }
@@ -708,7 +721,7 @@ public partial class Verarbeiten
                 this.Logger.LogWarning("{Meldung}", tmpErr2);
             }
 
-            if (art == TransmissionType.Vsv)
+            if (art == TransmissionType.VerzeichnisAusgabe)
             {
                 this.LoescheTemporaeresAusgabeVerzeichnis(datei);
             }
@@ -728,7 +741,7 @@ public partial class Verarbeiten
     /// <param name="art">art der Datei; hier Übertragung Verzeichnisausgabe</param>
     private void ZeigeInformationsdateiWennNoetig(GefundeneDatei datei, TransmissionType art)
     {
-        if (art != TransmissionType.Vsv)
+        if (art != TransmissionType.VerzeichnisAusgabe)
         {
             return;
         }
@@ -805,7 +818,7 @@ public partial class Verarbeiten
     /// </returns>
     private bool AlternativeVersandartPerEmailZuleassig()
     {
-        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != Variante.DakotaVariante.DOMEA)
+        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != Variante.DakotaVariante.AG)
         {
             return false;
         }
@@ -909,7 +922,7 @@ public partial class Verarbeiten
                 this.SendingParameter ??= new BgwSendingParameter();
 
                 // A cancelled send is reported as a failed HTTP request.
-                this.SendingParameter.HttpSendResult = SOLRATIA.dakota.Http.SendFileResult.HttpRequestFailure;
+                this.SendingParameter.HttpSendResult = SOLRATIA.dakota.Http.SendFileResult.UebertragungFehlgeschlagen;
                 this.SendingParameter.FehlerMeldung = "Übertragung abgebrochen!";
             }
         }

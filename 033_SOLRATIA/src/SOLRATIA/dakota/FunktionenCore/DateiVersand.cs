@@ -28,13 +28,13 @@ public class DateiVersand : IDateiVersand
 
     private ExtraGeneratorService ExtraGeneratorService { get; }
 
-    private FunktionenCore.Services.IExtraRequestBuilderService ExtraRequestBuilderService { get; }
+    private Services.IExtraRequestBuilderService ExtraRequestBuilderService { get; }
 
     private ILogger Logger { get; }
 
     private IServiceProvider ServiceProvider { get; }
 
-    public DateiVersand(ILogger<DateiVersand> logger, IServiceProvider serviceProvider, Helper.Helper helper, ExtraGeneratorService extraGeneratorService, FunktionenCore.Services.IExtraRequestBuilderService extraRequestBuilderService)
+    public DateiVersand(ILogger<DateiVersand> logger, IServiceProvider serviceProvider, Helper.Helper helper, ExtraGeneratorService extraGeneratorService, Services.IExtraRequestBuilderService extraRequestBuilderService)
     {
         ArgumentNullException.ThrowIfNull(logger);
         ArgumentNullException.ThrowIfNull(serviceProvider);
@@ -90,21 +90,21 @@ public class DateiVersand : IDateiVersand
         // receiver below never applies after this check.
         if (string.IsNullOrWhiteSpace(datei.EmpfaengerEmailAdresse?.Adresse))
         {
-            Logger.LogError(@"Die E-Mail-Adresse des Empfängers ist leer. Übertragung der Datei ""{Dateiname}"" per {Uebertragungsart} an {EmpfaengerPhysikalisch} nicht möglich.", datei.Dateiname, Transmission.GetShortDescription(TransmissionType.Email), datei.EmpfaengerPhysikalisch);
+            Logger.LogError(@"Die E-Mail-Adresse des Empfängers ist leer. Übertragung der Datei ""{Dateiname}"" per {Uebertragungsart} an {EmpfaengerPhysikalisch} nicht möglich.", datei.Dateiname, Transmission.GetShortDescription(TransmissionType.Smtp), datei.EmpfaengerPhysikalisch);
             err = "Die E-Mail-Adresse des Empfängers ist leer.";
             return false;
         }
 
         if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat == null)
         {
-            Logger.LogError("Es ist kein aktives Zertifikat konfiguriert. Übertragung der Datei \"{Dateiname}\" per {Uebertragungsart} an {EmpfaengerPhysikalisch} nicht möglich.", datei.Dateiname, Transmission.GetShortDescription(TransmissionType.Email), datei.EmpfaengerPhysikalisch);
+            Logger.LogError("Es ist kein aktives Zertifikat konfiguriert. Übertragung der Datei \"{Dateiname}\" per {Uebertragungsart} an {EmpfaengerPhysikalisch} nicht möglich.", datei.Dateiname, Transmission.GetShortDescription(TransmissionType.Smtp), datei.EmpfaengerPhysikalisch);
             err = "Es ist kein aktives Zertifikat konfiguriert.";
             return false;
         }
 
         if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.SmtpEinstellungen == null)
         {
-            Logger.LogError("Die SMTP-Einstellungen des aktiven Zertifikats sind null. Übertragung der Datei \"{Dateiname}\" per {Uebertragungsart} an {EmpfaengerPhysikalisch} nicht möglich.", datei.Dateiname, Transmission.GetShortDescription(TransmissionType.Email), datei.EmpfaengerPhysikalisch);
+            Logger.LogError("Die SMTP-Einstellungen des aktiven Zertifikats sind null. Übertragung der Datei \"{Dateiname}\" per {Uebertragungsart} an {EmpfaengerPhysikalisch} nicht möglich.", datei.Dateiname, Transmission.GetShortDescription(TransmissionType.Smtp), datei.EmpfaengerPhysikalisch);
             err = "Die SMTP-Einstellungen des aktiven Zertifikats sind null.";
             return false;
         }
@@ -113,7 +113,7 @@ public class DateiVersand : IDateiVersand
         {
             if (Logger.IsEnabled(LogLevel.Information))
             {
-                Logger.LogInformation(@"{Versuch}. Übertragungsversuch von ""{Dateiname}"" per {Uebertragungsart} an {EmpfaengerPhysikalisch} ({EmpfaengerEmail})", datei.UebertragungsVersuche, datei.Dateiname, Transmission.GetShortDescription(TransmissionType.Email), datei.EmpfaengerPhysikalisch, datei.EmpfaengerEmailAdresse?.Adresse);
+                Logger.LogInformation(@"{Versuch}. Übertragungsversuch von ""{Dateiname}"" per {Uebertragungsart} an {EmpfaengerPhysikalisch} ({EmpfaengerEmail})", datei.UebertragungsVersuche, datei.Dateiname, Transmission.GetShortDescription(TransmissionType.Smtp), datei.EmpfaengerPhysikalisch, datei.EmpfaengerEmailAdresse?.Adresse);
             }
             // The subject is the certificate's Antrag.Id, which is also the Betreff line written
             // into the folder information text.
@@ -165,10 +165,9 @@ public class DateiVersand : IDateiVersand
         VerzeichnisAusgabe.VerzeichnisAusgabe verzeichnisAusgabe;
         string ausgabePfad = ErmittleVerzeichnisausgabePfad(datei, verzeichnisMitZeitStempel);
 
-        // For Konnektor setups or with the Nutzdaten option, the reported path names the data file
-        // itself rather than its folder. That path also determines the information file name.
-        if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Konnektor
-            || FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.VerzeichnisAusgabeMitNutzdatenDatei)
+        // With the Nutzdaten option, the reported path names the data file itself rather than its
+        // folder. That path also determines the information file name.
+        if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.VerzeichnisAusgabeMitNutzdatenDatei)
         {
             ausgabePfad = Path.Combine(ausgabePfad, datei.Dateiname);
         }
@@ -189,10 +188,9 @@ public class DateiVersand : IDateiVersand
             }
             verzeichnisAusgabe.Kommunikation.UnterVerzeichnis = Path.Combine(verzeichnisMitZeitStempel, datei.KassenArt);
 
-            // The e-mail style explanation is only written for these setups. In every other case
-            // no information file is set at this point.
-            if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Konnektor
-                || FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.VerzeichnisAusgabeMitNutzdatenDatei)
+            // The e-mail style explanation is only written with the Nutzdaten option. In every
+            // other case no information file is set at this point.
+            if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.VerzeichnisAusgabeMitNutzdatenDatei)
             {
                 verzeichnisAusgabe.Kommunikation.InformationsDatei = GetPathNameInformationsDatei(verzeichnisAusgabe, ausgabePfad);
                 verzeichnisAusgabe.Kommunikation.InformationsText = GetInformationsTextEmail(datei, ausgabePfad, nachrichtenText);
@@ -204,34 +202,16 @@ public class DateiVersand : IDateiVersand
             return false;
         }
 
-        // A Konnektor setup with a usable VerfahrenKennung and without the Nutzdaten option sends
-        // a generated request file instead of the data file and its ".AUF".
-        if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Konnektor
-            && datei.VerfahrenKennung?.Length >= 3
-            && !FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.VerzeichnisAusgabeMitNutzdatenDatei)
-        {
-            if (!ErstelleExtraDatei(datei, out var requestDatei, out err))
-            {
-                return false;
-            }
-
-            // This replaces the e-mail information file and text set above, so only the request
-            // explanation is written.
-            verzeichnisAusgabe.Kommunikation.InformationsDatei = GetPathNameInformationsDatei(verzeichnisAusgabe, requestDatei);
-            verzeichnisAusgabe.Kommunikation.InformationsText = GetInformationsTextExtra(datei, requestDatei);
-            verzeichnisAusgabe.Kommunikation.Dateien.Add(requestDatei);
-        }
-        else
-        {
-            verzeichnisAusgabe.Kommunikation.Dateien.Add(datei.Ausgabepfad);
-            verzeichnisAusgabe.Kommunikation.Dateien.Add(datei.Ausgabepfad + ".AUF");
-        }
+        // Only a Konnektor setup (a variant this program does not have) sent a generated request
+        // file (ErstelleExtraDatei) instead of the data file and its ".AUF".
+        verzeichnisAusgabe.Kommunikation.Dateien.Add(datei.Ausgabepfad);
+        verzeichnisAusgabe.Kommunikation.Dateien.Add(datei.Ausgabepfad + ".AUF");
 
         // The information file path is stored before copying, so it is recorded even when the copy
         // fails.
         datei.VerzeichnisAusgabeInformationsDatei = verzeichnisAusgabe.Kommunikation.InformationsDatei;
 
-        bool erfolgreich = verzeichnisAusgabe.KopiereDatei(eineFehlermeldungAnzeigen: true, ref err) == KopierErgebnis.Erfolgreich;
+        bool erfolgreich = verzeichnisAusgabe.KopiereDatei(true, out err) == KopierErgebnis.Kopiert;
         if (erfolgreich)
         {
             // The output path is stored only after a successful copy.

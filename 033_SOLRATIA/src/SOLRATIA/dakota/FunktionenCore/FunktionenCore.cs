@@ -18,6 +18,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Win32;
 using System.Diagnostics;
+using VerEntSchluesseln = SOLRATIA.dakota.Helper.VerEntSchluesseln;
 using ZertifikatsDaten = SOLRATIA.dakota.Datentypen.ZertifikatsDaten;
 
 namespace SOLRATIA.dakota.FunktionenCore;
@@ -383,12 +384,12 @@ public static class FunktionenCore
         // before the path is looked up.
         string progrExe = programTyp switch
         {
-            ProgramKind.DakotaASS =>
-                ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.Standard ? "Assistent.exe" : "AssistentLe.exe",
-            ProgramKind.DakotaITSecurity =>
-                ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.Standard ? "dakota20.exe" : "dakota30.exe",
-            ProgramKind.DakotaVBEAN =>
-                ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.Standard ? "ZertProfile.exe" : "ZertProfileLe.exe",
+            ProgramKind.Assistent =>
+                ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.AG ? "Assistent.exe" : "AssistentLe.exe",
+            ProgramKind.Dakota =>
+                ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.AG ? "dakota20.exe" : "dakota30.exe",
+            ProgramKind.Zertifikatsverwaltung =>
+                ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.AG ? "ZertProfile.exe" : "ZertProfileLe.exe",
             _ => throw new ArgumentOutOfRangeException(nameof(programTyp))
         };
 
@@ -443,23 +444,13 @@ public static class FunktionenCore
     /// <returns>true if registration checks should be ignored for the current operation; otherwise, false.</returns>
     public static bool IgnoriereRegistrierungBeiProgrammfunktion()
     {
-        // For these two functions the registration is actually tested. The return value then means
-        // "registered" rather than "may be ignored", so callers of RegistrierungPruefen and
-        // KeyGruppeAktivieren get the result of TestRegistration.
-        if (ProgrammArgumente.Programmfunktion == ProgramFunction.RegistrierungPruefen ||
-            ProgrammArgumente.Programmfunktion == ProgramFunction.KeyGruppeAktivieren)
-        {
-            return TestRegistration();
-        }
-
         // Backup functions, settings dialogs and certificate functions run without a registration
         // check.
         return IsBackup() ||
                IsShowUserDialog() ||
-               ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatsUebersicht ||
-               ProgrammArgumente.Programmfunktion == ProgramFunction.NeuesZertifikat ||
-               ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatErneuern ||
-               ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatSperren;
+               ProgrammArgumente.Programmfunktion == ProgramFunction.Zertifikatsverwaltung ||
+               ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatAntragErster ||
+               ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatsAntragFolge;
     }
 
     /// <summary>
@@ -597,10 +588,10 @@ public static class FunktionenCore
         // set. Passing true lets a second LeseKonfiguration call replace the earlier
         // configuration.
         InitializeKonfiguration(konfig, true);
-        // For BackupLoeschen only part of the configuration is read, and directories are not
-        // checked. Deleting backups therefore still works when configured directories are missing.
-        KonfigurationService.AlleKonfigurationsdatenLesen = ProgrammArgumente.Programmfunktion !=  ProgramFunction.BackupLoeschen;
-        KonfigurationService.VerzeichnisseBeimLesenPruefen = ProgrammArgumente.Programmfunktion != ProgramFunction.BackupLoeschen;
+        // All configuration data is read and the directories are checked (the program has no
+        // function that deletes backups, which read only part of it).
+        KonfigurationService.AlleKonfigurationsdatenLesen = true;
+        KonfigurationService.VerzeichnisseBeimLesenPruefen = true;
         // The error text from GetConfiguration is returned as is. Unlike the other steps it is not
         // passed through CheckAndLog, so no warning is logged and the exit code is not set here.
         if (!KonfigurationService.GetConfiguration(prog, KonfigurationGesamt, out err))
@@ -807,7 +798,7 @@ public static class FunktionenCore
         try
         {
             // Lese den installierten Pfad aus App Paths in der Registry
-            var keyPath = Path.Combine("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths", variante.VarianteTyp == DakotaVariante.Standard ? "dakota20.exe" : "dakota30.exe");
+            var keyPath = Path.Combine("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths", variante.VarianteTyp == DakotaVariante.AG ? "dakota20.exe" : "dakota30.exe");
             using (var regkey = Registry.LocalMachine.OpenSubKey(keyPath, RegistryKeyPermissionCheck.ReadSubTree))
             {
                 var pfadKeyValue = regkey?.GetValue(string.Empty);
@@ -862,7 +853,7 @@ public static class FunktionenCore
             $"{datei.Dateiname},{datei.DateiGroesseVerschluesselt},{datei.DateiErstellungsZeitpunkt:yyyyMMdd:HHmm}{Environment.NewLine}";
 
         // The file sequence number is written only for the Standard variant.
-        if (ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.Standard)
+        if (ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.AG)
         {
             result += $"Dateinr: {datei.DateifolgeNummer}{Environment.NewLine}";
         }
@@ -946,7 +937,7 @@ public static class FunktionenCore
     /// <returns>true if the program function is for creating, deleting, or listing backups; otherwise, false.</returns>
     private static bool IsBackup()
     {
-        return ProgrammArgumente.Programmfunktion is ProgramFunction.KonfigurationSichern or ProgramFunction.BackupLoeschen or ProgramFunction.BackupsAnzeigen;
+        return ProgrammArgumente.Programmfunktion is ProgramFunction.SicherungErstellen or ProgramFunction.SicherungErstellenBeimDeinstallieren;
     }
 
     /// <summary>
@@ -955,11 +946,8 @@ public static class FunktionenCore
     /// <returns>true if the program function is set to configuration settings or general settings; otherwise, false.</returns>
     private static bool IsShowUserDialog()
     {
-        return ProgrammArgumente.Programmfunktion is ProgramFunction.KonfigurationseinstellungenEditor
-            or ProgramFunction.EinstellungenHMI 
-            or ProgramFunction.EinstellungenSMTP 
-            or ProgramFunction.EinstellungenAllgemein
-            or ProgramFunction.EinstellungenAllgemeinZertifikat;
+        return ProgrammArgumente.Programmfunktion is ProgramFunction.KonfigurationsTool
+            or ProgramFunction.OptionenAnzeigen;
     }
 
     /// <summary>
@@ -1099,7 +1087,7 @@ public static class FunktionenCore
         if (!KonfigurationGesamt.UpdateServer.RegistrierungErforderlich)
         {
             regData.RegistriertAm = DateTime.Now;
-            regData.LizenzPruefung = LicenceValidationResult.Licence_OK;
+            regData.LizenzPruefung = LicenceValidationResult.LizenzFreigeschaltet;
         }
 
         // falls registriert
@@ -1170,6 +1158,7 @@ public class FunktionenCoreDiModule : DiModule
 
         // Services aus dieser Assembly SOLRATIA.dakota.FunktionenCore
         services.AddSingleton<IMessageBoxService, MessageBoxService>();
+        services.AddSingleton<FormularHelper>();
         // The certificate status service is transient and gives a new instance per resolution. The
         // other services here are singletons for the lifetime of the container.
         services.AddTransient<IZertifikatsStatus, ZertifikatsStatus>();

@@ -1,6 +1,8 @@
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Extensions;
-using SOLRATIA.dakota.Konstanten.DakotaConstant;
+using static SOLRATIA.dakota.Konstanten.DakotaConstant;
+using SOLRATIA.dakota.Kommunikation;
+using EncryptionType = SOLRATIA.dakota.Datentypen.Enumeration.EncryptionType;
 using Enum = System.Enum;
 using AuftragsSatz = SOLRATIA.dakota.Datentypen.AuftragsSatz;
 using SOLRATIA.dakota.Crypt;
@@ -58,7 +60,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                 // not here.
                 dateiBezeichnung = value.IsEmpty()
                     ? string.Empty
-                    : value.Substring(0, Math.Min(value.Length, l.GetElementLength(AuftragsSatz.ElementTypes.DateiName)));
+                    : value.Substring(0, Math.Min(value.Length, l.GetElementLength(AuftragsSatz.ElementTypes.DATEINAME)));
             }
         }
 
@@ -81,7 +83,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                 var l = new AuftragsSatz();
                 dateinamePhysikalischOderEmail = value.IsEmpty()
                     ? string.Empty
-                    : value.Substring(0, Math.Min(value.Length, l.GetElementLength(AuftragsSatz.ElementTypes.DateinamePhysikalischOderEMailAdresse)));
+                    : value.Substring(0, Math.Min(value.Length, l.GetElementLength(AuftragsSatz.ElementTypes.DATEINAME_PHYSIKALISCH_ODER_EMAIL)));
             }
         }
 
@@ -182,7 +184,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                 var l = new AuftragsSatz();
                 transferNummer = value.IsEmpty()
                     ? string.Empty
-                    : value.Substring(0, Math.Min(value.Length, l.GetElementLength(AuftragsSatz.ElementTypes.TransferNummer)));
+                    : value.Substring(0, Math.Min(value.Length, l.GetElementLength(AuftragsSatz.ElementTypes.TRANSFER_NUMMER)));
             }
         }
 
@@ -235,7 +237,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                 var l = new AuftragsSatz();
                 version = value.IsEmpty()
                     ? string.Empty
-                    : value.Substring(0, Math.Min(value.Length, l.GetElementLength(AuftragsSatz.ElementTypes.Version)));
+                    : value.Substring(0, Math.Min(value.Length, l.GetElementLength(AuftragsSatz.ElementTypes.VERSION)));
             }
         }
 

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using SOLRATIA.dakota.Backup;
 using SOLRATIA.dakota.Common;
 using SOLRATIA.dakota.Common.Exceptions;
-using SOLRATIA.dakota.Common.Logging;
 using SOLRATIA.dakota.Crypt;
 using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
@@ -19,8 +18,7 @@ using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.Variante;
 
 using static SOLRATIA.dakota.Konstanten.DakotaConstant;
-
-using IniFile;
+using CertificateStatus = SOLRATIA.dakota.Crypt.CertificateStatus;
 
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -136,7 +134,7 @@ public class Restore
 
         // The extension must match the installed variant: ".dag" for DakotaAG, ".dle" for every
         // other variant.
-        if (!string.Equals(extension, FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaAG ? ".dag" : ".dle", StringComparison.OrdinalIgnoreCase))
+        if (!string.Equals(extension, FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? ".dag" : ".dle", StringComparison.OrdinalIgnoreCase))
         {
             err = $"Diese Datei ist keine Sicherungsdatei von {FunktionenCore.GetSystemVerzeichnis.Variante.Name}!";
             return false;
@@ -169,10 +167,10 @@ public class Restore
 
         // The ID length identifies the variant the backup was made with: 8 characters for
         // DakotaAG, 9 otherwise, so a wrong length means the backup came from the other variant.
-        if (IdSicherung.Length != (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaAG ? 8 : 9))
+        if (IdSicherung.Length != (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? 8 : 9))
         {
             Helper.DeleteDirectory(tempVerzeichnis, true);
-            err = $"Diese Datei ist keine Sicherungsdatei von {FunktionenCore.GetSystemVerzeichnis.Variante.Name}, sondern von {(FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaAG ? Variante.Variante.DakotaLE.Name : Variante.Variante.DakotaAG.Name)}!";
+            err = $"Diese Datei ist keine Sicherungsdatei von {FunktionenCore.GetSystemVerzeichnis.Variante.Name}, sondern von {(FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? Variante.Variante.DakotaLE.Name : Variante.Variante.DakotaAG.Name)}!";
             return false;
         }
 
@@ -249,23 +247,23 @@ public class Restore
             err = $"Die Sicherung unter \"{zertPath}\" kann nicht importiert werden, da der Status des Zertifikat unter \"{zertPath}\" nicht bestimmt werden kann! {err}";
             return FehlerUndAufräumen(tempVerzeichnis);
         }
-        if (zertifikatsStatus.CertificateStatus == CertificateStatus.nichtVorhanden)
+        if (zertifikatsStatus.CertificateStatus == CertificateStatus.Unbekannt)
         {
             if (created != null && confirmed != null && released == null)
             {
-                zertifikatsStatus.CertificateStatus = CertificateStatus.antragBestätigt;
+                zertifikatsStatus.CertificateStatus = CertificateStatus.ZertifizierungsAntwortNichtEingelesen;
             }
             else
             {
-                zertifikatsStatus.CertificateStatus = CertificateStatus.antragAngelegt;
+                zertifikatsStatus.CertificateStatus = CertificateStatus.ZertifizierungsAntragNichtGestellt;
             }
         }
 
         // A present certificate outside its validity window is downgraded, so the comparison with
         // existing folders below treats it as unusable.
-        if (zertifikatsStatus.CertificateStatus == CertificateStatus.zertifikatVorhanden && (zertifikatsStatus.GueltigBis < DateTime.Now || zertifikatsStatus.GueltigVon > DateTime.Now))
+        if (zertifikatsStatus.CertificateStatus == CertificateStatus.FertigKonfiguriert && (zertifikatsStatus.GueltigBis < DateTime.Now || zertifikatsStatus.GueltigVon > DateTime.Now))
         {
-            zertifikatsStatus.CertificateStatus = CertificateStatus.zertifikatNichtMehrGueltig;
+            zertifikatsStatus.CertificateStatus = CertificateStatus.Abgelaufen;
         }
 
         string[] zertifikatsVerzeichnisse;
@@ -281,13 +279,13 @@ public class Restore
 
         // Only folders ending in "Zert" followed by a number without leading zero are considered,
         // e.g. "Zert3" or "Zert12", but not "Zert0" or "Zert01".
-        Regex reg = new(@"\\Zert[1-9][0-9]*$", RegexOptions.IgnoreCase);
+        Regex reg = new(@"[\\/]Zert[1-9][0-9]*$", RegexOptions.IgnoreCase);
 
         IEnumerable<string> verzeichnisse = zertifikatsVerzeichnisse.Where(v => reg.IsMatch(v)).ToList();
 
         // The pattern is anchored on "\Del_Zert", while the folders reaching this loop already end
-        // in "\ZertN"; the check relies on the Windows backslash separator.
-        reg = new Regex(@"\\Del_Zert[1-9][0-9]*$", RegexOptions.IgnoreCase);
+        // in "\ZertN"; either directory separator is accepted.
+        reg = new Regex(@"[\\/]Del_Zert[1-9][0-9]*$", RegexOptions.IgnoreCase);
         foreach (string verzeichnis in verzeichnisse)
         {
             if (!reg.IsMatch(verzeichnis))
@@ -324,7 +322,7 @@ public class Restore
 
                     // A finished certificate in the target must not be replaced by a backup that
                     // only holds an application or an expired certificate.
-                    if (zielZertifikatsStatus.CertificateStatus == CertificateStatus.zertifikatVorhanden && zertifikatsStatus.CertificateStatus != CertificateStatus.zertifikatVorhanden)
+                    if (zielZertifikatsStatus.CertificateStatus == CertificateStatus.FertigKonfiguriert && zertifikatsStatus.CertificateStatus != CertificateStatus.FertigKonfiguriert)
                     {
                         err = $"Die Sicherung wird nicht importiert, da sich im Zielverzeichnis \"{verzeichnis}\" ein fertig konfiguriertes Zertifikat befindet!";
                         return FehlerUndAufräumen(tempVerzeichnis);
@@ -391,7 +389,7 @@ public class Restore
     {
         if (!ParameterPruefeZielverzeichnisGueltig(zertifikatsBasisVerzeichnis, backupDatei, optionalesZielVerzeichnis, out err))
         {
-            return RestorePruefErgebnis.FehlerParameter;
+            return RestorePruefErgebnis.Fehler;
         }
 
         string tempVerzeichnis = Helper.GetTempDirectory();
@@ -399,7 +397,7 @@ public class Restore
         if (!RestoreInTmpVerzeichnis(out Backup.Backup backup, backupDatei, tempVerzeichnis, out err))
         {
             Helper.DeleteDirectory(tempVerzeichnis, true);
-            return RestorePruefErgebnis.FehlerParameter;
+            return RestorePruefErgebnis.Fehler;
         }
 
         // The range check applies only when no explicit target is given, because only then is the
@@ -408,7 +406,7 @@ public class Restore
         {
             err = $"Der Verzeichnisname \"{VerzeichnisName}\" der Sicherung liegt außerhalb von \"{zertifikatsBasisVerzeichnis}\"!";
             Helper.DeleteDirectory(tempVerzeichnis, true);
-            return RestorePruefErgebnis.FehlerParameter;
+            return RestorePruefErgebnis.Fehler;
         }
 
         string ziel = optionalesZielVerzeichnis.IfEmpty(Path.Combine(zertifikatsBasisVerzeichnis, VerzeichnisName));
@@ -416,14 +414,14 @@ public class Restore
         if (!ErmittleStatusDesZielverzeichnisses(backup, ziel, out err))
         {
             Helper.DeleteDirectory(tempVerzeichnis, true);
-            return RestorePruefErgebnis.FehlerParameter;
+            return RestorePruefErgebnis.Fehler;
         }
 
         // An existing target without a BN is not treated as an ID conflict.
         if (!string.IsNullOrWhiteSpace(IdZiel) && !string.Equals(IdSicherung, IdZiel, StringComparison.OrdinalIgnoreCase))
         {
             Helper.DeleteDirectory(tempVerzeichnis, true);
-            return RestorePruefErgebnis.IdNichtIdentisch;
+            return RestorePruefErgebnis.IdsSindVerschieden;
         }
 
         // Relies on the declaration order of ConfigurationStatus: a later value counts as further
@@ -431,7 +429,7 @@ public class Restore
         if (StatusSicherung < StatusZiel)
         {
             Helper.DeleteDirectory(tempVerzeichnis, true);
-            return RestorePruefErgebnis.StatusZielHoeher;
+            return RestorePruefErgebnis.StatusDerSicherungIstNiedriger;
         }
 
         // The prefix test is plain string matching, so a target such as "<base>X" also passes;
@@ -457,7 +455,7 @@ public class Restore
                         if (!err.IsEmpty())
                         {
                             Helper.DeleteDirectory(tempVerzeichnis, true);
-                            return RestorePruefErgebnis.FehlerParameter;
+                            return RestorePruefErgebnis.Fehler;
                         }
 
                         // The same ID in any folder other than the chosen target would leave two
@@ -465,7 +463,7 @@ public class Restore
                         if (string.Equals(IdSicherung, verzeichnisId, StringComparison.CurrentCultureIgnoreCase) && !string.Equals(verzeichnis, ziel, StringComparison.CurrentCultureIgnoreCase))
                         {
                             Helper.DeleteDirectory(tempVerzeichnis, true);
-                            return RestorePruefErgebnis.IdVorhanden;
+                            return RestorePruefErgebnis.IdInAnderemVerzeichnis;
                         }
                     }
                 }
@@ -474,7 +472,7 @@ public class Restore
             {
                 err = $"Der Zugriff auf das Verzeichnis \"{zertifikatsBasisVerzeichnis}\" ist nicht möglich! {ex.Message}";
                 Helper.DeleteDirectory(tempVerzeichnis, true);
-                return RestorePruefErgebnis.FehlerParameter;
+                return RestorePruefErgebnis.Fehler;
             }
         }
 
@@ -582,7 +580,7 @@ public class Restore
 
         // Runs after the finally block, so it only uses the copied target folder, not the temp
         // folder.
-        Zertifikate zertifikat = new(ServiceProvider, GetSystemVerzeichnis, Helper, CryptServices, KonfigurationGesamt.DefaultWerte);
+        Zertifikate zertifikat = new(ServiceProvider, GetSystemVerzeichnis, Helper, CryptServices, FunktionenCore.KonfigurationGesamt.DefaultWerte);
 
         if (!zertifikat.SetzeZertifikat(zielVerzeichnis, Bezeichnung, Sicherheitsfrage, Sicherheitsantwort, out err))
         {
@@ -604,7 +602,7 @@ public class Restore
 
         try
         {
-            var pw = kennwort.Unverschluesselt.GetInputSpan();
+            var pw = kennwort.Unverschluesselt;
             // The password is handed over as a span so no extra managed string copy is needed for
             // loading.
             using var x509 = X509CertificateLoader.LoadPkcs12FromFile(filePath, pw, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
@@ -615,7 +613,7 @@ public class Restore
             {
                 details = new ZertifikatsDetails()
                 {
-                    CertificateStatus = CertificateStatus.antragBestätigt,
+                    CertificateStatus = CertificateStatus.ZertifizierungsAntwortNichtEingelesen,
                     GueltigVon = x509.NotBefore,
                     GueltigBis = x509.NotAfter
                 };
@@ -670,7 +668,7 @@ public class Restore
 
         // A missing target counts as NichtVorhanden and is not an error; IdZiel then keeps its
         // value from a previous call.
-        StatusZiel = ConfigurationStatus.NichtVorhanden;
+        StatusZiel = ConfigurationStatus.KeinDateiVorhanden;
         if (!Directory.Exists(zielverzeichnis))
         {
             return true;
@@ -707,12 +705,12 @@ public class Restore
     private void ImportAdditionalFile(string sourceDirectory)
     {
         // Extra files are imported only for DAV versions.
-        if (!KonfigurationGesamt.Allgemein.Optionen.IsDavVersion)
+        if (!FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.IsDavVersion)
         {
             return;
         }
 
-        string fileName = "Zusatz" + (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaAG ? ".agv" : ".key");
+        string fileName = "Zusatz" + (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? ".agv" : ".key");
         string tmpKeyFile = Path.Combine(sourceDirectory, fileName);
 
         string targetDirectory = FunktionenCore.GetSystemVerzeichnis.Path;
@@ -767,9 +765,9 @@ public class Restore
             Sicherheitsfrage.Verschluesselt = KonfigHelper.ReadValueOrThrow<string>(path, "SECURE", "QUESTION");
             Sicherheitsantwort.Verschluesselt = KonfigHelper.ReadValueOrThrow<string>(path, "SECURE", "ANSWER");
 
-            // The subfolder name "zert" only matches the "Zert" folder on case-insensitive file
-            // systems.
-            string zertIniPath = Path.Combine(verzeichnis, "zert");
+            // The backup holds the certificate folder as "Zert" (also on case-sensitive file
+            // systems).
+            string zertIniPath = Path.Combine(verzeichnis, "Zert");
             zertIniPath = Path.Combine(zertIniPath, "Zert.ini");
 
             IdSicherung = KonfigHelper.ReadValueOrThrow<string>(zertIniPath, "TCANTRAG", "BN");
@@ -841,7 +839,7 @@ public class Restore
     /// <param name="err">Wurde einer der Parameter nicht korrekt übergeben wird hier die zugehörige Fehlermeldung zurückgegeben.</param>
     private bool ParameterFuerRestoreGueltig(string backupDatei, string zielVerzeichnis, out string err)
     {
-        if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.DakotaAG && FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.DakotaLE)
+        if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG && FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.LE)
         {
             err = $"Die dakota-Variante ist nicht festgelegt!";
             return false;
@@ -857,7 +855,7 @@ public class Restore
         {
             string extension = Path.GetExtension(backupDatei);
 
-            string requiredExtension = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaAG ? ".dag" : ".dle";
+            string requiredExtension = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? ".dag" : ".dle";
 
             if (!string.Equals(extension, requiredExtension, StringComparison.OrdinalIgnoreCase))
             {

@@ -95,7 +95,7 @@ namespace SOLRATIA.dakota.FunktionenCore
 
             // If saving the settings fails, the backup itself still exists on disk, but the result
             // becomes 20 and the method returns false.
-            if (!FunktionenCore.KonfigurationGesamt.Allgemein.SetAllgemein(String.Empty, ref err))
+            if (!FunktionenCore.KonfigurationGesamt.Allgemein.SetAllgemein(String.Empty, out err))
             {
                 if (!aufrufAusThread && FunktionenCore.ProgrammArgumente.IsDialogOrOleMode)
                 {
@@ -126,12 +126,11 @@ namespace SOLRATIA.dakota.FunktionenCore
             {
                 if (FunktionenCore.ProgrammArgumente.IsDialogOrOleMode)
                 {
-                    // No success message is shown for Laden without certificates, or for NeuZert2
-                    // and Eingerichtet.
-                    if (FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Laden || FunktionenCore.KonfigurationGesamt.Zertifikate.AnzahlZertifikate > 0)
+                    // No success message is shown for a backup on uninstall without certificates, or
+                    // for a copy application.
+                    if (FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.SicherungErstellenBeimDeinstallieren || FunktionenCore.KonfigurationGesamt.Zertifikate.AnzahlZertifikate > 0)
                     {
-                        if (FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.NeuZert2 &&
-                            FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Eingerichtet)
+                        if (FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.ZertifikatsAntragVonKopie)
                         {
                             string informationstext = "Die Sicherung wurde erfolgreich erstellt!";
 
@@ -173,7 +172,7 @@ namespace SOLRATIA.dakota.FunktionenCore
         /// </summary>
         public bool MussHinweisAufDatenSicherungAngezeigtWerden()
         {
-            if (FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Gui)
+            if (FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Dakota)
             {
                 return false;
             }
@@ -237,11 +236,10 @@ namespace SOLRATIA.dakota.FunktionenCore
 
         public bool SicherungNotwendig()
         {
-            // True when at least one certificate is neither expired nor revoked. Deleted
+            // True when at least one certificate is not expired. Deleted
             // certificates are not excluded here.
             return FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe.Any(zertifikat =>
-                (zertifikat.Antrag.CertificateStatus != CertificateStatus.Abgelaufen &&
-                zertifikat.Antrag.CertificateStatus != CertificateStatus.Revoked));
+                zertifikat.Antrag.CertificateStatus != CertificateStatus.Abgelaufen);
         }
 
         /// <summary>
@@ -310,12 +308,12 @@ namespace SOLRATIA.dakota.FunktionenCore
 
             Logger.LogInformation("{Meldung}", $"{anzahlSicherung} {Helper.GetSingularPlural(anzahlSicherung, "Zertifikat", "Zertifikate")} {Helper.GetSingularPlural(anzahlSicherung, "wird", "werden")} gesichert");
 
-            // With nothing to back up, only ProgramFunction.Laden counts as success. It still
+            // With nothing to back up, only ProgramFunction.SicherungErstellenBeimDeinstallieren counts as success. It still
             // writes the uninstall report, so that run gets its report even when there are no
             // certificates.
             if (anzahlSicherung == 0)
             {
-                if (programmfunktion != ProgramFunction.Laden)
+                if (programmfunktion != ProgramFunction.SicherungErstellenBeimDeinstallieren)
                 {
                     err = "Es sind keine zu sichernden Zertifikate vorhanden!";
                     return 20;
@@ -377,7 +375,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                     // Example for Annahmestelle with SicherungsKuerzel "A", Id 123 and 01.02.2024
                     // 08:09:10: "Sicherung_dakotaag_A_BN123_20240201_080910.dag". Every other
                     // variant gets the "dakotale", "IK" and ".dle" form.
-                    sicherungsDatei = dakotaVariante == DakotaVariante.Annahmestelle
+                    sicherungsDatei = dakotaVariante == DakotaVariante.AG
                         ? $"Sicherung_dakotaag_{zertifikat.SicherungsKuerzel}_BN{zertifikat.Antrag.Id}_{xDateTime:yyyyMMdd_HHmmss}.dag"
                         : $"Sicherung_dakotale_{zertifikat.SicherungsKuerzel}_IK{zertifikat.Antrag.Id}_{xDateTime:yyyyMMdd_HHmmss}.dle";
 
@@ -461,9 +459,9 @@ namespace SOLRATIA.dakota.FunktionenCore
                 OnProgressGesamtChanged((int)((double)i / anzahlSicherung * 100));
             }
 
-            // The uninstall report is written only for ProgramFunction.Laden. Failures while
+            // The uninstall report is written only for ProgramFunction.SicherungErstellenBeimDeinstallieren. Failures while
             // writing it are logged and never turn a successful backup into a failure.
-            if (programmfunktion == ProgramFunction.Laden)
+            if (programmfunktion == ProgramFunction.SicherungErstellenBeimDeinstallieren)
             {
                 SchreibeSicherungsErgebnisDatei(sicherungsErgebnisDatei, out string schreibeSicherungsErgebnisDateiFehler);
 
@@ -489,7 +487,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                 // The documents folder is chosen by variant: "dakota_s" for Annahmestelle,
                 // "dakota_le" for all others. Exceptions from resolving the path become an error
                 // message instead.
-                string quellVerzeichnis = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Annahmestelle ? "dakota_s" : "dakota_le");
+                string quellVerzeichnis = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "dakota_s" : "dakota_le");
                 return KopierBackupDateiNachVerzeichnis(verzeichnis, quellVerzeichnis, dateiname, out err);
             }
             catch (Exception ex)
@@ -585,7 +583,7 @@ namespace SOLRATIA.dakota.FunktionenCore
 
             string programmVerzeichnis = FunktionenCore.GetSystemVerzeichnis.Path;
 
-            if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Annahmestelle)
+            if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
             {
                 if (File.Exists(Path.Combine(programmVerzeichnis, "Zusatz.agv")))
                 {
@@ -594,7 +592,7 @@ namespace SOLRATIA.dakota.FunktionenCore
             }
             else
             {
-                if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Legitimation)
+                if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
                 {
                     if (File.Exists(Path.Combine(programmVerzeichnis, "Zusatz.key")))
                     {
@@ -713,8 +711,8 @@ namespace SOLRATIA.dakota.FunktionenCore
             // any file is touched.
             switch (dakotaVariante)
             {
-                case DakotaVariante.Annahmestelle:
-                case DakotaVariante.Legitimation:
+                case DakotaVariante.AG:
+                case DakotaVariante.LE:
 
                     if (konfigurationGesamt == null)
                     {
@@ -740,7 +738,7 @@ namespace SOLRATIA.dakota.FunktionenCore
         private bool SollBackupNachEigeneDateien(ProgramFunction funktion)
         {
             // Only these functions put a copy into the documents folder.
-            return funktion is ProgramFunction.Rezertifizieren or ProgramFunction.DatenImportieren or ProgramFunction.DatenMigrieren or ProgramFunction.NeuZert2;
+            return funktion is ProgramFunction.ZertifikatsAntragFolge or ProgramFunction.ZertifikatsAntragVonKopie;
         }
     }
 }

@@ -15,10 +15,15 @@ using SOLRATIA.dakota.Variante;
 using SOLRATIA.dakota.ZertifizierungsAntrag;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
+using VerEntSchluesseln = SOLRATIA.dakota.Helper.VerEntSchluesseln;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using SOLRATIA.dakota.Kommunikation;
+using CertificateStatus = SOLRATIA.dakota.Datentypen.Enumeration.CertificateStatus;
+using EncryptionType = SOLRATIA.dakota.Datentypen.Enumeration.EncryptionType;
+using SignatureAlgorithm = SOLRATIA.dakota.Crypt.SignatureAlgorithm;
 using Funktionen = SOLRATIA.dakota.FunktionenCore.FunktionenCore;
 
 
@@ -158,7 +163,7 @@ public class StammdatenUpdate : IStammdatenUpdate
     public bool IsStammdatenUpdateAvailable()
     {
         // Only the DakotaZA program kind ever offers the hint.
-        if (Funktionen.ProgrammArgumente.Programmtyp != ProgramKind.DakotaZA)
+        if (Funktionen.ProgrammArgumente.Programmtyp != ProgramKind.Dakota)
         {
             return false;
         }
@@ -399,7 +404,7 @@ public class StammdatenUpdate : IStammdatenUpdate
         if (Funktionen.KonfigurationGesamt.Allgemein.Optionen.IsDavVersion)
         {
             string tmpDatei = "Zusatz" +
-                (Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ZA_AG ? ".agv" : ".key");
+                (Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? ".agv" : ".key");
             tmpDatei = Path.Combine(Funktionen.GetSystemVerzeichnis.Path, tmpDatei);
             if (File.Exists(tmpDatei))
             {
@@ -446,7 +451,7 @@ public class StammdatenUpdate : IStammdatenUpdate
 
         if (Funktionen.StammdatenServerResponse is not null)
         {
-            Funktionen.StammdatenServerResponse.UpdatePruefung = UpdateResult.Updateversion;
+            Funktionen.StammdatenServerResponse.UpdatePruefung = UpdateResult.KeinUpdateVorhanden;
         }
 
 
@@ -456,7 +461,7 @@ public class StammdatenUpdate : IStammdatenUpdate
 
         progress(13, "Konfiguration aktualisieren");
         // Writes the changed options before they are read back by LeseKonfiguration.
-        if (!Funktionen.KonfigurationGesamt.Allgemein.SetAllgemein(string.Empty, ref err))
+        if (!Funktionen.KonfigurationGesamt.Allgemein.SetAllgemein(string.Empty, out err))
         {
             SetzeExitCode(false);
             CursorZurueckSetzen(owner, cursor);
@@ -659,7 +664,7 @@ public class StammdatenUpdate : IStammdatenUpdate
 
         string path = Path.Combine(Funktionen.GetSystemVerzeichnis.Path, "Registrierung.xml");
 
-        if (!verEntSchluesseln.Verschluesseln(typeof(RegisterRequest), request, path, ref err))
+        if (!verEntSchluesseln.Verschluesseln(typeof(RegisterRequest), request, path, out err))
         {
             helper.FileDelete(path);
             return false;
@@ -835,7 +840,7 @@ public class StammdatenUpdate : IStammdatenUpdate
     private Annahmestelle ErzeugeAnnahmestelleAusSpalten(string[] spalte, bool varianteAG)
     {
         Annahmestelle annahmestelle = new Annahmestelle();
-        annahmestelle.VerschluesselungsVerfahren = EncryptionType.AES;
+        annahmestelle.VerschluesselungsVerfahren = EncryptionType.PKCS7;
 
         for (int i = 0; i < Math.Min(spalte.Length, 12); i++)
         {
@@ -962,8 +967,8 @@ public class StammdatenUpdate : IStammdatenUpdate
     {
         return Funktionen.KonfigurationGesamt.Zertifikate.ZertifikatsListe
             .Where(x => !x.IstGeloescht)
-            .Where(x => x.Antrag.CertificateStatus == CertificateStatus.Fertig)
-            .Where(x => x.Antrag.Signaturalgorithmus == signatureAlgorithm)
+            .Where(x => x.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert)
+            .Where(x => (SignatureAlgorithm?)x.Antrag.Signaturalgorithmus == signatureAlgorithm)
             .ToList();
     }
 
@@ -997,9 +1002,9 @@ public class StammdatenUpdate : IStammdatenUpdate
                 Funktionen.KonfigurationGesamt.UpdateServer.RegistrierungErforderlich,
                 registrierungsDatei,
                 Funktionen.KonfigurationGesamt.Allgemein.Verzeichnis.Protokoll,
-                ref response,
-                ref check,
-                ref err);
+                out response,
+                out check,
+                out err);
 
             if (!ok)
             {
@@ -1028,8 +1033,8 @@ public class StammdatenUpdate : IStammdatenUpdate
         {
             SignatureAlgorithm sa = cryptHelper.GetSignaturalgorithmusDerZertifikatsdatei(file,
                 cryptServices.CryptHelper.GetVerfahrenPrefix(Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp),
-                validateCertificateIssuer, ref err);
-            if (sa == SignatureAlgorithm.None)
+                validateCertificateIssuer, out err);
+            if (sa == SignatureAlgorithm.Unbekannt)
             {
                 helper.DeleteDirectory(temporaeresVerzeichnis, true);
                 SetzeExitCode(false);
@@ -1039,22 +1044,22 @@ public class StammdatenUpdate : IStammdatenUpdate
             logger.LogInformation("Signaturalgorithmus der Zertifikatsdatei \"{Datei}\" ist {SignaturAlgorithmus}", file, sa);
 
             if (!Funktionen.KonfigurationGesamt.Zertifikate.ZertifikatsListe.Any(x => x.IstGeloescht == false &&
-                x.Antrag?.CertificateStatus == CertificateStatus.Fertig))
+                x.Antrag?.CertificateStatus == CertificateStatus.FertigKonfiguriert))
             {
                 logger.LogWarning("Es sind keine Zertifikate vorhanden, die für das Stammdatenupdate verwendet werden können.");
             }
 
             foreach (var z in Funktionen.KonfigurationGesamt.Zertifikate.ZertifikatsListe.Where(
-                x => x.IstGeloescht == false && x.Antrag?.CertificateStatus == CertificateStatus.Fertig))
+                x => x.IstGeloescht == false && x.Antrag?.CertificateStatus == CertificateStatus.FertigKonfiguriert))
             {
-                if (z.Antrag.Signaturalgorithmus == SignatureAlgorithm.None)
+                if ((SignatureAlgorithm?)z.Antrag.Signaturalgorithmus == SignatureAlgorithm.Unbekannt)
                 {
                     helper.DeleteDirectory(temporaeresVerzeichnis, true);
                     SetzeExitCode(false);
                     return false;
                 }
 
-                if (z.Antrag.Signaturalgorithmus == sa)
+                if ((SignatureAlgorithm?)z.Antrag.Signaturalgorithmus == sa)
                 {
 
                     return true;
@@ -1090,7 +1095,7 @@ public class StammdatenUpdate : IStammdatenUpdate
                 || string.Equals(filename, "SPRLSTLE", StringComparison.OrdinalIgnoreCase))
             {
                 SperrListe sperrliste = new SperrListe(konfigurationService.GetSystemVerzeichnis, helper);
-                if (!sperrliste.GetSperrliste(datei, ref err))
+                if (!sperrliste.GetSperrliste(datei, out err))
                 {
                     return true;
                 }
@@ -1183,7 +1188,7 @@ public class StammdatenUpdate : IStammdatenUpdate
             using var sr = new StreamReader(dateipfad, DakotaConstant.StandardEncoding);
             string contentFile = sr.ReadToEnd();
             IEnumerable<string> rows = contentFile.Split(DakotaConstant.CrNlSeparator, StringSplitOptions.RemoveEmptyEntries);
-            bool currentVariante = Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ZA_AG;
+            bool currentVariante = Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
             foreach (var row in rows)
             {
                 var columns = row.Split(DakotaConstant.SemikolonSeparator, StringSplitOptions.None);
@@ -1245,7 +1250,7 @@ public class StammdatenUpdate : IStammdatenUpdate
             Funktionen.GetSystemVerzeichnis,
             helper,
             cryptServices);
-        if (!update.GetStammdatenVersion(versionsDatei, ref err))
+        if (!update.GetStammdatenVersion(versionsDatei, out err))
         {
             return false;
         }
@@ -1256,7 +1261,7 @@ public class StammdatenUpdate : IStammdatenUpdate
             return false;
         }
 
-        if (!Funktionen.ErmittleProgrammVersion(ProgramKind.DakotaZA, out string dakotaVersion, out err))
+        if (!Funktionen.ErmittleProgrammVersion(ProgramKind.Dakota, out string dakotaVersion, out err))
         {
             return false;
         }
@@ -1325,9 +1330,8 @@ public class StammdatenUpdate : IStammdatenUpdate
     }
 
     /// <summary>
-    /// On failure, the four functions SchluesselEinlesen, StammdatenUpdateAutomatisch,
-    /// RegisterLizenz and LizenzRegistrieren set 20 when there is no active certificate and 6
-    /// otherwise. StammdatenupdateEinlesen always gets 6. Any other function keeps the exit code it
+    /// On failure, the two functions ImportNeuerSchluessel and StammdatenUpdateAutomatisch set 20
+    /// when there is no active certificate and 6 otherwise. StammdatenupdateMitDatei always gets 6. Any other function keeps the exit code it
     /// had.
     /// </summary>
     private void SetzeExitCode(bool ergebnis)
@@ -1335,7 +1339,7 @@ public class StammdatenUpdate : IStammdatenUpdate
         if (ergebnis == false)
         {
             // Schlüssel nur einlesen
-            if (Funktionen.ProgrammArgumente.Programmfunktion == ProgramFunction.SchluesselEinlesen)
+            if (Funktionen.ProgrammArgumente.Programmfunktion == ProgramFunction.ImportNeuerSchluessel)
             {
                 if (Funktionen.KonfigurationGesamt.Zertifikate.AktivesZertifikat == null)
                 {
@@ -1360,32 +1364,8 @@ public class StammdatenUpdate : IStammdatenUpdate
                 }
             }
 
-            if (Funktionen.ProgrammArgumente.Programmfunktion == ProgramFunction.RegisterLizenz)
-            {
-                if (Funktionen.KonfigurationGesamt.Zertifikate.AktivesZertifikat == null)
-                {
-                    Environment.ExitCode = 20;
-                }
-                else
-                {
-                    Environment.ExitCode = 6;
-                }
-            }
-
-            if (Funktionen.ProgrammArgumente.Programmfunktion == ProgramFunction.LizenzRegistrieren)
-            {
-                if (Funktionen.KonfigurationGesamt.Zertifikate.AktivesZertifikat == null)
-                {
-                    Environment.ExitCode = 20;
-                }
-                else
-                {
-                    Environment.ExitCode = 6;
-                }
-            }
-
             // Stammdatenupdate einlesen
-            if (Funktionen.ProgrammArgumente.Programmfunktion == ProgramFunction.StammdatenupdateEinlesen)
+            if (Funktionen.ProgrammArgumente.Programmfunktion == ProgramFunction.StammdatenupdateMitDatei)
             {
                 Environment.ExitCode = 6;
                 return;
@@ -1459,7 +1439,7 @@ public class StammdatenUpdate : IStammdatenUpdate
             }
         }
 
-        if (!cryptServices.CryptService.ImportKeyFile(zertifikat.ZertifikatsVerzeichnis, datei, ref err))
+        if (!cryptServices.CryptService.ImportKeyFile(zertifikat.ZertifikatsVerzeichnis, datei, out err))
         {
             logger.LogError("{Fehler}", err);
             RestoreDirectory(verzeichnis, tmpDirName, out string err2);
@@ -1502,7 +1482,7 @@ public class StammdatenUpdate : IStammdatenUpdate
                 return false;
             }
         }
-        if (!Funktionen.KonfigurationGesamt.Annahmestellen.GetAnnahmestellen(string.Empty, ref err))
+        if (!Funktionen.KonfigurationGesamt.Annahmestellen.GetAnnahmestellen(string.Empty, out err))
         {
             logger.LogError("{Fehler}", err);
             FehlerBeenden(temporaeresVerzeichnis);
@@ -1568,7 +1548,7 @@ public class StammdatenUpdate : IStammdatenUpdate
         {
             var sigAlgo = cryptServices.CryptHelper.GetSignaturalgorithmusDerZertifikatsdatei(datei,
                 cryptServices.CryptHelper.GetVerfahrenPrefix(Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp),
-                validateCertificateIssuer, ref sigAlgoErr);
+                validateCertificateIssuer, out sigAlgoErr);
             List<Zertifikat> kompatibleZertifikate = HoleKompatibleZertifikate(sigAlgo);
 
             zertifikatsDatenSammlung.Add((datei, kompatibleZertifikate, sigAlgo));
@@ -1578,7 +1558,7 @@ public class StammdatenUpdate : IStammdatenUpdate
         foreach (var (Datei, KompatibleZertifikate, Algorithmus) in zertifikatsDatenSammlung)
         {
             // Algorithmen, die wir überspringen möchten
-            if (Algorithmus is SignatureAlgorithm.None or SignatureAlgorithm.Diff)
+            if (Algorithmus is SignatureAlgorithm.Unbekannt or SignatureAlgorithm.Gemischt)
             {
                 logger.LogWarning("{Warning}", err);
                 continue;
@@ -1655,7 +1635,7 @@ public class StammdatenUpdate : IStammdatenUpdate
                     ZertifikatGueltigBis = item.GueltigBis,
                     SerienNummer = item.SerienNummer,
                     KeyBitLength = item.KeyBitLength,
-                    VerschluesselungsVerfahren = EncryptionType.AES
+                    VerschluesselungsVerfahren = EncryptionType.PKCS7
                 };
 
                 annahmestellen.Alle.Add(annahmestelle);
@@ -1667,7 +1647,7 @@ public class StammdatenUpdate : IStammdatenUpdate
                 File.Create(tmp).Dispose();
             }
 
-            if (!annahmestellen.AddAnnahmestellen(tmp, ref err))
+            if (!annahmestellen.AddAnnahmestellen(tmp, out err))
             {
                 err = "Zusatzannahmestellen konnten nicht gespeichert werden: " + err;
                 return false;
@@ -1690,7 +1670,7 @@ public class StammdatenUpdate : IStammdatenUpdate
     {
         if (!cryptServices.CryptHelper.ZertifikatsdateiZulaessig(zertifikatsDatei,
             cryptServices.CryptHelper.GetVerfahrenPrefix(Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp),
-            zertifikat.Antrag?.Signaturalgorithmus, validateCertificateIssuer, out err))
+            (SignatureAlgorithm?)zertifikat.Antrag?.Signaturalgorithmus, validateCertificateIssuer, out err))
         {
             err = $"Die Datei mit den Annahmestellen \"{zertifikatsDatei}\" kann nicht eingelesen werden! {err} ";
             logger.LogWarning("{Warning}", err);

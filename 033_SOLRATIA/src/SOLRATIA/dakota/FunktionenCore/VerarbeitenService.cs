@@ -27,7 +27,7 @@ public class VerarbeitenService
     public TransmissionType ErmittleAlternativeUebertragungsArt(GefundeneDatei datei, string verfahrensKennung, string empfaenger)
     {
         if (datei is null)
-            return TransmissionType.Fehler;
+            return TransmissionType.Unbekannt;
 
         // Identifier is characters 1 to 3 of the procedure code, e.g. "XABCY" gives "ABC"; codes
         // of three characters or fewer give an empty identifier.
@@ -39,7 +39,7 @@ public class VerarbeitenService
         // only the Extra branch reads it.
         ArgumentNullException.ThrowIfNull(config.Zertifikate.AktivesZertifikat);
 
-        ProgArg progArg = FunktionenCore.ProgrammArgumente;
+        ProgArg.ProgArg progArg = FunktionenCore.ProgrammArgumente;
 
         // Wenn Übertragungsart "Synchron" fehlgeschlagen ist, dann per Extra versuchen, sofern synchron gesendet werden soll.
 
@@ -47,18 +47,18 @@ public class VerarbeitenService
         {
             // A failed synchronous send may only fall back to Extra when the same rule that picked
             // Synchron still applies to this file's synchronous recipient.
-            return config.Synchron.ShouldSendSynchron(identifier, datei.EmpfaengerSynchron) ? TransmissionType.Extra : TransmissionType.Fehler;
+            return config.Synchron.ShouldSendSynchron(identifier, datei.EmpfaengerSynchron) ? TransmissionType.Http : TransmissionType.Unbekannt;
         }
 
         // Wenn Übertragungsart "Extra" bzw. "ExtraSmtp" fehlgeschlagen ist, dann SMTP versuchen.
 
-        if (datei.UebertragungsArt is TransmissionType.Extra or TransmissionType.ExtraSmtp) //d.h. extra 
+        if (datei.UebertragungsArt is TransmissionType.Http) //d.h. extra 
         {
             var providedSmtpSettings = config.Zertifikate.AktivesZertifikat.SmtpEinstellungen != null;
 
             var extraServerType = config.Extra.GetExtraServerType(identifier, empfaenger);
             var configForExtraEnabled = config.Allgemein.ExtraServerEinstellungen.ExtraServer
-                .Any(server => server.ExtraServer != ExtraServerType.Undefined && server.ExtraServer == extraServerType);
+                .Any(server => server.ExtraServer != DakotaConstant.Extra.ExtraServerType.Unbekannt && server.ExtraServer == extraServerType);
             // The program argument alone enables the e-mail fallback; otherwise a configured Extra
             // server matching this identifier and recipient is required, and Undefined never
             // counts as a match.
@@ -71,7 +71,7 @@ public class VerarbeitenService
         }
 
         // Smtp, VerzeichnisAusgabe and any other type have no fallback.
-        return TransmissionType.Fehler;
+        return TransmissionType.Unbekannt;
     }
     public string ErmittleKomprimierung()
     {
@@ -119,13 +119,13 @@ public class VerarbeitenService
 
         // Procedure-specific encoding takes precedence over the recipient-specific one; the
         // configured default comes last.
-        if (configValueVerfahren.Value != CharacterEncoding.Unbekannt)
+        if (configValueVerfahren.Value != CharacterEncoding.None)
             return configValueVerfahren.Value;
 
         var configValueDav = FunktionenCore.KonfigurationGesamt.DavEncoding.EncodingList
             .FirstOrDefault(e => e.Key == empfaengerNutzer);
 
-        if (configValueDav.Value != CharacterEncoding.Unbekannt)
+        if (configValueDav.Value != CharacterEncoding.None)
             return configValueDav.Value;
 
         return FunktionenCore.KonfigurationGesamt.DefaultWerte.DestFileEncoding;
@@ -135,7 +135,7 @@ public class VerarbeitenService
     {
         return FunktionenCore.KonfigurationGesamt.Kennungen.AlleDateiKennungenSindZugelassen &&
                FunktionenCore.KonfigurationGesamt.VorbelegungAuftragssatz is not null
-               && (FunktionenCore.KonfigurationGesamt.VorbelegungAuftragssatz.SourceFileEncoding is not CharacterEncoding.Unbekannt)
+               && (FunktionenCore.KonfigurationGesamt.VorbelegungAuftragssatz.SourceFileEncoding is not CharacterEncoding.None)
             ? FunktionenCore.KonfigurationGesamt.VorbelegungAuftragssatz.SourceFileEncoding
             : FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.SourceFileEncoding;
     }
@@ -155,7 +155,7 @@ public class VerarbeitenService
         {
             // Only the AG variant determines a synchronous recipient; all other variants get an
             // empty string.
-            if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.Ag)
+            if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
             {
                 return LogAndReturnEmpty($"Ungültige Variante (nicht AG) für Datei \"{file}\" / \"{verfahrensKennung}\"");
             }
@@ -277,7 +277,7 @@ public class VerarbeitenService
         TransmissionType LogAndReturnUnbekannt(string message)
         {
             Logger.LogDebug("GetTransferType(): {Message}", message);
-            return TransmissionType.Fehler;
+            return TransmissionType.Unbekannt;
         }
 
         if (string.IsNullOrWhiteSpace(verfahrensKennung) || (verfahrensKennung.Length < 4))
@@ -296,7 +296,7 @@ public class VerarbeitenService
         switch (transmissionType)
         {
             case TransmissionType.Smtp:
-            case TransmissionType.ExtraSmtp:
+            case TransmissionType.Http:
                 // Length is already at least four here, so the else branch cannot be reached.
                 var identifier = verfahrensKennung.Length > 3 ? verfahrensKennung.Substring(1, 3) : verfahrensKennung;
 
@@ -311,7 +311,7 @@ public class VerarbeitenService
                 {
                     // Extra was requested but no server type resolves, so the file goes by plain
                     // SMTP.
-                    return config.Extra.GetExtraServerType(identifier, empfaenger) == ExtraServerType.Undefined ? TransmissionType.Smtp : TransmissionType.Extra;
+                    return config.Extra.GetExtraServerType(identifier, empfaenger) == DakotaConstant.Extra.ExtraServerType.Unbekannt ? TransmissionType.Smtp : TransmissionType.Http;
                 }
 
                 if ((transmissionType == TransmissionType.Smtp) && zertifikat.SmtpEinstellungen is not null)
@@ -323,13 +323,13 @@ public class VerarbeitenService
                 // otherwise the folder, otherwise an error.
                 return (zertifikat.SmtpEinstellungen is not null) ? TransmissionType.Smtp
                   : (zertifikat.VerzeichnisAusgabeEinstellungen is not null) ? TransmissionType.VerzeichnisAusgabe
-                  : TransmissionType.Fehler;
+                  : TransmissionType.Unbekannt;
 
             case TransmissionType.VerzeichnisAusgabe:
-                return zertifikat.VerzeichnisAusgabeEinstellungen is null ? TransmissionType.Fehler : TransmissionType.VerzeichnisAusgabe;
+                return zertifikat.VerzeichnisAusgabeEinstellungen is null ? TransmissionType.Unbekannt : TransmissionType.VerzeichnisAusgabe;
 
             default:
-                return TransmissionType.Fehler;
+                return TransmissionType.Unbekannt;
         }
     }
 }

@@ -1,5 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
+using VerEntSchluesseln = SOLRATIA.dakota.Helper.VerEntSchluesseln;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.StammdatenServer;
@@ -55,14 +56,14 @@ namespace SOLRATIA.dakota.FunktionenCore
 
             switch (KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus)
             {
-                case CertificateStatus.AntragVerbucht:
+                case CertificateStatus.FertigKonfiguriert:
                     return PruefeRegistrierStatus(0, KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus);
-                case CertificateStatus.VerschluesseltTeilGen:
-                case CertificateStatus.UserZertifikatsEing:
-                case CertificateStatus.Erneuerung:
-                case CertificateStatus.ErneuerungAnnulliert:
+                case CertificateStatus.KeinPrivaterSchluessel:
+                case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
+                case CertificateStatus.Beantragt:
+                case CertificateStatus.ZertifizierungsAntragNichtGestellt:
                     return PruefeRegistrierStatus(10, KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus);
-                case CertificateStatus.VerschluesseltZugeordnet:
+                case CertificateStatus.ZuWenigZertifikate:
                 case CertificateStatus.Abgelaufen:
                     return PruefeRegistrierStatus(9, KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus);
                 default:
@@ -118,10 +119,10 @@ namespace SOLRATIA.dakota.FunktionenCore
         {
             if (KonfigurationGesamt.Zertifikate.ZertifikatsListe.Count == 0)
             {
-                return CertificateStatus.VerschluesseltTeilGen;
+                return CertificateStatus.KeinPrivaterSchluessel;
             }
 
-            return KonfigurationGesamt.Zertifikate.AktivesZertifikat?.Antrag.CertificateStatus ?? CertificateStatus.VerschluesseltTeilGen;
+            return KonfigurationGesamt.Zertifikate.AktivesZertifikat?.Antrag.CertificateStatus ?? CertificateStatus.KeinPrivaterSchluessel;
         }
 
         /// <summary>
@@ -188,7 +189,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                 registerRequest = new()
                 {
                     RegistriertAm = DateTime.Now,
-                    LizenzPruefung = LicenceValidationResult.Gültig
+                    LizenzPruefung = LicenceValidationResult.LizenzFreigeschaltet
                 };
             }
 
@@ -197,11 +198,11 @@ namespace SOLRATIA.dakota.FunktionenCore
                 switch (certificateStatus)
                 {
                     case CertificateStatus.Unbekannt:
-                    case CertificateStatus.VerschluesseltTeilGen:
-                    case CertificateStatus.UserZertifikatsEing:
-                    case CertificateStatus.VerschluesseltZugeordnet:
-                    case CertificateStatus.Erneuerung:
-                    case CertificateStatus.ErneuerungAnnulliert:
+                    case CertificateStatus.KeinPrivaterSchluessel:
+                    case CertificateStatus.ZertifizierungsAntwortNichtEingelesen:
+                    case CertificateStatus.ZuWenigZertifikate:
+                    case CertificateStatus.Beantragt:
+                    case CertificateStatus.ZertifizierungsAntragNichtGestellt:
                     // For all non-booked states the caller's exit code is kept, but only if a
                     // registration date exists; otherwise 21.
                     case CertificateStatus.Abgelaufen:
@@ -211,7 +212,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                         }
 
                         return 21;
-                    case CertificateStatus.AntragVerbucht:
+                    case CertificateStatus.FertigKonfiguriert:
                         lokalerExitcode = 0;
                         int statusErneuerung = StammdatenServices.StammdatenUpdate.IsStammdatenUpdateAvailable() ? 100 : 0;
 
@@ -221,7 +222,7 @@ namespace SOLRATIA.dakota.FunktionenCore
                         int statusUebergebenderZertifikatsstatus = 0;
 
                         // Looks at every certificate in the list, not just the active one.
-                        if (KonfigurationGesamt.Zertifikate.ZertifikatsListe.Any(zertifikat => zertifikat.Antrag.CertificateStatus == CertificateStatus.Abgelaufen || zertifikat.Antrag.CertificateStatus == CertificateStatus.VerschluesseltZugeordnet))
+                        if (KonfigurationGesamt.Zertifikate.ZertifikatsListe.Any(zertifikat => zertifikat.Antrag.CertificateStatus == CertificateStatus.Abgelaufen || zertifikat.Antrag.CertificateStatus == CertificateStatus.ZuWenigZertifikate))
                         {
                             statusUebergebenderZertifikatsstatus = 90;
                         }
@@ -307,10 +308,10 @@ namespace SOLRATIA.dakota.FunktionenCore
                         // below always holds and 30 is not reached here.
                         StammdatenServerResponse offlineResponse = new()
                         {
-                            LizenzPruefung = LicenceValidationResult.Gültig
+                            LizenzPruefung = LicenceValidationResult.LizenzFreigeschaltet
                         };
 
-                        if (offlineResponse.LizenzPruefung == LicenceValidationResult.Gültig || offlineResponse.LizenzPruefung == LicenceValidationResult.NichtGueltigZeitraumUeberschritten)
+                        if (offlineResponse.LizenzPruefung == LicenceValidationResult.LizenzFreigeschaltet || offlineResponse.LizenzPruefung == LicenceValidationResult.LizenzAbgelaufen)
                         {
                             return lokalerExitcode + statusHinweisSicherung + statusErneuerung + statusUebergebenderZertifikatsstatus;
                         }
