@@ -33,4 +33,10 @@ public static class Transmission
 			return "Unbekannt";
 		}
 	}
+
+	/// <summary>
+	/// Gibt die Bezeichnung der Übertragungsart zurück, wie UebertragungCore.UebertragungsartBezeichnung (083).
+	/// </summary>
+	public static string GetDescription(TransmissionType uebertragungsArt) =>
+		new UebertragungCore.UebertragungCore().UebertragungsartBezeichnung((UebertragungCore.TransmissionType)uebertragungsArt);
 }

@@ -79,7 +79,7 @@ namespace SOLRATIA.dakota.Drucken
 
             // This is the same title that KonfigurationDrucken draws on the page, so the spooler
             // name and the printed heading match.
-            var documentName = "Zusammenfassung Ihrer " + Variante.Variante.GetName(dakotaVariante) + " Konfiguration";
+            var documentName = "Zusammenfassung Ihrer " + new Variante.Variante(new DakotaVariantenContext(dakotaVariante)).Name + " Konfiguration";
 
             return this.Drucke(
                 owner,

@@ -2,9 +2,11 @@ using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.SolratiaFunctions;
 using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.Konstanten;
+using SOLRATIA.dakota.Smtp;
 using SOLRATIA.dakota.Variante;
 using System.Drawing.Printing;
 using Zertifikat = SOLRATIA.dakota.Konfiguration.Zertifikat;
+using Enumeration = SOLRATIA.dakota.Datentypen.Enumeration;
 
 namespace SOLRATIA.dakota.Drucken;
 
@@ -34,7 +36,7 @@ public class Konfiguration : DruckServiceBase
     {
         Trimming = StringTrimming.EllipsisPath,
     };
-    public Variante.Variante Variante { private get; set; } = new(new DakotaVariantenContext(DakotaVariante.Unbestimmt));
+    public Variante.Variante Variante { private get; set; } = new(new DakotaVariantenContext(DakotaVariante.Invalid));
 
     public Konfiguration(bool isFolgeAntrag)
     {
@@ -273,18 +275,18 @@ public class Konfiguration : DruckServiceBase
         Advance();
 
         label = "Anmelden mit:";
-        DrawLabelValue(graphics, label, SolratiaFunctions.SolratiaFunctions.GetEnumDescription(smtp?.LogonType ?? LogonType.NichtVerwendet),
+        DrawLabelValue(graphics, label, SolratiaFunctions.SolratiaFunctions.GetEnumDescription(smtp?.LogonType ?? LogonType.None),
             TabulatorVersandArt);
         Advance();
 
         // Only the fields that belong to the chosen logon type are printed.
-        if (smtp?.LogonType is LogonType.Benutzername)
+        if (smtp?.LogonType is LogonType.UserNamePassword)
         {
             label = "Benutzername:";
             DrawLabelValue(graphics, label, smtp?.LogonData?.User ?? string.Empty, TabulatorVersandArt);
             Advance();
         }
-        else if (smtp?.LogonType is LogonType.OutlookOauth)
+        else if (smtp?.LogonType is LogonType.OutlookOAuth)
         {
             label = "Client-ID:";
             DrawLabelValue(graphics, label, smtp?.OAuthOulook?.ClientId ?? string.Empty, TabulatorVersandArt);
@@ -317,7 +319,7 @@ public class Konfiguration : DruckServiceBase
         Advance();
 
         label = "Verschlüsselter Verbindungstyp:";
-        DrawLabelValue(graphics, label, SolratiaFunctions.SolratiaFunctions.GetEnumDescription(smtp?.EncryptedConnectionType ?? EncryptedConnectionType.Unverschluesselt), TabulatorVersandArt);
+        DrawLabelValue(graphics, label, SolratiaFunctions.SolratiaFunctions.GetEnumDescription(smtp?.EncryptedConnectionType ?? EncryptedConnectionType.None), TabulatorVersandArt);
         Advance();
 
         label = "Voll qualifizierter Hostname:";
@@ -329,7 +331,7 @@ public class Konfiguration : DruckServiceBase
     {
         var label = "Versandart";
         graphics.DrawString(label, printFont12Bu, System.Drawing.Brushes.Black, LinkerRand, zeile);
-        label = Transmission.GetDescription(Zertifikat?.UebertragungsArt ?? Enumeration.TransmissionType.Unbestimmt);
+        label = Transmission.GetDescription(Zertifikat?.UebertragungsArt ?? Enumeration.TransmissionType.Unbekannt);
         graphics.DrawString(label, printFont10B, System.Drawing.Brushes.Black, LinkerRand + Tabulator, zeile);
         zeile += 40;
 
@@ -340,10 +342,10 @@ public class Konfiguration : DruckServiceBase
             case Enumeration.TransmissionType.Smtp:
                 DruckeSmtpEinstellungen(graphics);
                 break;
-            case Enumeration.TransmissionType.Verzeichnis:
+            case Enumeration.TransmissionType.VerzeichnisAusgabe:
                 DruckeVerzeichnisAusgabeEinstellungen(graphics);
                 break;
-            case Enumeration.TransmissionType.Outlook:
+            case Enumeration.TransmissionType.Http:
                 {
                     // Outlook Ersatz
                     if (Zertifikat.SmtpEinstellungen != null)

@@ -7,6 +7,9 @@ using SOLRATIA.dakota.ZertifizierungsAntrag;
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
+using ZertifikatsDaten = SOLRATIA.dakota.Datentypen.ZertifikatsDaten;
+using TransmissionType = SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType;
+using LogonType = SOLRATIA.dakota.Datentypen.LogonType;
 
 namespace SOLRATIA.dakota.Drucken
 {
@@ -120,7 +123,7 @@ namespace SOLRATIA.dakota.Drucken
 
             zeile += AbsatzAbstand;
 
-            var documentName = "Zusammenfassung Ihrer " + Variante.Variante.GetName(DakotaVariante) + " Konfiguration";
+            var documentName = "Zusammenfassung Ihrer " + new Variante.Variante(new DakotaVariantenContext(DakotaVariante)).Name + " Konfiguration";
             e.Graphics.DrawString(documentName, printFont14B,
                 Brushes.Black, LinkerRand, zeile);
 
@@ -182,7 +185,7 @@ namespace SOLRATIA.dakota.Drucken
             e.Graphics.DrawString("Firmenangaben", printFont12Bu, Brushes.Black, LinkerRand, zeile);
             zeile += ZeilenAbstand;
             zeile += ZeilenAbstand;
-            var text = $"{Variante.Variante.GetBezeichnungDerId(this.DakotaVariante)}:";
+            var text = $"{new Variante.Variante(new DakotaVariantenContext(this.DakotaVariante)).IdBezeichnung}:";
             e.Graphics.DrawString(text, printFont10B, Brushes.Black, LinkerRand, zeile);
             // Antrag is cast directly to ZertifikatsDaten, so any other Antrag type throws
             // InvalidCastException while printing the page.
@@ -267,21 +270,21 @@ namespace SOLRATIA.dakota.Drucken
 
             // The label is drawn beside the "Versandart" heading on the same line, before zeile
             // moves down.
-            text = new UebertragungCore.UebertragungCore().UebertragungsartBezeichnung(this.Zertifikat.UebertragungsArt);
+            text = new UebertragungCore.UebertragungCore().UebertragungsartBezeichnung((UebertragungCore.TransmissionType)this.Zertifikat.UebertragungsArt);
             e.Graphics.DrawString(text, printFont10B, Brushes.Black, LinkerRand + Tabulator, zeile);
             zeile += ZeilenAbstand;
             zeile += ZeilenAbstand;
             switch (this.Zertifikat.UebertragungsArt)
             {
-                case UebertragungCore.TransmissionType.KSK:
+                case TransmissionType.Smtp:
                     this.DruckeSmtpEinstellungen(e);
                     break;
-                case UebertragungCore.TransmissionType.Verzeichnis:
+                case TransmissionType.VerzeichnisAusgabe:
                     this.DruckeVerzeichnisAusgabeEinstellungen(e);
                     break;
                 // For KSV the mail block is optional. It is printed only if SmtpEinstellungen
                 // exists, after a note saying mail is used as the fallback method.
-                case UebertragungCore.TransmissionType.KSV:
+                case TransmissionType.Http:
                     if (this.Zertifikat.SmtpEinstellungen != null)
                     {
                         text = "Ersatzverfahren \"dakota E-Mail\" nutzen," + Environment.NewLine +
@@ -317,7 +320,7 @@ namespace SOLRATIA.dakota.Drucken
             zeile += ZeilenAbstand;
             // Plain shows the user name and Oauth shows the OAuth fields; any other LogonType adds
             // no rows.
-            if (smtp.LogonType == LogonType.Plain)
+            if (smtp.LogonType == LogonType.UserNamePassword)
             {
                 text1 = "Benutzername:";
                 e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
@@ -325,7 +328,7 @@ namespace SOLRATIA.dakota.Drucken
 
                 zeile += ZeilenAbstand;
             }
-            else if (smtp.LogonType == LogonType.Oauth)
+            else if (smtp.LogonType == LogonType.OutlookOAuth)
             {
                 text1 = "Client-ID:";
                 e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);

@@ -93,7 +93,7 @@ public class Kurzprotokoll : DruckServiceBase
 
 		// The column order here must match the indices in SpaltenBreite: idx starts at 1 and is
 		// incremented once per Add, so the n-th column gets the width for index n.
-		if (Variante?.VarianteTyp == DakotaVariante.DatenErfassungDEUEV)
+		if (Variante?.VarianteTyp == DakotaVariante.AG)
 		{
 			Add("Datei", item => item.GetDateinamenWert());
 			Add("Kasse", item => item.GetKassenartWert());
@@ -105,7 +105,7 @@ public class Kurzprotokoll : DruckServiceBase
 			Add("Verarb.-Best.", item => Compose(item.GetVerarbeitungsBestaetigungZeitpunkt(out _, out var vbz), vbz));
 			Add("Löschauf.", item => Compose(item.GetLoeschAuftragZeitpunkt(out _, out var lz), lz));
 		}
-		else if (Variante?.VarianteTyp == DakotaVariante.SVMeldung)
+		else if (Variante?.VarianteTyp == DakotaVariante.LE)
 		{
 			Add("Datei", item => item.GetDateinamenWert());
 			Add("Absender", item => NameOrId(item.GetAbsenderWert()));
@@ -126,7 +126,7 @@ public class Kurzprotokoll : DruckServiceBase
 		// Only the DEÜV variant right-aligns its last column ("Löschauf.") behind a fixed gap. The
 		// header, the height measurement and the row drawing all add this same gap before the last
 		// column so that they stay aligned.
-		if (Variante?.VarianteTyp == DakotaVariante.DatenErfassungDEUEV && cols.Count > 0)
+		if (Variante?.VarianteTyp == DakotaVariante.AG && cols.Count > 0)
 		{
 			_gapBeforeLastColumn = GapBeforeLoeschColumn;
 		}
@@ -238,7 +238,7 @@ public class Kurzprotokoll : DruckServiceBase
 	{
 		// The indices are 1-based and match the order of the Add calls in BuildColumns. These are
 		// only relative weights; BuildColumns scales them to the print width afterwards.
-		if (Variante?.VarianteTyp == DakotaVariante.DatenErfassungDEUEV)
+		if (Variante?.VarianteTyp == DakotaVariante.AG)
 		{
 			return spaltenIndex switch
 			{

@@ -51,13 +51,13 @@ namespace SOLRATIA.dakota.Drucken
             e.Graphics.DrawString("Kurzprotokoll", printFont14B, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top);
             // Logo is placed 90 wide and 44 high at the right margin, raised 10 above the top
             // margin so it lines up with the title.
-            e.Graphics.DrawImage(Drucken.Properties.Resources.solratia_logo, e.MarginBounds.Right - 90, e.MarginBounds.Top - 10, 90, 44);
+            e.Graphics.DrawImage(Properties.Resources.solratia_logo, e.MarginBounds.Right - 90, e.MarginBounds.Top - 10, 90, 44);
             // Two title-font lines of vertical space before the headings: one for the title, one
             // as a gap.
             zeile += (int)printFont14B.Height;
             zeile += (int)printFont14B.Height;
             int x = e.MarginBounds.Left;
-            if (DakotaVariante == DakotaVariante.Kompakt)
+            if (DakotaVariante == DakotaVariante.AG)
             {
                 e.Graphics.DrawString("Datei", printFont9, Brushes.Black, x, zeile);
                 // In Kompakt mode the headings start at these x offsets from the left margin: 0,
@@ -136,7 +136,7 @@ namespace SOLRATIA.dakota.Drucken
         /// </summary>
         private int SpaltenBreite(int spaltenIndex)
         {
-            if (DakotaVariante == DakotaVariante.Kompakt)
+            if (DakotaVariante == DakotaVariante.AG)
             {
                 switch (spaltenIndex)
                 {
@@ -197,17 +197,17 @@ namespace SOLRATIA.dakota.Drucken
             int xHoehe = x;
 
             // Column 1 is always the file name, in both variants.
-            hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, x, y, ProtokollItem.DateinamenWert(protokollEintrag), printFont9));
+            hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, x, y, protokollEintrag.GetDateinamenWert(), printFont9));
             xHoehe += SpaltenBreite(StartSpalte);
 
-            if (DakotaVariante == DakotaVariante.Kompakt)
+            if (DakotaVariante == DakotaVariante.AG)
             {
                 StartSpalte++;
-                hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, ProtokollItem.KassenartWert(protokollEintrag), printFont9));
+                hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, protokollEintrag.GetKassenartWert(), printFont9));
                 xHoehe += SpaltenBreite(StartSpalte);
 
                 StartSpalte++;
-                hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, ProtokollItem.DateifolgeNummerWert(protokollEintrag), printFont9));
+                hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, protokollEintrag.GetDateifolgeNummerWert(), printFont9));
                 xHoehe += SpaltenBreite(StartSpalte);
             }
             else
@@ -215,51 +215,51 @@ namespace SOLRATIA.dakota.Drucken
                 StartSpalte++;
                 // Names are resolved through ErmittleName here and again when drawing, so the
                 // callback must be set before printing and runs twice per row.
-                hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, ErmittleName(ProtokollItem.AbsenderWert(protokollEintrag)), printFont9));
+                hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, ErmittleName(protokollEintrag.GetAbsenderWert()), printFont9));
                 xHoehe += SpaltenBreite(StartSpalte);
 
                 StartSpalte++;
-                hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, ErmittleName(ProtokollItem.EmpfaengerWert(protokollEintrag)), printFont9));
+                hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, ErmittleName(protokollEintrag.GetEmpfaengerWert()), printFont9));
                 xHoehe += SpaltenBreite(StartSpalte);
             }
 
             StartSpalte++;
             // The cell text is the timestamp plus a trailing space, followed by the extra text
             // from the out parameter. If there is no timestamp, only that extra text remains.
-            string text = ProtokollItem.PruefZeitpunkt(protokollEintrag, out ActionResult resultPruefen, out string dummy) is System.DateTime pruefDateTime ? $"{pruefDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+            string text = protokollEintrag.GetPruefZeitpunkt(out ActionResult resultPruefen, out string dummy) is System.DateTime pruefDateTime ? $"{pruefDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
             text += dummy;
             hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
             xHoehe += SpaltenBreite(StartSpalte);
 
             StartSpalte++;
-            text = ProtokollItem.VerEntschluesselnZeitpunkt(protokollEintrag, out ActionResult resultVerEntschluesseln, out dummy) is System.DateTime versandDateTime ? $"{versandDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+            text = protokollEintrag.GetVerEntschluesselnZeitpunkt(out ActionResult resultVerEntschluesseln, out dummy) is System.DateTime versandDateTime ? $"{versandDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
             text += dummy;
             hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
             xHoehe += SpaltenBreite(StartSpalte);
 
             StartSpalte++;
-            text = ProtokollItem.UebertragenZeitpunkt(protokollEintrag, out ActionResult resultVersand, out dummy) is System.DateTime receiveDateTime ? $"{receiveDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+            text = protokollEintrag.GetUebertragenZeitpunkt(out ActionResult resultVersand, out dummy) is System.DateTime receiveDateTime ? $"{receiveDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
             text += dummy;
             hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
             xHoehe += SpaltenBreite(StartSpalte);
 
             StartSpalte++;
             // Transfer type. This is the last column shared by both variants.
-            hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, ProtokollItem.UebertragungsArtWert(protokollEintrag), printFont9));
+            hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, protokollEintrag.GetUebertragungsArtWert(), printFont9));
             xHoehe += SpaltenBreite(StartSpalte);
 
             // Only Kompakt has the processing confirmation and deletion order columns, numbered 8
             // and 9.
-            if (DakotaVariante == DakotaVariante.Kompakt)
+            if (DakotaVariante == DakotaVariante.AG)
             {
                 StartSpalte++;
-                text = ProtokollItem.VerarbeitungsBestaetigungZeitpunkt(protokollEintrag, out ActionResult resultVerarbeitungsBest, out dummy) is System.DateTime verarbeitungsBestDateTime ? $"{verarbeitungsBestDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                text = protokollEintrag.GetVerarbeitungsBestaetigungZeitpunkt(out ActionResult resultVerarbeitungsBest, out dummy) is System.DateTime verarbeitungsBestDateTime ? $"{verarbeitungsBestDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
                 text += dummy;
                 hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
                 xHoehe += SpaltenBreite(StartSpalte);
 
                 StartSpalte++;
-                text = ProtokollItem.LoeschAuftragZeitpunkt(protokollEintrag, out ActionResult resultLoeschAuftrag, out dummy) is System.DateTime loeschauftragsDateTime ? $"{loeschauftragsDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                text = protokollEintrag.GetLoeschAuftragZeitpunkt(out ActionResult resultLoeschAuftrag, out dummy) is System.DateTime loeschauftragsDateTime ? $"{loeschauftragsDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
                 text += dummy;
                 hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
             }
@@ -283,7 +283,7 @@ namespace SOLRATIA.dakota.Drucken
             for (; index < ProtokollEintraege.Count; index++)
             {
                 ProtokollItem protokollEintrag = ProtokollEintraege[index];
-                if (!protokollEintrag.Gefiltert)
+                if (!protokollEintrag.IsGefiltert)
                 {
                     int spalten = 0;
                     int xInZeile = e.MarginBounds.Left;
@@ -310,61 +310,61 @@ namespace SOLRATIA.dakota.Drucken
                     // The column index starts at 0 and is incremented before each cell, so cell
                     // numbering matches SpaltenBreite and ZeilenHoehe.
                     spalten++;
-                    DruckeSpalte(e, spalten, xInZeile, zeile, ProtokollItem.DateinamenWert(protokollEintrag), printFont9);
+                    DruckeSpalte(e, spalten, xInZeile, zeile, protokollEintrag.GetDateinamenWert(), printFont9);
                     xInZeile += SpaltenBreite(spalten);
 
-                    if (DakotaVariante == DakotaVariante.Kompakt)
+                    if (DakotaVariante == DakotaVariante.AG)
                     {
                         spalten++;
-                        DruckeSpalte(e, spalten, xInZeile, zeile, ProtokollItem.KassenartWert(protokollEintrag), printFont9);
+                        DruckeSpalte(e, spalten, xInZeile, zeile, protokollEintrag.GetKassenartWert(), printFont9);
                         xInZeile += SpaltenBreite(spalten);
 
                         spalten++;
-                        DruckeSpalte(e, spalten, xInZeile, zeile, ProtokollItem.DateifolgeNummerWert(protokollEintrag), printFont9);
+                        DruckeSpalte(e, spalten, xInZeile, zeile, protokollEintrag.GetDateifolgeNummerWert(), printFont9);
                         xInZeile += SpaltenBreite(spalten);
                     }
                     else
                     {
                         spalten++;
-                        DruckeSpalte(e, spalten, xInZeile, zeile, ErmittleName(ProtokollItem.AbsenderWert(protokollEintrag)), printFont9);
+                        DruckeSpalte(e, spalten, xInZeile, zeile, ErmittleName(protokollEintrag.GetAbsenderWert()), printFont9);
                         xInZeile += SpaltenBreite(spalten);
 
                         spalten++;
-                        DruckeSpalte(e, spalten, xInZeile, zeile, ErmittleName(ProtokollItem.EmpfaengerWert(protokollEintrag)), printFont9);
+                        DruckeSpalte(e, spalten, xInZeile, zeile, ErmittleName(protokollEintrag.GetEmpfaengerWert()), printFont9);
                         xInZeile += SpaltenBreite(spalten);
                     }
 
                     spalten++;
-                    string text = ProtokollItem.PruefZeitpunkt(protokollEintrag, out ActionResult resultPruefen, out string dummy) is System.DateTime pruefDateTime ? $"{pruefDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                    string text = protokollEintrag.GetPruefZeitpunkt(out ActionResult resultPruefen, out string dummy) is System.DateTime pruefDateTime ? $"{pruefDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
                     text += dummy;
                     DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                     xInZeile += SpaltenBreite(spalten);
 
                     spalten++;
-                    text = ProtokollItem.VerEntschluesselnZeitpunkt(protokollEintrag, out ActionResult resultVerEntschluesseln, out dummy) is System.DateTime versandDateTime ? $"{versandDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                    text = protokollEintrag.GetVerEntschluesselnZeitpunkt(out ActionResult resultVerEntschluesseln, out dummy) is System.DateTime versandDateTime ? $"{versandDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
                     text += dummy;
                     DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                     xInZeile += SpaltenBreite(spalten);
 
                     spalten++;
-                    text = ProtokollItem.UebertragenZeitpunkt(protokollEintrag, out ActionResult resultVersand, out dummy) is System.DateTime receiveDateTime ? $"{receiveDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                    text = protokollEintrag.GetUebertragenZeitpunkt(out ActionResult resultVersand, out dummy) is System.DateTime receiveDateTime ? $"{receiveDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
                     text += dummy;
                     DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                     xInZeile += SpaltenBreite(spalten);
 
                     spalten++;
-                    DruckeSpalte(e, spalten, xInZeile, zeile, ProtokollItem.UebertragungsArtWert(protokollEintrag), printFont9);
+                    DruckeSpalte(e, spalten, xInZeile, zeile, protokollEintrag.GetUebertragungsArtWert(), printFont9);
                     xInZeile += SpaltenBreite(spalten);
-                    if (DakotaVariante == DakotaVariante.Kompakt)
+                    if (DakotaVariante == DakotaVariante.AG)
                     {
                         spalten++;
-                        text = ProtokollItem.VerarbeitungsBestaetigungZeitpunkt(protokollEintrag, out ActionResult resultVerarbeitungsBest, out dummy) is System.DateTime verarbeitungsBestDateTime ? $"{verarbeitungsBestDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                        text = protokollEintrag.GetVerarbeitungsBestaetigungZeitpunkt(out ActionResult resultVerarbeitungsBest, out dummy) is System.DateTime verarbeitungsBestDateTime ? $"{verarbeitungsBestDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
                         text += dummy;
                         DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                         xInZeile += SpaltenBreite(spalten);
 
                         spalten++;
-                        text = ProtokollItem.LoeschAuftragZeitpunkt(protokollEintrag, out ActionResult resultLoeschAuftrag, out dummy) is System.DateTime loeschauftragsDateTime ? $"{loeschauftragsDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                        text = protokollEintrag.GetLoeschAuftragZeitpunkt(out ActionResult resultLoeschAuftrag, out dummy) is System.DateTime loeschauftragsDateTime ? $"{loeschauftragsDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
                         text += dummy;
                         DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                     }

@@ -24,7 +24,7 @@ namespace SOLRATIA.dakota.Drucken
         {
             zeile = e.MarginBounds.Top;
             e.Graphics.DrawString("Rückgemeldete Versicherungsnummer", printFont14B, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top);
-            e.Graphics.DrawImage(Drucken.Properties.Resources.solratia_logo, e.MarginBounds.Right - 90, e.MarginBounds.Top - 10, 90, 44);
+            e.Graphics.DrawImage(Properties.Resources.solratia_logo, e.MarginBounds.Right - 90, e.MarginBounds.Top - 10, 90, 44);
             zeile += (int)printFont14B.Height;
             zeile += (int)printFont14B.Height;
         }
