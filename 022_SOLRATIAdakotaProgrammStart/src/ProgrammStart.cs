@@ -156,15 +156,15 @@ namespace SOLRATIA.dakota.ProgrammStart
 
             // The duplicate-instance check runs after argument parsing because it reads
             // IsDialogOrOleMode to decide between a message box and a log entry. It also runs
-            // before the Hilfe or invalid-argument branch, so a second instance ends with its own
+            // before the Ungueltig or invalid-argument branch, so a second instance ends with its own
             // exit code even when called for help.
             if (ProgrammWirdBereitsAusgefuehrt())
             { return BeendeBereitsLaufendesProgramm(); }
 
             // die Programmparameter auswerten
             //
-            if (programmfunktion == ProgramFunction.Fehler_ProgrammArgumenteFalsch ||
-                programmfunktion == ProgramFunction.Hilfe)
+            if (programmfunktion == ProgramFunction.UngueltigesArgument ||
+                programmfunktion == ProgramFunction.Ungueltig)
             {
                 Environment.ExitCode = FunktionenCore.FunktionenCore.ProgrammArgumente.ExitCode;
                 Logger.LogWarning("{Meldung}", FunktionenCore.FunktionenCore.ProgrammArgumente.Fehlermeldung);
@@ -195,7 +195,7 @@ namespace SOLRATIA.dakota.ProgrammStart
             if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Dakota)
             { return; }
 
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.StarteAssistent)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
             { return; }
 
             if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.StammdatenupdateBeimProgrammstart)
@@ -241,12 +241,12 @@ namespace SOLRATIA.dakota.ProgrammStart
         {
             var progArg = FunktionenCore.FunktionenCore.ProgrammArgumente;
 
-            if (progArg.Variante.VarianteTyp != DakotaVariante.Smgw ||
+            if (progArg.Variante.VarianteTyp != DakotaVariante.AG ||
                 progArg.Programmtyp != ProgramKind.Dakota)
             { return; }
 
             // The data directory file is written only when the extra option is set. The system
-            // directory file is always written for the Smgw Dakota variant.
+            // directory file is always written for the AG Dakota variant.
             if (nurBeiExtraOption && !FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ErzeugeExtraStatusAbfrageBeimProgrammstart)
             { return; }
 
@@ -268,7 +268,7 @@ namespace SOLRATIA.dakota.ProgrammStart
             { Logger.LogWarning("{Warning}", errorMessage); }
 
             var xmlHelper = new XmlHelper(Helper);
-            if (!xmlHelper.WriteFile(datei, typeof(StatusabfrageFile), statusabfrage, ref errorMessage))
+            if (!xmlHelper.WriteFile(datei, typeof(StatusabfrageFile), statusabfrage, out errorMessage))
             {
                 Logger.LogWarning("{Warning}", errorMessage);
                 return;
@@ -350,11 +350,9 @@ namespace SOLRATIA.dakota.ProgrammStart
             }
 
             // The suffix is added only when the licence number read from mf.dat equals this
-            // literal. It is not added for the DakotaTesten function. A read error yields no
-            // suffix and only logs a warning.
+            // literal. A read error yields no suffix and only logs a warning.
             if (string.Equals(lizenznummer, "00004711", StringComparison.OrdinalIgnoreCase) &&
-                !caption.Contains(" (Testversion)") &&
-                (progArg == null || progArg.Programmfunktion != ProgramFunction.DakotaTesten))
+                !caption.Contains(" (Testversion)"))
             {
                 return " (Testversion)";
             }
@@ -398,11 +396,11 @@ namespace SOLRATIA.dakota.ProgrammStart
         private bool IsInvalidTransmissionTypeUsed(out string errTransmissionType)
         {
             errTransmissionType = string.Empty;
-            // Only certificates in the Zertifizierung state are checked. Each one using E-Mail
+            // Only certificates in the FertigKonfiguriert state are checked. Each one using E-Mail
             // adds one line to the message.
-            foreach (var zertifikat in FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe.Where(x => x.Antrag.CertificateStatus == CertificateStatus.Zertifizierung))
+            foreach (var zertifikat in FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe.Where(x => x.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert))
             {
-                if (zertifikat.UebertragungsArt == TransmissionType.EMail)
+                if (zertifikat.UebertragungsArt == TransmissionType.Mapi)
                 {
                     if (!errTransmissionType.IsEmpty()) { errTransmissionType += Environment.NewLine; }
                     errTransmissionType += "- Zertifikat mit der ID: \"" + zertifikat.Antrag.Id + "\"";
@@ -413,6 +411,40 @@ namespace SOLRATIA.dakota.ProgrammStart
             { errTransmissionType = "Die Versandart \"E-Mail-Standardprogramm\" wird nicht mehr unterstützt! Bitte ändern Sie die Versandart für folgende(s) Zertifikat(e):" + Environment.NewLine + Environment.NewLine + errTransmissionType; }
 
             return !errTransmissionType.IsEmpty();
+        }
+
+        /// <summary>
+        /// Der Exitcode muss gegebenfalls modifiziert werden (Warnzeit des Zertifikats)
+        /// </summary>
+        private void ModfiziereExitcode()
+        {
+            switch (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp)
+            {
+                // kein Änderungsbedarf
+                case ProgramKind.Assistent:
+                case ProgramKind.Zertifikatsverwaltung:
+                    break;
+
+                // For Dakota the certificate warning check runs last unless the function keeps its
+                // own exit code or the code is 16, 10, 18 or 14 (for the status query only 16).
+                case ProgramKind.Dakota:
+                    // bei diesen Programmfunktionen wird der Exitcode nicht verändert
+                    if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion is ProgramFunction.PrivatenSchluesselVerarbeiten or ProgramFunction.ZertifizierungsantwortEinlesen
+                        or ProgramFunction.OptionenAnzeigen or ProgramFunction.ZertifikatsstatusAbfragen or ProgramFunction.StandardZertifikatSetzen)
+                    { break; }
+
+                    if (Environment.ExitCode == 16) { break; }
+
+                    if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.StatusabfrageKomServerErstellen &&
+                        (Environment.ExitCode == 10 || Environment.ExitCode == 18 || Environment.ExitCode == 14))
+                    { break; }
+
+                    ZertifikatsStatus.ZertifikatInDerWarnzeit();
+                    break;
+
+                default:
+                    throw new InvalidDataException($"Der Programmtyp {FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp} ist unbekannt.");
+            }
         }
 
         private bool ModifiziereProgrammArgumente(out ProgArg.ProgArg modifizierteProgrammArgumente, out string err)
@@ -445,13 +477,13 @@ namespace SOLRATIA.dakota.ProgrammStart
 
             switch (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion)
             {
-                case ProgramFunction.Hilfe:
-                case ProgramFunction.Fehler_ProgrammArgumenteFalsch:
+                case ProgramFunction.Ungueltig:
+                case ProgramFunction.UngueltigesArgument:
                     Environment.ExitCode = FunktionenCore.FunktionenCore.ProgrammArgumente.ExitCode;
                     Logger.LogWarning("{Meldung}", FunktionenCore.FunktionenCore.ProgrammArgumente.Fehlermeldung);
                     break;
 
-                case ProgramFunction.BenutzerdatensicherungErstellen:
+                case ProgramFunction.SicherungErstellen:
                     // An explicit backup directory from the arguments takes precedence over the
                     // configured one.
                     var backupDir = FunktionenCore.FunktionenCore.ProgrammArgumente.BackupVerzeichnis;
@@ -474,16 +506,16 @@ namespace SOLRATIA.dakota.ProgrammStart
                     }
                     break;
 
-                case ProgramFunction.BenutzerdatensicherungErstellenNurWennNoetig:
+                case ProgramFunction.SicherungErstellenBeimDeinstallieren:
                     var sicherung2 = ServiceProvider.GetRequiredService<FunktionenCore.Sicherung>();
                     // When no backup is needed and a result file was given, only the result file
-                    // is written and the exit code is set to Kein_Fehler. In every other case the
+                    // is written and the exit code is set to Ok. In every other case the
                     // interactive backup runs.
                     if (!sicherung2.SicherungNotwendig() && !FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei.IsEmpty())
                     {
                         sicherung2.SchreibeSicherungsErgebnisDatei(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei, out err);
                         if (!err.IsEmpty()) { Logger.LogWarning("{Warning}", err); }
-                        Environment.ExitCode = (int)DakotaExitCode.Kein_Fehler;
+                        Environment.ExitCode = (int)ExitCode.Ok;
                     }
                     else
                     {
@@ -493,7 +525,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                     }
                     break;
 
-                case ProgramFunction.ZertifizierungsantragErstellen:
+                case ProgramFunction.ZertifikatAntragErster:
                     var dakotaAntrag = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
                     dakotaAntrag.Initialize(!WindowsFormsAktiviert);
                     var antrag = ServiceProvider.GetRequiredService<DakotaGui.ZertifizierungsAntrag>();
@@ -501,18 +533,18 @@ namespace SOLRATIA.dakota.ProgrammStart
                     Environment.ExitCode = antrag.ZertifizierungsAntragStellen(dakotaAntrag, null, null);
                     break;
 
-                case ProgramFunction.Zertifizierungsabfrage:
+                case ProgramFunction.ZertifikatsAntragVonKopie:
                     var dakota = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
                     dakota.Initialize(!WindowsFormsAktiviert);
 
                     if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Dakota &&
                         FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat != null)
                     {
-                        // A certificate in online renewal is handled through the assistant's query
-                        // screen instead of a new request.
-                        if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.OnlineVerlaengerung)
+                        // An expired certificate opens the main window, whose notice offers
+                        // a new request (DakotaGui.ZeigeHinweiseAn).
+                        if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.Abgelaufen)
                         {
-                            Environment.ExitCode = dakota.Start(MenueSelection.Zertifizierungsabfrage);
+                            Environment.ExitCode = dakota.Start(MenueSelection.Startseite);
                             break;
                         }
                     }
@@ -522,7 +554,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                     Environment.ExitCode = antrag2.ZertifizierungsAntragStellen(dakota, null, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
                     break;
 
-                case ProgramFunction.Onlineverlaengerung:
+                case ProgramFunction.ZertifikatsAntragFolge:
                     var dakota2 = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
                     dakota2.Initialize(!WindowsFormsAktiviert);
                     var antrag3 = ServiceProvider.GetRequiredService<DakotaGui.ZertifizierungsAntrag>();
@@ -530,11 +562,11 @@ namespace SOLRATIA.dakota.ProgrammStart
                     Environment.ExitCode = antrag3.ZertifizierungsAntragStellen(dakota2, null, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
                     break;
 
-                case ProgramFunction.DakotaZertifikatsstatusAnzeigen:
+                case ProgramFunction.ZertifikatsstatusAbfragen:
                     Environment.ExitCode = ZertifikatsStatus.ExitCodeZumZertifikatsStatusDerKonfiguration();
                     break;
 
-                case ProgramFunction.StatusAbfrageErstellen:
+                case ProgramFunction.StatusabfrageKomServerErstellen:
                     WindowsFormsAktivieren();
 
                     var dlgStatusabfrage = new StatusAbfrageForm(ServiceProvider, Helper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante);
@@ -547,44 +579,53 @@ namespace SOLRATIA.dakota.ProgrammStart
                         if (dlgStatusabfrage.ShowDialog() != DialogResult.OK)
                         {
                             // Cancelling the dialog gives exit code 6. A confirmed dialog that
-                            // left Kein_Fehler also ends with 6.
+                            // left Ok also ends with 6.
                             Environment.ExitCode = 6;
                             break;
                         }
 
-                        if (Environment.ExitCode == (int)DakotaExitCode.Kein_Fehler)
+                        if (Environment.ExitCode == (int)ExitCode.Ok)
                         {
                             Environment.ExitCode = 6;
                         }
                     }
                     break;
 
-                case ProgramFunction.SendeUndEmpfangeDateien:
+                case ProgramFunction.KurzprotokollAnzeigen:
+                case ProgramFunction.RueckmeldungenVerwalten:
+                case ProgramFunction.VersicherungsnummernAnzeigen:
                     var dakotaSenden = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
                     dakotaSenden.Initialize(!WindowsFormsAktiviert);
-                    Environment.ExitCode = dakotaSenden.Start(MenueSelection.SendeUndEmpfangeDateien);
+                    // The GUI opens the view of the requested function (short log, feedback journal or insurance numbers).
+                    Environment.ExitCode = dakotaSenden.Start(FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion switch
+                    {
+                        ProgramFunction.RueckmeldungenVerwalten => MenueSelection.RueckmeldungeAnzeigen,
+                        ProgramFunction.VersicherungsnummernAnzeigen => MenueSelection.VersicherungsNummernAnzeigen,
+                        _ => MenueSelection.KurzprotokollAnzeigen
+                    });
                     break;
 
-                case ProgramFunction.Einstellungen:
+                case ProgramFunction.OptionenAnzeigen:
                     var dakotaEinstellungen = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
                     dakotaEinstellungen.Initialize(!WindowsFormsAktiviert);
                     dakotaEinstellungen.EinstellungenAnzeigenExtern();
                     break;
 
-                case ProgramFunction.AssistentAnzeigen:
+                case ProgramFunction.Assistent:
                     var dakotaAssistent = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
                     dakotaAssistent.Initialize(!WindowsFormsAktiviert);
-                    Environment.ExitCode = dakotaAssistent.Start(MenueSelection.StarteAssistent);
+                    Environment.ExitCode = dakotaAssistent.Start(MenueSelection.ZertifikatBeantragen);
                     break;
 
                 case ProgramFunction.Zertifikatsverwaltung:
                     var dakotaZertifi = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
                     dakotaZertifi.Initialize(!WindowsFormsAktiviert);
-                    Environment.ExitCode = dakotaZertifi.Start(MenueSelection.Zertifikatsverwaltung);
+                    Environment.ExitCode = dakotaZertifi.Start(MenueSelection.ZertifikateAnzeigen);
                     break;
 
-                case ProgramFunction.VerarbeiteDateien:
-                case ProgramFunction.VerteileStatusinformationen:
+                case ProgramFunction.Verarbeiten:
+                case ProgramFunction.Entschluesseln:
+                case ProgramFunction.DateiEntschluesseln:
                     var dateiVersand = ServiceProvider.GetRequiredService<IDateiVersand>();
                     var extraRequestBuilderService = ServiceProvider.GetRequiredService<IExtraRequestBuilderService>();
                     var extraGeneratorService = ServiceProvider.GetRequiredService<ExtraGeneratorService>();
@@ -595,16 +636,17 @@ namespace SOLRATIA.dakota.ProgrammStart
                     if (!err.IsEmpty()) { Logger.LogWarning("{Warning}", err); }
                     break;
 
-                case ProgramFunction.AnnahmestellendateiEinlesen:
+                case ProgramFunction.AnnahmestellenEinlesen:
+                case ProgramFunction.ImportNeuerSchluessel:
                     // In execute or OLE mode the file is read without asking. Message boxes are
-                    // shown only in OLE mode.
+                    // shown only in OLE mode. A new key file (.imp) is imported the same way.
                     if (FunktionenCore.FunktionenCore.ProgrammArgumente.IsExecuteModus || FunktionenCore.FunktionenCore.ProgrammArgumente.IsOleModus)
                     {
                         // Dakota ausgeführt. Die Datei wird ohne Rückfrage eingelesen.
                         //
 
                         var tempVerz = Helper.GetTempDirectory();
-                        var dateiListe = new List<string> { FunktionenCore.FunktionenCore.ProgrammArgumente.AnnahmestellenDatei };
+                        var dateiListe = new List<string> { FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ImportNeuerSchluessel ? FunktionenCore.FunktionenCore.ProgrammArgumente.NeuerSchluesselDatei : FunktionenCore.FunktionenCore.ProgrammArgumente.AnnahmestellenDatei };
                         StammdatenServices.StammdatenUpdate.LadeZertifikatsDateiHerunter(ref dateiListe);
 
                         if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat == null)
@@ -619,7 +661,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                             {
                                 MessageBoxService.Show(err);
                                 Logger.LogWarning("{Warning}", err);
-                                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.StarteAssistent)
+                                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
                                 { Environment.ExitCode = 6; }
                             }
                             break;
@@ -629,8 +671,8 @@ namespace SOLRATIA.dakota.ProgrammStart
                         {
                             var meldung = "Die Annahmestellendatei wurde erfolgreich eingelesen!";
                             MessageBoxService.Show(meldung);
-                            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.StarteAssistent)
-                            { Environment.ExitCode = (int)DakotaExitCode.Kein_Fehler; }
+                            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
+                            { Environment.ExitCode = (int)ExitCode.Ok; }
                         }
                         break;
                     }
@@ -640,7 +682,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                     dakota3.AnnahmeStellenEinlesen(form, false);
                     break;
 
-                case ProgramFunction.ZertifizierungsantwortEinlesenInteraktiv:
+                case ProgramFunction.PrivatenSchluesselVerarbeiten:
                 case ProgramFunction.ZertifizierungsantwortEinlesen:
                     if (FunktionenCore.FunktionenCore.ProgrammArgumente.IsExecuteModus || FunktionenCore.FunktionenCore.ProgrammArgumente.IsOleModus)
                     {
@@ -714,10 +756,10 @@ namespace SOLRATIA.dakota.ProgrammStart
                         var antwort = ServiceProvider.GetRequiredService<ZertifizierungsAntwortEinlesen>();
                         antwort.ZeigeHinweisAufZertifizierungsantwortEinlesenAn(); // Die Funktionalität ist im Kontext von Dakota verschoben worden
                         // In the Dakota program only the hint is shown. The assistant continues
-                        // only if no error is set and the original function was StarteAssistent.
-                        if (Environment.ExitCode != (int)DakotaExitCode.Kein_Fehler || FunktionenCore.FunktionenCore.ProgrammArgumente.OriginalProgrammfunktion != ProgramFunction.StarteAssistent)
+                        // only if no error is set and the original function was Programm.
+                        if (Environment.ExitCode != (int)ExitCode.Ok || FunktionenCore.FunktionenCore.ProgrammArgumente.OriginalProgrammfunktion != ProgramFunction.Programm)
                         { break; }
-                        Environment.ExitCode = dakota4.Start(MenueSelection.ZertifizierungsAntwortEinlesen);
+                        Environment.ExitCode = dakota4.Start(MenueSelection.Startseite);
                         break;
                     }
 
@@ -731,9 +773,9 @@ namespace SOLRATIA.dakota.ProgrammStart
                             antwortEinlesen.WindowsFormsAktivieren(!WindowsFormsAktiviert);
                             antwortEinlesen.Einlesen(FunktionenCore.FunktionenCore.ProgrammArgumente.PrivaterSchluesselDatei, item);
                             // The loop ends at the first non-deleted requested certificate
-                            // whatever the outcome. Any exit code other than Kein_Fehler becomes
+                            // whatever the outcome. Any exit code other than Ok becomes
                             // 6.
-                            if (Environment.ExitCode == (int)DakotaExitCode.Kein_Fehler)
+                            if (Environment.ExitCode == (int)ExitCode.Ok)
                             { break; }
 
                             Environment.ExitCode = 6;
@@ -743,7 +785,7 @@ namespace SOLRATIA.dakota.ProgrammStart
 
                     break;
 
-                case ProgramFunction.BackupZurueckspielenInteraktiv:
+                case ProgramFunction.SicherungWiederherstellen:
                     if (FunktionenCore.FunktionenCore.ProgrammArgumente.IsDialogModus)
                     {
                         // Dakota ausgeführt und OLE
@@ -776,7 +818,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                             {
                                 var restoreFortschritt = new DatenSicherungImportFortschrittForm(ServiceProvider, Helper, CryptServices, KonfigHelper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante)
                                 {
-                                    Funktion = DatenSicherungImportFortschrittForm.EnmFunktion.zielVerzeichnisErmitteln,
+                                    Funktion = DatenSicherungImportFortschrittForm.EnmFunktion.ErmittleZielVerzeichnis,
                                     BackupDatei = FunktionenCore.FunktionenCore.ProgrammArgumente.BackupDatei
                                 };
                                 restoreFortschritt.ShowInTaskbar = true;
@@ -798,7 +840,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                             }
                             else
                             {
-                                zielVerzeichnis = restore.ErmittleZielVerzeichnis(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupDatei, ref err);
+                                zielVerzeichnis = restore.ErmittleZielVerzeichnis(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupDatei, out err);
                                 if (!err.IsEmpty())
                                 {
                                     Logger.LogWarning("{Warning}", err);
@@ -822,7 +864,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                         {
                             var restoreFortschritt = new DatenSicherungImportFortschrittForm(ServiceProvider, Helper, CryptServices, KonfigHelper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante)
                             {
-                                Funktion = DatenSicherungImportFortschrittForm.EnmFunktion.backupImportieren,
+                                Funktion = DatenSicherungImportFortschrittForm.EnmFunktion.SicherungWiederherstellen,
                                 BackupDatei = FunktionenCore.FunktionenCore.ProgrammArgumente.BackupDatei,
                                 ZielVerzeichnis = zielVerzeichnis,
                                 Bezeichnung = bezeichnung
@@ -845,7 +887,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                         }
                         else
                         {
-                            exitCode = restore.SicherungWiederherstellen(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupDatei, zielVerzeichnis, bezeichnung, origVerzeichnis, ref err);
+                            exitCode = restore.SicherungWiederherstellen(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupDatei, zielVerzeichnis, bezeichnung, origVerzeichnis, out err);
                             if (!string.IsNullOrWhiteSpace(err))
                             { Logger.LogWarning("{Warning}", err); }
                         }
@@ -864,13 +906,13 @@ namespace SOLRATIA.dakota.ProgrammStart
                                 SystemVerzeichnis = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Path,
                                 Lizenznummer = FunktionenCore.FunktionenCore.KonfigurationGesamt.Lizenznummer
                             };
-                            regCore.AktualisiereRegistrierDaten(ref announceId, ref regDatum, ref err);
+                            regCore.AktualisiereRegistrierDaten(out announceId, out regDatum, out err);
 
                             var reg = new DakotaGui.Registrierung(ServiceProvider, Helper, StammdatenServices);
                             DateTime? registrierDatum = null;
                             // The second update runs only when the first produced no error. Either
                             // failure is only logged.
-                            if (!err.IsEmpty() || !reg.AktualisiereRegistrierDaten(ref registrierDatum, ref err))
+                            if (!err.IsEmpty() || !reg.AktualisiereRegistrierDaten(out registrierDatum, out err))
                             {
                                 Logger.LogWarning("{Warning}", err);
                             }
@@ -908,18 +950,18 @@ namespace SOLRATIA.dakota.ProgrammStart
                     dakota5.StammdatenUpdateExtern();
                     break;
 
-                case ProgramFunction.AutomatischesStammdatenUpdate:
+                case ProgramFunction.StammdatenUpdateAutomatisch:
                     Environment.ExitCode = StammdatenServices.StammdatenUpdate.AutomatischesStammdatenUpdate(out err);
                     if (!string.IsNullOrWhiteSpace(err))
                     { Logger.LogWarning("{Warning}", err); }
                     break;
 
-                case ProgramFunction.StammdatenDateiOhneDialogEinspielen:
+                case ProgramFunction.StammdatenupdateMitDatei:
                     // If the master-data file cannot be processed, an automatic update is tried
                     // instead. The message appears only when both fail.
                     if (StammdatenServices.StammdatenUpdate.VerarbeiteStammdatenDatei(null, FunktionenCore.FunktionenCore.ProgrammArgumente.StammdatenDatei, true, out err) ||
-                        (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.StammdatenDateiOhneDialogEinspielen &&
-                            StammdatenServices.StammdatenUpdate.AutomatischesStammdatenUpdate(out err) == (int)DakotaExitCode.Kein_Fehler))
+                        (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.StammdatenupdateMitDatei &&
+                            StammdatenServices.StammdatenUpdate.AutomatischesStammdatenUpdate(out err) == (int)ExitCode.Ok))
                     { break; }
 
                     var meldung2 = "Die Stammdatendatei kann nicht verarbeitet werden!" + Environment.NewLine + Environment.NewLine + err;
@@ -927,7 +969,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                     Logger.LogWarning("{Meldung}", meldung2);
                     break;
 
-                case ProgramFunction.VersandArtAendern:
+                case ProgramFunction.VersandartAendern:
                     if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat == null)
                     {
                         Logger.LogWarning("Es ist kein aktives Zertifikat vorhanden!");
@@ -939,12 +981,11 @@ namespace SOLRATIA.dakota.ProgrammStart
                     dakota6.VersandArtAendern(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
                     break;
 
-                case ProgramFunction.SetStandardZertifikat:
+                case ProgramFunction.StandardZertifikatSetzen:
                     Environment.ExitCode = SetStandardZertifikat(FunktionenCore.FunktionenCore.ProgrammArgumente.IdStandardZertifikat);
                     break;
 
-                case ProgramFunction.ZertifikateAnzeigen:
-                case ProgramFunction.StarteDakotaTest:
+                case ProgramFunction.ZertifikatAuswaehlen:
                     // These functions always need forms, so visual styles are enabled here even
                     // outside dialog or OLE mode.
                     if (!WindowsFormsAktiviert)
@@ -957,15 +998,15 @@ namespace SOLRATIA.dakota.ProgrammStart
                     dakotaTest.ZertifikateAnzeigen();
                     break;
 
-                case ProgramFunction.StarteAssistent:
+                case ProgramFunction.Programm:
                     switch (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp)
                     {
-                        case ProgramKind.DakotaZertifikatsverwaltung:
+                        case ProgramKind.Zertifikatsverwaltung:
                             break;
 
                         case ProgramKind.Dakota:
                             var dakota7 = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
-                            Environment.ExitCode = dakota7.Start(MenueSelection.Zertifizierungsabfrage);
+                            Environment.ExitCode = dakota7.Start(MenueSelection.Startseite);
                             break;
 
                         default:
@@ -975,7 +1016,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                     }
                     break;
 
-                case ProgramFunction.BtuRegistrierung:
+                case ProgramFunction.Beenden:
                     break;
 
                 default:
@@ -1021,7 +1062,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                 {
                     // Diese Meldung macht den Benutzer auf Handlungserfordernisse aufmerksam
                     // (die Lizenz der Dakota ist noch nicht freigeschaltet).
-                    if (stammdatenServerResponse != null && stammdatenServerResponse.LizenzPruefung == LicenceValidationResult.Undefiniert)
+                    if (stammdatenServerResponse != null && stammdatenServerResponse.LizenzPruefung == LicenceValidationResult.LizenzNichtFreigeschaltet)
                     {
                         var antwortDateiForm = new AntwortDateiForm(ServiceProvider, ServiceProvider.GetRequiredService<DakotaGui.Registrierung>(), FunktionenCore.FunktionenCore.ProgrammArgumente.Variante)
                         {
@@ -1079,13 +1120,13 @@ namespace SOLRATIA.dakota.ProgrammStart
                 {
                     // Im Execute-Modus bekommt der Benutzer nur die Info,
                     // wenn Dakota keinen Zugriff auf den Stammdatenserver bekommen hat
-                    if (stammdatenServerResponse == null || stammdatenServerResponse.LizenzPruefung != LicenceValidationResult.Undefiniert)
+                    if (stammdatenServerResponse == null || stammdatenServerResponse.LizenzPruefung != LicenceValidationResult.LizenzNichtFreigeschaltet)
                     {
                         if (registrierung.VerbindungsfristUeberschritten)
                         {
                             var meldung2 = $"Die Verbindung zum Stammdaten-Server konnte seit mehr als {registrierung.TageSeitLetztemVersuch} Tagen nicht hergestellt werden.";
                             Logger.LogWarning("{Meldung}", meldung2);
-                            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.VerteileStatusinformationen || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.VerarbeiteDateien)
+                            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Entschluesseln || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Verarbeiten)
                             {
                                 Environment.ExitCode = 50;
                                 return false;
@@ -1141,7 +1182,7 @@ namespace SOLRATIA.dakota.ProgrammStart
 
             if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Assistent &&
                 FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Dakota &&
-                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.DakotaZertifikatsverwaltung)
+                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Zertifikatsverwaltung)
             { return true; }
 
             // bei bestimmten Programmfunktionen die Registrierung nicht prüfen
@@ -1167,7 +1208,7 @@ namespace SOLRATIA.dakota.ProgrammStart
             var hWndOwner = SplashFormular as IWin32Window;
             ZeigeHinweisProxy(hWndOwner, anfrageErgebnis);
 
-            if (regDlg.RegistriereDakota(hWndOwner, ref datenUebertragen))
+            if (regDlg.RegistriereDakota(hWndOwner, out datenUebertragen))
             {
                 // Wird ein vorhandenes Zertifikat vom Stammdaten-Server nicht zugewiesen, dann
                 // wird die Serveranbindung gelöscht und die Registrierung abgebrochen.
@@ -1215,11 +1256,11 @@ namespace SOLRATIA.dakota.ProgrammStart
             // for the certificate status. A pending or required server binding, an exceeded
             // connection period or a blocked licence sets 10. Every other case, including any
             // already set exit code, returns false and stops the start.
-            if (Environment.ExitCode == (int)DakotaExitCode.Kein_Fehler)
+            if (Environment.ExitCode == (int)ExitCode.Ok)
             {
-                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.DakotaZertifikatsstatusAnzeigen)
+                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatsstatusAbfragen)
                 { Environment.ExitCode = ZertifikatsStatus.ExitCodeZumZertifikatsStatusDerKonfiguration(); }
-                else if (registrierung.ServerAnbindungErneutVersuchen || registrierung.ServerAnbindungIstNotwendig || registrierung.VerbindungsfristUeberschritten || (FunktionenCore.FunktionenCore.StammdatenServerResponse != null && FunktionenCore.FunktionenCore.StammdatenServerResponse.LizenzPruefung == LicenceValidationResult.Gesperrt))
+                else if (registrierung.ServerAnbindungErneutVersuchen || registrierung.ServerAnbindungIstNotwendig || registrierung.VerbindungsfristUeberschritten || (FunktionenCore.FunktionenCore.StammdatenServerResponse != null && FunktionenCore.FunktionenCore.StammdatenServerResponse.LizenzPruefung == LicenceValidationResult.LizenzGesperrt))
                 { Environment.ExitCode = 10; }
                 else { return true; }
             }
@@ -1242,7 +1283,7 @@ namespace SOLRATIA.dakota.ProgrammStart
             try
             {
                 // A failure only leaves the icon null; the GUI still works without it.
-                FunktionenCore.FunktionenCore.DakotaIcon = FunktionenCore.FunktionenCore.ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.Smgw
+                FunktionenCore.FunktionenCore.DakotaIcon = FunktionenCore.FunktionenCore.ProgrammArgumente.Variante.VarianteTyp == DakotaVariante.AG
                     ? DakotaIconProvider.GetDakotaAgIcon()
                     : DakotaIconProvider.GetDakotaLeIcon();
             }
@@ -1263,14 +1304,14 @@ namespace SOLRATIA.dakota.ProgrammStart
 
                 if (string.Equals(z.Antrag.Id, id, StringComparison.OrdinalIgnoreCase))
                 {
-                    if (z.Antrag.CertificateStatus == CertificateStatus.Zertifizierung)
+                    if (z.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert)
                     {
                         zertifikat = z;
                         break;
                     }
                 }
             }
-            // Zero means no non-deleted certificate in the Zertifizierung state has this ID.
+            // Zero means no non-deleted certificate in the FertigKonfiguriert state has this ID.
             // fertigHinweis distinguishes between no certificate and no finished certificate in
             // the log text.
             var zertifikatsNummer = zertifikat?.ZertifikatsNummer ?? 0;
@@ -1281,14 +1322,14 @@ namespace SOLRATIA.dakota.ProgrammStart
                 return 20;
             }
             var variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante;
-            // The article follows the variant's ID wording, for example "der" for Smgw.
-            var artikel = variante.VarianteTyp == DakotaVariante.Smgw ? "der" : "dem";
+            // The article follows the variant's ID wording, for example "der" for AG.
+            var artikel = variante.VarianteTyp == DakotaVariante.AG ? "der" : "dem";
             // The active certificate and the standard certificate are set only when they differ.
             // Either failure returns 14 before the newest certificate is determined.
             if (zertifikate.AktivesZertifikat?.ZertifikatsNummer != zertifikatsNummer)
             {
                 string? fehlerAktivesZertifikat = null;
-                if (!zertifikate.SetzeAktivesZertifikat(zertifikatsNummer, ref fehlerAktivesZertifikat))
+                if (!zertifikate.SetzeAktivesZertifikat(zertifikatsNummer, out fehlerAktivesZertifikat))
                 {
                     Logger.LogWarning("Das Zertifikat \"{ZertifikatsNummer}\" mit {Artikel} {IdBezeichnung} {IdStandardZertifikat} kann nicht als aktives Zertifikat gesetzt werden! {Fehlerhinweis}", zertifikatsNummer, artikel, variante.IdBezeichnung, id, fehlerAktivesZertifikat);
                     return 14;
@@ -1298,7 +1339,7 @@ namespace SOLRATIA.dakota.ProgrammStart
             if (zertifikate.StandardZertifikat?.ZertifikatsNummer != zertifikatsNummer)
             {
                 string? fehlerStandardZertifikat = null;
-                if (!zertifikate.SetzeStandardZertifikat(zertifikatsNummer, ref fehlerStandardZertifikat))
+                if (!zertifikate.SetzeStandardZertifikat(zertifikatsNummer, out fehlerStandardZertifikat))
                 {
                     Logger.LogWarning("Das Zertifikat \"{ZertifikatsNummer}\" mit {Artikel} {IdBezeichnung} \"{IdStandardZertifikat}\" kann nicht als Standardzertifikat gesetzt werden! {Fehlerhinweis}", zertifikatsNummer, artikel, variante.IdBezeichnung, id, fehlerStandardZertifikat);
                     return 14;
@@ -1306,7 +1347,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                 Logger.LogDebug("Das Zertifikat \"{ZertifikatsNummer}\" mit {Artikel} {IdBezeichnung} \"{IdStandardZertifikat}\" wurde als Standardzertifikat gesetzt", zertifikatsNummer, artikel, variante.IdBezeichnung, id);
             }
             string? fehlerNeuestesZertifikat = null;
-            if (!zertifikate.SetzeNeuestesZertifikat(zertifikate.ZertifikatsListe, ref fehlerNeuestesZertifikat))
+            if (!zertifikate.SetzeNeuestesZertifikat(zertifikate.ZertifikatsListe, out fehlerNeuestesZertifikat))
             {
                 Logger.LogWarning("Das neueste Zertifikat mit {Artikel} {IdBezeichnung} \"{IdStandardZertifikat}\" kann nicht gesetzt werden! {Fehlerhinweis}", artikel, variante.IdBezeichnung, id, fehlerNeuestesZertifikat);
                 return 14;
@@ -1322,7 +1363,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                 Logger.LogInformation("Das Zertifikat \"{ZertifikatsNummer}\" mit {Artikel} {IdBezeichnung} \"{IdStandardZertifikat}\" wurde als Standardzertifikat gesetzt", newStandardZn.Value, artikel, variante.IdBezeichnung, id);
             }
 
-            return (int)DakotaExitCode.Kein_Fehler;
+            return (int)ExitCode.Ok;
         }
 
         private void SetzeVersionenInKonfiguration()
@@ -1331,7 +1372,7 @@ namespace SOLRATIA.dakota.ProgrammStart
             {
                 Assistent = !FunktionenCore.FunktionenCore.ErmittleProgrammVersion(ProgramKind.Assistent, out var versionAssistent, out _) ? "?" : versionAssistent,
                 Dakota = !FunktionenCore.FunktionenCore.ErmittleProgrammVersion(ProgramKind.Dakota, out var versionDakota, out _) ? "?" : versionDakota,
-                Zertifikatsverwaltung = !FunktionenCore.FunktionenCore.ErmittleProgrammVersion(ProgramKind.DakotaZertifikatsverwaltung, out var versionDakotaZert, out _) ? "?" : versionDakotaZert,
+                Zertifikatsverwaltung = !FunktionenCore.FunktionenCore.ErmittleProgrammVersion(ProgramKind.Zertifikatsverwaltung, out var versionDakotaZert, out _) ? "?" : versionDakotaZert,
                 Build = MessageBoxService.Caption
             };
 
@@ -1353,7 +1394,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                 Logger.LogError("{Fehler}", err);
                 if (FunktionenCore.FunktionenCore.ProgrammArgumente.IsDialogOrOleMode)
                     MessageBoxService.Show(MessageBoxIcon.Warning, "Die Konfiguration konnte nicht gelesen werden!" + Environment.NewLine + err);
-                if (Environment.ExitCode == (int)DakotaExitCode.Kein_Fehler)
+                if (Environment.ExitCode == (int)ExitCode.Ok)
                 { Environment.ExitCode = 6; }
                 return Environment.ExitCode;
             }
@@ -1369,7 +1410,7 @@ namespace SOLRATIA.dakota.ProgrammStart
 
             // The certificate status display skips registration and the licence check entirely, so
             // that it can report without contacting the server.
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.DakotaZertifikatsstatusAnzeigen)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.ZertifikatsstatusAbfragen)
             {
                 // The progress text is shown only when a registration check actually takes place.
                 if (FunktionenCore.FunktionenCore.KonfigurationGesamt.UpdateServer.RegistrierungErforderlich)
@@ -1401,9 +1442,9 @@ namespace SOLRATIA.dakota.ProgrammStart
             if (!ModifiziereProgrammArgumente(out var modifizierteProgrammArgumente, out err) || modifizierteProgrammArgumente == null)
             { return Environment.ExitCode; }
 
-            // Abbruch and Hilfe return here before SchliesseStartbildschirm. Any open splash form
+            // Beenden and Ungueltig return here before SchliesseStartbildschirm. Any open splash form
             // is left for the garbage collector, as the existing comment says.
-            if (modifizierteProgrammArgumente.Programmfunktion == ProgramFunction.Abbruch || modifizierteProgrammArgumente.Programmfunktion == ProgramFunction.Hilfe)
+            if (modifizierteProgrammArgumente.Programmfunktion == ProgramFunction.Beenden || modifizierteProgrammArgumente.Programmfunktion == ProgramFunction.Ungueltig)
             {
                 // Die Startbildschirme werden nicht entsorgt. Die Garbage Collection übernimmt dies.
                 return modifizierteProgrammArgumente.ExitCode;
@@ -1457,15 +1498,15 @@ namespace SOLRATIA.dakota.ProgrammStart
             // Functions that ignore registration also get no proxy hint.
             if (FunktionenCore.FunktionenCore.IgnoriereRegistrierungBeiProgrammfunktion()) { return; }
 
-            if (anfrageErgebnis == ServerResponseResult.NichtErreichbar)
+            if (anfrageErgebnis == ServerResponseResult.Offline)
             { MessageBoxService.Show(form, MessageBoxIcon.Information, "Der Stammdaten-Server konnte nicht erreicht werden! Bitte prüfen Sie die Sicherheitseinstellungen Ihres Betriebssystems!"); }
         }
 
         private void ZeigeStartbildschirmAn()
         {
-            // A splash form is shown only for StarteAssistent. All other functions start without
+            // A splash form is shown only for Programm. All other functions start without
             // one, and the info texts are then ignored.
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.StarteAssistent)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
             { return; }
 
             var splashScreen = new SplashForm(FormularHelper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante);

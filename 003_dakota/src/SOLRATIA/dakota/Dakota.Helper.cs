@@ -1207,7 +1207,7 @@ namespace SOLRATIA.dakota.Helper
 
             var nummer = "0";
 
-            var nodes = path.Split('\\');
+            var nodes = path.Split('\\', '/');
             // Searched from the back, so the innermost ZERT or DEL_ZERT part wins. The first part,
             // such as the drive, is never checked.
             for (var i = nodes.Length - 1; i > 0; i--)

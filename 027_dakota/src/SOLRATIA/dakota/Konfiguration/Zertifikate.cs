@@ -647,7 +647,8 @@ namespace SOLRATIA.dakota.Konfiguration
                     return false;
                 }
 
-                string zertifikatsVerzeichnis = Path.Combine(this.SystemVerzeichnis, keyWert);
+                // Der Ordner heißt "Zert{n}", der Schlüssel "ZERT{n}": auf einem Dateisystem, das Groß- und Kleinschreibung unterscheidet, wird er ohne sie gesucht.
+                string zertifikatsVerzeichnis = Directory.GetDirectories(this.SystemVerzeichnis).FirstOrDefault(d => string.Equals(Path.GetFileName(d), keyWert, StringComparison.OrdinalIgnoreCase)) ?? Path.Combine(this.SystemVerzeichnis, keyWert);
                 string configDatei = Path.Combine(zertifikatsVerzeichnis, "Zert.ini");
 
                 if (Directory.Exists(Path.Combine(zertifikatsVerzeichnis, "Key")) ||

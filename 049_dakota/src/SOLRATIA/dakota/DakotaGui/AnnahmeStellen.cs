@@ -10,6 +10,7 @@ using SOLRATIA.dakota.ProgArg;
 using SOLRATIA.dakota.Stammdaten;
 using SOLRATIA.dakota.Variante;
 using Microsoft.Extensions.Logging;
+using CertificateStatus = SOLRATIA.dakota.Datentypen.Enumeration.CertificateStatus;
 
 namespace SOLRATIA.dakota.DakotaGui;
 
@@ -45,7 +46,7 @@ public class AnnahmeStellen
         err = string.Empty;
         // The expected extension depends on the variant: ".AGV" for the Agv variant, ".KEY" for
         // all others, compared case-insensitively.
-        var e = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Agv ? ".AGV" : ".KEY";
+        var e = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? ".AGV" : ".KEY";
         if (!string.Equals(Path.GetExtension(datei), e, StringComparison.OrdinalIgnoreCase))
         {
             err = "Dies ist keine Annahmestellendatei von " + FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.Name + "!";
@@ -146,7 +147,7 @@ public class AnnahmeStellen
         if (!this.ZertifikatIsValid(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat!, out var err))
         {
             this.MessageBoxService.Show(owner, err);
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Undefined)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
             {
                 Environment.ExitCode = 6;
             }
@@ -187,7 +188,7 @@ public class AnnahmeStellen
             form.Arbeite = false;
             this.MessageBoxService.Show(form, err);
             this.Logger.LogWarning("{Warning}", err);
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Undefined)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
             {
                 Environment.ExitCode = 6;
             }
@@ -200,7 +201,7 @@ public class AnnahmeStellen
          if (!this.ProcessAdditionalFile(form, this.StammdatenServices.StammdatenUpdate, dir))
         {
             form.Arbeite = false;
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Undefined)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
             {
                 Environment.ExitCode = 6;
             }
@@ -237,9 +238,9 @@ public class AnnahmeStellen
         openFileDialog.FileOk += this.AnnahmeStellenDateiOk;
 
         var dlgFilter = "Annahmestellendatei ";
-        dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Agv ? "(*.agv)" : "(*.key)";
+        dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "(*.agv)" : "(*.key)";
         dlgFilter += "|";
-        dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Agv ? "*.agv" : "*.key";
+        dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "*.agv" : "*.key";
 
         openFileDialog.Filter = dlgFilter;
         openFileDialog.FilterIndex = 1;
@@ -279,9 +280,9 @@ public class AnnahmeStellen
             form.openFileDialog.FileOk += this.AnnahmeStellenDateiOk;
 
             var dlgFilter = "Annahmestellendatei ";
-            dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Agv ? "(*.agv)" : "(*.key)";
+            dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "(*.agv)" : "(*.key)";
             dlgFilter += "|";
-            dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Agv ? "*.agv" : "*.key";
+            dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "*.agv" : "*.key";
 
             form.openFileDialog.Filter = dlgFilter;
             form.openFileDialog.FilterIndex = 1;
@@ -355,7 +356,7 @@ public class AnnahmeStellen
         }
 
         // Zusatzdatei anhängen
-        var zusatzDatei = "Zusatz" + (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Agv ? ".agv" : ".key") + "]";
+        var zusatzDatei = "Zusatz" + (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? ".agv" : ".key") + "]";
         zusatzDatei = Path.Combine(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Path, zusatzDatei);
 
         if (!File.Exists(zusatzDatei))
@@ -387,9 +388,9 @@ public class AnnahmeStellen
         form.openFileDialog.FileOk += this.AnnahmeStellenDateiOk;
 
         var dlgFilter = "Annahmestellendatei ";
-        dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Agv ? "(*.agv)" : "(*.key)";
+        dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "(*.agv)" : "(*.key)";
         dlgFilter += "|";
-        dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Agv ? "*.agv" : "*.key";
+        dlgFilter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "*.agv" : "*.key";
 
         form.openFileDialog.Filter = dlgFilter;
         form.openFileDialog.FilterIndex = 1;
@@ -410,7 +411,7 @@ public class AnnahmeStellen
         }
 
         // Der Status muss hier "Fertig" sein.
-        if (zertifikat.Antrag.CertificateStatus != CertificateStatus.Fertig)
+        if (zertifikat.Antrag.CertificateStatus != CertificateStatus.FertigKonfiguriert)
         {
             err = $"Das Zertifikat für {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelUndIdBezeichnung} \"{zertifikat.Antrag.Id}\" ist nicht fertig konfiguriert.";
             return false;

@@ -54,7 +54,7 @@ public class AntragProtokollieren
         // Guid is used, which may be null.
         if (check is not null)
         {
-            guid = check.Where(e => e.DateiTyp == DakotaConstant.FileType.Antrag).Where(e => string.Equals(e.Id, aktivesZertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase)).Where(e => string.Equals(e.ZertifikatsVerzeichnis, aktivesZertifikat.ZertifikatsVerzeichnis, StringComparison.OrdinalIgnoreCase)).FirstOrDefault()?.Guid ?? guidDesProtokollEintrags;
+            guid = check.Where(e => e.DateiTyp == DakotaConstant.FileType.ZertifizierungsAntrag).Where(e => string.Equals(e.Id, aktivesZertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase)).Where(e => string.Equals(e.ZertifikatsVerzeichnis, aktivesZertifikat.ZertifikatsVerzeichnis, StringComparison.OrdinalIgnoreCase)).FirstOrDefault()?.Guid ?? guidDesProtokollEintrags;
         }
 
         var item = new ProtokollItem
@@ -64,19 +64,19 @@ public class AntragProtokollieren
             Id = aktivesZertifikat.Antrag.Id,
             ZertifikatsVerzeichnis = aktivesZertifikat.ZertifikatsVerzeichnis,
             Dateiname = "Zertifizierungsantrag",
-            DateiTyp = DakotaConstant.FileType.Antrag,
+            DateiTyp = DakotaConstant.FileType.ZertifizierungsAntrag,
             Aktion = aktion,
             AktionErfolgreichAusgefuehrt = aktionErfolgreichAusgefuehrt,
             Information = !information.IsEmpty() ? information!.TrimEnd() : information,
-            UebertragungsArt = TransmissionType.EmailMitCrypt,
-            ExtraServer = DakotaConstant.Extra.ExtraServerType.DAV,
+            UebertragungsArt = TransmissionType.Http,
+            ExtraServer = DakotaConstant.Extra.ExtraServerType.OSTC,
             AuftragsNr = aktivesZertifikat.Antrag?.AuftragsNummer ?? string.Empty,
             HasMeldestellenStatus = aktivesZertifikat.Antrag?.HasMeldestellenStatus ?? false,
             VerschluesselungsVerfahren = aktivesZertifikat.Antrag?.VerschluesselungsVerfahren ?? default
         };
 
         var result = protokoll.TryWriteLogEntry(item, out err);
-        if (result != ProcessingResult.Success)
+        if (result != ProcessingResult.Erfolgreich)
         {
             this.Logger.LogWarning("{Warning}", err);
         }

@@ -31,7 +31,10 @@ using SOLRATIA.dakota.StammdatenServer;
 using SOLRATIA.dakota.VerzeichnisAusgabe;
 using SOLRATIA.dakota.Variante;
 using SOLRATIA.dakota.ZertifizierungsAntrag;
-using static SOLRATIA.dakota.Datentypen.EmailAdresse;
+using static SOLRATIA.dakota.Kommunikation.EmailAdresse;
+using SOLRATIA.dakota.Kommunikation;
+using CertificateStatus = SOLRATIA.dakota.Datentypen.Enumeration.CertificateStatus;
+using Procedure = SOLRATIA.dakota.Ostc.Procedure;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using SOLRATIA.dakota.DakotaGui.Views;
@@ -549,7 +552,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 // When the trust center refuses, nothing has been written yet, so only the failure
                 // is logged.
                 this.ProtokolliereZertifizierungsAntrag(
-                    DakotaConstant.ActionType.AntragBestaetigen,
+                    DakotaConstant.ActionType.ZertifizierungsAntragBestaetigt,
                     this.ZertifikatBeantragen.Zertifikat,
                     this.ZertifikatBeantragen.Guid,
                     err,
@@ -567,7 +570,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 this.Logger.LogWarning("{Warning}", err);
 
                 this.ProtokolliereZertifizierungsAntrag(
-                    DakotaConstant.ActionType.AntragBestaetigen,
+                    DakotaConstant.ActionType.ZertifizierungsAntragBestaetigt,
                     this.ZertifikatBeantragen.Zertifikat,
                     this.ZertifikatBeantragen.Guid,
                     err,
@@ -582,7 +585,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // OK
             this.ProtokolliereZertifizierungsAntrag(
-                DakotaConstant.ActionType.AntragBestaetigen,
+                DakotaConstant.ActionType.ZertifizierungsAntragBestaetigt,
                 this.ZertifikatBeantragen.Zertifikat,
                 this.ZertifikatBeantragen.Guid,
                 string.Empty,
@@ -637,9 +640,9 @@ namespace SOLRATIA.dakota.DakotaGui
 
             string idBezeichnung = variante.IdBezeichnung;
 
-            string artikel = variante.VarianteTyp == DakotaVariante.Ag ? "die" : "das";
-            string artikel2 = variante.VarianteTyp == DakotaVariante.Ag ? "diese" : "dieses";
-            string artikel3 = variante.VarianteTyp == DakotaVariante.Ag ? "jede" : "jedes";
+            string artikel = variante.VarianteTyp == DakotaVariante.AG ? "die" : "das";
+            string artikel2 = variante.VarianteTyp == DakotaVariante.AG ? "diese" : "dieses";
+            string artikel3 = variante.VarianteTyp == DakotaVariante.AG ? "jede" : "jedes";
 
             int anzahlErlaubt = konfigG.DefaultWerte.MaximaleAnzahlZertifikate;
 
@@ -655,7 +658,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             foreach (Zertifikat zertifikat in zerts)
             {
-                if (zertifikat.Antrag.CertificateStatus == CertificateStatus.CertReceived)
+                if (zertifikat.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert)
                 {
                     anzahlVorhanden++;
 
@@ -683,7 +686,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 // An open request for the same Id always blocks, because its response has not been
                 // read in yet.
-                if (zertifikat.Antrag.CertificateStatus == CertificateStatus.CertRequest)
+                if (zertifikat.Antrag.CertificateStatus == CertificateStatus.Beantragt)
                 {
                     if (!this.DialogModus)
                     {
@@ -786,7 +789,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     zertifikat.Antrag.AnsprechPartner,
                     SolratiaFunctions.SolratiaFunctions.GetSecureString(zertifikat.Antrag.Kennwort.Unverschluesselt),
                     out err,
-                    ref certificateRequest,
+                    out certificateRequest,
                     4096,
                     "RSAESPSS")
                 || certificateRequest is null)
@@ -832,7 +835,7 @@ namespace SOLRATIA.dakota.DakotaGui
             }
 
             // Der privaten Schlüssel ist nun erzeugt
-            zertifikat.Antrag.CertificateStatus = CertificateStatus.CertRequest;
+            zertifikat.Antrag.CertificateStatus = CertificateStatus.Beantragt;
 
             // Cursor auf den normalen Pfeil setzen
             this.SetzeCursor(antragSchluesselForm, Cursors.Default);
@@ -978,15 +981,15 @@ namespace SOLRATIA.dakota.DakotaGui
             Variante.Variante variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante;
             bool visible = this.ZertifikatBeantragen.IsFolgeAntrag;
             Zertifikat zertifikat = this.ZertifikatBeantragen.Zertifikat;
-            ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = zertifikat.Antrag;
+            SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = zertifikat.Antrag;
 
             bool isDevelop = FunktionenCore.FunktionenCore.KonfigurationGesamt.IstEntwicklerVersion;
 
             antragFirmaForm.lblId.Text = variante.IdBezeichnungMitHotkey + " <font color='red'>*</font>:";
             // Id length: 8 characters in the Ag variant, 9 otherwise. This matches GetTestNumber
             // and VerifyId.
-            antragFirmaForm.txtId.MaxLength = variante.VarianteTyp == DakotaVariante.Ag ? 8 : 9;
-            antragFirmaForm.lblIdHinweis.Visible = variante.VarianteTyp == DakotaVariante.Ag;
+            antragFirmaForm.txtId.MaxLength = variante.VarianteTyp == DakotaVariante.AG ? 8 : 9;
+            antragFirmaForm.lblIdHinweis.Visible = variante.VarianteTyp == DakotaVariante.AG;
             antragFirmaForm.txtId.Enabled = this.GetIdEnabled();
             antragFirmaForm.txtInstitution.MaxLength = 80;
             antragFirmaForm.txtStrasse.MaxLength = 50;
@@ -1078,7 +1081,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Wenn Daten von Anwender.dat oder NeuesZertifikat: Kennwort anzeigen, sonst liegt es bereits in der config.dat
             string kennwort = this.ZertifikatBeantragen.DatenVonAnwenderDat
-                           || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ConfigZufZert
+                           || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatAntragErster
                               ? this.ZertifikatBeantragen.Zertifikat.Antrag.Kennwort.Unverschluesselt
                               : string.Empty;
 
@@ -1217,7 +1220,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 throw new InvalidOperationException("ZertifikatBeantragen.Zertifikat ist null.");
             }
 
-            versandArtAgForm.optKomServer.Checked = this.ZertifikatBeantragen.Zertifikat.UebertragungsArt == TransmissionType.ExtraKom;
+            versandArtAgForm.optKomServer.Checked = this.ZertifikatBeantragen.Zertifikat.UebertragungsArt == TransmissionType.Http;
             versandArtAgForm.optVerzeichnisAusgabe.Checked =
                 this.ZertifikatBeantragen.Zertifikat.UebertragungsArt == TransmissionType.VerzeichnisAusgabe;
         }
@@ -1312,7 +1315,7 @@ namespace SOLRATIA.dakota.DakotaGui
             zertifikat.VerzeichnisAusgabeEinstellungen ??= new();
             zertifikat.VerzeichnisAusgabeEinstellungen.Einstellungen ??= new();
 
-            bool isAgVariante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag;
+            bool isAgVariante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
 
             form.lblHinweisAg.Visible = isAgVariante;
 
@@ -1340,7 +1343,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             System.Text.StringBuilder info = new System.Text.StringBuilder();
 
-            ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = this.ZertifikatBeantragen.Zertifikat.Antrag;
+            SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = this.ZertifikatBeantragen.Zertifikat.Antrag;
             Ostc.Extra.Rechnungsadresse rechnungsadresse = this.ZertifikatBeantragen.Zertifikat.RechnungsAdresse;
 
             string variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.Name;
@@ -1663,7 +1666,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
         private string GetTestNumber()
         {
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag)
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
             {
                 return "12345678";
             }
@@ -1775,10 +1778,10 @@ namespace SOLRATIA.dakota.DakotaGui
             if (this.ZertifikatBeantragen.IsFolgeAntrag is false
                 || this.ZertifikatBeantragen.ZertifizierungsAnfrageAlternativVersandt)
             {
-                return DakotaConstant.ActionType.KeyInitial;
+                return DakotaConstant.ActionType.ZertifizierungsAntragStellen;
             }
 
-            return DakotaConstant.ActionType.KeyUpdate;
+            return DakotaConstant.ActionType.ZertifizierungsFolgeAntragStellen;
         }
 
         private bool IdGueltig(AntragFirmaForm antragFirmaForm)
@@ -1797,13 +1800,13 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 string info =
                     $"{FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelGrossUndIdBezeichnung} ist ungültig! Geben Sie " +
-                    $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag
+                    $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG
                         ? "eine gültige"
                         : "ein gültiges")} " +
-                    $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag
+                    $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG
                         ? "Betriebsnummer, gesonderte Absendernummer, Hochschulnummer oder Zahlstellennummer"
                         : FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung)} ein! " +
-                    $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag ? string.Empty : "Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen (" + DakotaConstant.VergabeStelleIk + ") nach.")}";
+                    $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? string.Empty : "Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen (" + DakotaConstant.VergabeStelleIk + ") nach.")}";
 
                 this.MessageBoxService.Show(antragFirmaForm, MessageBoxIcon.Information, info);
                 antragFirmaForm.txtId.Select();
@@ -2014,8 +2017,8 @@ namespace SOLRATIA.dakota.DakotaGui
             string id = this.ZertifikatBeantragen.Zertifikat.Antrag.Id;
             Variante.Variante variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante;
             string idBezeichnung = variante.IdBezeichnung;
-            string artikel = variante.VarianteTyp == DakotaVariante.Ag ? "Die" : "Das";
-            string sviHinweis = variante.VarianteTyp == DakotaVariante.Ag ? string.Empty : "Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen (" + DakotaConstant.VergabeStelleIk + ") nach.";
+            string artikel = variante.VarianteTyp == DakotaVariante.AG ? "Die" : "Das";
+            string sviHinweis = variante.VarianteTyp == DakotaVariante.AG ? string.Empty : "Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen (" + DakotaConstant.VergabeStelleIk + ") nach.";
 
             bool IsMatchingId(string targetId)
             {
@@ -2134,9 +2137,9 @@ namespace SOLRATIA.dakota.DakotaGui
             // prüfen ob alle notwendigen Daten für den Antrag vorhanden sind
             return this.Ostc.AntragstellerDatenGueltig(
                 abfrage.Antrag.Antragsteller,
-                FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag
-                    ? Procedure.AP1
-                    : Procedure.AP2,
+                FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG
+                    ? Procedure.Arbeitgeberverfahren
+                    : Procedure.Leistungserbringerverfahren,
                 this.ZertifikatBeantragen.IsFolgeAntrag,
                 out err);
         }
@@ -2170,7 +2173,7 @@ namespace SOLRATIA.dakota.DakotaGui
             TextBox txtFirstName = form.txtVorname;
             TextBox txtLastName = form.txtNachname;
             TextBox txtEmail = form.txtEmailAdresse;
-            ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = this.ZertifikatBeantragen.Zertifikat.Antrag;
+            SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = this.ZertifikatBeantragen.Zertifikat.Antrag;
 
             zertifizierungsAntrag.VornameAnsprechPartner = txtFirstName.Text;
             zertifizierungsAntrag.NachnameAnsprechPartner = txtLastName.Text;
@@ -2191,15 +2194,15 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 switch (fieldKontaktPerson)
                 {
-                    case FieldContactPerson.Vorname:
+                    case FieldContactPerson.VornameAnsprechPartner:
                         txtFirstName.Select();
                         break;
 
-                    case FieldContactPerson.Nachname:
+                    case FieldContactPerson.NachnameAnsprechPartner:
                         txtLastName.Select();
                         break;
 
-                    case FieldContactPerson.Email:
+                    case FieldContactPerson.EmailAdresse:
                         txtEmail.Select();
                         break;
                 }
@@ -2209,7 +2212,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Only an address with umlauts (UnexpectedDataException) needs a prompt. Any other
             // result goes on to the billing-address check.
-            if (zertifizierungsAntrag.EmailAdresse.IsValid != VerifyResult.UnexpectedDataException)
+            if (zertifizierungsAntrag.EmailAdresse.IsValid != VerifyResult.ValidWithUmlauts)
             {
                 return this.VerifyRechnungsAdresse();
             }
@@ -2249,7 +2252,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             this.FormularHelper.TextBoxTrim(form);
 
-            ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = this.ZertifikatBeantragen.Zertifikat.Antrag;
+            SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = this.ZertifikatBeantragen.Zertifikat.Antrag;
 
             // RechnungsAdresse ist bereits definiert, aber leer - es muss noch die Kopie erfolgen.
             Ostc.Extra.Rechnungsadresse rechnungsAdresse = (Ostc.Extra.Rechnungsadresse)form.RechnungsAdresse.Clone();
@@ -2283,7 +2286,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 {
                     // All company fields are valid but the billing e-mail is not. The shared error
                     // path below focuses the billing field.
-                    field = FieldCompany.RechnungEmail;
+                    field = FieldCompany.EmailRechnung;
                 }
                 else
                 {
@@ -2300,19 +2303,19 @@ namespace SOLRATIA.dakota.DakotaGui
 
             switch (field)
             {
-                case FieldCompany.Name:
+                case FieldCompany.Institution:
                     form.txtInstitution.Select();
                     break;
                 case FieldCompany.Strasse:
                     form.txtStrasse.Select();
                     break;
-                case FieldCompany.HausNr:
+                case FieldCompany.HausNummer:
                     form.txtHausNummer.Select();
                     break;
                 case FieldCompany.Land:
                     form.txtLand.Select();
                     break;
-                case FieldCompany.PLZ:
+                case FieldCompany.Postleitzahl:
                     form.txtPLZ.Select();
                     break;
                 case FieldCompany.Ort:
@@ -2321,7 +2324,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 case FieldCompany.Telefon:
                     form.txtTelefon.Select();
                     break;
-                case FieldCompany.RechnungEmail:
+                case FieldCompany.EmailRechnung:
                     form.txtEmailRechnung.Select();
                     break;
             }
@@ -2398,7 +2401,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Die Gültigkeit der E-Mail-Adresse wird schon bei der Validierung des Textfeldes geprüft.
             // Falls der OK-Button gedrückt wird, während die E-Mail-Adresse noch ungültig ist, wird es hier geprüft.
-            if (emailgueltig == VerifyResult.NotValid || emailgueltig == VerifyResult.NotInSet)
+            if (emailgueltig == VerifyResult.Invalid || emailgueltig == VerifyResult.NotChecked)
             {
                 if (!this.DialogModus)
                 {
@@ -2412,7 +2415,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 return false;
             }
 
-            if (emailgueltig == VerifyResult.UnexpectedDataException)
+            if (emailgueltig == VerifyResult.ValidWithUmlauts)
             {
                 // Warnung zur Absenderadresse (Umlaute)
                 if (!this.DialogModus)
@@ -2603,13 +2606,13 @@ namespace SOLRATIA.dakota.DakotaGui
             EmailAdresse email = new EmailAdresse(rechnungsadresse.Email ?? string.Empty);
             VerifyResult emailgueltig = email.IsValid;
 
-            if (emailgueltig == VerifyResult.NotValid || emailgueltig == VerifyResult.NotInSet)
+            if (emailgueltig == VerifyResult.Invalid || emailgueltig == VerifyResult.NotChecked)
             {
                 info = email.VerifyHint;
                 return false;
             }
 
-            if (emailgueltig == VerifyResult.UnexpectedDataException)
+            if (emailgueltig == VerifyResult.ValidWithUmlauts)
             {
                 // Warnung zur Absenderadresse (Umlaute)
                 if (!this.DialogModus)
@@ -2677,7 +2680,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 if (versandArtAg.optKomServer.Checked)
                 {
-                    this.ZertifikatBeantragen.Zertifikat.UebertragungsArt = TransmissionType.ExtraKom;
+                    this.ZertifikatBeantragen.Zertifikat.UebertragungsArt = TransmissionType.Http;
                 }
                 else if (versandArtAg.optVerzeichnisAusgabe.Checked)
                 {
@@ -2702,7 +2705,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             switch (this.ZertifikatBeantragen.Zertifikat.UebertragungsArt)
             {
-                case TransmissionType.ExtraKom:
+                case TransmissionType.Http:
                     this.ZertifikatBeantragen.AntragsFormulare[index].Formular = new AntragHttpForm(
                         this.FormularHelper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante);
                     break;
@@ -2907,7 +2910,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType[] beispielliste =
                 {
-                    SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType.ExtraKom, SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType.VerzeichnisAusgabe,
+                    SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType.Http, SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType.VerzeichnisAusgabe,
                     SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType.Smtp,
                 };
 
@@ -3115,7 +3118,7 @@ namespace SOLRATIA.dakota.DakotaGui
             }
 
             // Only the result Verarbeitet counts as success.
-            return verzeichnisAusgabe.KopiereDatei(true, out err) == KopierErgebnis.Verarbeitet;
+            return verzeichnisAusgabe.KopiereDatei(true, out err) == KopierErgebnis.Kopiert;
         }
 
         /// <summary>
@@ -3352,7 +3355,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 string info;
                 if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Dakota
-                    && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.NeuesZertifikat)
+                    && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatAntragErster)
                 {
                     info = "Die Daten für die Übertragungsart wurden " + (this.ZertifikatBeantragen.DatenVonZertifikat
                                                                    ? "von einem bestehenden Zertifikat"
@@ -3729,7 +3732,7 @@ namespace SOLRATIA.dakota.DakotaGui
             bool idGueltig = false;
 
             // AG-Prüfung der Nummern
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag)
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
             {
                 // With the validity check on, A and H numbers can be refused by options before the
                 // Betriebsnummer, A, H and paying-office checks run in that order.
@@ -3774,7 +3777,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 }
             }
 
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Asv)
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
             {
                 if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit)
                 {
@@ -3840,7 +3843,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             this.Logger.LogDebug("VerifyRechnungsAdresse: {Info} -> Antragdaten in die Rechnungsadresse übernehmen", err);
 
-            ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = zertifikat.Antrag;
+            SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag = zertifikat.Antrag;
 
             // Set missing address fields
             if (string.IsNullOrWhiteSpace(rechnungsadresse.Vorname))
@@ -3985,7 +3988,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // crypted the data if neccessary
             VerschluesselungsParameter cryptParams = this.GetVerschluesselungsParameter();
-            Procedure anwendung = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag ? Procedure.AP1 : Procedure.AP2;
+            Procedure anwendung = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? Procedure.Arbeitgeberverfahren : Procedure.Leistungserbringerverfahren;
 
             if (!this.TryCreateRequestAndResponseDateien(out string xmlRequestDatei, out string xmlResponseDatei, out string err, antragOstcForm))
             {
@@ -4012,7 +4015,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 this.Logger.LogWarning("{Warning}", ostcVersandForm.FehlerMeldung);
                 this.ProtokolliereZertifizierungsAntrag(
-                    this.ZertifikatBeantragen.IsFolgeAntrag ? DakotaConstant.ActionType.KeyUpdate : DakotaConstant.ActionType.KeyInitial,
+                    this.ZertifikatBeantragen.IsFolgeAntrag ? DakotaConstant.ActionType.ZertifizierungsFolgeAntragStellen : DakotaConstant.ActionType.ZertifizierungsAntragStellen,
                     this.ZertifikatBeantragen.Zertifikat,
                     this.ZertifikatBeantragen.Guid,
                     ostcVersandForm.FehlerMeldung,

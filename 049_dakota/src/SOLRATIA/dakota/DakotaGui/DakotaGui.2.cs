@@ -142,7 +142,7 @@ public partial class DakotaGui : IDisposable
                 sicherungsVerzeichnis = DakotaConstant.MyDocumentsPath;
                 // The subfolder name depends on the variant: "dakota_s" for variant S, "dakota_le"
                 // otherwise.
-                sicherungsVerzeichnis = Path.Combine(sicherungsVerzeichnis, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.S ? "dakota_s" : "dakota_le");
+                sicherungsVerzeichnis = Path.Combine(sicherungsVerzeichnis, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "dakota_s" : "dakota_le");
                 sicherungsDateien = SicherungsDateienVorhanden(sicherungsVerzeichnis);
             }
             catch { /* catch nicht behandeln */ }
@@ -154,7 +154,7 @@ public partial class DakotaGui : IDisposable
             {
                 sicherheitsPruefungVerzeichnis = "Ihr öffentlicher Ordner";
                 sicherungsVerzeichnis = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-                sicherungsVerzeichnis = Path.Combine(sicherungsVerzeichnis, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.S ? "dakota_s" : "dakota_le");
+                sicherungsVerzeichnis = Path.Combine(sicherungsVerzeichnis, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "dakota_s" : "dakota_le");
                 sicherungsDateien = SicherungsDateienVorhanden(sicherungsVerzeichnis);
             }
             catch { /* catch nicht behandeln */ }
@@ -189,7 +189,7 @@ public partial class DakotaGui : IDisposable
     {
         // The main window is built only for the GUI program type and one of the allowed program
         // functions; otherwise the exit code reports invalid program arguments.
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Gui && IsAllowedProgramFunction(FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion))
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp is ProgramKind.Dakota or ProgramKind.Zertifikatsverwaltung && IsAllowedProgramFunction(FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion))
         {
             Hauptformular = new MainForm(ServiceProvider.GetRequiredService<ILogger<MainForm>>(), MessageBoxService, this, FormularHelper,
                 FunktionenCore.FunktionenCore.ProgrammArgumente.Variante) { Text = MessageBoxService.Caption };
@@ -226,19 +226,19 @@ public partial class DakotaGui : IDisposable
     {
         // The flag makes sure the expiry question is asked only once per run, even if this method
         // is called again.
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatErneuern && !HinweisAufAbgelaufenesZertifikatAngezeigt)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatsAntragVonKopie && !HinweisAufAbgelaufenesZertifikatAngezeigt)
         {
             HinweisAufAbgelaufenesZertifikatAngezeigt = true;
             if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat == null) throw new InvalidOperationException("FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat ist null.");
 
-            DateTime zertifikatGueltigBis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.ZertifikatGueltigBis;
+            DateTime? zertifikatGueltigBis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.ZertifikatGueltigBis;
             string meldung = $"Ihr Zertifikat ist am {zertifikatGueltigBis:dd.MM.yyyy HH:mm:ss} abgelaufen!{Environment.NewLine}{Environment.NewLine}Möchten Sie nun ein neues, kostenpflichtiges Zertifikat beim {DakotaConstant.TrustCenter} beantragen?";
 
             if (MessageBoxService.Show(Hauptformular, MessageBoxIcon.Question, meldung, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button1) == DialogResult.No)
             {
                 // Declining the new certificate moves on to the certificate list and still shows
                 // the remaining notices below.
-                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.ZertifikateAnzeigen;
+                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.Programm;
             }
             else
             {
@@ -254,8 +254,8 @@ public partial class DakotaGui : IDisposable
                     ProgramExiter.ExitProgram((int)ExitCode.ErrorAccessKonfigurationstabelleNeo);
                 }
 
-                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp = ProgramKind.Gui;
-                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.ZertifikateAnzeigen;
+                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp = ProgramKind.Dakota;
+                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.Programm;
                 // After a certificate request the other notices are skipped; the program function
                 // switches to the certificate list.
                 return;
@@ -280,13 +280,13 @@ public partial class DakotaGui : IDisposable
 
     public void ZertifikateAnzeigen()
     {
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikateAnzeigen && Hauptformular != null) Hauptformular.Cursor = Cursors.WaitCursor;
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Programm && Hauptformular != null) Hauptformular.Cursor = Cursors.WaitCursor;
 
         ZertifikatsListeForm zertifikatsListeForm = ServiceProvider.GetRequiredService<ZertifikatsListeForm>();
 
         // Outside the certificate-list function the list opens as its own dialog, and its result
         // sets the process exit code: OK gives Ok, anything else gives Error.
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.ZertifikateAnzeigen)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
         {
             zertifikatsListeForm.ShowInTaskbar = true;
             zertifikatsListeForm.StartPosition = FormStartPosition.CenterScreen;
@@ -352,11 +352,13 @@ public partial class DakotaGui : IDisposable
     {
         // Only these program functions may start the GUI; Start checks every other one as an
         // argument error.
-        return programFunction == ProgramFunction.ZertifikateAnzeigen
-            || programFunction == ProgramFunction.ZertifikatLoeschen
-            || programFunction == ProgramFunction.ZertifikatSetzen
-            || programFunction == ProgramFunction.CheckTransferTableMigration
-            || programFunction == ProgramFunction.ZertifikatErneuern;
+        return programFunction == ProgramFunction.Programm
+            || programFunction == ProgramFunction.KurzprotokollAnzeigen
+            || programFunction == ProgramFunction.Zertifikatsverwaltung
+            || programFunction == ProgramFunction.ZertifizierungsantwortEinlesen
+            || programFunction == ProgramFunction.ZertifikatsAntragVonKopie
+            || programFunction == ProgramFunction.RueckmeldungenVerwalten
+            || programFunction == ProgramFunction.VersicherungsnummernAnzeigen;
     }
 
     private void CallAnnahmeStellenAnzeigen(MenueSelection menueAuswahl)

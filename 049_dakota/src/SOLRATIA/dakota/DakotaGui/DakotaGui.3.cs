@@ -103,7 +103,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 Hauptformular.ribHilfeHome.Group.Visible = Hauptformular.ribHilfeHome.Visible;
             }
 
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.JournalAnzeigen)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.RueckmeldungenVerwalten)
             {
                 if (Hauptformular == null)
                 {
@@ -128,7 +128,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 Hauptformular.ribSendeArchivHome.Visible = false;
             }
 
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.AnzeigeVersicherungsnummern)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.VersicherungsnummernAnzeigen)
             {
                 if (Hauptformular == null)
                 {
@@ -187,17 +187,17 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // This entry needs both the zka_prod variant and the option. In every other variant it
             // stays hidden.
-            Hauptformular.ribbonJournalVersicherungsNummern.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.zka_prod && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ZeigeVersicherungsnummerDialogAn;
+            Hauptformular.ribbonJournalVersicherungsNummern.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ZeigeVersicherungsnummerDialogAn;
             Hauptformular.ribbonJournalVersicherungsNummern.Group.Visible = Hauptformular.ribbonJournalVersicherungsNummern.Visible;
 
             // The tab's final visibility is decided by journalSichtbar at the end of this method,
             // which overwrites this value.
-            Hauptformular.ribbonTabJournal.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.zka_prod;
+            Hauptformular.ribbonTabJournal.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
 
             Hauptformular.ribbonJournalRueckmeldungen.Visible = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.RueckmeldungenVerwaltenImMenueAnzeigen;
             // The eeb variant reuses the feedback entries for decrypted files. Only texts,
             // tooltips and images change here, and the visibility rule stays the same.
-            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.eeb)
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
             {
                 Hauptformular.ribbonJournalRueckmeldungen.Text = "Entschlüsselte Dateien";
                 Hauptformular.ribbonJournalRueckmeldungen.ToolTip = "Die entschlüsselten Dateien anzeigen.";
@@ -213,10 +213,10 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // The deletion-request and result-file entries need both zka_prod and the option,
             // while the feedback and send-archive entries depend on the option alone.
-            Hauptformular.ribbonJournalLoeschauftraege.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.zka_prod && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.RueckmeldungenVerwaltenImMenueAnzeigen;
+            Hauptformular.ribbonJournalLoeschauftraege.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.RueckmeldungenVerwaltenImMenueAnzeigen;
             Hauptformular.ribbonJournalLoeschauftraege.Group.Visible = Hauptformular.ribbonJournalLoeschauftraege.Visible;
 
-            Hauptformular.ribbonJournalErgebnisdateien.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.zka_prod && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.RueckmeldungenVerwaltenImMenueAnzeigen;
+            Hauptformular.ribbonJournalErgebnisdateien.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.RueckmeldungenVerwaltenImMenueAnzeigen;
             Hauptformular.ribbonJournalErgebnisdateien.Group.Visible = Hauptformular.ribbonJournalErgebnisdateien.Visible;
 
             Hauptformular.ribbonJournalSendearchiv.Visible = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.RueckmeldungenVerwaltenImMenueAnzeigen;
@@ -249,7 +249,7 @@ namespace SOLRATIA.dakota.DakotaGui
             Hauptformular.ribErgebnisDateien.Visible = false;
             Hauptformular.ribSendearchiv.Visible = false;
             Hauptformular.ribTabKurzProtokoll.Visible = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KurzprotokollAnzeigen;
-            Hauptformular.ribVsNrAnzeigen.Visible = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.AnzeigeVersicherungsnummern;
+            Hauptformular.ribVsNrAnzeigen.Visible = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.VersicherungsnummernAnzeigen;
             // The separator and the add-office button share the same flag, so the separator never
             // shows without its button.
             Hauptformular.ribbonSeparatorAddAnnahmestelle.Visible = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.IsDavVersion;
@@ -265,7 +265,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // The status-query entry appears only in zka_prod when the option is also enabled, and
             // its group follows it.
-            Hauptformular.ribbonStatusabfrageErstellen.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.zka_prod && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.StatusabfrageErstellenImMenueAnzeigen;
+            Hauptformular.ribbonStatusabfrageErstellen.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.StatusabfrageErstellenImMenueAnzeigen;
             Hauptformular.ribbonStatusabfrageErstellen.Group.Visible = Hauptformular.ribbonStatusabfrageErstellen.Visible;
         }
 
@@ -308,7 +308,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // In certificate-request mode the owning dialog is closed with OK as well, so its
             // caller also continues as if it succeeded. In every other mode the owner stays open.
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifizierungBeantragen && stammdatenForm.OwnerForm != null)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatAntragErster && stammdatenForm.OwnerForm != null)
             {
                 stammdatenForm.OwnerForm.DialogResult = DialogResult.OK;
                 stammdatenForm.OwnerForm.Close();

@@ -7,13 +7,10 @@ using SOLRATIA.dakota.DakotaGui.Views;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Drucken;
-using SOLRATIA.ExtraGenerator.Helper;
-using SOLRATIA.dakota.ExtraCore;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.FunktionenCore.Services;
 using SOLRATIA.dakota.NorneNia;
-using SOLRATIA.dakota.NorneNia.Models.Cms;
 using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.Stammdaten;
 using SOLRATIA.dakota.Variante;
@@ -74,7 +71,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     //Keine Dateien vorhanden
 
                     Logger.LogInformation("keine Dateien gefunden");
-                    text = $"Es sind keine Daten zur Verarbeitung in dem Eingangsverzeichnis \"{FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Daten}\" vorhanden.";
+                    text = $"Es sind keine Daten zur Verarbeitung in dem Eingangsverzeichnis \"{FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Daten}\" vorhanden.";
                     MessageBoxService.Show(Hauptformular, text);
 
                     // Exit code 2 is used both when no files were found and for the warning result
@@ -97,16 +94,16 @@ namespace SOLRATIA.dakota.DakotaGui
             // then business customer awaiting the certification response, then any other state
             // that is not valid. Changing this order would show the generic "finish setting up"
             // message in place of the specific ones.
-            if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat?.Antrag.CertificateStatus == CertificateStatus.ZertifikatAbgelaufen)
+            if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat?.Antrag.CertificateStatus == CertificateStatus.Abgelaufen)
             {
-                text = $"Ihr Zertifikat ist am {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.ZertifikatGueltigBis:dd.MM.yyyy HH:mm:ss} abgelaufen!" + Environment.NewLine + Environment.NewLine + "Sie müssen ein neues, kostenpflichtiges Zertifikat beim " + DakotaConstant.SolratiaTrustCenter + " beantragen, bevor Sie die Daten verarbeiten können!";
+                text = $"Ihr Zertifikat ist am {FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.ZertifikatGueltigBis:dd.MM.yyyy HH:mm:ss} abgelaufen!" + Environment.NewLine + Environment.NewLine + "Sie müssen ein neues, kostenpflichtiges Zertifikat beim " + DakotaConstant.SolratiaTrustCenter + " beantragen, bevor Sie die Daten verarbeiten können!";
                 MessageBoxService.Show(Hauptformular, MessageBoxIcon.Information, text);
 
                 Hauptformular.lblStatus.Text = "bereit";
                 return;
             }
 
-            if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat?.Antrag.CertificateStatus == CertificateStatus.ZertifikatGeschaeftskunde)
+            if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat?.Antrag.CertificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen)
             {
                 text = "Sie müssen die Zertifizierungsantwort für das aktive Zertifikat einlesen, bevor Sie die Daten verarbeiten können!";
                 MessageBoxService.Show(Hauptformular, MessageBoxIcon.Information, text);
@@ -117,7 +114,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // With no active certificate this check does not stop processing; the null case is
             // only rejected at the password prompt below.
-            if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat != null && FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus != CertificateStatus.ZertifikatGueltig)
+            if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat != null && FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus != CertificateStatus.FertigKonfiguriert)
             {
                 text = "Sie müssen das Zertifikat fertig einrichten, bevor Sie die Daten verarbeiten können!";
                 MessageBoxService.Show(Hauptformular, MessageBoxIcon.Information, text);
@@ -142,14 +139,14 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // The password is requested only once per session. The flag stays false if the dialog
             // is cancelled or the password is wrong, so the next pass asks again.
-            if (!FunktionenCore.KonfigurationGesamt.Allgemein.ZertifikatsKenwortAbgefragt)
+            if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ZertifikatsKenwortAbgefragt)
             {
-                if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat != null)
+                if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat != null)
                 {
-                    var kennwortForm = new KennwortForm(ServiceProvider, FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.Kennwort, FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Sicherheitsfrage, FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Sicherheitsantwort, FunktionenCore.ProgrammArgumente.Variante, DruckService);
+                    var kennwortForm = new KennwortForm(ServiceProvider, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.Kennwort, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Sicherheitsfrage, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Sicherheitsantwort, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante, DruckService);
                     kennwortForm.ShowDialog(Hauptformular);
 
-                    FunktionenCore.KonfigurationGesamt.Allgemein.ZertifikatsKenwortAbgefragt = kennwortForm.KennwortKorrektEingegeben;
+                    FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ZertifikatsKenwortAbgefragt = kennwortForm.KennwortKorrektEingegeben;
                 }
                 else
                 {
@@ -163,7 +160,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Processing stops when the password was not confirmed, including when the prompt was
             // just shown and failed.
-            if (!FunktionenCore.KonfigurationGesamt.Allgemein.ZertifikatsKenwortAbgefragt)
+            if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ZertifikatsKenwortAbgefragt)
             {
                 Hauptformular.lblStatus.Text = "bereit";
                 return;
@@ -175,14 +172,14 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 // Every found file is logged as checked, and its check error, if any, is logged
                 // with it. This happens before any file is listed or sent.
-                pruefen.ProtokolliereDatei(gefundeneDatei, DakotaConstant.ActionType.Pruefen, gefundeneDatei.PruefFehler.IsEmpty(), gefundeneDatei.PruefFehler);
+                pruefen.ProtokolliereDatei(gefundeneDatei, DakotaConstant.ActionType.DateiGeprueft, gefundeneDatei.PruefFehler.IsEmpty(), gefundeneDatei.PruefFehler);
             }
 
-            using var datenVerarbeitenForm = new DatenVerarbeitenForm(ServiceProvider, Helper, FunktionenCore.ProgrammArgumente.Variante, ExtraGeneratorService, CryptServices, Verarbeiten, VerarbeitenService, this, ExtraRequestBuilderService);
+            using var datenVerarbeitenForm = new DatenVerarbeitenForm(ServiceProvider, Helper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante, ExtraGeneratorService, CryptServices, Verarbeiten, VerarbeitenService, this, ExtraRequestBuilderService);
             
             #region Header Datenverarbeiten
 
-            if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
+            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
             {
                 SetzeHeaderVerarbeitenAg(datenVerarbeitenForm);
             }
@@ -208,7 +205,7 @@ namespace SOLRATIA.dakota.DakotaGui
             datenVerarbeitenForm.GefundeneDateien = gefundeneDateien;
             // The receipt and status query counters are filled by FuelleDatenVerarbeiten, so this
             // label must be set after that call.
-            datenVerarbeitenForm.lblExtraInformation.Visible = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
+            datenVerarbeitenForm.lblExtraInformation.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
             datenVerarbeitenForm.lblExtraInformation.Text = $"Anzahl Quittungen: {datenVerarbeitenForm.AnzahlExtraQuittungen:#,0}, Anzahl Statusabfragen: {datenVerarbeitenForm.AnzahlExtraStatusabfragen:#,0}";
 
             Hauptformular.Cursor = Cursors.Default;
@@ -235,7 +232,7 @@ namespace SOLRATIA.dakota.DakotaGui
             // The insurance number dialog is optional and only appears when at least one found
             // file contains insurance numbers. Its list then holds the insurance number file of
             // every found file, not only of those files.
-            if (!FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ZeigeVersicherungsnummerDialogAn)
+            if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ZeigeVersicherungsnummerDialogAn)
                 return;
 
             if (!gefundeneDateien.Any(gefundeneDatei => gefundeneDatei.EnthaeltVersicherungsNummern))
@@ -257,14 +254,14 @@ namespace SOLRATIA.dakota.DakotaGui
                 {
                     switch (gefundeneDatei.DateiTyp)
                     {
-                        case DakotaConstant.FileType.Nutzdatei:
-                        case DakotaConstant.FileType.NutzdateiVerschluesselt:
-                        case DakotaConstant.FileType.NutzdateiKomServer:
-                        case DakotaConstant.FileType.Statusabfrage:
+                        case DakotaConstant.FileType.NutzdatenDateiOhneAuftragssatzDatei:
+                        case DakotaConstant.FileType.NutzdatenDatei:
+                        case DakotaConstant.FileType.AuftragsSatzDateiDerNutzdatenDatei:
+                        case DakotaConstant.FileType.ExtraStatusabfrage:
                         case DakotaConstant.FileType.ExtraQuittung:
-                        case DakotaConstant.FileType.ExtraLoeschauftrag:
-                        case DakotaConstant.FileType.NutzdateiKomServerVerschluesselt:
-                            if (gefundeneDatei.DateiTyp == DakotaConstant.FileType.Statusabfrage)
+                        case DakotaConstant.FileType.TechnischerFehler:
+                        case DakotaConstant.FileType.AuftragsSatzDateiOhneNutzdatenDatei:
+                            if (gefundeneDatei.DateiTyp == DakotaConstant.FileType.ExtraStatusabfrage)
                             {
                                 // Each counter is increased before the row is built, so it counts
                                 // every file of its type, including files that are skipped below.
@@ -278,7 +275,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                             var zeile = gefundeneDatei.Guid;
 
-                            if (gefundeneDatei.DateiTyp == DakotaConstant.FileType.Statusabfrage)
+                            if (gefundeneDatei.DateiTyp == DakotaConstant.FileType.ExtraStatusabfrage)
                             {
                                 zeile += "\u0001Statusabfrage";
                             }
@@ -303,7 +300,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                             switch (gefundeneDatei.DateiTyp)
                             {
-                                case DakotaConstant.FileType.Statusabfrage:
+                                case DakotaConstant.FileType.ExtraStatusabfrage:
                                 case DakotaConstant.FileType.ExtraQuittung:
                                     zeile += "\u0001KomServer";
                                     break;
@@ -312,11 +309,11 @@ namespace SOLRATIA.dakota.DakotaGui
                                     // For the AG variant the third column is the fund type;
                                     // otherwise it is the institution of the active certificate,
                                     // which must not be null at this point.
-                                    zeile += FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? $"\u0001{gefundeneDatei.KassenArt}" : $"\u0001{(FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat ?? throw new InvalidOperationException("FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat ist null.")).Antrag.Institution}";
+                                    zeile += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? $"\u0001{gefundeneDatei.KassenArt}" : $"\u0001{(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat ?? throw new InvalidOperationException("FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat ist null.")).Antrag.Institution}";
                                     break;
                             }
 
-                            zeile += FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? $"\u0001{gefundeneDatei.DateifolgeNummer}" : $"\u0001{FunktionenCore.KonfigurationGesamt.Annahmestellen.GetName(gefundeneDatei.EmpfaengerNutzer, verarbeiten.GetVerschluesselungsVerfahren())}";
+                            zeile += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? $"\u0001{gefundeneDatei.DateifolgeNummer}" : $"\u0001{FunktionenCore.FunktionenCore.KonfigurationGesamt.Annahmestellen.GetName(gefundeneDatei.EmpfaengerNutzer, verarbeiten.GetVerschluesselungsVerfahren())}";
 
                             // In this nested switch, continue moves on to the next found file, so
                             // the row is never added. Without a check error, only encrypted
@@ -327,7 +324,7 @@ namespace SOLRATIA.dakota.DakotaGui
                             {
                                 switch (gefundeneDatei.DateiTyp)
                                 {
-                                    case DakotaConstant.FileType.NutzdateiVerschluesselt:
+                                    case DakotaConstant.FileType.NutzdatenDatei:
                                         zeile += $"\u0001{gefundeneDatei.PruefZeitpunkt:dd.MM.yyyy HH:mm:ss}";
                                         break;
 
@@ -339,7 +336,7 @@ namespace SOLRATIA.dakota.DakotaGui
                             {
                                 switch (gefundeneDatei.DateiTyp)
                                 {
-                                    case DakotaConstant.FileType.NutzdateiKomServer:
+                                    case DakotaConstant.FileType.AuftragsSatzDateiDerNutzdatenDatei:
                                         continue;
 
                                     default:
@@ -355,10 +352,10 @@ namespace SOLRATIA.dakota.DakotaGui
                             zeile += $"\u0001{string.Empty}";
                             zeile += $"\u0001{string.Empty}";
                             zeile += gefundeneDatei.PruefFehler.IsEmpty()
-                                ? $"\u0001{Datentypen.Transmission.GetShortDescription(gefundeneDatei.UebertragungsArt)}"
+                                ? $"\u0001{SOLRATIA.dakota.Datentypen.Transmission.GetShortDescription(gefundeneDatei.UebertragungsArt)}"
                                 : $"\u0001{string.Empty}";
 
-                            if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
+                            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
                             {
                                 var ueberschriftenSpalten = UeberschriftUebertragenAg.Split(';');
                                 var datenSpalten = zeile.Split('\u0001');
@@ -380,8 +377,8 @@ namespace SOLRATIA.dakota.DakotaGui
                             datenVerarbeitenForm.listUebertragen.AddItem(zeile);
                             break;
 
-                        case DakotaConstant.FileType.NutzdatenPaket:
-                        case DakotaConstant.FileType.PaketVerschluesselt:
+                        case DakotaConstant.FileType.VerschluesselteDatei:
+                        case DakotaConstant.FileType.AuftragsSatzDateiDerVerschluesseltenDatei:
                             var zeile2 = gefundeneDatei.Guid;
                             zeile2 += $"\u0001{gefundeneDatei.AbsenderEigner}";
                             zeile2 += $"\u0001{gefundeneDatei.KassenArt}";
@@ -389,9 +386,9 @@ namespace SOLRATIA.dakota.DakotaGui
                             var kasse = string.Empty;
                             // The acceptance office name is looked up only for unencrypted
                             // packages. Encrypted packages keep an empty name column.
-                            if (gefundeneDatei.DateiTyp == DakotaConstant.FileType.NutzdatenPaket)
+                            if (gefundeneDatei.DateiTyp == DakotaConstant.FileType.VerschluesselteDatei)
                             {
-                                kasse = FunktionenCore.KonfigurationGesamt.Annahmestellen.GetName(gefundeneDatei.AbsenderEigner, CryptServices.CryptService.EncryptionType);
+                                kasse = FunktionenCore.FunktionenCore.KonfigurationGesamt.Annahmestellen.GetName(gefundeneDatei.AbsenderEigner, CryptServices.CryptService.EncryptionType);
                             }
 
                             zeile2 += $"\u0001{kasse}";
@@ -402,7 +399,7 @@ namespace SOLRATIA.dakota.DakotaGui
                             {
                                 switch (gefundeneDatei.DateiTyp)
                                 {
-                                    case DakotaConstant.FileType.NutzdatenPaket:
+                                    case DakotaConstant.FileType.VerschluesselteDatei:
                                         zeile2 += $"\u0001{gefundeneDatei.PruefZeitpunkt:dd.MM.yyyy HH:mm:ss}";
                                         break;
 
@@ -418,7 +415,7 @@ namespace SOLRATIA.dakota.DakotaGui
                             zeile2 += $"\u0001{string.Empty}";
                             zeile2 += $"\u0001{gefundeneDatei.Dateiname}";
 
-                            if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
+                            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
                             {
                                 // Package rows have seven fields, matching
                                 // "Id;Absender;Kasse;Name;Prüfen;Entschlüsseln;Datei". The same

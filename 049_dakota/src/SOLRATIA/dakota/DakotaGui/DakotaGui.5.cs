@@ -1,48 +1,14 @@
 using C1.Win.List;
-using SOLRATIA.dakota.AsymmetHelper;
 using SOLRATIA.dakota.Crypt;
-using SOLRATIA.dakota.DakotaGui.Core.Extensions;
-using SOLRATIA.dakota.DakotaGui.Core.KonfigurationsKonsolenexe;
-using SOLRATIA.dakota.DakotaGui.Frankatur;
-using SOLRATIA.dakota.DakotaGui.ProgressForm;
 using SOLRATIA.dakota.DakotaGui.Views;
-using SOLRATIA.dakota.DakotaGui.Views.DakotaOst;
-using SOLRATIA.dakota.DakotaGui.Views.Protokoll;
-using SOLRATIA.dakota.DakotaGui.Views.Sonstiges;
-using SOLRATIA.dakota.DateiTransport;
-using SOLRATIA.dakota.DateiTransport.Cache;
-using SOLRATIA.dakota.DateiTransport.DisplayNames;
-using SOLRATIA.dakota.DateiTransport.Erros;
-using SOLRATIA.dakota.DateiTransport.Export;
-using SOLRATIA.dakota.DateiTransport.Export.Logging;
-using SOLRATIA.dakota.DateiTransport.Export.Models;
-using SOLRATIA.dakota.DateiTransport.MetaRueckmeldung;
-using SOLRATIA.dakota.DateiTransport.Registry;
-using SOLRATIA.dakota.DateiTransport.Registry.FahrDat;
-using SOLRATIA.dakota.DeleteIni;
 using SOLRATIA.dakota.Drucken;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
-using SOLRATIA.dakota.FunktionenPdf;
 using SOLRATIA.dakota.Helper;
-using SOLRATIA.dakota.SolratiaFunc;
-using SOLRATIA.dakota.SolratiaFunc.AuftragDatei;
-using SOLRATIA.dakota.SolratiaFunc.Konsolenausgabe;
 using SOLRATIA.dakota.Konfiguration;
-using SOLRATIA.dakota.Konfiguration.ExplorerIntegration;
-using SOLRATIA.dakota.Konfiguration.FileSystem;
-using SOLRATIA.dakota.Konfiguration.Helfer;
-using SOLRATIA.dakota.Konfiguration.Indexer;
-using SOLRATIA.dakota.Konfiguration.Models;
-using SOLRATIA.dakota.Konfiguration.Ressourcen;
-using SOLRATIA.dakota.Konfiguration.Update;
 using SOLRATIA.dakota.Konstanten;
-using SOLRATIA.dakota.KonstantenDakota.Assemblies;
-using SOLRATIA.dakota.ModelleDaten;
-using SOLRATIA.dakota.ModelleDaten.Meldung;
 using SOLRATIA.dakota.ProgArg;
 using SOLRATIA.dakota.Protokoll;
-using SOLRATIA.dakota.Sicherung;
 using SOLRATIA.dakota.Smtp;
 using SOLRATIA.dakota.Stammdaten;
 using SOLRATIA.dakota.Variante;
@@ -350,7 +316,7 @@ public partial class DakotaGui : IDisposable
     {
         // The program function is switched before the dialog opens because EinstellungenAnzeigen
         // reads it to show the config file button and to choose no parent window.
-        FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.KonfigurationsKonsolenexe;
+        FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.KonfigurationsTool;
         EinstellungenAnzeigen(EinstellungsBereich.Allgemein, true);
     }
 
@@ -373,7 +339,7 @@ public partial class DakotaGui : IDisposable
         // The tree is cleared so that only the nodes added in the loop below exist, with keys of
         // the form "key" plus the area name.
         einstellungsFormulare.EinstellungenHauptFormular.treeView.Nodes.Clear();
-        einstellungsFormulare.EinstellungenHauptFormular.cmdKonfigIniAuswaehlen.Visible = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KonfigurationsKonsolenexe;
+        einstellungsFormulare.EinstellungenHauptFormular.cmdKonfigIniAuswaehlen.Visible = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KonfigurationsTool;
 
         //und Panels für den Inhalt einrichten
         foreach (var einstellungsFormular in einstellungsFormulare.Formulare)
@@ -395,7 +361,7 @@ public partial class DakotaGui : IDisposable
                 case EinstellungsBereich.Kommunikationsserver:
                     // In the BeWa variant the communication server page gets no tree node, but its
                     // form is still added to the panel below, hidden.
-                    if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.BeWa)
+                    if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.LE)
                     {
                         einstellungsFormulare.EinstellungenHauptFormular.treeView.Nodes.Add($"key{einstellungsFormular.Bereich}",
                                                                                             "Kommunikationsserver");
@@ -450,7 +416,7 @@ public partial class DakotaGui : IDisposable
         // Any program function other than Dakota opens the dialog without an owner, in the taskbar
         // and centered on screen, because there is no main window then; the second condition adds
         // no case that the first does not already cover.
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Dakota || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KonfigurationsKonsolenexe)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KonfigurationsTool)
         {
             _Parent = null;
             einstellungsFormulare.EinstellungenHauptFormular.ShowInTaskbar = true;
@@ -464,7 +430,7 @@ public partial class DakotaGui : IDisposable
         ergebnis = einstellungsFormulare.EinstellungenHauptFormular.ShowDialog(_Parent);
 
         // Inside the main application the result is ignored and the exit code is left unchanged.
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Dakota)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Programm)
         {
             return;
         }

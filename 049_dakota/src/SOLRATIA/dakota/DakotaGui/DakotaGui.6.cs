@@ -66,7 +66,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             using VersandArtAendernForm versandArtAendernForm = new(versand, MessageBoxService, FormularHelper, SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Variante)
             {
-                ShowInTaskbar = SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Verarbeitung,
+                ShowInTaskbar = SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm,
                 StartPosition = FormStartPosition.CenterScreen
             };
             // The wizard always starts on the selection page.
@@ -77,7 +77,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 case DialogResult.OK:
                     // In processing mode the exit code is left as it is; otherwise OK gives 0.
-                    if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Verarbeitung)
+                    if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
                     {
                         Environment.ExitCode = 0;
                     }
@@ -85,7 +85,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 default:
                     // Anything other than OK, including closing the window, gives exit code 6
                     // outside processing and undoes the wizard's settings.
-                    if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Verarbeitung)
+                    if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
                     {
                         Environment.ExitCode = 6;
                     }
@@ -483,7 +483,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     SOLRATIA.dakota.FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.KurzprotokollMaximaleAnzahl);
 
                 // The image folder is only filled for this variant.
-                if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Verwaltungskundeservice)
+                if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
                 {
                     einstellungenAllgemeinForm.txtImgVerzeichnis.Text = SOLRATIA.dakota.FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.ImgVerzeichnis;
                 }
@@ -525,12 +525,12 @@ namespace SOLRATIA.dakota.DakotaGui
                 return;
             }
 
-            if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Extra)
+            if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Dakota)
             {
                 return;
             }
 
-            if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Verarbeitung)
+            if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
             {
                 return;
             }

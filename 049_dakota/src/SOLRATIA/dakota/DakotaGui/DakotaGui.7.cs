@@ -4,11 +4,9 @@ using System;
 using SOLRATIA.dakota.DakotaGui.Controls;
 using SOLRATIA.dakota.DakotaGui.Views;
 using SOLRATIA.dakota.Datentypen.Enumeration;
-using SOLRATIA.dakota.Datentypen.Interfaces;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
-using SOLRATIA.dakota.Konfiguration.Interfaces;
 using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.Stammdaten;
 using SOLRATIA.dakota.Variante;
@@ -36,9 +34,9 @@ namespace SOLRATIA.dakota.DakotaGui
                 formularEinstellungenEntschluesseln.txtAusgangsVerzeichnis.Text = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt;
                 // The insurance-number controls exist only for the DAKOTA_BASIS variant. Their
                 // checked state is still filled for every variant.
-                formularEinstellungenEntschluesseln.lblVsNr.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DAKOTA_BASIS;
-                formularEinstellungenEntschluesseln.chkVsNrVerarbeiten.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DAKOTA_BASIS;
-                formularEinstellungenEntschluesseln.chkVsNrAnzeigen.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DAKOTA_BASIS;
+                formularEinstellungenEntschluesseln.lblVsNr.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
+                formularEinstellungenEntschluesseln.chkVsNrVerarbeiten.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
+                formularEinstellungenEntschluesseln.chkVsNrAnzeigen.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
                 formularEinstellungenEntschluesseln.chkVsNrVerarbeiten.Checked = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ErzeugeVersicherungsnummerDatei;
                 // Showing the dialog depends on producing the file, so the show checkbox is
                 // enabled only while processing is checked.
@@ -54,7 +52,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 // The BASIS_BASIS variant has no communication-server page. The form is left
                 // untouched, and HasChangesKommunikationsserver returns false for the same
                 // variant.
-                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.BASIS_BASIS)
+                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
                 {
                     return;
                 }
@@ -67,10 +65,10 @@ namespace SOLRATIA.dakota.DakotaGui
                 var formularEinstellungenKommunikationsserver = (EinstellungenKommunikationsserverForm)form;
 
                 formularEinstellungenKommunikationsserver.txtVerzeichnis.Text = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra;
-                // The single timeout slider always reflects the Gkv_Kom entry, whatever other
+                // The single timeout slider always reflects the GKV entry, whatever other
                 // servers are listed. GetIndex is expected to return a valid index into
                 // ExtraServer for that type.
-                formularEinstellungenKommunikationsserver.trbTimeOut.Value = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.ExtraServer[FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.GetIndex(DakotaConstant.Extra.ExtraServerType.Gkv_Kom)].Timeout;
+                formularEinstellungenKommunikationsserver.trbTimeOut.Value = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.ExtraServer[FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.GetIndex(DakotaConstant.Extra.ExtraServerType.GKV)].Timeout;
 			    // The file-proof and status-request controls are shown only in expert mode. Their
 			    // values are filled further down only in that mode, after the early return.
 			    formularEinstellungenKommunikationsserver.chkFileProof.Visible = ExpertenModus;
@@ -84,30 +82,30 @@ namespace SOLRATIA.dakota.DakotaGui
                 formularEinstellungenKommunikationsserver.chkDsrvKomAutoQuitt.Visible = true;
                 var enabledKV264 = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.IsKV264Enabled;
 
-                // Psn never gets a row on this page. PdfConverter is included only when KV264 is
+                // EMAIL_TRANSFER never gets a row on this page. KV264 is included only when KV264 is
                 // enabled. HasChangesKommunikationsserver builds the same list, so both filters
                 // must be changed together.
                 var serverList = DakotaConstant.Extra.GetValidExtraServer()
-                            .Where(ev => ev != DakotaConstant.Extra.ExtraServerType.Psn)
-                            .Where(ev => ev != DakotaConstant.Extra.ExtraServerType.PdfConverter || enabledKV264);
+                            .Where(ev => ev != DakotaConstant.Extra.ExtraServerType.EMAIL_TRANSFER)
+                            .Where(ev => ev != DakotaConstant.Extra.ExtraServerType.KV264 || enabledKV264);
                 foreach (var item in serverList)
                 {
                     int index = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.GetIndex(item);
                     switch (item)
                     {
-                        case DakotaConstant.Extra.ExtraServerType.Gkv_Kom:
+                        case DakotaConstant.Extra.ExtraServerType.GKV:
                             // The label text is built from the server's display name, so it
                             // follows whatever GetExtraServerBezeichnung returns for the type.
                             formularEinstellungenKommunikationsserver.chkGkvKomAutoQuitt.Text = $"Nach der Statusabfrage beim {DakotaConstant.Extra.GetExtraServerBezeichnung(item)} automatisch Empfangsquittungen erzeugen und versenden";
                             formularEinstellungenKommunikationsserver.chkGkvKomAutoQuitt.Checked = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.ExtraServer[index].QuittiereAutomatisch;
                             break;
-                        case DakotaConstant.Extra.ExtraServerType.DSRV_Kom:
+                        case DakotaConstant.Extra.ExtraServerType.DSRV:
                             formularEinstellungenKommunikationsserver.chkDsrvKomAutoQuitt.Text = $"Nach der Statusabfrage beim {DakotaConstant.Extra.GetExtraServerBezeichnung(item)} automatisch Empfangsquittungen erzeugen und versenden";
                             formularEinstellungenKommunikationsserver.chkDsrvKomAutoQuitt.Checked = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.ExtraServer[index].QuittiereAutomatisch;
                             break;
-                        case DakotaConstant.Extra.ExtraServerType.Pdf:
+                        case DakotaConstant.Extra.ExtraServerType.EMAIL_TRANSFER:
 					        break;
-                        case DakotaConstant.Extra.ExtraServerType.PdfConverter:
+                        case DakotaConstant.Extra.ExtraServerType.KV264:
                             break;
                         default:
                             break;
@@ -256,13 +254,13 @@ namespace SOLRATIA.dakota.DakotaGui
                 // list. The stored encoding, given as its name, is preselected.
                 new ComboBoxHelper().PopulateComboBoxWithEnum<CharacterEncoding>(formularEinstellungenWeitere.cboSourceEncoding, csp, new[] { default(CharacterEncoding) });
 
-                formularEinstellungenWeitere.lblMenueUeberschrift.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DAKOTA_BASIS;
-                formularEinstellungenWeitere.chkStatusabfrageErstellenImMenueAnzeigen.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DAKOTA_BASIS;
-                formularEinstellungenWeitere.chkRueckmeldungenVerwaltenImMenueAnzeigen.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DAKOTA_BASIS;
+                formularEinstellungenWeitere.lblMenueUeberschrift.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
+                formularEinstellungenWeitere.chkStatusabfrageErstellenImMenueAnzeigen.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
+                formularEinstellungenWeitere.chkRueckmeldungenVerwaltenImMenueAnzeigen.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
 
                 // The menu options exist only for DAKOTA_BASIS, so their checked state is loaded
                 // only there, after their visibility was set.
-                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.DAKOTA_BASIS)
+                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
                 {
                     return;
                 }
@@ -307,7 +305,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 // This mirrors the early return in FuelleEinstellungenKommunikationsserver, so
                 // this variant never reports changes for the page.
-                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.BASIS_BASIS)
+                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
                 {
                     return false;
                 }
@@ -325,8 +323,8 @@ namespace SOLRATIA.dakota.DakotaGui
                 // server that is shown here but not filled, or filled but not compared, would
                 // report false changes or miss real ones.
                 var serverList = DakotaConstant.Extra.GetValidExtraServer()
-                            .Where(ev => ev != DakotaConstant.Extra.ExtraServerType.Psn)
-                            .Where(ev => ev != DakotaConstant.Extra.ExtraServerType.PdfConverter || cfg.Optionen.IsKV264Enabled);
+                            .Where(ev => ev != DakotaConstant.Extra.ExtraServerType.EMAIL_TRANSFER)
+                            .Where(ev => ev != DakotaConstant.Extra.ExtraServerType.KV264 || cfg.Optionen.IsKV264Enabled);
                 foreach (var item in serverList)
                 {
                     int index = cfg.ExtraServerEinstellungen.GetIndex(item);
@@ -335,8 +333,8 @@ namespace SOLRATIA.dakota.DakotaGui
                     ExtraServerEintrag server = cfg.ExtraServerEinstellungen.ExtraServer[index];
                     switch (item)
                     {
-                        case DakotaConstant.Extra.ExtraServerType.Gkv_Kom:
-                            // Only the Gkv_Kom entry is compared against the slider, because that
+                        case DakotaConstant.Extra.ExtraServerType.GKV:
+                            // Only the GKV entry is compared against the slider, because that
                             // entry is the one the slider was filled from.
                             if (form.trbTimeOut.Value != server.Timeout)
                             {
@@ -349,7 +347,7 @@ namespace SOLRATIA.dakota.DakotaGui
                             }
 
                             break;
-                        case DakotaConstant.Extra.ExtraServerType.DSRV_Kom:
+                        case DakotaConstant.Extra.ExtraServerType.DSRV:
 
                             if (form.chkDsrvKomAutoQuitt.Checked != server.QuittiereAutomatisch)
                             {
@@ -550,7 +548,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 // The menu checkboxes are compared only for DAKOTA_BASIS, the only variant where
                 // they are visible and filled.
-                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DAKOTA_BASIS)
+                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
                 {
                     if (cfg.Optionen.StatusabfrageErstellenImMenueAnzeigen != form.chkStatusabfrageErstellenImMenueAnzeigen.Checked)
                     {

@@ -14,18 +14,12 @@ using SOLRATIA.dakota.Drucken;
 using SOLRATIA.dakota.DakotaGui.Controllers;
 using SOLRATIA.dakota.DakotaGui.Enumeration;
 using SOLRATIA.dakota.DakotaGui.Models;
-using SOLRATIA.dakota.DakotaGui.Preferences;
-using SOLRATIA.dakota.ExtraCore;
 using SOLRATIA.dakota.Http;
 using SOLRATIA.dakota.Ostc;
 using SOLRATIA.ExtraGenerator.Generator;
-using SOLRATIA.dakota.DakotaGui.UI;
-using SOLRATIA.dakota.DakotaGui.UI.SecurityForm;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.Registrierung;
-using SOLRATIA.dakota.DakotaGui.Abfragen;
 using SOLRATIA.dakota.Helper;
-using SOLRATIA.dakota.Http.Response;
 using SOLRATIA.dakota.RegHelper;
 
 namespace SOLRATIA.dakota.DakotaGui;

@@ -118,7 +118,7 @@ public partial class DakotaGui : IDisposable
             return false;
         }
 
-        if (stammdatenDownLoad.Ergebnis.AnfrageErgebnis.Result != ServerResponseResult.Successful)
+        if (stammdatenDownLoad.Ergebnis.AnfrageErgebnis.Result != ServerResponseResult.Ok)
         {
             if (owner is StammdatenUpdateForm form)
             {
@@ -133,12 +133,12 @@ public partial class DakotaGui : IDisposable
             // The two specific texts are used only when the server sent no error text of its own;
             // otherwise the server text is appended to the generic message.
             if (string.IsNullOrWhiteSpace(stammdatenDownLoad.Ergebnis.Fehlermeldung) &&
-                stammdatenDownLoad.Ergebnis.AnfrageErgebnis.Result == ServerResponseResult.ServerNotConfigured)
+                stammdatenDownLoad.Ergebnis.AnfrageErgebnis.Result == ServerResponseResult.VerbindungNichtNotwendig)
             {
                 pMessage = "Die URL des Stammdaten-Server ist nicht konfiguriert!";
             }
             else if (stammdatenDownLoad.Ergebnis.Fehlermeldung.IsEmpty() &&
-                stammdatenDownLoad.Ergebnis.AnfrageErgebnis.Result == ServerResponseResult.ServerInMaintenance)
+                stammdatenDownLoad.Ergebnis.AnfrageErgebnis.Result == ServerResponseResult.WartungsArbeiten)
             {
                 pMessage =
                     "Derzeit werden Wartungsarbeiten auf dem Stammdaten-Server ausgeführt! Bitte versuchen Sie es später noch einmal.";
@@ -157,7 +157,7 @@ public partial class DakotaGui : IDisposable
 
             // Removes the whole directory holding the downloaded file, not just the file, so
             // partial downloads do not accumulate.
-            DeleteDirectory(GetVerzeichnis(stammdatenDownLoad.Ergebnis.AnfrageErgebnis.StammdatenDatei), true);
+            Helper.DeleteDirectory(Path.GetDirectoryName(stammdatenDownLoad.Ergebnis.AnfrageErgebnis.StammdatenDatei), true);
             return false;
         }
 
@@ -186,7 +186,7 @@ public partial class DakotaGui : IDisposable
             }
             this.Logger.LogWarning("{Warning}", pMessage);
 
-            DeleteDirectory(GetVerzeichnis(stammdatenDownLoad.Ergebnis.AnfrageErgebnis.StammdatenDatei), true);
+            Helper.DeleteDirectory(Path.GetDirectoryName(stammdatenDownLoad.Ergebnis.AnfrageErgebnis.StammdatenDatei), true);
             return false;
         }
 
@@ -204,7 +204,7 @@ public partial class DakotaGui : IDisposable
 
         // The download directory is removed after successful processing as well, so the file is
         // never kept.
-        DeleteDirectory(GetVerzeichnis(stammdatenDownLoad.Ergebnis.AnfrageErgebnis.StammdatenDatei), true);
+        Helper.DeleteDirectory(Path.GetDirectoryName(stammdatenDownLoad.Ergebnis.AnfrageErgebnis.StammdatenDatei), true);
 
         // Only in the standalone update function is the owner closed with OK; inside the main
         // program the form stays open.
@@ -261,7 +261,7 @@ public partial class DakotaGui : IDisposable
         // The note about new data relies on the last stored server response, which may be from an
         // earlier request.
         if (FunktionenCore.FunktionenCore.StammdatenServerResponse != null &&
-            FunktionenCore.FunktionenCore.StammdatenServerResponse.UpdatePruefung == UpdateResult.Available)
+            FunktionenCore.FunktionenCore.StammdatenServerResponse.UpdatePruefung == UpdateResult.UpdateVorhanden)
         {
             stammdatenUpdateForm.lblInfo.Text += " Auf dem Stammdaten-Server sind neue Stammdaten verfügbar!";
         }
@@ -276,7 +276,7 @@ public partial class DakotaGui : IDisposable
         err = string.Empty;
 
         string extension = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp ==
-                           SOLRATIA.dakota.Variante.DakotaVariante.Dakota
+                           SOLRATIA.dakota.Variante.DakotaVariante.AG
             ? ".DUA"
             : ".DUE";
 
@@ -338,7 +338,7 @@ public partial class DakotaGui : IDisposable
 
         AktualisiereStammdatenVersion(stammdatenUpdateFormular);
 
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Dakota)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Programm)
         {
             SetzeFormularInHauptPanel(stammdatenUpdateFormular);
         }
@@ -476,12 +476,12 @@ public partial class DakotaGui : IDisposable
         // variant extension.
         string filter = "Stammdatendatei ";
         filter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp ==
-                  SOLRATIA.dakota.Variante.DakotaVariante.Dakota
+                  SOLRATIA.dakota.Variante.DakotaVariante.AG
             ? "(*.dua)"
             : "(*.due)";
         filter += "|";
         filter += FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp ==
-                  SOLRATIA.dakota.Variante.DakotaVariante.Dakota
+                  SOLRATIA.dakota.Variante.DakotaVariante.AG
             ? "*.dua"
             : "*.due";
         stammdatenUpdateFormular.openFileDialog.Filter = filter;
@@ -547,7 +547,7 @@ public partial class DakotaGui : IDisposable
             return;
         }
 
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Dakota)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
         {
             return;
         }
@@ -564,7 +564,7 @@ public partial class DakotaGui : IDisposable
             // A server-reported update hides the settings button; the periodic reminder offers it
             // so the user can change the interval.
             if (FunktionenCore.FunktionenCore.StammdatenServerResponse != null &&
-                FunktionenCore.FunktionenCore.StammdatenServerResponse.UpdatePruefung == UpdateResult.Available)
+                FunktionenCore.FunktionenCore.StammdatenServerResponse.UpdatePruefung == UpdateResult.UpdateVorhanden)
             {
                 hinweisForm.lblInfo.Text +=
                     "Es sind neue Stammdaten für " + FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.Name + " verfügbar.<br><br>";
@@ -678,7 +678,7 @@ public partial class DakotaGui : IDisposable
             return;
         }
 
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Dakota)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
         {
             return;
         }

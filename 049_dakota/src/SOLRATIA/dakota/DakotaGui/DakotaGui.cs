@@ -174,9 +174,9 @@ namespace SOLRATIA.dakota.DakotaGui
             }
             finally
             {
-                // The cursor is reset here only for ProgramFunction.Temp. In other functions it is
+                // The cursor is reset here only for ProgramFunction.Programm. In other functions it is
                 // reset only by the last line of the try block.
-                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Temp)
+                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Programm)
                 {
                     Hauptformular.Cursor = Cursors.Default;
                 }
@@ -209,7 +209,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 annahmeStellenEinlesenFormular = ServiceProvider.GetRequiredService<AnnahmeStellenEinlesenForm>();
                 // The assistant becomes the owner only when the program runs with the
                 // AnnahmestelleEinlesen function; otherwise null is passed.
-                annahmeStellenEinlesenFormular.SetOwnerForm(FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.AnnahmestelleEinlesen ?
+                annahmeStellenEinlesenFormular.SetOwnerForm(FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.AnnahmestellenEinlesen ?
                                                             annahmeStellenAssistentForm :
                                                             null);
                 annahmeStellenEinlesenFormular.cmdDatei.Click += (_, _) => AnnahmeStellen.VerarbeiteZertifikatsDatei(annahmeStellenEinlesenFormular, annahmeStellenAssistentForm);
@@ -298,7 +298,7 @@ namespace SOLRATIA.dakota.DakotaGui
             // The backup subfolder depends on the variant. For a non-Ag variant, "D:\Backup"
             // becomes "D:\Backup\dakota_le", while "D:\Backup\Dakota_LE" is left unchanged because
             // the comparison ignores case.
-            var backupDirName =  FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag
+            var backupDirName =  FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG
                 ? "dakota_s"
                 : "dakota_le";
             if (!datenSicherungForm.txtVerzeichnis.Text.EndsWith(backupDirName, StringComparison.OrdinalIgnoreCase))
@@ -320,7 +320,7 @@ namespace SOLRATIA.dakota.DakotaGui
             FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup = datenSicherungForm.txtVerzeichnis.Text;
             // Backup is already assigned above, so if saving fails the new path stays in the
             // in-memory configuration while the method returns false.
-            if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.SetVerzeichnis(ref meldung))
+            if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.SetVerzeichnis(out meldung))
             {
                 if (dialogModus)
                 {
@@ -374,7 +374,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 // On success nothing is shown in logging mode or when running as a service, even
                 // if dialogModus is true. The method still returns true.
-                if (!dialogModus || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Service)
+                if (!dialogModus || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Zertifikatsverwaltung)
                 {
                     return true;
                 }
@@ -391,18 +391,18 @@ namespace SOLRATIA.dakota.DakotaGui
             datenSicherungForm.cmdSichern.Visible = true;
             datenSicherungForm.cmdSichern.Click += (_, _) => SichernClick(datenSicherungForm);
             // The cancel button is visible only for the Sicherung function.
-            datenSicherungForm.cmdAbbrechen.Visible = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Sicherung;
+            datenSicherungForm.cmdAbbrechen.Visible = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellen;
             datenSicherungForm.txtVerzeichnis.Text = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup;
 
             // For Deinstallation and Sicherung the form runs as a standalone modal dialog that
             // sets the exit code. For other functions it is embedded in the main panel and the
             // method returns without waiting.
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Deinstallation ||
-                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Sicherung)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellenBeimDeinstallieren ||
+                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellen)
             {
                 datenSicherungForm.ShowInTaskbar = true;
                 datenSicherungForm.StartPosition = FormStartPosition.CenterScreen;
-                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Deinstallation)
+                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellenBeimDeinstallieren)
                 {
                     var programmName = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.Name;
                     datenSicherungForm.lblInfo.Text = $"<b>Sicherung erstellen</b><br><br>Sichern Sie vor dem Deinstallieren von {programmName} Ihre Schlüsseldaten!<br>" +
@@ -423,7 +423,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // In the Wiederherstellung function there is no main window, so a separate owner form
             // and file dialog are created. The message box owner then stays null.
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Wiederherstellung)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungWiederherstellen)
             {
                 Form ownerFormular = new()
                 {
@@ -451,7 +451,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             if (!sicherungImportieren.Importiere())
             {
-                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Wiederherstellung)
+                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungWiederherstellen)
                 {
                     Environment.ExitCode = 6;
                 }
@@ -459,7 +459,7 @@ namespace SOLRATIA.dakota.DakotaGui
             }
 
             MessageBoxService.Show(owner, MessageBoxIcon.Information, "Die Sicherung wurde erfolgreich importiert!");
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Wiederherstellung)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungWiederherstellen)
             {
                 Environment.ExitCode = 0;
                 return;
@@ -484,7 +484,7 @@ namespace SOLRATIA.dakota.DakotaGui
         {
             // Only the top directory is searched: *.dag for the Ag variant and *.dle otherwise.
             // The caller checks that the directory exists first.
-            return Directory.GetFiles(path, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ag
+            return Directory.GetFiles(path, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG
                 ? "*.dag"
                 : "*.dle");
         }
@@ -540,8 +540,8 @@ namespace SOLRATIA.dakota.DakotaGui
             HinweisAufDatenSicherungAngezeigt = true;
 
             return FunktionenCore.FunktionenCore.ProgrammArgumente.IsDialogModus
-                && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Dialog
-                && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Temp
+                && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Dakota
+                && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Programm
                 && ServiceProvider.GetRequiredService<FunktionenCore.Sicherung>().MussHinweisAufDatenSicherungAngezeigtWerden();
         }
 
@@ -559,8 +559,8 @@ namespace SOLRATIA.dakota.DakotaGui
             }
             // Only the standalone dialog closes after a successful backup; the embedded form stays
             // open.
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Deinstallation ||
-                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Sicherung)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellenBeimDeinstallieren ||
+                FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellen)
             {
                 datenSicherungForm.SchliesseFormular();
             }

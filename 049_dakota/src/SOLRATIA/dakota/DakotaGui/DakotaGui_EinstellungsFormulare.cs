@@ -5,6 +5,7 @@ using SOLRATIA.dakota.DakotaGui.Views;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Extensions;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Konfiguration.Enumeration;
 using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.ProgArg;
@@ -83,7 +84,7 @@ namespace SOLRATIA.dakota.DakotaGui
             /// </summary>
             private bool PruefeEinstellungenAllgemein(Form form)
             {
-                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.KV30)
+                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.LE)
                 {
                     return true;
                 }
@@ -100,9 +101,9 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 // Outside setup, "before" is true; the same flag is passed to every directory
                 // check.
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Setup;
+                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
-                return CheckDirectory(frm, frm.txtImgVerzeichnis, "Ausgabeverzeichnis", verzeichnis.ImgVerzeichnis, DirectoryType.VerzeichnisAusgabe, before, false);
+                return CheckDirectory(frm, frm.txtImgVerzeichnis, "Ausgabeverzeichnis", verzeichnis.ImgVerzeichnis, DirectoryType.ImgVerzeichnis, before, false);
 
             }
 
@@ -115,23 +116,23 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Setup;
+                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
                 // The input directory is checked first; the output directory is only checked if
                 // that succeeds, so at most one message is shown per pass.
-                if (!CheckDirectory(frm, frm.txtEingangsVerzeichnis, "Eingangsverzeichnis für verschlüsselte Dateien", verzeichnis.EingangVerschluesselt, DirectoryType.Import, before, true))
+                if (!CheckDirectory(frm, frm.txtEingangsVerzeichnis, "Eingangsverzeichnis für verschlüsselte Dateien", verzeichnis.EingangVerschluesselt, DirectoryType.EingangVerschluesselt, before, true))
                 {
                     return false;
                 }
 
-                return CheckDirectory(frm, frm.txtAusgangsVerzeichnis, "Ausgangsverzeichnis für entschlüsselte Dateien", verzeichnis.AusgangEntschluesselt, DirectoryType.Export, before, false);
+                return CheckDirectory(frm, frm.txtAusgangsVerzeichnis, "Ausgangsverzeichnis für entschlüsselte Dateien", verzeichnis.AusgangEntschluesselt, DirectoryType.AusgangEntschluesselt, before, false);
             }
 
             private bool PruefeEinstellungenKommunikationsserver(Form form)
             {
                 // The eXTra directory is skipped in KV30, matching the display, where the
                 // Kommunikationsserver node is left without its colour reset.
-                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.KV30)
+                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
                 {
                     return true;
                 }
@@ -143,7 +144,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Setup;
+                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
                 return CheckDirectory(frm, frm.txtVerzeichnis, "eXTra-Verzeichnis", verzeichnis.Extra, DirectoryType.Extra, before, true);
             }
@@ -157,7 +158,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Setup;
+                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
                 return CheckDirectory(frm, frm.txtVerzeichnis, "Sicherungsverzeichnis", verzeichnis.Backup, DirectoryType.Backup, before, false);
             }
@@ -184,7 +185,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Setup;
+                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
                 if (!CheckDirectory(frm, frm.txtVerzeichnis, "Datenverzeichnis", verzeichnis.Daten, DirectoryType.Daten, before, true))
                 {
@@ -211,7 +212,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     EmailAdresse.VerifyResult check_result = adresse.IsValid;
                     // Unknown and Invalid are both rejected outright; the first bad address stops
                     // the check and gets focus.
-                    if (check_result == EmailAdresse.VerifyResult.Unknown || check_result == EmailAdresse.VerifyResult.Invalid)
+                    if (check_result == EmailAdresse.VerifyResult.NotChecked || check_result == EmailAdresse.VerifyResult.Invalid)
                     {
                         // Adresse enthält keines der erforderlichen Zeichen.
                         MessageBoxService.Show(frm,
@@ -224,7 +225,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                     // Inadmissible addresses are kept only if the user answers Yes; No aborts the
                     // whole check.
-                    if (check_result == EmailAdresse.VerifyResult.Inadmissible)
+                    if (check_result == EmailAdresse.VerifyResult.ValidWithUmlauts)
                     {
                         // Adresse enthält zwar die erforderlichen Zeichen, doch auch unerlaubte.
                         if (MessageBoxService.Show(frm,
@@ -272,7 +273,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Setup;
+                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
                 if (!CheckDirectory(frm, frm.txtProtokollVerzeichnis, "Protokollverzeichnis", verzeichnis.Protokoll, DirectoryType.Protokoll, before, false))
                 {
@@ -308,7 +309,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 // Für die weitere Verarbeitung muss der Pfad zur Konfigurationsdatei ermittelt werden
                 var konfigIni = string.Empty;
-                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.Setup)
+                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KonfigurationsTool)
                 {
                     konfigIni = FunktionenCore.FunktionenCore.KonfigIni;
                     // In setup a backup copy of the configuration file is made before anything is
@@ -327,7 +328,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 // The directories are only written if the general settings were written
                 // successfully; each failure is shown and logged as a warning.
-                if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.SetVerzeichnis(konfigIni, ref result))
+                if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.SetVerzeichnis(konfigIni, out result))
                 {
                     MessageBoxService.Show(Gui.Hauptformular, result);
                     Logger.LogWarning("{Warning}", result);
@@ -353,22 +354,22 @@ namespace SOLRATIA.dakota.DakotaGui
                 allgemein.Verzeichnis.Extra = frm.txtVerzeichnis.Text;
 
                 var isKV264Enabled = allgemein.Optionen.IsKV264Enabled;
-                // Unknown is never configured, and Server264 only when KV264 is enabled; every
+                // EMAIL_TRANSFER is never configured here, and KV264 only when KV264 is enabled; every
                 // remaining server gets the same timeout from the slider.
-                foreach (var extraServer in DakotaConstant.Extra.GetValidExtraServer().Where(ev => ev != DakotaConstant.Extra.ExtraServerType.Unknown && (ev != DakotaConstant.Extra.ExtraServerType.Server264 || isKV264Enabled)))
+                foreach (var extraServer in DakotaConstant.Extra.GetValidExtraServer().Where(ev => ev != DakotaConstant.Extra.ExtraServerType.EMAIL_TRANSFER && (ev != DakotaConstant.Extra.ExtraServerType.KV264 || isKV264Enabled)))
                 {
                     var index = allgemein.ExtraServerEinstellungen.GetIndex(extraServer);
                     allgemein.ExtraServerEinstellungen.ExtraServer[index].Timeout = frm.trbTimeOut.Value;
                     switch (extraServer)
                     {
-                        case DakotaConstant.Extra.ExtraServerType.Gkv:
+                        case DakotaConstant.Extra.ExtraServerType.GKV:
                             allgemein.ExtraServerEinstellungen.ExtraServer[index].QuittiereAutomatisch = frm.chkGkvKomAutoQuitt.Checked;
                             break;
-                        case DakotaConstant.Extra.ExtraServerType.Dsrv:
+                        case DakotaConstant.Extra.ExtraServerType.DSRV:
                             allgemein.ExtraServerEinstellungen.ExtraServer[index].QuittiereAutomatisch = frm.chkDsrvKomAutoQuitt.Checked;
                             break;
                         // Server264 has no auto-acknowledge checkbox, so only its timeout is set.
-                        case DakotaConstant.Extra.ExtraServerType.Server264:
+                        case DakotaConstant.Extra.ExtraServerType.KV264:
                             break;
                         default:
                             // A server type added to the list without a case here stops saving
@@ -501,7 +502,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 }
 
                 // Both menu options are only stored in the KK10 variant.
-                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.KK10)
+                if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
                 {
                     return;
                 }
@@ -531,7 +532,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     }
                     // The Kommunikationsserver node is skipped in KV30 and the expert node outside
                     // expert mode; their colours are not reset.
-                    if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.KV30 &&
+                    if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE &&
                         einst.Bereich == EinstellungsBereich.Kommunikationsserver)
                     {
                         continue;

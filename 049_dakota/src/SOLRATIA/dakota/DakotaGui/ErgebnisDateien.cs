@@ -36,7 +36,7 @@ namespace SOLRATIA.dakota.DakotaGui
     /// <returns>Anzahl der Ergebnisdateien im Verzeichnis Ausgang</returns>
     public long GetCount()
     {
-      string verzeichnis = FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra;
+      string verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra;
 
       // A missing directory is reported as zero files and shows no warning.
       if (!Directory.Exists(verzeichnis)) { return 0; }
@@ -102,7 +102,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
       // A new form is built on each display. SetzeEreignisse binds the handlers to this form and
       // its controls.
-      ErgebnisDateienFormular = new ErgebnisDateienForm(FormularHelper, FunktionenCore.ProgrammArgumente.Variante);
+      ErgebnisDateienFormular = new ErgebnisDateienForm(FormularHelper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante);
 
       // The buttons start disabled because no row is selected yet. The checkbox handlers enable
       // them.
@@ -317,7 +317,7 @@ namespace SOLRATIA.dakota.DakotaGui
         CheckPathExists = true,
         AutoUpgradeEnabled = true,
         RestoreDirectory = true,
-        InitialDirectory = FunktionenCore.LastSelectedDirectory
+        InitialDirectory = FunktionenCore.FunktionenCore.LastSelectedDirectory
       };
 
       string archiveFile;
@@ -412,10 +412,10 @@ namespace SOLRATIA.dakota.DakotaGui
       }
 
       if (filesNotDeleted > 0)
-        FunktionenCore.LastSelectedDirectory = archiveFile;
+        FunktionenCore.FunktionenCore.LastSelectedDirectory = archiveFile;
 
       // lösche ggf. leere Verzeichnisse
-      if (!Helper.DeleteEmptyDirs(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt, out err))
+      if (!Helper.DeleteEmptyDirs(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt, out err))
       {
         Logger.LogWarning("{Warning}", err);
       }
@@ -513,7 +513,7 @@ namespace SOLRATIA.dakota.DakotaGui
       }
 
       // lösche ggf. leere Verzeichnisse
-      if (!Helper.DeleteEmptyDirs(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt, out string err))
+      if (!Helper.DeleteEmptyDirs(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt, out string err))
       {
         Logger.LogWarning("{Warning}", err);
       }
@@ -645,13 +645,13 @@ namespace SOLRATIA.dakota.DakotaGui
 
       // hole die XML-Nachrichten aus dem Ergebnisverzeichnis
 
-      if (Directory.Exists(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra))
+      if (Directory.Exists(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra))
       {
         try
         {
           // The search goes into subfolders here, while GetCount looks only at the top folder, so
           // the two counts can differ.
-          string[] files = Directory.GetFiles(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra, "*.erg.xml", SearchOption.AllDirectories);
+          string[] files = Directory.GetFiles(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra, "*.erg.xml", SearchOption.AllDirectories);
 
           foreach (string file in files)
           {
@@ -705,7 +705,7 @@ namespace SOLRATIA.dakota.DakotaGui
         }
         catch (Exception ex)
         {
-          err = "Das Verzeichnis \"" + FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra + "\" kann nicht durchsucht werden! " + ex.Message;
+          err = "Das Verzeichnis \"" + FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra + "\" kann nicht durchsucht werden! " + ex.Message;
 
           return false;
         }

@@ -128,7 +128,7 @@ public class Journal
         // Only VSDAV_LV lists insurance-number files, deletion requests and result files. The
         // other variant shows just two lines, so anzahlVsNrDatein, anzahlLoeschauftraege and
         // anzahlErgenisDateien are computed there but not shown.
-        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.VSDAV_LV)
+        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
         {
             // The first assignment replaces any earlier text; the following lines append to it.
             // The certificate directory is placed as a link target in the HTML.

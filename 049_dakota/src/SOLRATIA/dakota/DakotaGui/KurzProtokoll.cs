@@ -16,7 +16,6 @@ namespace SOLRATIA.dakota.DakotaGui
 	using SOLRATIA.dakota.DakotaGui.Controls;
 	using SOLRATIA.dakota.DakotaGui.Views;
 	using SOLRATIA.dakota.Extensions;
-	using SOLRATIA.dakota.ExtraCore.RegHelper;
 	using SOLRATIA.dakota.FunktionenCore;
 	using SOLRATIA.dakota.Helper;
 	using SOLRATIA.dakota.Konfiguration;
@@ -284,8 +283,8 @@ namespace SOLRATIA.dakota.DakotaGui
 			KurzprotokollFormular = new KurzprotokollForm(FormularHelper, FunktionenCore.ProgrammArgumente.Variante);
 			// The exit button and its group are shown only when the program was started for the
 			// short log alone.
-			Gui.Hauptformular.ribbonKurzProtoBeenden.Visible = FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KurzProtokoll;
-			Gui.Hauptformular.ribbonKurzProtoBeenden.Group.Visible = FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KurzProtokoll;
+			Gui.Hauptformular.ribbonKurzProtoBeenden.Visible = FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KurzprotokollAnzeigen;
+			Gui.Hauptformular.ribbonKurzProtoBeenden.Group.Visible = FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KurzprotokollAnzeigen;
 			Gui.Hauptformular.ribTabKurzProtokoll.Visible = true;
 			Gui.Hauptformular.SelectTab(Gui.Hauptformular.ribTabKurzProtokoll);
 
@@ -633,7 +632,7 @@ namespace SOLRATIA.dakota.DakotaGui
 			foreach (ActionItem aktionsEintrag in aktionsListe)
 			{
 				// Only the first action that created an encrypted file gives the archive path.
-				if (aktionsEintrag.Aktion == DakotaConstant.ActionType.ErzeugeVerschluesselteDatei)
+				if (aktionsEintrag.Aktion == DakotaConstant.ActionType.DateiVerschluesselt)
 				{
 					nutzdatenDatei = aktionsEintrag.ArchivDatei;
 					// By convention the order file is the payload path plus ".AUF".
@@ -714,7 +713,7 @@ namespace SOLRATIA.dakota.DakotaGui
 		private string ErmittleResponseId(ProtokollItem eintrag, ref string artBezeichnung, ref TransmissionType uebertragungsArt)
 		{
 			artBezeichnung = string.Empty;
-			uebertragungsArt = TransmissionType.Unknown;
+			uebertragungsArt = TransmissionType.Unbekannt;
 			string responseIds = string.Empty;
 
 			if (eintrag.AktionsListe != null)
@@ -723,7 +722,7 @@ namespace SOLRATIA.dakota.DakotaGui
 				for (int i = eintrag.AktionsListe.Count - 1; i >= 0; i--)
 				{
 					ActionItem aktion = eintrag.AktionsListe[i];
-					if (aktion.UebertragungsArt != TransmissionType.Unknown && IstDateiTransferAktion(aktion.Aktion))
+					if (aktion.UebertragungsArt != TransmissionType.Unbekannt && IstDateiTransferAktion(aktion.Aktion))
 					{
 						artBezeichnung = Transmission.GetShortDescription(aktion.UebertragungsArt);
 						uebertragungsArt = aktion.UebertragungsArt;
@@ -839,7 +838,7 @@ namespace SOLRATIA.dakota.DakotaGui
 			// The Annahmestelle variant puts Kassenart and Dateifolgenummer in columns 2 and 3.
 			// The other variant puts sender and receiver names there, resolved through the
 			// certificate and acceptance-office lists.
-			if (variante == DakotaVariante.Annahmestelle)
+			if (variante == DakotaVariante.AG)
 			{
 				sb.Append(trenner).Append(e.GetKassenartWert()).Append(trenner).Append(e.GetDateifolgeNummerWert());
 			}
@@ -855,7 +854,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
 			// The confirmation and deletion-order columns exist only in the Annahmestelle layout
 			// (ColumnsAg 11–14).
-			if (variante == DakotaVariante.Annahmestelle)
+			if (variante == DakotaVariante.AG)
 			{
 				sb.Append(trenner).Append(e.GetVerarbeitungsBestaetigungOderFehlermeldung()).Append(trenner).Append(this.FuelleProtokollVerarbeitungsbestaetigungInfo(e))
 					.Append(trenner).Append(e.GetLoeschAuftragZeitpunktOderFehlermeldung()).Append(trenner).Append(this.FuelleProtokollLoeschauftragInfo(e));
@@ -1138,21 +1137,21 @@ namespace SOLRATIA.dakota.DakotaGui
 		/// <returns>True wenn die Übertragung KomServer ist</returns>
 		private bool IsKomServerTransmission(TransmissionType uebertragungsArt)
 		{
-			return uebertragungsArt is TransmissionType.KomServerDakota or
-									   TransmissionType.KomServerPeppol or
-									   TransmissionType.KomServerPeppol4;
+			return uebertragungsArt is TransmissionType.Http or
+									   TransmissionType.Mtom or
+									   TransmissionType.Synchron;
 		}
 
 		/// <summary>
 		/// Ermittelt, ob eine Aktion ein Datei-Transfer ist
 		/// </summary>
 		/// <param name="aktion">Der ActionType</param>
-		/// <returns>True, wenn es sich um DateiAbholen, DateiZustellen oder DateiVersand handelt.</returns>
+		/// <returns>True, wenn es sich um DateiUebertragen, DateiErneutUebertragen oder DateiEmpfangen handelt.</returns>
 		private bool IstDateiTransferAktion(DakotaConstant.ActionType aktion)
 		{
-			return aktion == DakotaConstant.ActionType.DateiAbholen ||
-				   aktion == DakotaConstant.ActionType.DateiZustellen ||
-				   aktion == DakotaConstant.ActionType.DateiVersand;
+			return aktion == DakotaConstant.ActionType.DateiUebertragen ||
+				   aktion == DakotaConstant.ActionType.DateiErneutUebertragen ||
+				   aktion == DakotaConstant.ActionType.DateiEmpfangen;
 		}
 
 		/// <summary>
@@ -1167,35 +1166,35 @@ namespace SOLRATIA.dakota.DakotaGui
 			// result. A successful first stage makes it non-faulty even if a later stage failed.
 			protokollEintrag.GetPruefZeitpunkt(out ActionResult status, out _);
 
-			if (status == ActionResult.None)
+			if (status == ActionResult.Ignorieren)
 			{
 				protokollEintrag.GetVerEntschluesselnZeitpunkt(out status, out _);
 			}
 
-			if (status == ActionResult.None)
+			if (status == ActionResult.Ignorieren)
 			{
 				protokollEintrag.GetUebertragenZeitpunkt(out status, out _);
 			}
 
-			if (status == ActionResult.None)
+			if (status == ActionResult.Ignorieren)
 			{
 				protokollEintrag.GetVerarbeitungsBestaetigungZeitpunkt(out status, out _);
 			}
 
-			if (status == ActionResult.None)
+			if (status == ActionResult.Ignorieren)
 			{
 				protokollEintrag.GetLoeschAuftragZeitpunkt(out status, out _);
 			}
 
 			// Keine Aktion erfolgt, deshalb kein fehlerhafter Eintrag
-			if (status == ActionResult.None)
+			if (status == ActionResult.Ignorieren)
 			{
 				// An entry with no result in any stage does not count as faulty.
 				return false;
 			}
 
 			// Alles OK
-			if (status == ActionResult.Success)
+			if (status == ActionResult.Erfolgreich)
 			{
 				return false;
 			}
@@ -1214,11 +1213,11 @@ namespace SOLRATIA.dakota.DakotaGui
 			// Order-file entries are never listed as rows. IsGefiltert still decides whether they
 			// are printed: checked ones stay unmarked and go into the print list, unchecked ones
 			// are left out.
-			if (eintrag.DateiTyp is DakotaConstant.FileType.OrderFileEnvelope or DakotaConstant.FileType.OrderFilePayloadData)
+			if (eintrag.DateiTyp is DakotaConstant.FileType.AuftragsSatzDateiDerVerschluesseltenDatei or DakotaConstant.FileType.AuftragsSatzDateiDerNutzdatenDatei)
 			{
 				eintrag.IsGefiltert = false;
 				eintrag.GetPruefZeitpunkt(out ActionResult pruefStatus, out _);
-				if (pruefStatus == ActionResult.Success)
+				if (pruefStatus == ActionResult.Erfolgreich)
 				{
 					// Geprüfte Auftragssatzdatei wird nicht als gefiltert markiert
 					return true;
@@ -1374,7 +1373,7 @@ namespace SOLRATIA.dakota.DakotaGui
 				// Each entry is read again from Protokoll by GUID. GUIDs that are unknown there,
 				// or have no path, are skipped without a message.
 				if (Protokoll == null
-					|| Protokoll.TryGetLogEntry(out ProtokollItem protokollEintrag, guid, out _) != ProcessingResult.Ok
+					|| Protokoll.TryGetLogEntry(out ProtokollItem protokollEintrag, guid, out _) != ProcessingResult.Erfolgreich
 					|| protokollEintrag == null
 					|| protokollEintrag.Dateipfad.IsEmpty())
 				{
@@ -1401,7 +1400,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
 				// Archivdatei löschen
 				List<ActionItem> listeMitErzeugterVerschluesselterDatei = protokollEintrag.AktionsListe.Where(aktionsEintrag =>
-					aktionsEintrag.Aktion == DakotaConstant.ActionType.ErzeugeVerschluesselteDatei).ToList();
+					aktionsEintrag.Aktion == DakotaConstant.ActionType.DateiVerschluesselt).ToList();
 
 				if (listeMitErzeugterVerschluesselterDatei.Count <= 0)
 				{
@@ -1475,7 +1474,7 @@ namespace SOLRATIA.dakota.DakotaGui
 				{
 					ProcessingResult des = Protokoll.TryDeleteLogEntry(guidListe, out string errDelLog);
 
-					if (des == ProcessingResult.Failed)
+					if (des == ProcessingResult.FehlGeschlagen)
 					{
 						MessageBoxService.Show(KurzprotokollFormular, MessageBoxIcon.Warning, errDelLog);
 					}
@@ -1484,7 +1483,7 @@ namespace SOLRATIA.dakota.DakotaGui
 					// really left in the log.
 					this.AktualisiereKurzprotokollListe();
 
-					if (des != ProcessingResult.Failed)
+					if (des != ProcessingResult.FehlGeschlagen)
 					{
 						string bezeichnung = Helper.GetSingularPlural(anzahl, "Eintrag wurde", "Einträge wurden");
 						string strInfo = $"{anzahl} {bezeichnung} gelöscht!";
@@ -1554,7 +1553,7 @@ namespace SOLRATIA.dakota.DakotaGui
 		/// <param name="variante">Die Variante</param>
 		private void PruefeSpaltenanzahl(string zeile, DakotaVariante variante)
 		{
-			string strUeberschrift = variante == DakotaVariante.Annahmestelle ? UeberschriftProtokollAg : UeberschriftProtokollLe;
+			string strUeberschrift = variante == DakotaVariante.AG ? UeberschriftProtokollAg : UeberschriftProtokollLe;
 			int anzahlUeberschrift = strUeberschrift.Split(';').Length;
 			// Counts fields, not separators. Example: 15 separators give 16 fields, which matches
 			// UeberschriftProtokollAg.
@@ -1724,16 +1723,16 @@ namespace SOLRATIA.dakota.DakotaGui
 
 			txt.Text = typ switch
 			{
-				DakotaConstant.FileType.PayloadData => "Nutzdatendatei",
-				DakotaConstant.FileType.OrderFilePayloadData => "Auftragssatzdatei der NutzdatenDatei",
-				DakotaConstant.FileType.PayloadDataEnvelope => "Verschlüsselte Datei",
-				DakotaConstant.FileType.OrderFileEnvelope => "Auftragssatzdatei der verschlüsselten Datei",
-				DakotaConstant.FileType.StatusRequest => "Statusabfrage",
-				DakotaConstant.FileType.Receipt => "Quittung",
-				DakotaConstant.FileType.OrderFilePayloadDataExpiring => "Auftragssatzdatei ohne Nutzdatendatei",
-				DakotaConstant.FileType.PayloadDataExpiring => "Nutzdatendatei ohne Auftragssatzdatei",
-				DakotaConstant.FileType.CertificationApplication => "Zertifizierungsantrag",
-				DakotaConstant.FileType.TechnicalError => "Technischer Fehler",
+				DakotaConstant.FileType.NutzdatenDatei => "Nutzdatendatei",
+				DakotaConstant.FileType.AuftragsSatzDateiDerNutzdatenDatei => "Auftragssatzdatei der NutzdatenDatei",
+				DakotaConstant.FileType.VerschluesselteDatei => "Verschlüsselte Datei",
+				DakotaConstant.FileType.AuftragsSatzDateiDerVerschluesseltenDatei => "Auftragssatzdatei der verschlüsselten Datei",
+				DakotaConstant.FileType.ExtraStatusabfrage => "Statusabfrage",
+				DakotaConstant.FileType.ExtraQuittung => "Quittung",
+				DakotaConstant.FileType.AuftragsSatzDateiOhneNutzdatenDatei => "Auftragssatzdatei ohne Nutzdatendatei",
+				DakotaConstant.FileType.NutzdatenDateiOhneAuftragssatzDatei => "Nutzdatendatei ohne Auftragssatzdatei",
+				DakotaConstant.FileType.ZertifizierungsAntrag => "Zertifizierungsantrag",
+				DakotaConstant.FileType.TechnischerFehler => "Technischer Fehler",
 				_ => "Unbekannt"
 			};
 		}
@@ -1916,7 +1915,7 @@ namespace SOLRATIA.dakota.DakotaGui
 		/// <param name="eintrag">Der Protokolleintrag</param>
 		private void SetzeKassenArtUndKommunikation(KurzprotokollDetailForm form, ProtokollItem eintrag)
 		{
-			bool isAg = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Annahmestelle;
+			bool isAg = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
 			// Kassenart exists only in the Annahmestelle variant. There the ids are shown raw; the
 			// other variant resolves them to names.
 			form.txtKassenArt.Visible = form.lblKassenArt.Visible = isAg;
@@ -1950,7 +1949,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
 			this.FuelleAnnahmeStellenInKurzprotokoll();
 
-			if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Annahmestelle)
+			if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
 			{
 				this.SetzeHeaderKurzprotokollAg();
 			}
@@ -1961,9 +1960,9 @@ namespace SOLRATIA.dakota.DakotaGui
 
 			KurzprotokollFormular.Select();
 			// The start view lists the newest checks first, by descending check time.
-			SortierReihenFolge = SortOrder.Descending;
+			SortierReihenFolge = SortOrder.Absteigend;
 
-			if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Annahmestelle)
+			if (FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
 			{
 				SortierSpalte = (int)ColumnsAg.Pruefen;
 			}
@@ -1990,7 +1989,7 @@ namespace SOLRATIA.dakota.DakotaGui
 		private void SetzeUebertragungsDaten(KurzprotokollDetailForm form, ProtokollItem eintrag)
 		{
 			string artBezeichnung = string.Empty;
-			TransmissionType uebertragungsArt = TransmissionType.Unknown;
+			TransmissionType uebertragungsArt = TransmissionType.Unbekannt;
 			string responseIds = this.ErmittleResponseId(eintrag, ref artBezeichnung, ref uebertragungsArt);
 
 			// ResponseId fields are shown only for the three KomServer types. For other types the
@@ -2030,7 +2029,7 @@ namespace SOLRATIA.dakota.DakotaGui
 			// must be set before Sort is called.
 			ProtokollItem.SortierReihenFolge = sortierReihenFolge;
 
-			if (dakotaVariante == DakotaVariante.Annahmestelle)
+			if (dakotaVariante == DakotaVariante.AG)
 			{
 				// Only listed columns sort. A click on any other column changes SortierSpalte and
 				// the direction but leaves the order as it is.
@@ -2059,7 +2058,7 @@ namespace SOLRATIA.dakota.DakotaGui
 						break;
 				}
 			}
-			else if (dakotaVariante == DakotaVariante.Leistungserbringer)
+			else if (dakotaVariante == DakotaVariante.LE)
 			{
 				switch (sortierSpalte)
 				{
@@ -2105,11 +2104,11 @@ namespace SOLRATIA.dakota.DakotaGui
 			if (SortierSpalte != e.ColIndex)
 			{
 				SortierSpalte = e.ColIndex;
-				SortierReihenFolge = SortOrder.Ascending;
+				SortierReihenFolge = SortOrder.Aufsteigend;
 			}
 			else
 			{
-				SortierReihenFolge = SortierReihenFolge == SortOrder.Descending ? SortOrder.Ascending : SortOrder.Descending;
+				SortierReihenFolge = SortierReihenFolge == SortOrder.Absteigend ? SortOrder.Aufsteigend : SortOrder.Absteigend;
 			}
 
 			KurzprotokollFormular.Cursor = Cursors.WaitCursor;
@@ -2232,12 +2231,12 @@ namespace SOLRATIA.dakota.DakotaGui
 			GefundeneDatei gefundeneDatei = new GefundeneDatei
 			{
 				Guid = protokollEintrag.Guid,
-				Verschluesselungsverfahren = protokollEintrag.VerschluesselungsVerfahren == 0 ? EncryptionType.DakotaUnifiedKeyFile : protokollEintrag.VerschluesselungsVerfahren,
+				Verschluesselungsverfahren = protokollEintrag.VerschluesselungsVerfahren == 0 ? EncryptionType.PKCS7 : protokollEintrag.VerschluesselungsVerfahren,
 				NeuversandAusArchiv = true,
 				Dateipfad = Path.Combine(strTempDir, dateiName),
 				Ausgabepfad = Verarbeiten.ErmittleAusgabepfad(),
 				Dateiname = dateiName,
-				DateiTyp = DakotaConstant.FileType.PayloadData
+				DateiTyp = DakotaConstant.FileType.NutzdatenDatei
 			};
 			gefundeneDatei.DateiGroesseVerschluesselt = Helper.GetFileLength(gefundeneDatei.Dateipfad, out _);
 			gefundeneDatei.AbsenderEigner = protokollEintrag.AbsenderEigner;
@@ -2247,7 +2246,7 @@ namespace SOLRATIA.dakota.DakotaGui
 			// The address is looked up by the receiving user in the Annahmestelle variant and by
 			// the physical receiver otherwise.
 			gefundeneDatei.EmpfaengerEmailAdresse = FunktionenCore.KonfigurationGesamt.Annahmestellen.GetEmailAdresse(
-				FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Annahmestelle ? gefundeneDatei.EmpfaengerNutzer : gefundeneDatei.EmpfaengerPhysikalisch,
+				FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? gefundeneDatei.EmpfaengerNutzer : gefundeneDatei.EmpfaengerPhysikalisch,
 				Verarbeiten.GetVerschluesselungsVerfahren());
 			gefundeneDatei.VerfahrenKennung = VerarbeitenService.ErmittleVerfahrensKennung(gefundeneDatei.Dateiname, FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp);
 			gefundeneDatei.EmpfaengerSynchron = VerarbeitenService.GetSynchronEmpfaenger(gefundeneDatei.Dateipfad, gefundeneDatei.VerfahrenKennung);
@@ -2258,7 +2257,7 @@ namespace SOLRATIA.dakota.DakotaGui
 			gefundeneDatei.Komprimierung = VerarbeitenService.ErmittleKomprimierung();
 
 			// Ausgabepfad für den Xml-Format2Konverter vorbereiten
-			if (gefundeneDatei.UebertragungsArt == TransmissionType.Format2)
+			if (gefundeneDatei.UebertragungsArt == TransmissionType.VerzeichnisAusgabe)
 			{
 				gefundeneDatei.Ausgabepfad = Helper.GetTempDirectory();
 			}
@@ -2325,9 +2324,9 @@ namespace SOLRATIA.dakota.DakotaGui
 				return false;
 			}
 
-			DakotaConstant.Result send = Verarbeiten.UebertrageDatei(gefundeneDatei, gefundeneDatei.UebertragungsArt, strUebertragungsDatum, false, owner, out _, out err);
+			bool send = Verarbeiten.UebertrageDatei(gefundeneDatei, gefundeneDatei.UebertragungsArt, strUebertragungsDatum, false, owner, out _, out err);
 
-			if (send != DakotaConstant.Result.Successfull)
+			if (!send)
 			{
 				// A specific transfer error on the file takes priority over the general error
 				// text.

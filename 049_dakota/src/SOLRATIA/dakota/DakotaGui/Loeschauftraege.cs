@@ -361,14 +361,14 @@ public class Loeschauftraege
             // A declined request has its own message because the fix is to read in the
             // certification response. Every other status except CertificateOk gets the general
             // setup message.
-            if (aktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.Declined)
+            if (aktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen)
             {
                 message = @"Sie müssen die Zertifizierungsantwort für das aktive Zertifikat einlesen, bevor Sie die Daten verarbeiten können!";
                 MessageBoxService.Show(Gui.Hauptformular, MessageBoxIcon.Stop, message);
                 return;
             }
 
-            if (aktivesZertifikat.Antrag.CertificateStatus != CertificateStatus.CertificateOk)
+            if (aktivesZertifikat.Antrag.CertificateStatus != CertificateStatus.FertigKonfiguriert)
             {
                 message = @"Sie müssen das Zertifikat fertig einrichten, bevor Sie die Daten verarbeiten können!";
                 MessageBoxService.Show(Gui.Hauptformular, MessageBoxIcon.Stop, message);

@@ -124,14 +124,14 @@ namespace SOLRATIA.dakota.DakotaGui
 			}
 
 			Procedure procedure;
-			// Only the RV variant uses the Germ procedure; all other variants use Standard.
-			if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.RV)
+			// The AG variant uses the employer procedure; the LE variant the service-provider procedure.
+			if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
 			{
-				procedure = Procedure.Germ;
+				procedure = Procedure.Arbeitgeberverfahren;
 			}
 			else
 			{
-				procedure = Procedure.Standard;
+				procedure = Procedure.Leistungserbringerverfahren;
 			}
 
 			if (!ostc.AuftragErzeugen(requestDatei, procedure, auftragsDaten, transportDaten, out err))
@@ -148,7 +148,7 @@ namespace SOLRATIA.dakota.DakotaGui
 			var formular = new OstcVersandForm(ServiceProvider, Helper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante, MessageBoxService, FormularHelper, Ostc)
 			{
 				Text = "Zertifizierungsanfrage bestätigen",
-				OstcFunction = OstcFunction.BestaetigeZertifizierungsantrag,
+				OstcFunction = OstcFunction.AntragBestaetigen,
 				Url = FunktionenCore.FunktionenCore.KonfigurationGesamt.OstcKonfiguration.UrlAntragBestaetigen,
 				Port = FunktionenCore.FunktionenCore.KonfigurationGesamt.OstcKonfiguration.PortAntragBestaetigen,
 				Ssl = FunktionenCore.FunktionenCore.KonfigurationGesamt.OstcKonfiguration.SslAntragBestaetigen,

@@ -3,6 +3,7 @@ using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.Protokoll;
 using SOLRATIA.dakota.Registrierung;
@@ -16,6 +17,7 @@ using Microsoft.Extensions.Logging;
 using System.Diagnostics;
 using System.Reflection;
 using System.Linq;
+using VerEntSchluesseln = SOLRATIA.dakota.Helper.VerEntSchluesseln;
 
 namespace SOLRATIA.dakota.DakotaGui
 {
@@ -216,7 +218,7 @@ namespace SOLRATIA.dakota.DakotaGui
             }
             // registerRequest is only non-null when FuelleRegistrierdaten returned true.
             registerRequest.RegistriertAm = DateTime.Now;
-            registerRequest.LizenzPruefung = LicenceValidationResult.Freigeschaltet;
+            registerRequest.LizenzPruefung = LicenceValidationResult.LizenzFreigeschaltet;
 
             if (!_verEntSchluesseln.Verschluesseln(typeof(RegisterRequest), registerRequest, datei, out err))
             {
@@ -248,10 +250,10 @@ namespace SOLRATIA.dakota.DakotaGui
             // This only changes the object in memory, not the file.
             if (!konfiguration.UpdateServer.RegistrierungErforderlich)
             {
-                registerRequest.LizenzPruefung = LicenceValidationResult.Freigeschaltet;
+                registerRequest.LizenzPruefung = LicenceValidationResult.LizenzFreigeschaltet;
             }
 
-            bool registriertOderGueltig = vorhanden && registriert && (registerRequest.LizenzPruefung == LicenceValidationResult.Freigeschaltet || registerRequest.LizenzPruefung == LicenceValidationResult.Gueltig);
+            bool registriertOderGueltig = vorhanden && registriert && registerRequest.LizenzPruefung == LicenceValidationResult.LizenzFreigeschaltet;
 
             FunktionenCore.FunktionenCore.RegistrierDatum = registrierDatum;
             return registriertOderGueltig;
@@ -307,7 +309,7 @@ namespace SOLRATIA.dakota.DakotaGui
                         if (dlgResult == DialogResult.Abort)
                         {
                             datenUebertragen = true;
-                            Environment.ExitCode = (int)Protokoll.ExitCode.RegistrierungAbgebrochen;
+                            Environment.ExitCode = (int)ProgArg.ExitCode.RegistrierungAbgebrochen;
                         }
                         return false;
                     }
@@ -378,7 +380,7 @@ namespace SOLRATIA.dakota.DakotaGui
         {
             registerRequest.LizenzPruefung = null;
 
-            ZertifizierungsAntrag.ZertifizierungsAntrag? howdy = registerRequest.Lizenzdaten;
+            SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag? howdy = registerRequest.Lizenzdaten;
 
             if (howdy == null)
             {
@@ -412,9 +414,9 @@ namespace SOLRATIA.dakota.DakotaGui
         /// Copies only contact and address data into a new object. Phone and email are always
         /// non-null, and are empty objects when missing in the source.
         /// </summary>
-        private ZertifizierungsAntrag.ZertifizierungsAntrag CreateLizenzdaten(ZertifizierungsAntrag.ZertifizierungsAntrag zertifikat)
+        private SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag CreateLizenzdaten(SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag zertifikat)
         {
-            var standardzertifikat = new ZertifizierungsAntrag.ZertifizierungsAntrag()
+            var standardzertifikat = new SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag()
             {
                 Id = zertifikat.Id,
                 Institution = zertifikat.Institution,
@@ -503,7 +505,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Unlike in AktualisiereRegistrierDaten, only an explicitly flagged standard
             // certificate is used here, even when there is just one certificate.
-            ZertifizierungsAntrag.ZertifizierungsAntrag? gewollt = registerRequest.Lizenzdaten ?? registerRequest.Zertifikate?.FirstOrDefault(z => z.IstStandardZertifikat)?.ZertifizierungsAntrag;
+            SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag? gewollt = registerRequest.Lizenzdaten ?? registerRequest.Zertifikate?.FirstOrDefault(z => z.IstStandardZertifikat)?.ZertifizierungsAntrag;
             if (gewollt == null)
             {
                 return;
@@ -636,7 +638,7 @@ namespace SOLRATIA.dakota.DakotaGui
         {
             bool datenEingelesen;
 
-            if (offline || response != null && response.LizenzPruefung == LicenceValidationResult.NichtFreigeschaltet)
+            if (offline || response != null && response.LizenzPruefung == LicenceValidationResult.LizenzNichtFreigeschaltet)
             {
                 if (RegistrierunglNichtMoeglich())
                 {
@@ -667,7 +669,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
         private void LeseRegistrierungsFormular(RegistrierungForm registrierungForm, RegisterRequest registerRequest)
         {
-            registerRequest.Lizenzdaten = new ZertifizierungsAntrag.ZertifizierungsAntrag
+            registerRequest.Lizenzdaten = new SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag
             {
                 Id = registrierungForm.txtId.Text.Trim(),
                 Institution = registrierungForm.txtInstitution.Text.Trim(),
@@ -741,7 +743,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     return true;
                 }
 
-                return response.LizenzPruefung != LicenceValidationResult.NichtFreigeschaltet;
+                return response.LizenzPruefung != LicenceValidationResult.LizenzNichtFreigeschaltet;
             }
             else
             {
@@ -761,7 +763,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     _logger.LogError("{Fehler}", err);
                 }
 
-                if (response != null && response.LizenzPruefung == LicenceValidationResult.NichtFreigeschaltet)
+                if (response != null && response.LizenzPruefung == LicenceValidationResult.LizenzNichtFreigeschaltet)
                 {
                     // Clears the last successful contact, so a license that is not unlocked does
                     // not count as recently confirmed.

@@ -115,7 +115,7 @@ public class Rueckmeldungen
         this.Gui.Hauptformular.Cursor = Cursors.WaitCursor;
 
         this.RueckmeldungenFormular = new RuckmeldungenForm(this.FormularHelper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante);
-        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaOffAntrag)
+        if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
         {
             this.RueckmeldungenFormular.Text = "Entschlüsselte Dateien";
         }
@@ -428,7 +428,7 @@ public class Rueckmeldungen
             this.RueckmeldungenFormular.listEintraege.Rows.Add(1);
             this.RueckmeldungenFormular.listEintraege.AllowMerging = AllowMergingEnum.Spill;
             this.RueckmeldungenFormular.listEintraege[this.RueckmeldungenFormular.listEintraege.Rows.Fixed, (int)ColumnResponse.Kasse] =
-                FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaScanAntrag
+                FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG
                     ? "Es sind keine Rückmeldungen vorhanden."
                     : "Es sind keine entschlüsselten Dateien vorhanden.";
             this.RueckmeldungenFormular.listEintraege.Enabled = false;
@@ -449,7 +449,7 @@ public class Rueckmeldungen
         string beschreibung;
         if (count == 1)
         {
-            if (dakotaVariante == DakotaVariante.DakotaScanAntrag)
+            if (dakotaVariante == DakotaVariante.AG)
             {
                 beschreibung = "Rückmeldung";
             }
@@ -460,7 +460,7 @@ public class Rueckmeldungen
         }
         else
         {
-            if (dakotaVariante == DakotaVariante.DakotaScanAntrag)
+            if (dakotaVariante == DakotaVariante.AG)
             {
                 beschreibung = "Rückmeldungen";
             }
@@ -476,7 +476,7 @@ public class Rueckmeldungen
     private string GetInstruction(DakotaVariante dakotaVariante)
     {
         string beschreibung;
-        if (dakotaVariante == DakotaVariante.DakotaScanAntrag)
+        if (dakotaVariante == DakotaVariante.AG)
         {
             beschreibung = "Rückmeldung";
         }
@@ -694,7 +694,7 @@ public class Rueckmeldungen
                             // Only in the OffAntrag variant does each file carry a "<name>.auf"
                             // companion, which is processed along with it. The list never shows
                             // *.auf files on their own.
-                            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.DakotaOffAntrag)
+                            if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
                             {
                                 // Zugehörige *.auf Datei verarbeiten, falls vorhanden
                                 var aufDateiPfad = dateiPfad + ".auf";

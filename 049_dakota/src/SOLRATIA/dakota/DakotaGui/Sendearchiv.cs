@@ -563,7 +563,7 @@ public class Sendearchiv
         var label = SendearchivFormular.lblInfo;
         label.Text = $"<b>Sendearchiv</b><br><br>" +
             $"Das Sendearchiv enthält alle Dateien, die von {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.Name} per dakota-E-Mail " +
-            $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.TeamsClient ? "oder über den Kommunikationsserver " : string.Empty)}versandt worden sind, in verschlüsselter Form.<br><br>" +
+            $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.AG ? "oder über den Kommunikationsserver " : string.Empty)}versandt worden sind, in verschlüsselter Form.<br><br>" +
             $"Im Sendearchiv befinden sich derzeit<br><br>- {anzahlDateien:#,0} verschlüsselte {Helper.GetSingularPlural(anzahlDateien, "Datei", "Dateien")}, " +
             $"die {Helper.FormatiereBytes(groesseDerDateien)} Speicherplatz {Helper.GetSingularPlural(anzahlDateien, "belegt", "belegen")}.";
     }

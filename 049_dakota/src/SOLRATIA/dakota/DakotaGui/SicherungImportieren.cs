@@ -8,8 +8,6 @@ using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.KonfigurationBase;
 using SOLRATIA.dakota.Protokoll;
 using SOLRATIA.dakota.Konstanten;
-using SOLRATIA.dakota.ExtraCore;
-using SOLRATIA.dakota.DakotaGui.Properties;
 using SOLRATIA.dakota.Drucken;
 using SOLRATIA.dakota.Registrierung;
 using SOLRATIA.dakota.StammdatenServer;
@@ -235,13 +233,13 @@ public class SicherungImportieren
                 SystemVerzeichnis = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Path,
                 Lizenznummer = FunktionenCore.FunktionenCore.KonfigurationGesamt.Lizenznummer
             };
-          registrierungsCore.AktualisiereRegistrierDaten(ref lizenznummer, ref registerDatum, ref errorMsg);
+          registrierungsCore.AktualisiereRegistrierDaten(out lizenznummer, out registerDatum, out errorMsg);
 
           var ctlRegistrierung = new Registrierung(ServiceProvider, this.Helper, this.StammdatenServices);
           // An error from the first renewal step skips the second one through short-circuiting.
           // The restore itself has already succeeded, so a failure here only logs a warning and
           // still returns true.
-          if (errorMsg.IsNotEmpty() || !ctlRegistrierung.AktualisiereRegistrierDaten(out registerDatum, out errorMsg))
+          if (!errorMsg.IsEmpty() || !ctlRegistrierung.AktualisiereRegistrierDaten(out registerDatum, out errorMsg))
           {
             this.Logger.LogWarning("{Warning}", errorMsg);
             return true;
@@ -317,7 +315,7 @@ public class SicherungImportieren
         };
         // For this program function the dialog is centred and brought to the front explicitly.
         // Reading Handle also creates the window before ShowDialog.
-        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgArg.ProgramFunction.Eichdatenerstellung)
+        if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgArg.ProgramFunction.SicherungWiederherstellen)
         {
             zertifikatsNameForm.StartPosition = FormStartPosition.CenterScreen;
             FormularHelper.FensterAktivieren(zertifikatsNameForm.Handle);
@@ -345,8 +343,8 @@ public class SicherungImportieren
     {
         // The Digitacho variant uses ".dag" backups, every other variant uses ".dle". An example
         // result is "Sicherung (*.dle)|*.dle".
-        return "Sicherung " + (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Digitacho ? "(*.dag)" : "(*.dle)") + "|" +
-               (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Digitacho ? "*.dag" : "*.dle");
+        return "Sicherung " + (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "(*.dag)" : "(*.dle)") + "|" +
+               (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "*.dag" : "*.dle");
     }
 
 #endregion

@@ -88,7 +88,7 @@ public class StammdatenDownLoad
         // A cancelled run leaves Ergebnis unchanged.
         if (e.Error != null)
         {
-            this.Ergebnis = new StammdatenUpdateErgebnis() { AnfrageErgebnis = new StammdatenDateiResponse { Result = ServerResponseResult.Failure }, Fehlermeldung = e.Error.ToString() };
+            this.Ergebnis = new StammdatenUpdateErgebnis() { AnfrageErgebnis = new StammdatenDateiResponse { Result = ServerResponseResult.FehlerAufgetreten }, Fehlermeldung = e.Error.ToString() };
         }
         else if (!e.Cancelled)
         {
@@ -145,7 +145,7 @@ public class StammdatenDownLoad
             // sees e.Error as null for them and takes the Result branch.
             StammdatenDownloadParameter downloadParameter = new StammdatenDownloadParameter()
             {
-                Ergebnis = { AnfrageErgebnis = new StammdatenDateiResponse { Result = ServerResponseResult.Failure }, Fehlermeldung = "Die Stammdatendatei kann nicht heruntergeladen werden! " + exception.Message }
+                Ergebnis = { AnfrageErgebnis = new StammdatenDateiResponse { Result = ServerResponseResult.FehlerAufgetreten }, Fehlermeldung = "Die Stammdatendatei kann nicht heruntergeladen werden! " + exception.Message }
             };
             e.Result = downloadParameter;
         }

@@ -7,6 +7,7 @@ using SOLRATIA.dakota.DakotaGui.Views;
 using SOLRATIA.dakota.Drucken;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.Ostc;
 using SOLRATIA.dakota.Smtp;
@@ -17,7 +18,7 @@ using SOLRATIA.dakota.VerzeichnisAusgabe;
 using SOLRATIA.dakota.ZertifizierungsAntrag;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.DependencyInjection;
-using IsValidEmailAddress = SOLRATIA.dakota.Datentypen.EmailAdresse;
+using IsValidEmailAddress = SOLRATIA.dakota.Kommunikation.EmailAdresse;
 
 namespace SOLRATIA.dakota.DakotaGui
 {
@@ -165,8 +166,8 @@ namespace SOLRATIA.dakota.DakotaGui
       // In the OnlineAntrag variant, SMTP is not kept as the primary method: a source set to Smtp
       // is stored as DotNetHttps, so the target may differ from the source here, and the flags
       // below are derived from the target.
-      zielZert.UebertragungsArt = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.OnlineAntrag && quelleZert.UebertragungsArt == TransmissionType.Smtp
-        ? TransmissionType.DotNetHttps
+      zielZert.UebertragungsArt = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG && quelleZert.UebertragungsArt == TransmissionType.Smtp
+        ? TransmissionType.Http
         : quelleZert.UebertragungsArt;
       zielZert.ZertifikatsVerzeichnis = quelleZert.ZertifikatsVerzeichnis;
       // Both email addresses are cloned so that editing the target never changes the source. A
@@ -180,8 +181,8 @@ namespace SOLRATIA.dakota.DakotaGui
       }
       zielZert.KontaktEmailAdresse = (EmailAdresse)quelleZert.KontaktEmailAdresse!.Clone();
 
-      bool quelleEsNotwendig = quelleZert.UebertragungsArt == TransmissionType.DotNetHttps;
-      bool zielEsNotwendig = zielZert.UebertragungsArt == TransmissionType.DotNetHttps;
+      bool quelleEsNotwendig = quelleZert.UebertragungsArt == TransmissionType.Http;
+      bool zielEsNotwendig = zielZert.UebertragungsArt == TransmissionType.Http;
       bool zielStandardverfahren = zielZert.UebertragungsArt == TransmissionType.Smtp;
       bool quelleSmtpVorhanden = quelle.ErsatzverfahrenSmtpEinstellungen != null || quelleZert.SmtpEinstellungen != null;
       // This also overwrites the source's own ErsatzverfahrenSmtp flag. The flag ends up true only
@@ -372,7 +373,7 @@ namespace SOLRATIA.dakota.DakotaGui
       if (NeueVersandDaten == null) { throw new InvalidOperationException(nameof(NeueVersandDaten) + " ist null."); }
       if (NeueVersandDaten.Zertifikat == null) { throw new InvalidOperationException(nameof(NeueVersandDaten) + "." + nameof(NeueVersandDaten.Zertifikat) + " ist null."); }
 
-      versandArtAgForm.optKomServer.Checked = NeueVersandDaten.Zertifikat.UebertragungsArt == TransmissionType.DotNetHttps;
+      versandArtAgForm.optKomServer.Checked = NeueVersandDaten.Zertifikat.UebertragungsArt == TransmissionType.Http;
       versandArtAgForm.optVerzeichnisAusgabe.Checked = NeueVersandDaten.Zertifikat.UebertragungsArt == TransmissionType.VerzeichnisAusgabe;
     }
 
@@ -388,7 +389,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
       // The message refers to the certificate as it is stored, not to the new data, so it appears
       // whenever the stored method is the unsupported one.
-      if (ZuAenderndesZertifikat.Zertifikat.UebertragungsArt == TransmissionType.StandardMail)
+      if (ZuAenderndesZertifikat.Zertifikat.UebertragungsArt == TransmissionType.Mapi)
       {
         _ = MessageBoxService.Show(Gui.Hauptformular, MessageBoxIcon.Information, "Die Versandart \"E-Mail-Standardprogramm\" wird nicht mehr unterstützt! Bitte wählen Sie eine zulässige Versandart aus!");
       }
@@ -410,7 +411,7 @@ namespace SOLRATIA.dakota.DakotaGui
         NeueVersandDaten.Zertifikat.VerzeichnisAusgabeEinstellungen.Einstellungen = new VerzeichnisEinstellungen();
       }
 
-      antragVerzeichnisAusgabeForm.lblHinweisAg.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.OnlineAntrag;
+      antragVerzeichnisAusgabeForm.lblHinweisAg.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
       // When the variant-specific hint is hidden, the general hint moves up into its place to
       // avoid an empty gap.
       if (!antragVerzeichnisAusgabeForm.lblHinweisAg.Visible)
@@ -510,7 +511,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
       // Text boxes are trimmed before they are read, so whitespace-only input counts as empty in
       // the check below.
-      _ = FormularHelper.TextBoxTrim(antragHttpForm);
+      FormularHelper.TextBoxTrim(antragHttpForm);
       NeueVersandDaten.Zertifikat.KontaktEmailAdresse.Adresse = antragHttpForm.txtEmailAdresse.Text;
       NeueVersandDaten.SendeImFehlerfallPerMail = antragHttpForm.chkErsatzverfahren.Checked;
 
@@ -554,7 +555,7 @@ namespace SOLRATIA.dakota.DakotaGui
       switch (NeueVersandDaten.Zertifikat.KontaktEmailAdresse.IsValid)
       {
         case IsValidEmailAddress.VerifyResult.Invalid:
-        case IsValidEmailAddress.VerifyResult.NotVerified:
+        case IsValidEmailAddress.VerifyResult.NotChecked:
           meldung = new StringBuilder("Die E-Mail-Adresse ist ungültig! " + NeueVersandDaten.Zertifikat.KontaktEmailAdresse.VerifyHint);
           _ = MessageBoxService.Show(antragHttpForm, MessageBoxIcon.Information, meldung.ToString());
           antragHttpForm.txtEmailAdresse.Select();
@@ -562,7 +563,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
         // Addresses containing umlauts are valid but often rejected by mail servers, so the user
         // must confirm them explicitly. Answering No keeps the wizard on this page.
-        case IsValidEmailAddress.VerifyResult.IsValidButContainsUmlauts:
+        case IsValidEmailAddress.VerifyResult.ValidWithUmlauts:
           meldung = new StringBuilder();
           _ = meldung.AppendLine("Die E-Mail-Adresse enthält Umlaute!");
           _ = meldung.AppendLine();
@@ -576,7 +577,7 @@ namespace SOLRATIA.dakota.DakotaGui
           }
           break;
 
-        case IsValidEmailAddress.VerifyResult.IsValid:
+        case IsValidEmailAddress.VerifyResult.Valid:
         default: break; // Nothing to do
       }
 
@@ -611,7 +612,7 @@ namespace SOLRATIA.dakota.DakotaGui
       {
         if (versandArtAgForm.optKomServer.Checked)
         {
-          NeueVersandDaten.Zertifikat.UebertragungsArt = TransmissionType.DotNetHttps;
+          NeueVersandDaten.Zertifikat.UebertragungsArt = TransmissionType.Http;
         }
         if (versandArtAgForm.optVerzeichnisAusgabe.Checked)
         {
@@ -635,7 +636,7 @@ namespace SOLRATIA.dakota.DakotaGui
       // form was there before, so switching methods never shows a stale page.
       switch (NeueVersandDaten.Zertifikat.UebertragungsArt)
       {
-        case TransmissionType.DotNetHttps:
+        case TransmissionType.Http:
           VersandArtFormulare[1].Formular = new AntragHttpForm(FormularHelper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante);
           break;
 
@@ -663,7 +664,7 @@ namespace SOLRATIA.dakota.DakotaGui
       if (NeueVersandDaten.Zertifikat == null) { throw new InvalidOperationException(nameof(NeueVersandDaten) + "." + nameof(NeueVersandDaten.Zertifikat) + " ist null."); }
       if (NeueVersandDaten.Zertifikat.VerzeichnisAusgabeEinstellungen == null) { throw new InvalidOperationException("Die " + nameof(NeueVersandDaten.Zertifikat.VerzeichnisAusgabeEinstellungen) + " dürfen nicht null sein."); }
 
-      _ = FormularHelper.TextBoxTrim(antragVerzeichnisAusgabeForm);
+      FormularHelper.TextBoxTrim(antragVerzeichnisAusgabeForm);
       NeueVersandDaten.Zertifikat.VerzeichnisAusgabeEinstellungen.Einstellungen!.AusgabeVerzeichnis = antragVerzeichnisAusgabeForm.txtVerzeichnis.Text;
       // Folder output never uses mail fallback, so the fallback flag, the fallback page and
       // ErsatzverfahrenSmtp are all cleared here.

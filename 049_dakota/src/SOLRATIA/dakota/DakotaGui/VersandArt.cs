@@ -10,6 +10,7 @@ using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.SolratiaFunctions;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Konstanten;
 using SOLRATIA.dakota.Smtp;
 using SOLRATIA.dakota.VerzeichnisAusgabe;
@@ -146,8 +147,8 @@ public class VersandArt
         // Both flags compare the selected combo key with the enum name, so they depend on
         // PopulateComboBoxWithEnum storing enum names as keys; with no selection both are false
         // and both groups stay hidden.
-        bool username = (antragSmtpForm.cboLogonType.SelectedItem as ComboBoxItem)?.Key == LogonType.Username.ToString();
-        bool outlook = (antragSmtpForm.cboLogonType.SelectedItem as ComboBoxItem)?.Key == LogonType.Outlook.ToString();
+        bool username = (antragSmtpForm.cboLogonType.SelectedItem as ComboBoxItem)?.Key == LogonType.UserNamePassword.ToString();
+        bool outlook = (antragSmtpForm.cboLogonType.SelectedItem as ComboBoxItem)?.Key == LogonType.OutlookOAuth.ToString();
         antragSmtpForm.txtServer.Text = daten.Einstellungen.Server;
         antragSmtpForm.txtVollQualifizierterHostname.Text = daten.Einstellungen.EhloDomain;
         antragSmtpForm.txtEmailAdresse.Text = daten.Einstellungen.SenderEmailAdress.Adresse;
@@ -195,7 +196,7 @@ public class VersandArt
 
         // Credentials of other logon types are cleared so that switching types does not keep an
         // old user or password.
-        if (logonType == LogonType.Username)
+        if (logonType == LogonType.UserNamePassword)
         {
             einstellungen.LogonData.User = antragSmtpForm.txtBenutzer.Text;
             einstellungen.LogonData.Password.Unverschluesselt = antragSmtpForm.txtKennwort.Text;
@@ -210,7 +211,7 @@ public class VersandArt
 
         // OAuth settings are always replaced by a new object, with empty strings for other logon
         // types, so OAuthOulook is never left null here.
-        if (logonType == LogonType.Outlook)
+        if (logonType == LogonType.OutlookOAuth)
         {
             einstellungen.OAuthOulook = new OAuthOutlookSettings(
                 clientId: antragSmtpForm.txtClientId.Text,
@@ -266,7 +267,7 @@ public class VersandArt
 
         // Non-ASCII addresses are allowed but need confirmation; without a dialog there is nobody
         // to ask, so they are always rejected outside dialog mode.
-        if (e == EmailAdresse.VerifyResult.NonAsciiChars)
+        if (e == EmailAdresse.VerifyResult.ValidWithUmlauts)
         {
             if (!dialogModus)
             {
@@ -276,7 +277,7 @@ public class VersandArt
             string m = "Die E-Mail-Adresse enthält Umlaute!" + Environment.NewLine + Environment.NewLine + "Dies ist zwar zulässig, doch die meisten E-Mail-Programme und E-Mail-Server lehnen E-Mail-Adressen mit Umlauten ab!" + Environment.NewLine + Environment.NewLine + "Wollen Sie die E-Mail-Adresse dennoch übernehmen?";
             if (MessageBoxService.Show(form, System.Windows.Forms.MessageBoxIcon.Question, m, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
             {
-                _ = form.txtEmailAdresse.Select();
+                form.txtEmailAdresse.Select();
                 return false;
             }
         }
@@ -287,7 +288,7 @@ public class VersandArt
             return Meldung($"Die E-Mail-Adresse darf nicht mehr als {maxLength} Zeichen enthalten!", form.txtEmailAdresse);
         }
 
-        if (smtpSettings.LogonType == LogonType.Username)
+        if (smtpSettings.LogonType == LogonType.UserNamePassword)
         {
             if (string.IsNullOrWhiteSpace(smtpSettings.LogonData.User))
             {
@@ -309,14 +310,14 @@ public class VersandArt
                 // logged once the option is kept.
                 if (dialogModus && MessageBoxService.Show(form, System.Windows.Forms.MessageBoxIcon.Question, m3, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
                 {
-                    _ = form.chkSpa.Select();
+                    form.chkSpa.Select();
                     return false;
                 }
 
                 Logger.LogWarning("{Info}", m3);
             }
         }
-        else if (smtpSettings.LogonType == LogonType.Outlook)
+        else if (smtpSettings.LogonType == LogonType.OutlookOAuth)
         {
             if (string.IsNullOrWhiteSpace(smtpSettings.OAuthOulook?.ClientId))
             {
@@ -337,7 +338,7 @@ public class VersandArt
                     string m2 = "Die Redirect-URI wurde nicht angegeben." + Environment.NewLine + Environment.NewLine + "Ist das korrekt?";
                     if (MessageBoxService.Show(form, System.Windows.Forms.MessageBoxIcon.Question, m2, System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
                     {
-                        _ = form.txtRedirectUri.Select();
+                        form.txtRedirectUri.Select();
                         return false;
                     }
                 }
@@ -411,19 +412,19 @@ public class VersandArt
             {
                 string err = "Geben Sie das Ausgabeverzeichnis an oder wählen Sie eines aus!";
                 _ = MessageBoxService.Show(antragVerzeichnisAusgabeForm, System.Windows.Forms.MessageBoxIcon.Information, err);
-                _ = antragVerzeichnisAusgabeForm.txtVerzeichnis.Select();
+                antragVerzeichnisAusgabeForm.txtVerzeichnis.Select();
             }
 
             return false;
         }
 
-        if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.VerzeichnisPruefen(verzeichnisAusgabeEinstellungen.Einstellungen.AusgabeVerzeichnis, Konfiguration.Enumeration.DirectoryType.OstZertifikatAusgabe, out string err2))
+        if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.VerzeichnisPruefen(verzeichnisAusgabeEinstellungen.Einstellungen.AusgabeVerzeichnis, Konfiguration.Enumeration.DirectoryType.AusgabeVerzeichnis, out string err2))
         {
             if (dialogModus)
             {
                 string err = "Das Ausgabeverzeichnis ist nicht zulässig! " + err2;
                 _ = MessageBoxService.Show(antragVerzeichnisAusgabeForm, System.Windows.Forms.MessageBoxIcon.Information, err);
-                _ = antragVerzeichnisAusgabeForm.txtVerzeichnis.Select();
+                antragVerzeichnisAusgabeForm.txtVerzeichnis.Select();
             }
 
             return false;
@@ -481,7 +482,7 @@ public class VersandArt
             return false;
         }
         smtp.Kommunikation.Email.Subject = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.Name + "-Testnachricht";
-        smtp.Kommunikation.Email.Text = $"Diese E-Mail-Nachricht wurde von {MessageBoxService.Caption} gesendet, um die Versandeinstellungen zu testen.{Environment.NewLine}{Environment.NewLine}{FunktionenCore.FunktionenCore.SetzeNachrichtenText(testDatei, ref err)}";
+        smtp.Kommunikation.Email.Text = $"Diese E-Mail-Nachricht wurde von {MessageBoxService.Caption} gesendet, um die Versandeinstellungen zu testen.{Environment.NewLine}{Environment.NewLine}{FunktionenCore.FunktionenCore.SetzeNachrichtenText(testDatei, out err)}";
         // If building the message text fails, the temporary files are removed before returning.
         if (!err.IsEmpty())
         {
@@ -571,7 +572,7 @@ public class VersandArt
         using TestVersandForm testVersandForm = new(ServiceProvider, Helper, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante);
         switch (uebertragungsArt)
         {
-            case TransmissionType.SMTP:
+            case TransmissionType.Smtp:
                 {
                     if (smtpEinstellungen is null || smtpKommunikation is null || testEmailAdresse is null)
                     {
@@ -581,9 +582,9 @@ public class VersandArt
                     testVersandForm.Text = "Postausgangsserver prüfen";
                     return SendeTestEmail(testVersandForm, ownerForm, smtpEinstellungen, smtpKommunikation, testEmailAdresse, out _);
                 }
-            case TransmissionType.UNC:
+            case TransmissionType.Http:
                 {
-                    // For UNC only the fallback can be tested; when no fallback test is requested
+                    // For HTTP (KomServer) only the fallback can be tested; when no fallback test is requested
                     // the check counts as passed.
                     if (!testeErsatzVerfahren)
                     {
@@ -603,7 +604,7 @@ public class VersandArt
                         return SendeTestEmail(testVersandForm, ownerForm, ersatzverfahrenSmtpEinstellungen, ersatzverfahrenSmtpKommunikation, testEmailAdresse, out _);
                     }
 
-                    // UNC with fallback test but without SMTP fallback falls through to the final
+                    // HTTP with fallback test but without SMTP fallback falls through to the final
                     // false.
                     break;
                 }
@@ -660,8 +661,8 @@ public class VersandArt
 
         datei = new GefundeneDatei()
         {
-            Ausgabepfad = System.IO.Path.Combine(verzeichnis, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ostprozess ? "TDUA0001" : "TSOL0001"),
-            Dateiname = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Ostprozess ? "TDUA0001" : "TSOL0001"
+            Ausgabepfad = System.IO.Path.Combine(verzeichnis, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "TDUA0001" : "TSOL0001"),
+            Dateiname = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "TDUA0001" : "TSOL0001"
         };
         try
         {

@@ -108,14 +108,14 @@ public class ZertifikatBeantragen
             
             // For these two variants, an application whose Id equals the variant's fixed value
             // never counts as a follow-up. This check runs before the program-type check below.
-            if (variante.VarianteTyp == DakotaVariante.KZert && string.Equals(Zertifikat.Antrag.Id, "123456789", StringComparison.OrdinalIgnoreCase)
-                || variante.VarianteTyp == DakotaVariante.BZert && string.Equals(Zertifikat.Antrag.Id, "12345678", StringComparison.OrdinalIgnoreCase)) return false;
+            if (variante.VarianteTyp == DakotaVariante.LE && string.Equals(Zertifikat.Antrag.Id, "123456789", StringComparison.OrdinalIgnoreCase)
+                || variante.VarianteTyp == DakotaVariante.AG && string.Equals(Zertifikat.Antrag.Id, "12345678", StringComparison.OrdinalIgnoreCase)) return false;
 
             // Further checks only apply outside the Manager program, when the program function is
             // zertBeantragen and the active certificate's status is HoleIdVomManager. Any other
             // combination returns false.
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Manager || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.zertBeantragen ||
-                FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus != CertificateStatus.HoleIdVomManager) return false;
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Zertifikatsverwaltung || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.ZertifikatsAntragFolge ||
+                FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus != CertificateStatus.FertigKonfiguriert) return false;
 
             return string.Equals(IdKopie, Zertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase);
         }

@@ -8,6 +8,7 @@ using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.NorneNia;
 using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.Ostc;
@@ -88,28 +89,28 @@ public class ZertifizierungsAntrag
         {
             // A revoked certificate leads to a copy request and an active one to a successor. Any
             // other status, or no certificate, leads to a new request.
-            if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.Revoked)
+            if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.Abgelaufen)
             {
                 newCertForm.optFolgeAntrag.Visible = false;
                 // The hidden successor option's slot is reused, so the new-certificate option
                 // keeps its place in the layout.
                 newCertForm.optNeuesZertifikat.Left = newCertForm.optFolgeAntrag.Left;
                 newCertForm.optNeuesZertifikat.Checked = true;
-                programFunktion = ProgramFunction.RequestCopyOfCert;
+                programFunktion = ProgramFunction.ZertifikatsAntragVonKopie;
                 text += $"Ihr Zertifikat für {FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelUndIdBezeichnung} {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.Id} ist am {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.ZertifikatGueltigBis:dd.MM.yyyy HH:mm:ss} abgelaufen. Sie müssen daher ein neues Zertifikat beantragen. Geben Sie die Bezeichnung des Zertifikats an und bestätigen Sie die Angaben durch Auswahl von <b>\"OK\"</b>.";
             }
-            else if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.Active)
+            else if (FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert)
             {
                 newCertForm.optFolgeAntrag.Checked = true;
-                programFunktion = ProgramFunction.RequestSucessor;
-                text += $"<b><font color='red'>Achtung!</font></b> Ihr Zertifikat für {FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelUndIdBezeichnung} {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.Id} ist noch bis zum {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.ZertifikatGueltigBis:dd.MM.yyyy HH:mm:ss} gültig!<br><br>Sie können für das aktuelle Zertifikat ein Folgezertifikat oder ein neues Zertifikat für {(FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ma ? "eine andere" : "ein anderes")} {FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} beantragen. Geben Sie die Bezeichnung des Zertifikats an und bestätigen Sie die Angaben durch Auswahl von <b>\"OK\"</b>.";
+                programFunktion = ProgramFunction.ZertifikatsAntragFolge;
+                text += $"<b><font color='red'>Achtung!</font></b> Ihr Zertifikat für {FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelUndIdBezeichnung} {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.Id} ist noch bis zum {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.ZertifikatGueltigBis:dd.MM.yyyy HH:mm:ss} gültig!<br><br>Sie können für das aktuelle Zertifikat ein Folgezertifikat oder ein neues Zertifikat für {(FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "eine andere" : "ein anderes")} {FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} beantragen. Geben Sie die Bezeichnung des Zertifikats an und bestätigen Sie die Angaben durch Auswahl von <b>\"OK\"</b>.";
             }
             else
             {
                 newCertForm.optFolgeAntrag.Visible = false;
                 newCertForm.optNeuesZertifikat.Left = newCertForm.optFolgeAntrag.Left;
                 newCertForm.optNeuesZertifikat.Checked = true;
-                programFunktion = ProgramFunction.RequestNewCert;
+                programFunktion = ProgramFunction.ZertifikatAntragErster;
                 text += "Sie verfügen über kein Zertifikat und müssen ein neues Zertifikat beantragen. Geben Sie die Bezeichnung des Zertifikats an und bestätigen Sie die Angaben durch Auswahl von <b>\"OK\"</b>.";
             }
         }
@@ -118,7 +119,7 @@ public class ZertifizierungsAntrag
             newCertForm.optFolgeAntrag.Visible = false;
             newCertForm.optNeuesZertifikat.Left = newCertForm.optFolgeAntrag.Left;
             newCertForm.optNeuesZertifikat.Checked = true;
-            programFunktion = ProgramFunction.RequestNewCert;
+            programFunktion = ProgramFunction.ZertifikatAntragErster;
             text += "Sie verfügen über kein Zertifikat und müssen ein neues Zertifikat beantragen. Geben Sie die Bezeichnung des Zertifikats an und bestätigen Sie die Angaben durch Auswahl von <b>\"OK\"</b>.";
         }
         newCertForm.lblInfo.Text = text;
@@ -136,7 +137,7 @@ public class ZertifizierungsAntrag
                 newCertForm.Dispose();
                 return;
             }
-            if (newCertForm.optFolgeAntrag.Checked && FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat != null && FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.Active)
+            if (newCertForm.optFolgeAntrag.Checked && FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat != null && FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.CertificateStatus == CertificateStatus.FertigKonfiguriert)
             {
                 string warning = $"ACHTUNG!{Environment.NewLine}{Environment.NewLine}Ihr Zertifikat für {FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelUndIdBezeichnung} {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.Id} ist noch bis zum {FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.ZertifikatGueltigBis:dd.MM.yyyy HH:mm:ss} gültig!{Environment.NewLine}{Environment.NewLine}Wollen Sie wirklich ein neues Zertifikat beantragen?";
                 if (MessageBoxService.Show(gui.Hauptformular, MessageBoxIcon.Question, warning, MessageBoxButtons.YesNo) == DialogResult.No)
@@ -149,7 +150,7 @@ public class ZertifizierungsAntrag
             // status, including when an active certificate was offered a successor.
             if (newCertForm.optNeuesZertifikat.Checked)
             {
-                programFunktion = ProgramFunction.RequestNewCert;
+                programFunktion = ProgramFunction.ZertifikatAntragErster;
             }
         }
         else
@@ -158,7 +159,7 @@ public class ZertifizierungsAntrag
             return;
         }
         newCertForm.Dispose();
-        if (programFunktion == ProgramFunction.RequestSucessor && FunktionenCore.KonfigurationGesamt.IstEntwicklerVersion)
+        if (programFunktion == ProgramFunction.ZertifikatsAntragFolge && FunktionenCore.KonfigurationGesamt.IstEntwicklerVersion)
         {
             string warning = "Mit einer Testversion kann kein Folgeantrag gestellt werden!";
 
@@ -171,8 +172,8 @@ public class ZertifizierungsAntrag
         FunktionenCore.ProgrammArgumente.Programmfunktion = programFunktion;
         // The active certificate is passed as the source only for a successor or a copy. A new
         // certificate starts empty.
-        ZertifizierungsAntragStellen(gui, bezeichnungText, programFunktion == ProgramFunction.RequestSucessor || programFunktion == ProgramFunction.RequestCopyOfCert ? FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat : null);
-        FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.StartMainForm;
+        ZertifizierungsAntragStellen(gui, bezeichnungText, programFunktion == ProgramFunction.ZertifikatsAntragFolge || programFunktion == ProgramFunction.ZertifikatsAntragVonKopie ? FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat : null);
+        FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.Programm;
         // The configuration is reread so the new certificate becomes visible. If this fails the
         // program is told to exit, but the list reload below is still attempted.
         if (!FunktionenCore.LeseKonfiguration(out string err))
@@ -187,7 +188,7 @@ public class ZertifizierungsAntrag
         // warning is logged.
         var certListForm = gui.Hauptformular.panelMain.Controls.OfType<ZertifikatsListeForm>().FirstOrDefault();
         if (certListForm is not null)
-            certListForm.ReloadView(neuesZertifikatSuchen: true);
+            certListForm.ReloadView(true);
         else
             Logger.LogWarning("Keine ZertifikatsListeForm im panelMain gefunden.");
     }
@@ -226,10 +227,9 @@ public class ZertifizierungsAntrag
             {
                 switch (stammdatenServerResponse.LizenzPruefung)
                 {
-                    case LicenceValidationResult.NoLicense:
-                    case LicenceValidationResult.Blocked:
-                    case LicenceValidationResult.ExpiredThisYear:
-                    case LicenceValidationResult.ExpiredLongAgo:
+                    case LicenceValidationResult.LizenzUngueltig:
+                    case LicenceValidationResult.LizenzGesperrt:
+                    case LicenceValidationResult.LizenzAbgelaufen:
                         {
                             Logger.LogInformation("ZertifizierungsAntragStellen: Die Lizenz ist {LizenzPruefung}", stammdatenServerResponse.LizenzPruefung);
                             // Any blocking licence state stops here before the application object
@@ -246,7 +246,7 @@ public class ZertifizierungsAntrag
             {
                 Bezeichnung = bezeichnungDesZertifikats,
                 KontaktEmailAdresse = new EmailAdresse(),
-                UebertragungsArt = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ma ? TransmissionType.OSTC : TransmissionType.Email,
+                UebertragungsArt = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? TransmissionType.Http : TransmissionType.Smtp,
                 LizenzNummer = FunktionenCore.KonfigurationGesamt.Lizenznummer,
             },
             AntragsFormulare = new List<AntragsFormular>(),
@@ -255,7 +255,7 @@ public class ZertifizierungsAntrag
         certificateToRequest.Zertifikat.Antrag.VerschluesselungsVerfahren = CryptServices.CryptService.EncryptionType;
         // E-mail transfer needs SMTP settings to exist before the send tries can be set. Only one
         // connection attempt is made while applying.
-        if (certificateToRequest.Zertifikat.UebertragungsArt == TransmissionType.Email)
+        if (certificateToRequest.Zertifikat.UebertragungsArt == TransmissionType.Smtp)
         {
             if (certificateToRequest.Zertifikat.SmtpEinstellungen is null)
             {
@@ -289,9 +289,9 @@ public class ZertifizierungsAntrag
         string zertifikatsId = certificateToRequest.Zertifikat.Antrag.Id;
         // When the copied Id equals the fixed value for its variant, the application ends before
         // any wizard step is built.
-        bool folgezertifikatNichtUnterstuetzt = (variante.VarianteTyp == DakotaVariante.va
+        bool folgezertifikatNichtUnterstuetzt = (variante.VarianteTyp == DakotaVariante.LE
             && string.Equals(zertifikatsId, "123456789", StringComparison.OrdinalIgnoreCase))
-            || (variante.VarianteTyp == DakotaVariante.ma
+            || (variante.VarianteTyp == DakotaVariante.AG
             && string.Equals(zertifikatsId, "12345678", StringComparison.OrdinalIgnoreCase));
 
         if (folgezertifikatNichtUnterstuetzt)
@@ -305,7 +305,7 @@ public class ZertifizierungsAntrag
             return (int)SartartResult.Abbruch;
         }
         certificateToRequest.AntragsFormulare.Add(new AntragsFormular { Formular = new AntragIntroForm(MessageBoxService, FormularHelper, FunktionenCore.ProgrammArgumente.Variante), Index = RequestSection.Intro });
-        certificateToRequest.AntragsFormulare.Add(FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.ma ? new AntragsFormular { Formular = new VersandArtLeForm(FormularHelper, FunktionenCore.ProgrammArgumente.Variante), Index = RequestSection.VersandArtAuswaehlen } : new AntragsFormular { Formular = new VersandArtAgForm(FormularHelper, FunktionenCore.ProgrammArgumente.Variante), Index = RequestSection.VersandArtAuswaehlen });
+        certificateToRequest.AntragsFormulare.Add(FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG ? new AntragsFormular { Formular = new VersandArtLeForm(FormularHelper, FunktionenCore.ProgrammArgumente.Variante), Index = RequestSection.VersandArtAuswaehlen } : new AntragsFormular { Formular = new VersandArtAgForm(FormularHelper, FunktionenCore.ProgrammArgumente.Variante), Index = RequestSection.VersandArtAuswaehlen });
         certificateToRequest.AntragsFormulare.Add(new AntragsFormular { Formular = null, Index = RequestSection.VersandArtKonfigurieren });
         certificateToRequest.AntragsFormulare.Add(new AntragsFormular { Formular = null, Index = RequestSection.ErsatzVerfahrenKonfigurieren });
         // IsFolgeAntrag is read after the source data has been copied in above. Moving this list
@@ -473,7 +473,7 @@ public class ZertifizierungsAntrag
         // Abbruch. Otherwise a null source means there is nothing to copy.
         if (sourceCertificate is null)
         {
-            if (FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.RequestCopyOfCert)
+            if (FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.ZertifikatsAntragVonKopie)
             {
                 err = "Das Quellzertifikat wurde nicht angegeben!";
 
@@ -487,7 +487,7 @@ public class ZertifizierungsAntrag
         // Request data is skipped only when all three hold: no user data file, the program type is
         // ReleasingSoftware, and the function is RequestSucessor. In every other case the source's
         // request data fills the destination.
-        var copyRequestData = destCertificate.DatenVonAnwenderDat || ((! (programmArgumente.Programmtyp == ProgramKind.ReleasingSoftware)) || !(programmArgumente.Programmfunktion == ProgramFunction.RequestSucessor));
+        var copyRequestData = destCertificate.DatenVonAnwenderDat || ((! (programmArgumente.Programmtyp == ProgramKind.Zertifikatsverwaltung)) || !(programmArgumente.Programmfunktion == ProgramFunction.ZertifikatsAntragFolge));
         if (copyRequestData)
         {
             // Kopiere Antragsdaten aus Quellzertifikat
@@ -592,7 +592,7 @@ public class ZertifizierungsAntrag
         else
         {
             // Variant ma always uses OSTC, whatever the source type.
-            destCertificate.UebertragungsArt = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.ma ? TransmissionType.OSTC : src.UebertragungsArt;
+            destCertificate.UebertragungsArt = FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? TransmissionType.Http : src.UebertragungsArt;
             if (src.SmtpEinstellungen is not null)
             {
                 // The contact address comes from the source sender address, when SMTP settings are
@@ -602,11 +602,11 @@ public class ZertifizierungsAntrag
         }
         switch (destCertificate.UebertragungsArt)
         {
-            case TransmissionType.Email:
+            case TransmissionType.Smtp:
                 CopySmtpSettings(dest, src);
                 break;
 
-            case TransmissionType.OSTC:
+            case TransmissionType.Http:
                 // For OSTC the contact address is overwritten again from the source contact
                 // address, replacing the sender address set above.
                 destCertificate.KontaktEmailAdresse ??= new EmailAdresse();
@@ -622,7 +622,7 @@ public class ZertifizierungsAntrag
 
         // The output directory is copied only for File transfer and only when the source has
         // output settings.
-        if (dest.Zertifikat.UebertragungsArt != TransmissionType.File || src.VerzeichnisAusgabeEinstellungen is null)
+        if (dest.Zertifikat.UebertragungsArt != TransmissionType.VerzeichnisAusgabe || src.VerzeichnisAusgabeEinstellungen is null)
         {
             return;
         }

@@ -18,9 +18,10 @@ using SOLRATIA.dakota.Konfiguration;
 using SOLRATIA.dakota.SolratiaFunctions;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.ProgArg;
-using static SOLRATIA.dakota.Datentypen.Enumeration;
+using SOLRATIA.dakota.Datentypen.Enumeration;
 using static SOLRATIA.dakota.Konstanten.DakotaConstant;
-using static SOLRATIA.dakota.DakotaGui.Enumeration;
+using SOLRATIA.dakota.DakotaGui.Enumeration;
+using CertificateStatus = SOLRATIA.dakota.Datentypen.Enumeration.CertificateStatus;
 
 namespace SOLRATIA.dakota.DakotaGui
 {
@@ -239,7 +240,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Only the two program functions that fetch a reply run their first steps unattended.
             // FuelleFormular clears this flag once the automatic chain ends.
-            this.AktionAutomatischAusfuehren = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion is ProgramFunction.Baue_Antrag_und_Sende_oder_Hole_Zertifizierungsantwort_ab || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion is ProgramFunction.Hole_Zertifizierungsantwort_ab;
+            this.AktionAutomatischAusfuehren = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion is ProgramFunction.ZertifizierungsantwortEinlesen || FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion is ProgramFunction.PrivatenSchluesselVerarbeiten;
 
             // Formular anzeigen
             var result = this.ZertifizierungsAntwortFormular.ShowDialog();         
@@ -416,12 +417,12 @@ namespace SOLRATIA.dakota.DakotaGui
                 return;
             }
 
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Spezial)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Dakota)
             {
                 return;
             }
 
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Baue_Antrag_und_Sende_Zertifizierungsantrag && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Baue_Antrag_und_Sende_oder_Hole_Zertifizierungsantwort_ab && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Hole_Zertifizierungsantwort_ab)
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.ZertifizierungsantwortEinlesen && FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.PrivatenSchluesselVerarbeiten)
             {
                 return;
             }
@@ -443,7 +444,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 foreach (var zertifikat in FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe)
                 {
-                    if (zertifikat.IstGeloescht == false && zertifikat.Antrag.CertificateStatus == CertificateStatus.EmailSentToUser && !antragsId.Any(id => string.Equals(id, zertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase)))
+                    if (zertifikat.IstGeloescht == false && zertifikat.Antrag.CertificateStatus == CertificateStatus.Beantragt && !antragsId.Any(id => string.Equals(id, zertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase)))
                     {
                         // Setting this flag on the first matching application suppresses any later
                         // call, even if the user answers "No" to every prompt.
@@ -498,10 +499,10 @@ namespace SOLRATIA.dakota.DakotaGui
             }
 
             // Programmtyp und Programmfunktion wieder setzen
-            FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp = ProgramKind.Spezial;
+            FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp = ProgramKind.Dakota;
             // The special program type and the send-application function are set again here
             // because the nested import ran under the reply functions.
-            FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.Baue_Antrag_und_Sende_Zertifizierungsantrag;
+            FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = ProgramFunction.Programm;
 
             // Startseite
             if (externerAufruf)
@@ -688,7 +689,7 @@ namespace SOLRATIA.dakota.DakotaGui
             };
 
             // Festlegen ob eXTra oder OSCI verwendet wird            
-            var procedure = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Krankenhaus ? Procedure.GetKrankenhaus : Procedure.GetDefault;
+            var procedure = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? Procedure.Arbeitgeberverfahren : Procedure.Leistungserbringerverfahren;
 
             // Nun den RequestSchluessel senden und die ResponseDatei abholen
             if (!ostc.SchluesselDateiAbholenErzeugen(pfadRequestDatei, procedure, schluesselDaten, transportDaten, out string err))
@@ -709,7 +710,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 // Den richtigen Titel auswählen
                 Text = @"Zertifizierungsantwort abholen",
-                OstcFunction = OstcFunction.ZertifikatAbholen,
+                OstcFunction = OstcFunction.ZertifizierungsAntwortAbholen,
 
                 // Es wird immer ein Zertifikat abgeholt.
                 Url = FunktionenCore.FunktionenCore.KonfigurationGesamt.OstcKonfiguration.UrlZertifikatAbholen,
@@ -733,7 +734,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     this.ProtokolliereZertifizierungsAntwort(ostcVersandForm.FehlerMeldung, false);
                     // The request and response files are deleted on both the failure path and the
                     // success path, so neither stays in the certificate directory.
-                    _ = ostcBestaetigeZertifizierungsAntrag.LoescheRequestUndResponseDatei(pfadRequestDatei, pfadResponseDatei);
+                    ostcBestaetigeZertifizierungsAntrag.LoescheRequestUndResponseDatei(pfadRequestDatei, pfadResponseDatei);
 
                     zertifizierungsAntwortEinlesenForm.Arbeite = false;
                     return;
@@ -743,7 +744,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 pubSchluessel = this.Ostc.OeffentlicherSchluessel;
             }
 
-            _ = ostcBestaetigeZertifizierungsAntrag.LoescheRequestUndResponseDatei(pfadRequestDatei, pfadResponseDatei);
+            ostcBestaetigeZertifizierungsAntrag.LoescheRequestUndResponseDatei(pfadRequestDatei, pfadResponseDatei);
 
             if (string.IsNullOrWhiteSpace(pubSchluessel))
             {
@@ -774,7 +775,7 @@ namespace SOLRATIA.dakota.DakotaGui
             byte[]? base64BinaryEncodedString = null;
             try
             {
-                base64BinaryEncodedString = Datentypen.Base64Helper.DecodeToBytes(pubSchluessel);
+                base64BinaryEncodedString = SOLRATIA.dakota.Datentypen.Base64Helper.DecodeToBytes(pubSchluessel);
             }
             catch (Exception e)
             {
@@ -892,7 +893,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 foreach (var logEntry in logEntries)
                 {
-                    if (logEntry.DateiTyp == FileType.ZertifizierungsAntwort && string.Equals(logEntry.Id, this.AktivesZertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase) && string.Equals(logEntry.ZertifikatsVerzeichnis, this.AktivesZertifikat.ZertifikatsVerzeichnis, StringComparison.OrdinalIgnoreCase))
+                    if (logEntry.DateiTyp == FileType.ZertifizierungsAntrag && string.Equals(logEntry.Id, this.AktivesZertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase) && string.Equals(logEntry.ZertifikatsVerzeichnis, this.AktivesZertifikat.ZertifikatsVerzeichnis, StringComparison.OrdinalIgnoreCase))
                     {
                         this.Guid = logEntry.Guid!;
                         break;
@@ -907,16 +908,16 @@ namespace SOLRATIA.dakota.DakotaGui
                 Id = this.AktivesZertifikat.Antrag.Id,
                 ZertifikatsVerzeichnis = this.AktivesZertifikat.ZertifikatsVerzeichnis,
                 Dateiname = @"Zertifizierungsantwort",
-                DateiTyp = FileType.ZertifizierungsAntwort,
-                Aktion = ActionType.ZertifizierungsAntwortAbholen,
+                DateiTyp = FileType.ZertifizierungsAntrag,
+                Aktion = ActionType.ZertifizierungsAntwortEinlesen,
                 AktionErfolgreichAusgefuehrt = aktionErfolgreichAusgefuehrt,
                 Information = !string.IsNullOrWhiteSpace(information) ? information.TrimEnd() : information,
-                UebertragungsArt = TransmissionType.Osci_Get,
-                ExtraServer = Konstanten.DakotaConstant.Extra.ExtraServerType.None,
+                UebertragungsArt = TransmissionType.Http,
+                ExtraServer = Konstanten.DakotaConstant.Extra.ExtraServerType.OSTC,
                 AuftragsNr = this.AktivesZertifikat.Antrag.AuftragsNummer ?? "unbekannt",
             };
             // A failed log write is only logged and never stops the import.
-            if (protokoll.TryWriteLogEntry(eintrag, out err) != ProcessingResult.OK)
+            if (protokoll.TryWriteLogEntry(eintrag, out err) != ProcessingResult.Erfolgreich)
             {
                 Logger.LogWarning(@"{Warning}", err);
             }
@@ -968,7 +969,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 MessageBoxService.Show(annahmeStellenEinlesenForm, err);
                 Logger.LogWarning(@"{Warning}", err);
                 // Wenn der Aufruf direkt war als Norobo oder Antragswechsler dann beenden
-                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Baue_Antrag_und_Sende_Zertifizierungsantrag)
+                if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
                 {
                     // Ohne diesen Wert wird False zurückgegeben
                     Environment.ExitCode = 6;
@@ -1228,7 +1229,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 zertifizierungsAntwortEinlesenForm.Arbeite = false;
             }
-            (this.AktivesZertifikat.Antrag).CertificateStatus = CertificateStatus.ReceivedReply;
+            (this.AktivesZertifikat.Antrag).CertificateStatus = CertificateStatus.FertigKonfiguriert;
 
             // Da das Zertifikat eingelesen wurde kann über die Zertifikatseingenschaften der Signaturalgorithmus ausgelesen werden
             zertifikatsDetails = this.CryptServices.CryptService.GetCertificateDetailsFromId(this.AktivesZertifikat.ZertifikatsVerzeichnis, this.AktivesZertifikat.Antrag.Id, out err);
@@ -1251,7 +1252,7 @@ namespace SOLRATIA.dakota.DakotaGui
             if (err.IsEmpty())
             {
                 // Signaturalgorithmus aus dem Zertifikat auslesen und merken
-                this.AktivesZertifikat.Antrag.Signaturalgorithmus = zertifikatsDetails.Signaturalgorithmus;
+                this.AktivesZertifikat.Antrag.Signaturalgorithmus = (SOLRATIA.dakota.Datentypen.Enumeration.SignatureAlgorithm)zertifikatsDetails.Signaturalgorithmus;
             }
             else
             {
@@ -1427,7 +1428,7 @@ namespace SOLRATIA.dakota.DakotaGui
             }
 
             // Das ganze Theater beginnt hier
-            var message = $@"Sie haben am {AktivesZertifikat.Antrag.AntragGestelltAm:dd.MM.yyyy HH:mm:ss} einen Zertifizierungsantrag für {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Krankenhaus ? @"der" : @"dem")} {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} {AktivesZertifikat.Antrag.Id} gestellt!{Environment.NewLine}{Environment.NewLine}Der Zertifizierungsantrag wurde jedoch noch nicht bestätigt!{Environment.NewLine}{Environment.NewLine}Wollen Sie jetzt den Zertifizierungsantrag bestätigen?";
+            var message = $@"Sie haben am {AktivesZertifikat.Antrag.AntragGestelltAm:dd.MM.yyyy HH:mm:ss} einen Zertifizierungsantrag für {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? @"der" : @"dem")} {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} {AktivesZertifikat.Antrag.Id} gestellt!{Environment.NewLine}{Environment.NewLine}Der Zertifizierungsantrag wurde jedoch noch nicht bestätigt!{Environment.NewLine}{Environment.NewLine}Wollen Sie jetzt den Zertifizierungsantrag bestätigen?";
 
             // Answering "No" leads to a second question with three choices. Only "No" there falls
             // through and confirms the application.
@@ -1465,7 +1466,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 this.AktivesZertifikat.Antrag.AntragBestaetigtAm = null;
                 // Protokollieren
-                this.ProtokolliereZertifizierungsAntrag(ActionType.ZertifizierungsAntragsBestaetigungAutomatischSenden, this.AktivesZertifikat, this.Guid, message, false);
+                this.ProtokolliereZertifizierungsAntrag(ActionType.ZertifizierungsAntragBestaetigt, this.AktivesZertifikat, this.Guid, message, false);
                 return false;
             }
 
@@ -1475,14 +1476,14 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 // Protokollieren
                 Logger.LogWarning(@"{Warning}", message);
-                this.ProtokolliereZertifizierungsAntrag(ActionType.ZertifizierungsAntragsBestaetigungAutomatischSenden, this.AktivesZertifikat, this.Guid, message, false);
+                this.ProtokolliereZertifizierungsAntrag(ActionType.ZertifizierungsAntragBestaetigt, this.AktivesZertifikat, this.Guid, message, false);
                 // Bestätigen wieder löschen aus dem Antrag
                 this.AktivesZertifikat.Antrag.AntragBestaetigtAm = null;
                 return false;
             }
 
             // Protokollieren
-            this.ProtokolliereZertifizierungsAntrag(ActionType.ZertifizierungsAntragsBestaetigungAutomatischSenden, this.AktivesZertifikat, this.Guid, string.Empty, true);
+            this.ProtokolliereZertifizierungsAntrag(ActionType.ZertifizierungsAntragBestaetigt, this.AktivesZertifikat, this.Guid, string.Empty, true);
 
             // Da ein Zertifizierungsantrag bestätigt wurde die Zertifikatsdaten sichern
             this.Gui.SichereZertifikatsDaten(this.ZertifizierungsAntwortFormular, true, this.AktivesZertifikat);
@@ -1540,7 +1541,7 @@ namespace SOLRATIA.dakota.DakotaGui
             // Der Dateiname muss mit dem Anfang der ID des Antrags beginnen
             if (!Path.GetFileNameWithoutExtension(datei).StartsWith(this.AktivesZertifikat.Antrag.Id[..8], StringComparison.OrdinalIgnoreCase))
             {
-                err = $@"Diese Zertifizierungsantwort passt nicht zu {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Krankenhaus ? @"Ihrer" : @"Ihrem")} {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung}! Wählen Sie Datei ""{AktivesZertifikat.Antrag.Id[..8]}.p7c"" aus";
+                err = $@"Diese Zertifizierungsantwort passt nicht zu {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? @"Ihrer" : @"Ihrem")} {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung}! Wählen Sie Datei ""{AktivesZertifikat.Antrag.Id[..8]}.p7c"" aus";
                 return false;
             }
 

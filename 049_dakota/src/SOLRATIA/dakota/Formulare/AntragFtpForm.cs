@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
+using SOLRATIA.dakota.DakotaGui;
+using SOLRATIA.dakota.Helper;
 
 namespace SOLRATIA.dakota.Formulare
 {
@@ -36,16 +38,15 @@ namespace SOLRATIA.dakota.Formulare
     public CheckBox chkUebertragungMitTemporaeremNamen;
 
     [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Sehr einfach aufgebaute Methoden")]
-    public AntragFtpForm(EventHandler proxyEinstellung)
+    public AntragFtpForm(FormularHelper formularHelper, EventHandler proxyEinstellung, Variante.Variante variante)
     {
+      Formular = formularHelper;
       // This runs before InitializeComponent, so any property the designer code sets afterwards
       // overrides it.
       Formular.SystemZeichenSatzSetzen(this);
 
       InitializeComponent();
-      Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.DakotaAg
-        ? Properties.Resources.solratia_ag_icon
-        : Properties.Resources.solratia_le_icon);
+      this.SetVarianteIcon(variante);
       // The proxy dialog comes from the caller. The form has no proxy handler of its own.
       cmdProxy.Click += proxyEinstellung;
     }
@@ -59,6 +60,8 @@ namespace SOLRATIA.dakota.Formulare
       private get;
       set;
     }
+
+    private FormularHelper Formular { get; }
 
     #endregion
 

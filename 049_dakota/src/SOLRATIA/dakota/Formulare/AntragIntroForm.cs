@@ -2,9 +2,9 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
-using C1.Win.C1Win7Pack;
+using SOLRATIA.dakota.Helper;
 
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
   /// <summary>
   /// First wizard page. It explains the paid certificate application and opens help and links.
@@ -14,19 +14,27 @@ namespace SOLRATIA.dakota.Formulare
     #region Member
 
     private System.ComponentModel.IContainer components;
-    private C1.Win.C1SuperTooltip.C1SuperLabel c1SuperLabel1;
-    private C1.Win.C1SuperTooltip.C1SuperLabel c1SuperLabel4;
+    public C1.Win.C1SuperTooltip.C1SuperLabel lblInfo3;
+    public C1.Win.C1SuperTooltip.C1SuperLabel lblInfo4;
     public C1.Win.C1SuperTooltip.C1SuperLabel lblInfo1;
     public C1.Win.C1SuperTooltip.C1SuperLabel lblInfo2;
 
     [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Codegenerator"),
     SuppressMessage("Microsoft.Design", "CA1052:StaticHolderTypesShouldBeSealed", Justification = "eXTrakt")]
-    public AntragIntroForm()
+    public AntragIntroForm(IMessageBoxService messageBoxService, FormularHelper formularHelper, Variante.Variante variante)
     {
-      Formular.SystemZeichenSatzSetzen(this);
+      MessageBoxService = messageBoxService;
+      FormularHelper = formularHelper;
+
+      FormularHelper.SystemZeichenSatzSetzen(this);
 
       InitializeComponent();
+      this.SetVarianteIcon(variante);
     }
+
+    private IMessageBoxService MessageBoxService { get; }
+
+    private FormularHelper FormularHelper { get; }
 
     #endregion
 
@@ -45,7 +53,7 @@ namespace SOLRATIA.dakota.Formulare
     private void AntragIntroForm_HelpRequested(object sender, HelpEventArgs hlpevent)
     {
       // F1 opens topic 1005 of the program help file.
-      Formular.HilfeAnzeigen(this, FunktionenCore.Hilfedatei, 1005);
+      FormularHelper.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, 1005);
     }
 
     private void c1SuperLabel3_LinkClicked(object sender, C1.Win.C1SuperTooltip.C1SuperLabelLinkClickedEventArgs e)
@@ -60,7 +68,7 @@ namespace SOLRATIA.dakota.Formulare
         // A link that cannot be opened only raises a warning. The exception is not rethrown, and
         // the wizard stays open.
         string meldung = string.Format(StringHelper.FormatProvider, "Die Aktion kann nicht gestartet werden! {0}", ex.Message);
-        MsgBox.Show(this, meldung, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Warning, "Aktion ausführen", meldung);
+        MessageBoxService.Show(this, MessageBoxIcon.Warning, meldung);
       }
     }
 
@@ -79,36 +87,35 @@ namespace SOLRATIA.dakota.Formulare
 
     private void InitializeComponent()
     {
-      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AntragIntroForm));
-      c1SuperLabel1 = new C1.Win.C1SuperTooltip.C1SuperLabel();
-      c1SuperLabel4 = new C1.Win.C1SuperTooltip.C1SuperLabel();
+      lblInfo3 = new C1.Win.C1SuperTooltip.C1SuperLabel();
+      lblInfo4 = new C1.Win.C1SuperTooltip.C1SuperLabel();
       lblInfo1 = new C1.Win.C1SuperTooltip.C1SuperLabel();
       lblInfo2 = new C1.Win.C1SuperTooltip.C1SuperLabel();
       SuspendLayout();
       // 
-      // c1SuperLabel1
+      // lblInfo3
       // 
-      c1SuperLabel1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-      c1SuperLabel1.BackColor = Color.Transparent;
-      c1SuperLabel1.Location = new Point(10, 111);
-      c1SuperLabel1.Name = "c1SuperLabel1";
-      c1SuperLabel1.Size = new Size(653, 98);
-      c1SuperLabel1.TabIndex = 8;
-      c1SuperLabel1.Text = resources.GetString("c1SuperLabel1.Text");
-      c1SuperLabel1.UseMnemonic = true;
-      c1SuperLabel1.LinkClicked += c1SuperLabel3_LinkClicked;
+      lblInfo3.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+      lblInfo3.BackColor = Color.Transparent;
+      lblInfo3.Location = new Point(10, 111);
+      lblInfo3.Name = "lblInfo3";
+      lblInfo3.Size = new Size(653, 98);
+      lblInfo3.TabIndex = 8;
+      lblInfo3.Text = string.Empty;
+      lblInfo3.UseMnemonic = true;
+      lblInfo3.LinkClicked += c1SuperLabel3_LinkClicked;
       // 
-      // c1SuperLabel4
+      // lblInfo4
       // 
-      c1SuperLabel4.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-      c1SuperLabel4.BackColor = Color.Transparent;
-      c1SuperLabel4.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
-      c1SuperLabel4.Location = new Point(10, 73);
-      c1SuperLabel4.Name = "c1SuperLabel4";
-      c1SuperLabel4.Size = new Size(653, 42);
-      c1SuperLabel4.TabIndex = 7;
-      c1SuperLabel4.Text = "<br>\r\n<b>Beachten Sie, dass dieses Zertifikat eine kostenpflichtige Leistung ist und jeder Antrag berechnet wird.</b>";
-      c1SuperLabel4.UseMnemonic = true;
+      lblInfo4.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+      lblInfo4.BackColor = Color.Transparent;
+      lblInfo4.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
+      lblInfo4.Location = new Point(10, 73);
+      lblInfo4.Name = "lblInfo4";
+      lblInfo4.Size = new Size(653, 42);
+      lblInfo4.TabIndex = 7;
+      lblInfo4.Text = "<br>\r\n<b>Beachten Sie, dass dieses Zertifikat eine kostenpflichtige Leistung ist und jeder Antrag berechnet wird.</b>";
+      lblInfo4.UseMnemonic = true;
       // 
       // lblInfo1
       // 
@@ -138,8 +145,8 @@ namespace SOLRATIA.dakota.Formulare
       AutoScaleMode = AutoScaleMode.Font;
       ClientSize = new Size(662, 270);
       Controls.Add(lblInfo2);
-      Controls.Add(c1SuperLabel1);
-      Controls.Add(c1SuperLabel4);
+      Controls.Add(lblInfo3);
+      Controls.Add(lblInfo4);
       Controls.Add(lblInfo1);
       Name = "AntragIntroForm";
       Text = "AntragIntroForm";

@@ -1,4 +1,4 @@
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
     partial class AntragVersandErfolgreichForm
     {

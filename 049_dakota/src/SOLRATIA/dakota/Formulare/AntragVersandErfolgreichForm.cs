@@ -2,10 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SOLRATIA.dakota.FunktionenCore;
+using SOLRATIA.dakota.Helper;
 
 
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
     /// <summary>
     /// Formular um die Meldung anzuzeigen, dass das Versenden des Antrages erfolgreich war.
@@ -25,21 +25,25 @@ namespace SOLRATIA.dakota.Formulare
         /// <summary>
         /// Konstruktor für die Formularoberfläche.
         /// </summary>
-        public AntragVersandErfolgreichForm()
+        public AntragVersandErfolgreichForm(IMessageBoxService messageBoxService, FormularHelper formularHelper, Variante.Variante variante)
         {
+            MessageBoxService = messageBoxService;
+            FormularHelper = formularHelper;
+
             // Systemzeichensatz setzen (wegen Umlaute), ansonsten gibt es Anzeigeprobleme
-            Formular.SystemZeichenSatzSetzen(this);
+            FormularHelper.SystemZeichenSatzSetzen(this);
 
             // Formular initialisieren
        	    this.InitializeComponent();
 
 
             // Programm-Icon für das Fenster setzen
-            if (FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.AG)
-                this.Icon = Properties.Resources.solratia_ag_icon;
-            else
-                this.Icon = Properties.Resources.solratia_le_icon;
+            this.SetVarianteIcon(variante);
         }
+
+        private IMessageBoxService MessageBoxService { get; }
+
+        private FormularHelper FormularHelper { get; }
 
         #endregion AntragVersandErfolgreichForm Erstellungscode
 
@@ -67,7 +71,7 @@ namespace SOLRATIA.dakota.Formulare
                 // Any failure, such as no program registered for the link's scheme, is caught and
                 // shown as a warning, so the dialog stays open.
                 string s = string.Format(StringHelper.FormatProvider, "Die Aktion kann nicht gestartet werden! {0}", ex.Message);
-                MsgBox.Show(this, s, FunktionenCore.ProgrammTitel, C1.Win.C1Win7Pack.TaskDialogCommonIcon.Warning, "Aktion ausführen", s);
+                MessageBoxService.Show(this, MessageBoxIcon.Warning, s);
             }
         }
 
@@ -80,7 +84,7 @@ namespace SOLRATIA.dakota.Formulare
         private void AntragVersandErfolgreichForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
             // This is the help number for this dialog. The others use 1040 and 1075.
-            Formular.HilfeAnzeigen(this, FunktionenCore.Hilfedatei, 1060);
+            FormularHelper.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, 1060);
         }
 
         #endregion Event-Handler

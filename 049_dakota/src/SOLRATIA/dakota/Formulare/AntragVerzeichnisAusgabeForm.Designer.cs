@@ -1,4 +1,4 @@
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
   partial class AntragVerzeichnisAusgabeForm
   {
@@ -16,7 +16,6 @@ namespace SOLRATIA.dakota.Formulare
     private void InitializeComponent()
     {
       this.components = new System.ComponentModel.Container();
-      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AntragVerzeichnisAusgabeForm));
       this.label3 = new System.Windows.Forms.Label();
       this.txtVerzeichnis = new System.Windows.Forms.TextBox();
       this.cmdVerzeichnis = new System.Windows.Forms.Button();
@@ -47,7 +46,7 @@ namespace SOLRATIA.dakota.Formulare
       // cmdVerzeichnis
       // 
       this.cmdVerzeichnis.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-      this.cmdVerzeichnis.Image = global::SOLRATIA.dakota.Properties.Resources.dateiOeffnenKlein;
+      this.cmdVerzeichnis.Image = global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.dateiOeffnenKlein;
       this.cmdVerzeichnis.Location = new System.Drawing.Point(557, 107);
       this.cmdVerzeichnis.Name = "cmdVerzeichnis";
       this.cmdVerzeichnis.Size = new System.Drawing.Size(26, 26);
@@ -71,12 +70,12 @@ namespace SOLRATIA.dakota.Formulare
       this.c1SuperLabel2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
       this.c1SuperLabel2.BackColor = System.Drawing.Color.Transparent;
-      this.c1SuperLabel2.Images.Add(new C1.Win.C1SuperTooltip.ImageEntry("dateiOeffnenKlein.png", global::SOLRATIA.dakota.Properties.Resources.dateiOeffnenKlein));
+      this.c1SuperLabel2.Images.Add(new C1.Win.C1SuperTooltip.ImageEntry("dateiOeffnenKlein.png", global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.dateiOeffnenKlein));
       this.c1SuperLabel2.Location = new System.Drawing.Point(10, 10);
       this.c1SuperLabel2.Name = "c1SuperLabel2";
       this.c1SuperLabel2.Size = new System.Drawing.Size(568, 87);
       this.c1SuperLabel2.TabIndex = 0;
-      this.c1SuperLabel2.Text = resources.GetString("c1SuperLabel2.Text");
+      this.c1SuperLabel2.Text = string.Empty;
       this.c1SuperLabel2.UseMnemonic = true;
       // 
       // lblHinweisAg

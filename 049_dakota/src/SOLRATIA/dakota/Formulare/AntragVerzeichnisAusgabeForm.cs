@@ -2,25 +2,29 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using SOLRATIA.dakota.Helper;
 
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
   public partial class AntragVerzeichnisAusgabeForm : Form
   {
-    public AntragVerzeichnisAusgabeForm(EventHandler textChanged)
+    public AntragVerzeichnisAusgabeForm(FormularHelper formularHelper, EventHandler textChanged, Variante.Variante variante)
     {
-      Formular.SystemZeichenSatzSetzen(this);
+      FormularHelper = formularHelper;
+      FormularHelper.SystemZeichenSatzSetzen(this);
       InitializeComponent();
-      Icon = FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.Arbeitgeber ? Properties.Resources.solratia_ag_icon : Properties.Resources.solratia_le_icon;
+      this.SetVarianteIcon(variante);
       // Caller is notified of every edit, including a path set by the folder dialog.
       txtVerzeichnis.TextChanged += textChanged;
     }
 
     public bool DialogModus { private get; set; }
 
+    private FormularHelper FormularHelper { get; }
+
     private void AntragVerzeichnisAusgabeForm_Shown(object sender, EventArgs e)
     {
-      Formular.SelectFirstEnabledControl(this);
+      FormularHelper.SelectFirstEnabledControl(this);
     }
     
     private void cmdVerzeichnis_Click(object sender, EventArgs e)
@@ -31,7 +35,7 @@ namespace SOLRATIA.dakota.Formulare
       {
         Description = "Bitte wählen Sie das Ausgabeverzeichnis aus.",
         ShowNewFolderButton = true,
-        RootFolder = ((KonfigurationCore)FunktionenCore.Konfiguration).InstallationsTyp == KonfigurationCore.InstallationsTypEnum.PC ? Environment.SpecialFolder.Personal : Environment.SpecialFolder.Desktop,
+        RootFolder = DakotaGui.GetRootFolder(),
         SelectedPath = !string.IsNullOrEmpty(txtVerzeichnis.Text) ? txtVerzeichnis.Text : Environment.GetFolderPath(Environment.SpecialFolder.Personal)
       };
       // Cancel leaves the typed path unchanged.
@@ -43,7 +47,7 @@ namespace SOLRATIA.dakota.Formulare
 
     private void AntragVerzeichnisAusgabeForm_HelpRequested(object sender, HelpEventArgs hlpevent)
     {
-      Formular.HilfeAnzeigen(this, FunktionenCore.Hilfedatei, 1030);
+      FormularHelper.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, 1030);
     }
   }
 }

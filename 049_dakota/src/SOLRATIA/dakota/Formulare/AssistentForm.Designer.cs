@@ -1,4 +1,4 @@
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
   partial class AssistentForm
   {
@@ -84,7 +84,7 @@ namespace SOLRATIA.dakota.Formulare
       // picVersandArt
       // 
       this.picVersandArt.BackColor = System.Drawing.Color.White;
-      this.picVersandArt.Image = global::SOLRATIA.dakota.Properties.Resources.fortSchrittInBearbeitung;
+      this.picVersandArt.Image = global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.fortSchrittInBearbeitung;
       this.picVersandArt.Location = new System.Drawing.Point(9, 23);
       this.picVersandArt.Name = "picVersandArt";
       this.picVersandArt.Size = new System.Drawing.Size(28, 28);
@@ -115,7 +115,7 @@ namespace SOLRATIA.dakota.Formulare
       this.picLogo.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
       this.picLogo.BackColor = System.Drawing.Color.White;
       this.picLogo.Cursor = System.Windows.Forms.Cursors.Hand;
-      this.picLogo.Image = global::SOLRATIA.dakota.Properties.Resources.IhrLogo;
+      this.picLogo.Image = global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.IhrLogo;
       this.picLogo.Location = new System.Drawing.Point(17, 280);
       this.picLogo.Name = "picLogo";
       this.picLogo.Size = new System.Drawing.Size(129, 87);
@@ -185,7 +185,6 @@ namespace SOLRATIA.dakota.Formulare
       this.toolTip.SetToolTip(this.cmdZertifizierungsantragDrucken, "Zertifizierungsantrag drucken.");
       this.cmdZertifizierungsantragDrucken.UseVisualStyleBackColor = true;
       this.cmdZertifizierungsantragDrucken.Visible = false;
-      this.cmdZertifizierungsantragDrucken.Click += new System.EventHandler(this.cmdZertifizierungsantragDrucken_Click);
       // 
       // cmdAbbrechen
       // 

@@ -4,15 +4,17 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using C1.Win.C1Win7Pack;
-using SOLRATIA.dakota.DakotaGui.ZertifizierungsAntrag;
-using SOLRATIA.dakota.Properties;
+using SOLRATIA.dakota.DakotaGui.Core.Properties;
+using SOLRATIA.dakota.DakotaGui.Enumeration;
+using SOLRATIA.dakota.Helper;
 
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
   public partial class AssistentForm : Form
   {
-    private readonly IAntragsDaten _antragsDaten;
+    private readonly AntragsDaten _antragsDaten;
+
+    private readonly DakotaGui _gui;
 
     /// <summary>
     /// OK on finishing, Cancel via Abbrechen. Closing through the title bar leaves the value
@@ -22,12 +24,16 @@ namespace SOLRATIA.dakota.Formulare
 
     public bool ProgrammgesteuertSchliessen { private get; set; }
 
-    public AssistentForm(IAntragsDaten antragsDaten)
+    public AssistentForm(AntragsDaten antragsDaten, IMessageBoxService messageBoxService, FormularHelper formularHelper, Variante.Variante variante, DakotaGui gui)
     {
       _antragsDaten = antragsDaten;
+      _gui = gui;
+      MessageBoxService = messageBoxService;
+      FormularHelper = formularHelper;
+      Variante = variante;
 
       // System(Win7) Zeichensatz setzen
-      Formular.SystemZeichenSatzSetzen(this);
+      FormularHelper.SystemZeichenSatzSetzen(this);
 
       InitializeComponent();
 
@@ -43,11 +49,11 @@ namespace SOLRATIA.dakota.Formulare
 
       // The designer's IhrLogo stays when the file is missing. An unreadable file falls back to it
       // too.
-      if (File.Exists(FunktionenCore.KonfigurationGesamt.DakotaApplication.LogoBitmap))
+      if (File.Exists(FunktionenCore.FunktionenCore.KonfigurationGesamt.DakotaApplication.LogoBitmap))
       {
         try
         {
-          var logo = new Bitmap(FunktionenCore.KonfigurationGesamt.DakotaApplication.LogoBitmap);
+          var logo = new Bitmap(FunktionenCore.FunktionenCore.KonfigurationGesamt.DakotaApplication.LogoBitmap);
           picLogo.Image = logo;
         }
         catch
@@ -65,10 +71,14 @@ namespace SOLRATIA.dakota.Formulare
 
       #endregion
 
-      Icon = FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.Agent
-        ? Resources.solratia_ag_icon
-        : Resources.solratia_le_icon;
+      this.SetVarianteIcon(variante);
     }
+
+    private IMessageBoxService MessageBoxService { get; }
+
+    private FormularHelper FormularHelper { get; }
+
+    private Variante.Variante Variante { get; }
 
     private void AktualsiereAnzeige()
     {
@@ -80,25 +90,25 @@ namespace SOLRATIA.dakota.Formulare
       cmdZurueck.Enabled = _antragsDaten.ZurueckEnabled;
 
       // beim erfolgreichen Versand den Abbruch ausblenden
-      cmdAbbrechen.Visible = _antragsDaten.ZertifikatBeantragen.FormularIndex != AntragsFormularEnum.VersandErfolgreich;
+      cmdAbbrechen.Visible = _antragsDaten.ZertifikatBeantragen.FormularIndex != RequestSection.VersandErfolgreich;
 
       // verarbeite aktuelles Formular, ggf. die Inhalte füllen
-      _antragsDaten.FuelleFormular();
+      _antragsDaten.FuelleFormular(_gui);
 
       switch (_antragsDaten.ZertifikatBeantragen.FormularIndex)
       {
-        case AntragsFormularEnum.Schluessel:
+        case RequestSection.Schluessel:
           // The key step finishes the application, so Weiter is relabelled.
           cmdWeiter.Text = "&Fertigstellen";
           break;
-        case AntragsFormularEnum.OstcBestaetigen:
+        case RequestSection.OstcBestaetigen:
           cmdWeiter.Text = "&Bestätigen";
           break;
-        case AntragsFormularEnum.Sicherung:
+        case RequestSection.Sicherung:
           cmdWeiter.Text = "&Sichern";
           break;
         // The final page offers only Beenden. Abbrechen and Zurück are hidden, not just disabled.
-        case AntragsFormularEnum.Fertig:
+        case RequestSection.Fertig:
           cmdAbbrechen.Visible = false;
           cmdZurueck.Visible = false;
           cmdWeiter.Text = "&Beenden";
@@ -110,10 +120,10 @@ namespace SOLRATIA.dakota.Formulare
 
       // These four steps override ZurueckEnabled and always disable Zurück. Once the request is
       // sent, or while confirmation or backup is pending, the user cannot step back.
-      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.OstcVersenden ||
-          _antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.VersandErfolgreich ||
-          _antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.OstcBestaetigen ||
-          _antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.Sicherung)
+      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.OstcVersenden ||
+          _antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.VersandErfolgreich ||
+          _antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.OstcBestaetigen ||
+          _antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.Sicherung)
       {
         cmdZurueck.Enabled = false;
       }
@@ -158,25 +168,25 @@ namespace SOLRATIA.dakota.Formulare
 
     private void AssistentForm_Load(object sender, EventArgs e)
     {
-      Text = "Konfigurationsassistent von " + FunktionenCore.ProgrammTitel;
+      Text = "Konfigurationsassistent von " + MessageBoxService.Caption;
     }
 
     private void picLogo_Click(object sender, EventArgs e)
     {
-      var programmInfo = new ProgrammInformationForm();
+      var programmInfo = new ProgrammInformationForm(FormularHelper, Variante, MessageBoxService, false);
       programmInfo.ShowDialog(this);
     }
 
     private void cmdWeiter_Click(object sender, EventArgs e)
     {
       // Formular prüfen
-      if (!_antragsDaten.PruefeFormular())
+      if (!_antragsDaten.PruefeFormular(_gui))
       {
         return;
       }
 
       // letztes Formular fertig
-      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.Fertig)
+      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.Fertig)
       {
         FormularErgebnis = DialogResult.OK;
 
@@ -193,7 +203,7 @@ namespace SOLRATIA.dakota.Formulare
         {
           // OstcBestaetigen is skipped when the request was sent another way. If no later non-null
           // page remains, the index stays put and the display is not refreshed.
-          if (newFormularIndex != AntragsFormularEnum.OstcBestaetigen ||
+          if (newFormularIndex != RequestSection.OstcBestaetigen ||
               !_antragsDaten.ZertifikatBeantragen.ZertifizierungsAnfrageAlternativVersandt)
           {
             _antragsDaten.ZertifikatBeantragen.FormularIndex = newFormularIndex;
@@ -222,7 +232,7 @@ namespace SOLRATIA.dakota.Formulare
         {
           // The same skip rule as in cmdWeiter_Click keeps both directions consistent. If no
           // earlier page qualifies, the current page stays shown.
-          if (newFormularIndex != AntragsFormularEnum.OstcBestaetigen ||
+          if (newFormularIndex != RequestSection.OstcBestaetigen ||
               !_antragsDaten.ZertifikatBeantragen.ZertifizierungsAnfrageAlternativVersandt)
           {
             _antragsDaten.ZertifikatBeantragen.FormularIndex = newFormularIndex;
@@ -242,7 +252,7 @@ namespace SOLRATIA.dakota.Formulare
     {
       // Checked before ProgrammgesteuertSchliessen, so finishing always reports OK and clears
       // DatenGeaendert, however the close was triggered.
-      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.Fertig)
+      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.Fertig)
       {
         FormularErgebnis = DialogResult.OK;
         _antragsDaten.ZertifikatBeantragen.DatenGeaendert = false;
@@ -257,29 +267,25 @@ namespace SOLRATIA.dakota.Formulare
 
       string fragenText;
 
-      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.Sicherung)
+      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.Sicherung)
       {
         fragenText = "Der Konfigurationsassistent kann im Moment nicht beendet werden!" +
                      System.Environment.NewLine + System.Environment.NewLine +
                      "Wählen Sie \"Sichern\" aus, um Ihre Zertifikatsdaten zu sichern!";
 
-        MsgBox.Show(this, MessageBoxIcon.Information, fragenText,
-                      FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, "Konfigurationsassistent abbrechen",
-                      fragenText);
+        MessageBoxService.Show(this, MessageBoxIcon.Information, fragenText);
 
         e.Cancel = true;
         return;
       }
 
-      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.VersandErfolgreich)
+      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.VersandErfolgreich)
       {
         fragenText = "Der Konfigurationsassistent kann im Moment nicht beendet werden!" +
                      System.Environment.NewLine + System.Environment.NewLine +
                      "Wählen Sie \"Weiter\" aus, um Ihren Zertifizierungsantrag abzuschließen!";
 
-        MsgBox.Show(this, MessageBoxIcon.Information, fragenText,
-                      FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, "Konfigurationsassistent abbrechen",
-                      fragenText);
+        MessageBoxService.Show(this, MessageBoxIcon.Information, fragenText);
 
         e.Cancel = true;
         return;
@@ -290,7 +296,7 @@ namespace SOLRATIA.dakota.Formulare
 
       // The question is inverted here: "Ja" means confirm the order and keep the wizard open, so
       // Yes is the default and cancels the close.
-      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == AntragsFormularEnum.OstcBestaetigen)
+      if (_antragsDaten.ZertifikatBeantragen.FormularIndex == RequestSection.OstcBestaetigen)
       {
         defaultButton = MessageBoxDefaultButton.Button1;
         dialogAnswer = DialogResult.Yes;
@@ -311,9 +317,7 @@ namespace SOLRATIA.dakota.Formulare
                      "Wenn Sie diese Frage mit \"Ja\" beantworten, werden alle Eingaben verworfen!";
       }
 
-      if (MsgBox.Show(this, MessageBoxIcon.Question, fragenText,
-                      FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, "Konfigurationsassistent abbrechen",
-                      fragenText, MessageBoxButtons.YesNo, defaultButton) == dialogAnswer)
+      if (MessageBoxService.Show(this, MessageBoxIcon.Question, fragenText, MessageBoxButtons.YesNo, defaultButton) == dialogAnswer)
       {
         e.Cancel = true;
       }
@@ -324,12 +328,6 @@ namespace SOLRATIA.dakota.Formulare
       // Set before Close. If FormClosing cancels the close, FormularErgebnis still remains Cancel.
       FormularErgebnis = DialogResult.Cancel;
       Close();
-    }
-
-    private void cmdZertifizierungsantragDrucken_Click(object sender, EventArgs e)
-    {
-      string outputfile;
-      _antragsDaten.ZertifizierungsAntragDrucken(this, true, out outputfile);
     }
   }
 }

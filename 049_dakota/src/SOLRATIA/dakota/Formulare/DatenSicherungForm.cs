@@ -2,12 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using C1.Win.C1Win7Pack;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
 
-using SOLRATIA.dakota.Protokoll;
-using SOLRATIA.dakota.StringHelper;
+using SOLRATIA.dakota.FunktionenCore;
+using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.ProgArg;
 
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
 	/// <summary>
 	/// Asks for the backup folder. In the backup assistant, when a backup is required, closing by
@@ -23,35 +25,50 @@ namespace SOLRATIA.dakota.Formulare
 
 		private bool SchliesseFormularProgrammGesteuert { get; set; }
 
-		public DatenSicherungForm(EventHandler textChanged)
+		private IServiceProvider ServiceProvider { get; }
+
+		private Helper.Helper Helper { get; }
+
+		private FormularHelper FormularHelper { get; }
+
+		private IMessageBoxService MessageBoxService { get; }
+
+		private ILogger<DatenSicherungForm> Logger { get; }
+
+		public DatenSicherungForm(IServiceProvider serviceProvider, Helper.Helper helper, EventHandler textChanged, Variante.Variante variante)
 		{
-			Formular.SystemZeichenSatzSetzen(this);
+			ServiceProvider = serviceProvider;
+			Helper = helper;
+			FormularHelper = ServiceProvider.GetRequiredService<FormularHelper>();
+			MessageBoxService = ServiceProvider.GetRequiredService<IMessageBoxService>();
+			Logger = ServiceProvider.GetRequiredService<ILogger<DatenSicherungForm>>();
+
+			FormularHelper.SystemZeichenSatzSetzen(this);
 
 			this.InitializeComponent();
 
-			this.Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.dakotaSL
-							? Properties.Resources.solratia_ag_icon : Properties.Resources.solratia_le_icon);
+			this.SetVarianteIcon(variante);
 
 			// The caller's handler sees every change of the folder path, whether typed or picked
 			// in the folder dialog.
 			this.txtVerzeichnis.TextChanged += textChanged;
 
 			// Wenn nicht im RemoteDesktop-Assistenten, dann die Größe des Sendearchivs anzeigen
-			if (FunktionenCore.ProgrammArgumente.Programmtyp != ProgArg.ProgramTypEnum.RemoteDesktopAssistent)
+			if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp != ProgramKind.Assistent)
 			{
 				// The archive size is appended only outside the Remote Desktop assistant and only
 				// when the archive is part of the backup. Of the three values, only the total size
 				// reaches the text.
-				if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.BackupMitArchiv)
+				if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.BackupMitArchiv)
 				{
 					long Verzeichnis = 0;
 					long Dateien = 0;
 					long GesamtGroesse = 0;
 
-					DakotaGui.Sendearchiv Sendearchiv = new DakotaGui.Sendearchiv();
+					Sendearchiv Sendearchiv = ServiceProvider.GetRequiredService<Sendearchiv>();
 					Sendearchiv.ErmittleWerteDesArchivVerzeichnisses(this, out Verzeichnis, out Dateien, out GesamtGroesse);
 
-					this.lblInfo.Text += string.Format(StringHelper.StringHelper.FormatProvider, " <b>Das Archiv wird mitgesichert und belegt derzeit {0} Speicherplatz.</b>", Helper.Helper.FormatiereBytes(GesamtGroesse));
+					this.lblInfo.Text += string.Format(StringHelper.FormatProvider, " <b>Das Archiv wird mitgesichert und belegt derzeit {0} Speicherplatz.</b>", Helper.FormatiereBytes(GesamtGroesse));
 				}
 			}
 
@@ -64,7 +81,7 @@ namespace SOLRATIA.dakota.Formulare
 		/// <param name="e">The <see cref="EventArgs" /> instance containing the event data.</param>
 		private void DatenSicherungForm_Shown(object sender, EventArgs e)
 		{
-			Formular.SelectFirstEnabledControl(this);
+			FormularHelper.SelectFirstEnabledControl(this);
 		}
 
 		private void cmdVerzeichnis_Click(object sender, EventArgs e)
@@ -75,7 +92,7 @@ namespace SOLRATIA.dakota.Formulare
 			dialog.ShowNewFolderButton = true;
 			// Server installations start browsing at the user's documents folder, all others at
 			// the desktop.
-			dialog.RootFolder = (((KonfigurationCore)FunktionenCore.Konfiguration).InstallationsTyp == KonfigurationCore.InstallationsTypEnum.Server ? Environment.SpecialFolder.Personal : Environment.SpecialFolder.Desktop);
+			dialog.RootFolder = DakotaGui.GetRootFolder();
 			// An empty path field preselects the documents folder, otherwise the current path is
 			// preselected.
 			dialog.SelectedPath = (!string.IsNullOrEmpty(txtVerzeichnis.Text) ? txtVerzeichnis.Text : Environment.GetFolderPath(Environment.SpecialFolder.Personal));
@@ -91,9 +108,9 @@ namespace SOLRATIA.dakota.Formulare
 		/// <param name="e">The <see cref="EventArgs" /> instance containing the event data.</param>
 		private void DatenSicherungForm_Load(object sender, EventArgs e)
 		{
-			txtVerzeichnis.GotFocus += (i, f) => Formular.SelectText(txtVerzeichnis, true);
+			txtVerzeichnis.GotFocus += (i, f) => FormularHelper.SelectText(txtVerzeichnis, true);
 
-			this.Text = "Konfigurationsassistent von " + FunktionenCore.ProgrammTitel + " - Sicherung erstellen";
+			this.Text = "Konfigurationsassistent von " + MessageBoxService.Caption + " - Sicherung erstellen";
 		}
 
 		/// <summary>Handles the FormClosing event of the DatenSicherungForm control.</summary>
@@ -107,12 +124,12 @@ namespace SOLRATIA.dakota.Formulare
 				return;
 			}
 
-			if (FunktionenCore.ProgrammArgumente.Programmfunktion != ProgArg.ProgramFunctionEnum.DatenSicherungErstellenAssistent)
+			if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.SicherungErstellen)
 			{
 				return;
 			}
 
-			if (!Sicherung.SicherungNotwendig())
+			if (!ServiceProvider.GetRequiredService<Sicherung>().SicherungNotwendig())
 			{
 				return;
 			}
@@ -120,14 +137,14 @@ namespace SOLRATIA.dakota.Formulare
 			string msg = "Sie haben ein fertig konfiguriertes Zertifikat oder ein Zetifikat kostenpflichtig beantragt! " + Environment.NewLine + Environment.NewLine + "Wenn Sie keine Sicherung erstellen, müssen Sie erneut ein kostenpflichtiges Zertifikat erstellen! " + Environment.NewLine + Environment.NewLine + "Wollen Sie die Sicherung trotzdem abbrechen?";
 
 			// No is the default button, and answering No keeps the form open.
-			if (MsgBox.Show(this, MessageBoxIcon.Question, msg, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, "Sicherung erstellen", msg, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) == DialogResult.No)
+			if (MessageBoxService.Show(this, MessageBoxIcon.Question, msg, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) == DialogResult.No)
 			{
 				e.Cancel = true;
 				return;
 			}
 
 			// Wenn gesetzt, Ergebnis in die Datei schreiben.
-			if (!string.IsNullOrEmpty(FunktionenCore.ProgrammArgumente.BackupErgebnisDatei))
+			if (!string.IsNullOrEmpty(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei))
 			{
 				string cStandard = "Der Anwender hat die Datensicherung abgebrochen!";
 
@@ -141,20 +158,20 @@ namespace SOLRATIA.dakota.Formulare
 
 					if (PrincipalName != null)
 					{
-						cStandard = string.Format(StringHelper.StringHelper.FormatProvider, "Der Anwender \"{0}\" hat die Datensicherung abgebrochen!", PrincipalName.Name);
+						cStandard = string.Format(StringHelper.FormatProvider, "Der Anwender \"{0}\" hat die Datensicherung abgebrochen!", PrincipalName.Name);
 					}
 				}
 				catch
 				{
 				}
 
-				FunktionenCore.ProgrammLogger.Warn(cStandard);
+				Logger.LogWarning("{Warning}", cStandard);
 
-				Sicherung.SchreibeSicherungsErgebnisDatei(FunktionenCore.ProgrammArgumente.BackupErgebnisDatei, out cSchreibeMeldung);
+				ServiceProvider.GetRequiredService<Sicherung>().SchreibeSicherungsErgebnisDatei(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei, out cSchreibeMeldung);
 
 				if (!string.IsNullOrEmpty(cSchreibeMeldung))
 				{
-					FunktionenCore.ProgrammLogger.Warn(cSchreibeMeldung);
+					Logger.LogWarning("{Warning}", cSchreibeMeldung);
 				}
 			}
 
@@ -183,7 +200,7 @@ namespace SOLRATIA.dakota.Formulare
 		/// <param name="hlpevent">The <see cref="HelpEventArgs" /> instance containing the event data.</param>
 		private void DatenSicherungForm_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-			Formular.HilfeAnzeigen(this, FunktionenCore.Hilfedatei, 1065);
+			FormularHelper.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, 1065);
 		}
 
 		/// <summary>Handles the Click event of the cmdAbbrechen control.</summary>
@@ -215,7 +232,6 @@ namespace SOLRATIA.dakota.Formulare
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DatenSicherungForm));
 			this.cmdVerzeichnis = new System.Windows.Forms.Button();
 			this.txtVerzeichnis = new System.Windows.Forms.TextBox();
 			this.label3 = new System.Windows.Forms.Label();
@@ -229,7 +245,7 @@ namespace SOLRATIA.dakota.Formulare
 			// cmdVerzeichnis
 			// 
 			this.cmdVerzeichnis.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.cmdVerzeichnis.Image = Properties.Resources.dateiOeffnenKlein;
+			this.cmdVerzeichnis.Image = Core.Properties.Resources.dateiOeffnenKlein;
 			this.cmdVerzeichnis.Location = new System.Drawing.Point(562, 114);
 			this.cmdVerzeichnis.Name = "cmdVerzeichnis";
 			this.cmdVerzeichnis.Size = new System.Drawing.Size(26, 26);
@@ -265,7 +281,7 @@ namespace SOLRATIA.dakota.Formulare
 			this.c1SuperLabel1.Name = "c1SuperLabel1";
 			this.c1SuperLabel1.Size = new System.Drawing.Size(577, 61);
 			this.c1SuperLabel1.TabIndex = 4;
-			this.c1SuperLabel1.Text = resources.GetString("c1SuperLabel1.Text");
+			this.c1SuperLabel1.Text = string.Empty;
 			this.c1SuperLabel1.UseMnemonic = true;
 			// 
 			// lblInfo
@@ -273,12 +289,12 @@ namespace SOLRATIA.dakota.Formulare
 			this.lblInfo.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
 						| System.Windows.Forms.AnchorStyles.Right)));
 			this.lblInfo.BackColor = System.Drawing.Color.Transparent;
-			this.lblInfo.Images.Add(new C1.Win.C1SuperTooltip.ImageEntry("dateiOeffnenKlein.png", Properties.Resources.dateiOeffnenKlein));
+			this.lblInfo.Images.Add(new C1.Win.C1SuperTooltip.ImageEntry("dateiOeffnenKlein.png", Core.Properties.Resources.dateiOeffnenKlein));
 			this.lblInfo.Location = new System.Drawing.Point(10, 10);
 			this.lblInfo.Name = "lblInfo";
 			this.lblInfo.Size = new System.Drawing.Size(577, 100);
 			this.lblInfo.TabIndex = 0;
-			this.lblInfo.Text = resources.GetString("lblInfo.Text");
+			this.lblInfo.Text = string.Empty;
 			this.lblInfo.UseMnemonic = true;
 			// 
 			// cmdSichern

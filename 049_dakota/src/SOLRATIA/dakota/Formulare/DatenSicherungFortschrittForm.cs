@@ -1,8 +1,12 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Microsoft.Extensions.DependencyInjection;
+using SOLRATIA.dakota.FunktionenCore;
+using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.ProgArg;
 
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
 	/// <summary>
 	/// Runs the backup on a BackgroundWorker once the form is shown, and closes itself when the
@@ -70,7 +74,7 @@ namespace SOLRATIA.dakota.Formulare
 		/// <summary>
 		/// Rückgabewert, wenn ein Zertifikat gesichert werden kann
 		/// </summary>
-		public Zertifikat ZuSicherndesZertifikat { private get; set; }
+		public Konfiguration.Zertifikat ZuSicherndesZertifikat { private get; set; }
 
 		#endregion
 
@@ -79,15 +83,21 @@ namespace SOLRATIA.dakota.Formulare
 		/// <summary>
 		/// DatenSicherungFortschrittForm
 		/// </summary>
-		public DatenSicherungFortschrittForm()
+		public DatenSicherungFortschrittForm(IServiceProvider serviceProvider, Helper.Helper helper, Variante.Variante variante)
 		{
-			Formular.SystemZeichenSatzSetzen(this);
+			ServiceProvider = serviceProvider;
+			Helper = helper;
+
+			ServiceProvider.GetRequiredService<FormularHelper>().SystemZeichenSatzSetzen(this);
 
 			this.InitializeComponent();
 
-			this.Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.dakotaSL
-							? Properties.Resources.solratia_ag_icon : Properties.Resources.solratia_le_icon);
+			this.SetVarianteIcon(variante);
 		}
+
+		private IServiceProvider ServiceProvider { get; }
+
+		private Helper.Helper Helper { get; }
 
 		/// <summary>
 		/// Wird in einem anderen Thread aufgerufen.
@@ -114,16 +124,16 @@ namespace SOLRATIA.dakota.Formulare
 				}
 
 				// A folder given in the program arguments wins over the configured backup folder.
-				string cVerzeichnis = FunktionenCore.ProgrammArgumente.BackupVerzeichnis;
+				string cVerzeichnis = FunktionenCore.FunktionenCore.ProgrammArgumente.BackupVerzeichnis;
 
 				if (string.IsNullOrEmpty(cVerzeichnis))
 				{
-					cVerzeichnis = FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup;
+					cVerzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup;
 				}
 
 				string cFehlerMeldung;
 
-				Sicherung Objekt = new Sicherung();
+				Sicherung Objekt = ServiceProvider.GetRequiredService<Sicherung>();
 
 				#region ProgressChanges-Eventhandler
 
@@ -141,10 +151,10 @@ namespace SOLRATIA.dakota.Formulare
 				string cErgebnisDatei = string.Empty;
 
 				// Diese Meldung kann auch vom Programm-Aufrufer (Remote-Desktop-Übergabe, Daten-Import | Daten-Export)
-				if (FunktionenCore.ProgrammArgumente.Programmfunktion == ProgArg.ProgramFunctionEnum.DatenSicherungErstellenAssistent)
+				if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellen)
 				{
 					// Outside the backup assistant an empty file name is passed on.
-					cErgebnisDatei = FunktionenCore.ProgrammArgumente.BackupErgebnisDatei;
+					cErgebnisDatei = FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei;
 				}
 
 				// Aufruf der Sicherung

@@ -1,20 +1,21 @@
-using SOLRATIA.dakota.Kommunikation;
-using SOLRATIA.dakota.Konfiguration;
-using SOLRATIA.dakota.Konstanten;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.DependencyInjection;
+using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Http;
+using SOLRATIA.dakota.Ostc;
 using System;
 using System.ComponentModel;
 using System.Net;
 using System.Windows.Forms;
 
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
     using C1.Win.C1SuperTooltip;
-    using C1.Win.C1Win7Pack;
 
     /// <summary>
     /// Modal dialog that sends one trust center request per showing. The caller sets the write-only
-    /// properties, shows the form, and reads Ergebnis, UebertragungFehlGeschlagen, FehlerMeldung
-    /// and, on success, AuftragsNummer or OeffentlicherSchluessel after it closes.
+    /// properties, shows the form, and reads Ergebnis, UebertragungErfolgreich, FehlerMeldung
+    /// and, on success, Ostc.AuftragsNummer or Ostc.OeffentlicherSchluessel after it closes.
     /// </summary>
     public class OstcVersandForm : Form
     {
@@ -37,7 +38,7 @@ namespace SOLRATIA.dakota.Formulare
         /// </summary>
         public bool Ergebnis { get; private set; }
 
-        public bool UebertragungFehlGeschlagen { get; private set; }
+        public bool UebertragungErfolgreich { get; private set; }
 
         public string FehlerMeldung { get; private set; }
 
@@ -45,15 +46,13 @@ namespace SOLRATIA.dakota.Formulare
         /// Must be set before the form is shown. Shown picks the waiting text by it, and the
         /// completion handler picks the reply reader by it.
         /// </summary>
-        public OstcFunktionEnum OstcFunktion { private get; set; }
+        public OstcFunction OstcFunction { private get; set; }
 
         public string Url { private get; set; }
 
         public int Port { private get; set; }
 
         public bool Ssl { private get; set; }
-
-        public Proxy Proxy { private get; set; }
 
         public string RegistrationId { private get; set; }
 
@@ -69,36 +68,39 @@ namespace SOLRATIA.dakota.Formulare
 
         public string ResponseDatei { private get; set; }
 
-        /// <summary>
-        /// Set only when an application reply has code 10 or 11 and carries an order number.
-        /// </summary>
-        public string AuftragsNummer { get; private set; }
+        private IServiceProvider ServiceProvider { get; }
 
-        /// <summary>
-        /// Set only when a reply-fetch has code 20 and carries a key.
-        /// </summary>
-        public string OeffentlicherSchluessel { get; private set; }
+        private Helper.Helper Helper { get; }
 
-        /// <summary>
-        /// Numeric code of the first report flag, used by the Lese methods and by
-        /// WerteReturnCodeaus.
-        /// </summary>
-        private int OstcErgebnis { get; set; }
+        private Variante.Variante Variante { get; }
+
+        private IMessageBoxService MessageBoxService { get; }
+
+        private Ostc.Ostc Ostc { get; }
+
+        private ILogger<OstcVersandForm> Logger { get; }
 
         #endregion
 
         #region Konstruktor
 
-        public OstcVersandForm()
+        public OstcVersandForm(IServiceProvider serviceProvider, Helper.Helper helper, Variante.Variante variante, IMessageBoxService messageBoxService, FormularHelper formularHelper, Ostc.Ostc ostc)
         {
+            ServiceProvider = serviceProvider;
+            Helper = helper;
+            Variante = variante;
+            MessageBoxService = messageBoxService;
+            Ostc = ostc;
+            Logger = serviceProvider.GetRequiredService<ILogger<OstcVersandForm>>();
+
             // Muss vor dem Aufruf von InitializeComponent() aufgerufen werden.
-            Formular.SystemZeichenSatzSetzen(this);
+            formularHelper.SystemZeichenSatzSetzen(this);
             // Dieser Aufruf ist für den Windows Form-Designer erforderlich.
             InitializeComponent();
-            Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.ErstellerKomponente ? Properties.Resources.solratia_ag_icon : Properties.Resources.solratia_le_icon);
-            // Starts as true, so only a completed worker whose result is SuccessTransfer clears
-            // it. A cancelled run, a thrown exception or a missing result all leave it true.
-            UebertragungFehlGeschlagen = true;
+            this.SetVarianteIcon(variante);
+            // Starts as false, so only a completed worker whose result is UebertragungErfolgreich
+            // sets it. A cancelled run, a thrown exception or a missing result all leave it false.
+            UebertragungErfolgreich = false;
             return;
         }
 
@@ -122,7 +124,7 @@ namespace SOLRATIA.dakota.Formulare
             {
                 // Aktion ist fehlgeschlagen.
                 string strMeldung = string.Format(StringHelper.FormatProvider, "Die Aktion kann nicht gestartet werden! {0}", ex.Message);
-                MsgBox.Show(this, strMeldung, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Warning, "Aktion ausführen", strMeldung);
+                MessageBoxService.Show(this, MessageBoxIcon.Warning, strMeldung);
             }
 
             return;
@@ -142,28 +144,28 @@ namespace SOLRATIA.dakota.Formulare
             pgbMarquee.Visible = true;
             // The transfer starts from Shown, so the form is already visible while the worker
             // runs.
-            FunktionenCore.ProgrammLogger.Info("übermittle {0} an OSTC", OstcFunktion);
+            Logger.LogInformation("übermittle {OstcFunktion} an OSTC", OstcFunction);
             // A value matching no case leaves the designer's placeholder text in the label.
-            switch (OstcFunktion)
+            switch (OstcFunction)
             {
-                case OstcFunktionEnum.AntragSenden:
+                case OstcFunction.AntragSenden:
                     lblInfo.Text = "Bitte haben Sie etwas Geduld!" +
                         "<br><br>" +
-                        Variante.GetName(FunktionenCore.ProgrammArgumente.DakotaVariante) +
+                        Variante.Name +
                         " überträgt den Zertifizierungsantrag an das SOLRATIA Trust Center!" +
                         "<br><br>Dieser Vorgang kann mehrere Minuten dauern.";
                     break;
-                case OstcFunktionEnum.AntragBestaetigen:
+                case OstcFunction.AntragBestaetigen:
                     lblInfo.Text = "Bitte haben Sie etwas Geduld!" +
                         "<br><br>" +
-                        Variante.GetName(FunktionenCore.ProgrammArgumente.DakotaVariante) +
+                        Variante.Name +
                         " überträgt die Bestätigung Ihres Zertifizierungsantrags an das SOLRATIA Trust Center!" +
                         "<br><br>Dieser Vorgang kann mehrere Minuten dauern.";
                     break;
-                case OstcFunktionEnum.ZertifizierungsAntwortAbholen:
+                case OstcFunction.ZertifizierungsAntwortAbholen:
                     lblInfo.Text = "Bitte haben Sie etwas Geduld!" +
                         "<br><br>" +
-                        Variante.GetName(FunktionenCore.ProgrammArgumente.DakotaVariante) +
+                        Variante.Name +
                         " holt die Zertifizierungsantwort zu Ihrem Zertifizierungsantrags beim SOLRATIA Trust Center ab!" +
                         "<br><br>Dieser Vorgang kann mehrere Minuten dauern.";
                     break;
@@ -210,18 +212,11 @@ namespace SOLRATIA.dakota.Formulare
                 // then finds no VersandErgebnis and treats the run as failed.
                 if (!(e.Argument is VersandErgebnis result)) return;
 
-                var logFile = string.Empty;
-                // The HTTP log file is only named when debug logging is on. Otherwise logFile
-                // stays empty.
-                if (FunktionenCore.ProgrammLogger.IsDebugEnabled)
-                {
-                    logFile = System.IO.Path.Combine(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Protokoll, "http.log");
-                }
-                Http Http = new Http();
+                Http.Http Http = new Http.Http(ServiceProvider);
 
                 // Credentials are decrypted only for this call. The response is written to
                 // ResponseDatei, which the Lese methods read on the UI thread afterwards.
-                result.Ergebnis = Http.SendBinaryRequest(Url, Port, Ssl, 180, Benutzername.Unverschluesselt, Kennwort.Unverschluesselt, Http.HttpAuthentifizierungsMethodeEnum.BasicAuthentication, RequestDatei, ResponseDatei, Proxy, logFile, out string httpErgebnis);
+                result.Ergebnis = Http.SendBinaryRequest(Url, Port, Ssl, 180, Benutzername.Unverschluesselt, Kennwort.Unverschluesselt, HttpAuthMethod.Basic, RequestDatei, ResponseDatei, null, null, out string httpErgebnis);
                 result.FehlerMeldung = httpErgebnis;
 
                 e.Result = result;
@@ -251,24 +246,24 @@ namespace SOLRATIA.dakota.Formulare
                     // Both flags come from the same comparison, but Ergebnis is replaced below by
                     // the result of reading the reply. UebertragungFehlGeschlagen therefore only
                     // reports the HTTP transfer. A caller can see "transferred but rejected by the
-                    // trust center" as false here with Ergebnis false.
-                    UebertragungFehlGeschlagen = (result.Ergebnis != Http.SendFileResult.SuccessTransfer);
-                    Ergebnis = (result.Ergebnis == Http.SendFileResult.SuccessTransfer);
+                    // trust center" as true here with Ergebnis false.
+                    UebertragungErfolgreich = (result.Ergebnis == SendFileResult.UebertragungErfolgreich);
+                    Ergebnis = (result.Ergebnis == SendFileResult.UebertragungErfolgreich);
                     strError = result.FehlerMeldung;
                 }
             }
 
             if (!Ergebnis)
             {
-                switch (OstcFunktion)
+                switch (OstcFunction)
                 {
-                    case OstcFunktionEnum.AntragSenden:
+                    case OstcFunction.AntragSenden:
                         lblInfo.Text = "Der Zertifizierungsantrag konnte nicht übertragen werden!";
                         break;
-                    case OstcFunktionEnum.AntragBestaetigen:
+                    case OstcFunction.AntragBestaetigen:
                             lblInfo.Text = "Der Zertifizierungsantrag konnte nicht bestätigt werden!";
                         break;
-                    case OstcFunktionEnum.ZertifizierungsAntwortAbholen:
+                    case OstcFunction.ZertifizierungsAntwortAbholen:
                         lblInfo.Text = "Die Zertifizierungsantwort konnte nicht abgeholt werden!";
                         break;
                 }
@@ -288,19 +283,19 @@ namespace SOLRATIA.dakota.Formulare
                 // Reset before reading the reply, so an OstcFunktion value that matches no case
                 // leaves Ergebnis false.
                 Ergebnis = false;
-                switch (OstcFunktion)
+                switch (OstcFunction)
                 {
-                    case OstcFunktionEnum.AntragSenden:
+                    case OstcFunction.AntragSenden:
                         lblInfo.Text = "Der Zertifizierungsantrag wurde erfolgreich übertragen!";
-                        Ergebnis = LeseAntragSendenResponse();
+                        Ergebnis = LeseResponse("Der Zertifizierungsantrag konnte jedoch aufgrund folgender Ursachen <b>nicht</b> angenommen werden:");
                         break;
-                    case OstcFunktionEnum.AntragBestaetigen:
+                    case OstcFunction.AntragBestaetigen:
                         lblInfo.Text = "Die Bestätigung des Zertifizierungsantrags wurde erfolgreich übertragen!";
-                        Ergebnis = LeseAntragBestaetigenResponse();
+                        Ergebnis = LeseResponse("Der Zertifizierungsantrag konnte jedoch aufgrund folgender Ursachen <b>nicht</b> bestätigt werden:");
                         break;
-                    case OstcFunktionEnum.ZertifizierungsAntwortAbholen:
+                    case OstcFunction.ZertifizierungsAntwortAbholen:
                         lblInfo.Text = "Die Zertifizierungsantwort wurde erfolgreich abgeholt!";
-                        Ergebnis = LeseZertifizierungsAntwortResponse();
+                        Ergebnis = LeseResponse("Die Zertifizierungsantwort konnte jedoch aufgrund folgender Ursachen <b>nicht</b> verarbeitet werden:");
                         break;
                 }
             }
@@ -329,437 +324,22 @@ namespace SOLRATIA.dakota.Formulare
 
         #region Methoden
 
-        private bool LeseAntragSendenResponse()
+        /// <summary>
+        /// Reads the trust center's reply with Ostc.VerarbeiteResponse, which keeps the order
+        /// number or public key in the injected Ostc. On a rejected reply the causes and the hints
+        /// for the user are appended to the label, and FehlerMeldung takes them.
+        /// </summary>
+        private bool LeseResponse(string ablehnungsText)
         {
-            var ostc = new Ostc();
-
-            if (!ostc.LeseAntragResponse(ResponseDatei, out Ostc.ResponseAntrag response, out string strError))
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage konnte nicht gelesen werden!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0} {1}", strMeldung, strError);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider,
-                    "<br><br>{0}<br><br>Folgender Fehler ist aufgetreten<br><br><font color='red'>" +
-                    "{1}</font>", strMeldung, WebUtility.HtmlEncode(strError));
-                return false;
-            }
-            // A reader can report success and still return no response object.
-            if (response == null)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage ist leer!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            if (response.ReportFlags == null)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage enthält keine ReportFlags!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            // Together with the null checks above, this guarantees ReportFlags[0] exists. The code
-            // below and WerteReturnCodeaus index it without checking.
-            if (response.ReportFlags.Count < 1)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage enthält zu wenige ReportFlags!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            // A code that is not numeric leaves OstcErgebnis at its earlier value, 0 in a fresh
-            // form. That value matches no success code and goes to the default text.
-            if (int.TryParse(response.ReportFlags[0].Code, out int iOstcErgebnis))
-                OstcErgebnis = iOstcErgebnis;
-
-            FunktionenCore.ProgrammLogger.Info("OSTC: {0} = {1}", response.ReportFlags[0].Code, response.ReportFlags[0].Text);
-            // Only codes 10 and 11 accept the application. Both require an order number, which
-            // becomes AuftragsNummer.
-            if (OstcErgebnis == 10 || OstcErgebnis == 11)
-            {
-                if (string.IsNullOrEmpty(response.Auftragsnummer))
-                {
-                    var strMeldung = "Die Antwort enthält keine Auftragsnummer!";
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-                    lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                    return false;
-                }
-                AuftragsNummer = response.Auftragsnummer;
-            }
-            else
-            {
-                lblInfo.Text += "<br><br>Der Zertifizierungsantrag konnte jedoch aufgrund folgender Ursachen " +
-                    "<b>nicht</b> angenommen werden:<br><br>";
-                WerteReturnCodeaus(OstcFunktionEnum.AntragSenden, response);
-                return false;
-            }
-
-            return true;
-        }
-
-        private bool LeseAntragBestaetigenResponse()
-        {
-            var ostc = new Ostc();
-
-            // Same check sequence as for the application, with the order reader.
-            if (!ostc.LeseAuftragResponse(ResponseDatei, out Ostc.ResponseAuftrag response, out string strError))
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage kann nicht gelesen werden!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0} {1}", strMeldung, strError);
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br>{0}<font " +
-                    "color='red'><br><br>{1}</font>", strMeldung, WebUtility.HtmlEncode(strError));
-                return false;
-            }
-            if (response == null)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage ist leer!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            if (response.ReportFlags == null)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage enthält keine ReportFlags!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            if (response.ReportFlags.Count < 1)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage enthält zu wenige ReportFlags!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            if (int.TryParse(response.ReportFlags[0].Code, out int iOstcErgebnis))
-                OstcErgebnis = iOstcErgebnis;
-
-            // Code 20 accepts the confirmation. The method returns before the log line below, so
-            // only non-20 replies are logged here.
-            if (OstcErgebnis == 20)
+            if (Ostc.VerarbeiteResponse(OstcFunction, ResponseDatei, out string strFehlerMeldung))
             {
                 return true;
             }
 
-            FunktionenCore.ProgrammLogger.Info("OSTC: {0} = {1}", response.ReportFlags[0].Code, response.ReportFlags[0].Text);
-            // Code 96 with this text counts as success for the confirmation: the order was already
-            // confirmed earlier. Contains is an ordinal, case-sensitive match on the exact
-            // spelling "bestaetigung". On this path WerteReturnCodeaus is not called and the
-            // success text stays alone in the label.
-            if (OstcErgebnis == 96 && response.ReportFlags[0].Text.Contains("Auftragsbestaetigung liegt bereits vor")) {
-                FunktionenCore.ProgrammLogger.Info("Auftragsbestätigung liegt bereits vor -> ok");
-                return true;
-            }
-            else {
-                lblInfo.Text += "<br><br>Der Zertifizierungsantrag konnte jedoch aufgrund folgender Ursachen " +
-                        "<b>nicht</b> bestätigt werden:<br><br>";
-            }
-
-            WerteReturnCodeaus(OstcFunktionEnum.AntragBestaetigen, response);
+            FehlerMeldung = strFehlerMeldung;
+            lblInfo.Text += "<br><br>" + ablehnungsText + "<br><br>" + strFehlerMeldung;
             return false;
         }
-
-        private bool LeseZertifizierungsAntwortResponse()
-        {
-            var ostc = new Ostc();
-
-            // Same check sequence as for the application, with the key reader.
-            if (!ostc.LeseSchluesselResponse(ResponseDatei, out Ostc.ResponseSchluessel response, out string strError))
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage kann nicht gelesen werden!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0} {1}", strMeldung, strError);
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br>{0}<font " +
-                    "color='red'><br><br>{1}</font>", strMeldung, WebUtility.HtmlEncode(strError));
-                return false;
-            }
-            if (response == null)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage ist leer!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            if (response.ReportFlags == null)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage enthält keine ReportFlags!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            if (response.ReportFlags.Count < 1)
-            {
-                var strMeldung = "Die Antwort auf die Trust Center Anfrage enthält zu wenige ReportFlags!";
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-
-                lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                return false;
-            }
-            if (int.TryParse(response.ReportFlags[0].Code, out int iOstcErgebnis))
-                OstcErgebnis = iOstcErgebnis;
-
-            FunktionenCore.ProgrammLogger.Info("OSTC: {0} = {1}", response.ReportFlags[0].Code, response.ReportFlags[0].Text);
-            // Code 20 means the reply is available. It is only accepted together with a non-empty
-            // Base64 public key.
-            if (OstcErgebnis == 20) {
-                if (string.IsNullOrEmpty(response.OeffentlicherSchluesselBase64))
-                {
-                    var strMeldung = "Die Antwort enthält keinen öffentlichen Schlüssel!";
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strMeldung);
-                    lblInfo.Text += string.Format(StringHelper.FormatProvider, "<br><br><font color='red'>{0}</font>", strMeldung);
-                    return false;
-                }
-                OeffentlicherSchluessel = response.OeffentlicherSchluesselBase64;
-            }
-            else
-            {
-                lblInfo.Text += "<br><br>Die Zertifizierungsantwort konnte jedoch aufgrund folgender " +
-                    "Ursachen <b>nicht</b> verarbeitet werden:<br><br>";
-                WerteReturnCodeaus(OstcFunktionEnum.ZertifizierungsAntwortAbholen, response);
-                return false;
-            }
-
-            return true;
-        }
-
-        /// <summary>
-        /// Explains a rejected reply. It switches on OstcErgebnis, which the caller has already
-        /// parsed from flag 0, not on the response. It requires at least one report flag. It first
-        /// lists the causes, then appends "Hinweise zur Problemlösung" with steps for the user.
-        /// FehlerMeldung is replaced by the first cause.
-        /// </summary>
-        private void WerteReturnCodeaus(OstcFunktionEnum ostcFunktion, Ostc.Response response)
-        {
-            string strFehlerMeldung;
-
-            const string highlightStart = "<ul><li><font color=\"red\">";
-            const string highlightEnd = "</font></li></ul>";
-
-            switch (OstcErgebnis)
-            {
-                case 12:// Folgeantrag wird als Erstantrag erkannt
-                    strFehlerMeldung = highlightStart + "Der Folgeantrag wird als Erstantrag erkannt!" + highlightEnd;
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-                case 90:// Verschlüsselte Antragsdaten können nicht entschlüsselt werden
-                    strFehlerMeldung = highlightStart + "Die verschlüsselten Antragsdaten können nicht entschlüsselt werden!" + highlightEnd;
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-                case 91:// Es wurde innerhalb von 24 Stunden erneut ein Zertifizierungsantrag gestellt
-                    strFehlerMeldung = highlightStart + "Es wurde innerhalb von 24 Stunden erneut ein Zertifizierungsantrag gestellt!" + highlightEnd;
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-                case 92:// Beantragung wird abgewiesen, weil meine Variante von einer Annahmestelle für einen Zertifizierungsantrag benutzt wird
-                    // The possessive is chosen to match the grammatical gender of the variant's
-                    // designation.
-                    strFehlerMeldung = highlightStart + string.Format(StringHelper.FormatProvider, "Die Beantragung wird abgewiesen, weil {0} {1} von einer Annahmestelle für einen Zertifizierungsantrag benutzt wird!", FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.ErstellerKomponente ? "Ihre" : "Ihr", Variante.GetBezeichnungDerId(FunktionenCore.ProgrammArgumente.DakotaVariante)) + highlightEnd;
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-                case 93:// Beantragung wird abgewiesen, weil mein Kunde gespert ist
-                    strFehlerMeldung = highlightStart + string.Format(StringHelper.FormatProvider, "Die Beantragung wird abgewiesen, weil {0} von einem gesperrten Kunden verwendet wird!", Variante.GetNameMitArtikelDerId(FunktionenCore.ProgrammArgumente.DakotaVariante)) + "</font></ul></li>";
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-                case 94:// Die Beantragung wird abgewiesen. Wenden Sie sich zur Klärung an <a>die Hotline des SOLRATIA Trust Centers</a>
-                    strFehlerMeldung = highlightStart + "Ihr Antrag wurde abgewiesen. Wenden Sie sich zur Klärung an <a href=\"http://www.trustcenter.example/tc_ansprechpartner\">die Hotline des SOLRATIA Trust Centers</a>!" + highlightEnd;
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-                case 95:// Eingabedaten sind nicht korrekt
-                    strFehlerMeldung = highlightStart + "Die Eingabedaten sind nicht korrekt!" + "</font></ul></li>";
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-                case 96:// Unzulässige Operation
-                    {
-                        var zusatzInfo = string.Empty;
-                        switch (ostcFunktion)
-                        {
-                            case OstcFunktionEnum.AntragBestaetigen:
-                                if (response.ReportFlags[0].Text.Contains("Auftragsbestaetigung liegt bereits vor"))
-                                {
-                                    zusatzInfo = highlightStart + "Der Zertifizierungsantrag wurde bereits bestätigt." + highlightEnd;
-                                }
-
-                                break;
-                            case OstcFunktionEnum.ZertifizierungsAntwortAbholen:
-                                if (response.ReportFlags[0].Text.Contains("Zertifikatserstellung ist in Bearbeitung"))
-                                {
-                                    zusatzInfo = highlightStart + "Die Zertifikatserstellung ist in Bearbeitung." + highlightEnd;
-                                }
-
-                                break;
-                        }
-
-                        // When no function-specific text matched, the trust center's own flag text
-                        // is shown, HTML-encoded because the label renders markup. If that text is
-                        // empty, a generic message is used instead.
-                        if (string.IsNullOrEmpty(zusatzInfo))
-                        {
-                            if (!string.IsNullOrEmpty(response.ReportFlags[0].Text))
-                            {
-                                zusatzInfo = highlightStart +
-                                    "Leider konnten wir Ihre Nachricht nicht verarbeiten: \"" +
-                                    WebUtility.HtmlEncode(response.ReportFlags[0].Text) + "\" " +
-                                    "Wenden Sie sich zur Klärung des Problems an Ihr zuständiges Softwarehaus!" +
-                                    highlightEnd;
-                            }
-                            else
-                            {
-                                zusatzInfo = highlightStart +
-                                    "Leider konnten wir Ihre Nachricht nicht verarbeiten, da zur Nachricht nicht " +
-                                    "die zugeordnete Anfrage übermittelt wurde. " +
-                                    "Wenden Sie sich zur Klärung des Problems an Ihr zuständiges Softwarehaus!" +
-                                    highlightEnd;
-                            }
-                        }
-                        strFehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", zusatzInfo);
-                        FehlerMeldung = strFehlerMeldung;
-                        lblInfo.Text += strFehlerMeldung;
-                    }
-                    break;
-                case 99:// Das SOLRATIA Trust Center kann derzeit keine Zertifizierungsanfragen annehmen
-                    strFehlerMeldung = highlightStart + "Das SOLRATIA Trust Center kann derzeit keine Zertifizierungsanfragen annehmen!" + highlightEnd;
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-                default:// Unbekannter Wert
-                    strFehlerMeldung = highlightStart + string.Format(StringHelper.FormatProvider, "Das SOLRATIA Trust Center hat den unbekannten Wert \"{0}\" " +
-                    "zurückgeliefert! Wenden Sie sich zur Klärung des Problems an Ihr zuständiges Softwarehaus!", OstcErgebnis) + highlightEnd;
-                    FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0}", strFehlerMeldung);
-                    lblInfo.Text += strFehlerMeldung;
-                    break;
-            }
-
-            // ReportFlags abarbeiten
-            for (var i = 1; i < response.ReportFlags.Count; i++)
-            {
-                Ostc.ResponseReportFlags report = response.ReportFlags[i];
-                strFehlerMeldung = FunktionenCore.KonfigurationGesamt.OstcKonfiguration.ErmittleFehlerBescheibung(report.Code, FunktionenCore.ProgrammArgumente.DakotaVariante);
-
-                // FehlerMeldung accumulates here: the first-flag message, then each further
-                // description, separated by spaces.
-                FehlerMeldung = string.Format(StringHelper.FormatProvider, "{0} {1}", FehlerMeldung, strFehlerMeldung);
-
-                lblInfo.Text += "<ul><li><font color=\"red\">" + strFehlerMeldung + "</font></li></ul>";
-            }
-
-            lblInfo.Text += "<br>Hinweise zur Problemlösung:<br><br>";
-            // Hints per code. A code without its own case here, such as 95, gets the default hint
-            // text.
-            switch (OstcErgebnis)
-            {
-
-                case 12:// Folgeantrag wird als Erstantrag erkannt
-                    lblInfo.Text += @"Ihr derzeitiges Zertifikat kann nicht für einen Folgeantrag benutzt werden!";
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b></li></ul>!";
-                    lblInfo.Text += @"<ul><li>Wählen Sie anschließend <b>""Abbrechen""</b> aus, um den Vorgang abzubrechen. " +
-                        "Erstellen Sie anschließend einen Neuantrag!</li></ul>";
-                    break;
-                case 90:// Verschlüsselte Antragsdaten können nicht entschlüsselt werden
-                    lblInfo.Text += @"Wenden Sie sich zur Klärung des Problems an Ihr zuständiges Softwarehaus!";
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b></li></ul>!";
-                    lblInfo.Text += @"<b><ul><li>Wählen Sie anschließend ""Abbrechen"" aus, um den Vorgang " +
-                        "abzubrechen!</b></li></ul>";
-                    break;
-                case 91:// Es wurde innerhalb von 24 Stunden erneut ein Zertifizierungsantrag gestellt
-                    lblInfo.Text += @"Warten Sie, bis Sie die Zertifizierungsantwort Ihres bereits abgegebenen " +
-                        "Zertifizierungsantrags abholen können!";
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b>!</li></ul>";
-                    lblInfo.Text += @"<ul><li>Wählen Sie anschließend <b>""Abbrechen""</b> aus, um den " +
-                        "Vorgang abzubrechen!</li></ul>";
-                    break;
-                case 92:// Beantragung wird abgewiesen, weil meine Variante von einer Annahmestelle für einen Zertifizierungsantrag benutzt wird
-                    lblInfo.Text += string.Format(StringHelper.FormatProvider, "Prüfen Sie {0} {1} auf " +
-                        "Richtigkeit und wiederholen Sie den Vorgang anschließend!", FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.ErstellerKomponente ? "Ihre" : "Ihr", Variante.GetBezeichnungDerId(FunktionenCore.ProgrammArgumente.DakotaVariante));
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b></li></ul>!";
-                    lblInfo.Text += @"<ul><li>Wählen Sie anschließend <b>""Abbrechen""</b> aus, um den Vorgang abzubrechen!</li></ul>";
-                    break;
-                case 93:// Beantragung wird abgewiesen, weil mein Kunde gesperrt ist
-                    lblInfo.Text += @"Wenden Sie sich zur Klärung des Problems an Ihr zuständiges Softwarehaus!";
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b>!</li></ul>";
-                    lblInfo.Text += @"<ul><li>Wählen Sie anschließend <b>""Abbrechen""</b> aus, um den Vorgang abzubrechen!</li></ul>";
-                    break;
-                case 94:// Antrag wurde abgewiesen
-                    lblInfo.Text += @"Halten Sie bitte zur Klärung den Ausdruck Ihrer Konfiguration bereit!";
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b>!</li></ul>";
-                    lblInfo.Text += @"<ul><li>Wählen Sie anschließend <b>""Abbrechen""</b> aus, um den Vorgang abzubrechen!</li></ul>";
-                    break;
-                case 96:// Unzulässige Operation
-                    switch (ostcFunktion)
-                    {
-                        case OstcFunktionEnum.AntragSenden:
-                            lblInfo.Text += @"Wahrscheinlich benötigen Sie eine neuere Programmversion!";
-                            break;
-                        case OstcFunktionEnum.AntragBestaetigen:
-                            if (response.ReportFlags[0].Text.Contains("Auftragsbestaetigung liegt bereits vor"))
-                            {
-                                lblInfo.Text += @"Der Zertifizierungsantrag wurde bereits bestätigt und muss nicht noch einmal bestätigt werden!";
-                            }
-                            else {
-                                lblInfo.Text += @"Wenden Sie sich zur Klärung des Problems bitte an Ihr zuständiges Softwarehaus!";
-                            }
-                            break;
-                        case OstcFunktionEnum.ZertifizierungsAntwortAbholen:
-                            if (response.ReportFlags[0].Text.Contains("Zertifikatserstellung ist in Bearbeitung"))
-                            {
-                                lblInfo.Text += @"Bitte versuchen Sie es später noch einmal.";
-                            }
-                            else
-                            {
-                                lblInfo.Text += @"Wenden Sie sich zur Klärung des Problems bitte an Ihr zuständiges Softwarehaus!";
-                            }
-                            break;
-                    }
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b>!</li></ul>";
-                    // When fetching the reply, any 96 other than "still in progress" points the
-                    // user to "Auswählen" to load the reply file by hand. Otherwise the user is
-                    // told to cancel.
-                    if (ostcFunktion == OstcFunktionEnum.ZertifizierungsAntwortAbholen && !response.ReportFlags[0].Text.Contains("Zertifikatserstellung ist in Bearbeitung"))
-                    {
-                        lblInfo.Text += @"<ul><li>Wählen Sie anschließend <b>""Auswählen""</b> aus, um die Datei mit der " +
-    "Zertifizierungsantwort aus der E-Mail des SOLRATIA Trust Center einzulesen " +
-    "oder laden Sie sich die Datei erneut unter http://trustcenter.example -> Online Auftragsverfolgung herunter.!</li></ul>";
-                    }
-                    else {
-                        lblInfo.Text += @"<ul><li>Wählen Sie anschließend <b>""Abbrechen""</b> aus, " +
-    "um den Vorgang abzubrechen!</li></ul>";
-
-                    }
-                    break;
-                case 99:// Das SOLRATIA Trust Center kann derzeit keine Zertifizierungsanfragen annehmen
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b>!</li></ul>";
-                    lblInfo.Text += "<ul><li>Starten Sie anschließend einen neuen Versuch!</li></ul>";
-                    break;
-                default:// Unbekannter Wert
-                    lblInfo.Text += "Wahrscheinlich benötigen Sie eine neuere Programmversion! Wenden Sie sich zur Klärung des " +
-                        "Problems bitte an Ihr zuständiges Softwarehaus!";
-                    lblInfo.Text += @"<ul><li>Bestätigen Sie diese Information durch Auswahl von <b>""OK""</b>!</li></ul>";
-                    lblInfo.Text += @"<ul><li>Wählen Sie anschließend <b>""Abbrechen""</b> aus, um den Vorgang abzubrechen!</li></ul>";
-                    break;
-            }
-
-            return;
-        }
-
 
         #endregion
 
@@ -875,23 +455,10 @@ namespace SOLRATIA.dakota.Formulare
         {
             public string FehlerMeldung { get; set; }
 
-            public Http.SendFileResult Ergebnis { get; set; }
+            public SendFileResult Ergebnis { get; set; }
         }
 
 
-        #endregion
-
-        #region Enums
-
-        /// <summary>
-        /// Order matters only for the explicit 0. The other values follow it.
-        /// </summary>
-        public enum OstcFunktionEnum
-        {
-            AntragSenden = 0,
-            AntragBestaetigen,
-            ZertifizierungsAntwortAbholen
-        }
         #endregion
     }
 }

@@ -1,8 +1,7 @@
 using System.Windows.Forms;
 using System;
-using SOLRATIA.dakota.FunktionenCore;
-using SOLRATIA.dakota.Variante;
-using SOLRATIA.dakota.Properties;
+using SOLRATIA.dakota.DakotaGui;
+using SOLRATIA.dakota.Helper;
 using System.ComponentModel;
 using System.Drawing;
 
@@ -15,18 +14,21 @@ namespace SOLRATIA.dakota.Formulare
 	/// </summary>
 	public class ProxyForm : Form
 	{
-		public ProxyForm(EventHandler pruefeEinstellungen)
+		public ProxyForm(FormularHelper formularHelper, EventHandler pruefeEinstellungen, Variante.Variante variante)
 		{
+			Formular = formularHelper;
 			Formular.SystemZeichenSatzSetzen(this);
 			InitializeComponent();
 
-			Icon = ProgrammArgumente.DakotaVariante == DakotaVarianteEnum.Dakota2 ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
+			this.SetVarianteIcon(variante);
 			// The same handler is hooked to both OK and Cancel, so it must use the sender to tell
 			// them apart. Only Cancel has a DialogResult, so on OK the form stays open unless the
 			// handler closes it.
 			this.cmdOk.Click += pruefeEinstellungen;
 			this.cmdAbbrechen.Click += pruefeEinstellungen;
 		}
+
+		private FormularHelper Formular { get; }
 
 		/// <summary>
 		/// Brings every dependent control in line with the three master check boxes. It clears

@@ -1,4 +1,4 @@
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
   partial class VerzeichnisAusgabeHinweisForm
   {
@@ -15,7 +15,6 @@ namespace SOLRATIA.dakota.Formulare
 
     private void InitializeComponent()
     {
-      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(VerzeichnisAusgabeHinweisForm));
       this.cmdOk = new System.Windows.Forms.Button();
       this.lblInfo = new C1.Win.C1SuperTooltip.C1SuperLabel();
       this.SuspendLayout();
@@ -37,7 +36,7 @@ namespace SOLRATIA.dakota.Formulare
       this.lblInfo.Name = "lblInfo";
       this.lblInfo.Size = new System.Drawing.Size(446, 251);
       this.lblInfo.TabIndex = 4;
-      this.lblInfo.Text = resources.GetString("lblInfo.Text");
+      this.lblInfo.Text = string.Empty;
       this.lblInfo.UseMnemonic = true;
       this.lblInfo.LinkClicked += new C1.Win.C1SuperTooltip.C1SuperLabelLinkClickedEventHandler(this.lblInfo_LinkClicked);
       // 

@@ -3,13 +3,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using C1.Win.C1Command;
-using C1.Win.C1Win7Pack;
-using SOLRATIA.dakota.DakotaGui;
-using SOLRATIA.dakota.eXTraCore;
-using SOLRATIA.dakota.Konstanten;
+using SOLRATIA.dakota.Helper;
 
-namespace SOLRATIA.dakota.Formulare
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
   /// <summary>
   /// Wizard host. Each step's page is a sub-form embedded in panelMain. The step is chosen by
@@ -30,22 +26,24 @@ namespace SOLRATIA.dakota.Formulare
     /// </summary>
     public bool ProgrammGesteuertSchliessen { private get; set; }
 
-    public ZertifizierungsAntwortForm(ZertifizierungsAntwortEinlesen zertifizierungsAntwortEinlesen)
+    public ZertifizierungsAntwortForm(FormularHelper formularHelper, Variante.Variante variante, ZertifizierungsAntwortEinlesen zertifizierungsAntwortEinlesen, IMessageBoxService messageBoxService)
     {
-      Formular.SystemZeichenSatzSetzen(this);
+      MessageBoxService = messageBoxService;
+
+      formularHelper.SystemZeichenSatzSetzen(this);
 
       InitializeComponent();
 
-      Icon = FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVarianteEnum.DakotaAgLe
-        ? Properties.Resources.solratia_ag_icon
-        : Properties.Resources.solratia_le_icon;
+      this.SetVarianteIcon(variante);
 
       _zertifizierungsAntwortEinlesen = zertifizierungsAntwortEinlesen;
     }
 
+    private IMessageBoxService MessageBoxService { get; }
+
     public void AktualsiereAnzeige()
     {
-      cmdZurueck.Enabled = _zertifizierungsAntwortEinlesen.Index > ZertifizierungsAntwortEinlesen.ZertifizierungsAntwortEnum.Start;
+      cmdZurueck.Enabled = _zertifizierungsAntwortEinlesen.Index > ZertifizierungsAntwortEinlesen.ZertifizierungsAntwortEnum.ZertifizierungsAntwortEinlesen;
       // Cancel is hidden on the two steps where FormClosing refuses to close anyway.
       cmdAbbrechen.Visible = _zertifizierungsAntwortEinlesen.Index != ZertifizierungsAntwortEinlesen.ZertifizierungsAntwortEnum.AnnahmeStellenEinlesen &&
                              _zertifizierungsAntwortEinlesen.Index != ZertifizierungsAntwortEinlesen.ZertifizierungsAntwortEnum.Sicherung;
@@ -133,7 +131,7 @@ namespace SOLRATIA.dakota.Formulare
 
     private void ZertifizierungsAntwortForm_Shown(object sender, EventArgs e)
     {
-      Text = "Konfigurationsassistent von " + FunktionenCore.ProgrammTitel + " - Zertifizierungsantwort einlesen";
+      Text = "Konfigurationsassistent von " + MessageBoxService.Caption + " - Zertifizierungsantwort einlesen";
       // The first page is laid out only once the form is shown.
       AktualsiereAnzeige();
     }
@@ -156,7 +154,7 @@ namespace SOLRATIA.dakota.Formulare
         frage = "Der Konfigurationsassistent kann im Moment nicht beendet werden!" + Environment.NewLine + Environment.NewLine +
                 "Wählen Sie \"Sichern\" aus, um Ihre Zertifikatsdaten zu sichern!";
 
-        MsgBox.Show(this, MessageBoxIcon.Asterisk, frage, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, "Einlesen der Zertifizierungsantwort abbrechen", frage);
+        MessageBoxService.Show(this, MessageBoxIcon.Asterisk, frage);
 
         e.Cancel = true;
       }
@@ -167,7 +165,7 @@ namespace SOLRATIA.dakota.Formulare
           frage = "Der Konfigurationsassistent kann im Moment nicht beendet werden!" + Environment.NewLine + Environment.NewLine +
                   "Wählen Sie eine Annnahmestellendatei aus und wählen Sie \"Weiter\" aus oder laden Sie die Annnahmestellendatei über das Intenet herunter!";
 
-          MsgBox.Show(this, MessageBoxIcon.Asterisk, frage, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, "Einlesen der Zertifizierungsantwort abbrechen", frage);
+          MessageBoxService.Show(this, MessageBoxIcon.Asterisk, frage);
 
           e.Cancel = true;
         }
@@ -176,7 +174,7 @@ namespace SOLRATIA.dakota.Formulare
           frage = "Wollen Sie das Einlesen der Zertifizierungsantwort wirklich abbrechen?" + Environment.NewLine + Environment.NewLine +
                   "Wenn Sie diese Frage mit \"Ja\" beantworten, werden alle Eingaben verworfen!";
 
-          if (MsgBox.Show(this, MessageBoxIcon.Question, frage, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, "Einlesen der Zertifizierungsantwort abbrechen", frage, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) == DialogResult.No)
+          if (MessageBoxService.Show(this, MessageBoxIcon.Question, frage, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) == DialogResult.No)
           {
             e.Cancel = true;
           }

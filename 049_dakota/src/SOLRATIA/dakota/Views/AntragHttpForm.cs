@@ -1,30 +1,10 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Solratia.Dakota.Ostc;
-using Solratia.dakota.Functions;
-using Solratia.dakota.Properties;
-using Solratia.dakota.CommunicationCore;
-using C1.Win.C1Input;
-using C1.Win.C1FlexGrid;
-using Solratia.dakota.CoreProgrammgroesse;
-using Solratia.dakota.Helper;
-using Solratia.dakota.Protokoll;
-using Solratia.dakota.Smtp;
-using Solratia.dakota.Konfiguration;
-using Solratia.dakota.UebertragungCore;
-using Solratia.dakota.Http;
-using Solratia.dakota.KundenServer;
-using Solratia.dakota.Helpers;
+using SOLRATIA.dakota.Helper;
 using System.Drawing;
-using Solratia.dakota.Konstanten;
-using Solratia.dakota.Datentypen;
-using Solratia.dakota.Konfiguration.KonfigurationKnoten;
-using Solratia.dakota.Variante;
-using Dakota.Helpers;
-using Solratia.dakota.Dokumente;
 
-namespace Solratia.dakota.Views
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
 	/// <summary>
 	/// Elemente des Formulars:
@@ -58,6 +38,8 @@ namespace Solratia.dakota.Views
 
 		public bool DialogModus { private get; set; }
 
+		private FormularHelper Formular { get; }
+
 		#endregion
 
 		#region Konstruktor
@@ -65,18 +47,19 @@ namespace Solratia.dakota.Views
 		/// <summary>
 		/// Hauptformular
 		/// </summary>
-		public AntragHttpForm(EventHandler proxyEinstellung)
+		public AntragHttpForm(FormularHelper formularHelper, Variante.Variante variante)
 		{
+			Formular = formularHelper;
 			Formular.SystemZeichenSatzSetzen(this);
 
 			InitializeComponent();
 
 			// Programmsymbol setzen
-			Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.dakotaag) ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
+			this.SetVarianteIcon(variante);
 
-			// The proxy dialog comes from the caller's handler; this form only wires the button to
-			// it.
-			cmdProxy.Click += proxyEinstellung;
+			// The transfer has no proxy settings any more, so there is no proxy dialog for the
+			// button to open.
+			cmdProxy.Visible = false;
 		}
 
 		#endregion
@@ -142,7 +125,7 @@ namespace Solratia.dakota.Views
 
         private void AntragHttpForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            Formular.HilfeAnzeigen(this, FunktionenCore.Hilfedatei, 1015);
+            Formular.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, 1015);
         }
         #endregion
 

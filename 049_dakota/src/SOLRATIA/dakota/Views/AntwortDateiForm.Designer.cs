@@ -1,4 +1,4 @@
-namespace Solratia.dakota.Views
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
     partial class AntwortDateiForm
     {
@@ -102,7 +102,7 @@ namespace Solratia.dakota.Views
             // 
             // cmdDatei
             // 
-            this.cmdDatei.Image = global::Solratia.dakota.Properties.Resources.dateiOeffnenKlein;
+            this.cmdDatei.Image = global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.dateiOeffnenKlein;
             this.cmdDatei.Location = new System.Drawing.Point(192, 201);
             this.cmdDatei.Name = "cmdDatei";
             this.cmdDatei.Size = new System.Drawing.Size(149, 28);

@@ -1,10 +1,12 @@
 using C1.Win.C1Input;
-using C1.Win.C1Win7Pack;
-using Solratia.dakota.Properties;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Konstanten;
 using System;
 using System.Windows.Forms;
 
-namespace Solratia.dakota.Views
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
     /// <summary>
     /// Fenster für die Anzeige, dass eine Registrierung vorhanden ist, die noch nicht freigeschaltet ist.
@@ -46,15 +48,27 @@ namespace Solratia.dakota.Views
         /// <summary>
         /// Standard-Konstruktor der Klasse, der für die Design-Unterstützung im Form-Designer erforderlich ist.
         /// </summary>
-        public AntwortDateiForm()
+        public AntwortDateiForm(IServiceProvider serviceProvider, Registrierung registrierung, Variante.Variante variante)
         {
+            Registrierung = registrierung;
+            Formular = serviceProvider.GetRequiredService<FormularHelper>();
+            MessageBoxService = serviceProvider.GetRequiredService<IMessageBoxService>();
+            Logger = serviceProvider.GetRequiredService<ILogger<AntwortDateiForm>>();
 
             Formular.SystemZeichenSatzSetzen(this);
 
             InitializeComponent();
 
-            Icon = FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVariante.Ag ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
+            this.SetVarianteIcon(variante);
         }
+
+        private Registrierung Registrierung { get; }
+
+        private FormularHelper Formular { get; }
+
+        private IMessageBoxService MessageBoxService { get; }
+
+        private ILogger<AntwortDateiForm> Logger { get; }
 
         #endregion
 
@@ -76,7 +90,7 @@ namespace Solratia.dakota.Views
             catch (Exception ex)
             {
                 string txt = string.Format(DakotaConstant.FormatProvider, "Die Datei \"{0}\" kann nicht im Windows-Explorer angezeigt werden! {1}", this.RegistrierungsDatei, ex.Message);
-                MsgBox.Show(MessageBoxIcon.Warning, txt, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Warning, "Datei im Windows-Explorer anzeigen", txt);
+                MessageBoxService.Show(MessageBoxIcon.Warning, txt);
             }
         }
 
@@ -87,7 +101,7 @@ namespace Solratia.dakota.Views
         /// <param name="hlpevent"> nicht verwendet</param>
         private void AntwortDateiForm_HelpRequested( object sender, System.Windows.Forms.HelpEventArgs hlpevent )
         {
-            Formular.HilfeAnzeigen(this, FunktionenCore.Hilfedatei, 1115);
+            Formular.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, 1115);
         }
 
         #region Antwortdatei einlesen / anzeigen
@@ -101,7 +115,7 @@ namespace Solratia.dakota.Views
 
             Arbeite = true;
             openFileDialog.Title = "Wählen Sie die Antwortdatei aus, die Sie einlesen wollen.";
-            openFileDialog.InitialDirectory = FunktionenCore.LetztesExplorerVerzeichnis;
+            openFileDialog.InitialDirectory = FunktionenCore.FunktionenCore.LastSelectedDirectory;
             openFileDialog.FileName = string.Empty;
             openFileDialog.ShowReadOnly = false;
             openFileDialog.AutoUpgradeEnabled = true;
@@ -146,18 +160,18 @@ namespace Solratia.dakota.Views
             }
 
             string datei = fld.FileName;
-            FunktionenCore.LetztesExplorerVerzeichnis = datei;
-            Registrierung reg = new Registrierung();
+            FunktionenCore.FunktionenCore.LastSelectedDirectory = datei;
+            Registrierung reg = Registrierung;
             // Needs RegistrierungsDatei to be set by the caller. meldung gives the text shown to
             // the user when the check fails.
             if (reg.AntwortDateiGueltig(datei, RegistrierungsDatei, out string meldung)==false)
             {
-                MsgBox.Show(this, MessageBoxIcon.Information, meldung, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, "Antwortdatei einlesen", meldung);
+                MessageBoxService.Show(this, MessageBoxIcon.Information, meldung);
                 e.Cancel=true;
                 return;
             }
 
-            FunktionenCore.ProgrammLogger.Info("Antwortdatei \"{0}\" eingelesen", datei);
+            Logger.LogInformation("Antwortdatei \"{Datei}\" eingelesen", datei);
             Cursor.Current = Cursors.Default;
 
         }

@@ -4,9 +4,9 @@
 	using C1.Win.C1Input;
 	using C1.Win.C1List;
 	using C1.Win.C1SuperTooltip;
-	using Solratia.dakota.Properties;
+	using SOLRATIA.dakota.DakotaGui.Core.Properties;
 	
-	namespace Solratia.dakota.Views
+	namespace SOLRATIA.dakota.DakotaGui.Views
 	{
 		partial class RegistrierungNichtMoeglichForm
 		{
@@ -49,7 +49,6 @@
 			private void InitializeComponent()
 			{
 				this.components = new System.ComponentModel.Container();
-				var resources = new ComponentResourceManager(typeof(RegistrierungNichtMoeglichForm));
 				this.picLogo = new C1PictureBox();
 				this.lblInfo = new C1SuperLabel();
 				this.cmdProxy = new Button();
@@ -77,7 +76,7 @@
 				this.lblInfo.Name = "lblInfo";
 				this.lblInfo.Size = new Size(501, 180);
 				this.lblInfo.TabIndex = 68;
-				this.lblInfo.Text = resources.GetString("lblInfo.Text");
+				this.lblInfo.Text = string.Empty;
 				this.lblInfo.UseMnemonic = true;
 				// 
 				// cmdProxy

@@ -1,9 +1,7 @@
 	using System.Windows.Forms;
-	using Solratia.dakota.FunktionenCore;
-	using Solratia.dakota.Properties;
-	using Solratia.dakota.Variante;
+	using SOLRATIA.dakota.Helper;
 
-	namespace Solratia.dakota.Views
+	namespace SOLRATIA.dakota.DakotaGui.Views
 	{
 		/// <summary>Dialog für die Anzeige, dass keine Registrierung möglich ist.</summary>
 		public partial class RegistrierungNichtMoeglichForm : Form
@@ -11,8 +9,9 @@
 			#region Konstruktion
 
 			/// <summary>Erzeugt eine Instanz von <see cref="T:RegistrierungNichtMoeglichForm"/></summary>
-			public RegistrierungNichtMoeglichForm()
+			public RegistrierungNichtMoeglichForm(FormularHelper formularHelper, Variante.Variante variante)
 			{
+				Formular = formularHelper;
 				// Called before InitializeComponent, so it applies to the form before the designer
 				// creates the info label and buttons.
 				Formular.SystemZeichenSatzSetzen(this);
@@ -20,8 +19,10 @@
 				InitializeComponent();
 
 				//----- Anwendungsicon
-				Icon = Solratia.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.AG ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
+				this.SetVarianteIcon(variante);
 			}
+
+			private FormularHelper Formular { get; }
 
 			#endregion
 		}

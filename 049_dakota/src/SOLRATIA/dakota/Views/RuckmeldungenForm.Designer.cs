@@ -2,9 +2,8 @@
 	using System.Drawing;
 	using System.Windows.Forms;
 	using C1.Win.C1FlexGrid;
-	using Solratia.dakota.Properties;
 	
-	namespace Solratia.dakota.Views
+	namespace SOLRATIA.dakota.DakotaGui.Views
 	{
 		partial class RuckmeldungenForm
 		{
@@ -43,7 +42,6 @@
 			/// </summary>
 			private void InitializeComponent()
 			{
-				var resources = new ComponentResourceManager(typeof(RuckmeldungenForm));
 				this.listEintraege = new C1FlexGrid();
 				this.chkAlle = new CheckBox();
 				((System.ComponentModel.ISupportInitialize) (this.listEintraege)).BeginInit();
@@ -53,7 +51,7 @@
 				// 
 				this.listEintraege.AllowDragging = AllowDraggingEnum.None;
 				this.listEintraege.Anchor = ((AnchorStyles) ((((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right)));
-				this.listEintraege.ColumnInfo = resources.GetString("listEintraege.ColumnInfo");
+				this.listEintraege.ColumnInfo = string.Empty;
 				this.listEintraege.DrawMode = DrawModeEnum.OwnerDraw;
 				this.listEintraege.FocusRect = FocusRectEnum.None;
 				this.listEintraege.Font = new Font("Microsoft Sans Serif", 8.25F);
@@ -63,7 +61,7 @@
 				this.listEintraege.Rows.DefaultSize = 19;
 				this.listEintraege.SelectionMode = SelectionModeEnum.CellRange;
 				this.listEintraege.Size = new Size(842, 282);
-				this.listEintraege.StyleInfo = resources.GetString("listEintraege.StyleInfo");
+				this.listEintraege.StyleInfo = string.Empty;
 				this.listEintraege.TabIndex = 0;
 				this.listEintraege.MouseEnterCell += new RowColEventHandler(this.listEintraege_MouseEnterCell);
 				this.listEintraege.OwnerDrawCell += new OwnerDrawCellEventHandler(this.listEintraege_OwnerDrawCell);

@@ -1,10 +1,8 @@
 	using System.Windows.Forms;
 	using C1.Win.C1FlexGrid;
-	using Solratia.dakota.FunktionenCore;
-	using Solratia.dakota.Properties;
-	using Solratia.dakota.Variante;
+	using SOLRATIA.dakota.Helper;
 
-	namespace Solratia.dakota.Views
+	namespace SOLRATIA.dakota.DakotaGui.Views
 	{
 		/// <summary>
 		/// Dialog für die Anzeige der Things.
@@ -16,14 +14,17 @@
 			/// <summary>
 			/// Erzeugt eine Instanz von <see cref="T:RuckmeldungenForm"/>
 			/// </summary>
-			public RuckmeldungenForm()
+			public RuckmeldungenForm(FormularHelper formularHelper, Variante.Variante variante)
 			{
+				Formular = formularHelper;
 				Formular.SystemZeichenSatzSetzen(this);
 				InitializeComponent();
 
 				//----- Anwendungsicon
-				Icon = Solratia.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.AG ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
+				this.SetVarianteIcon(variante);
 			}
+
+			private FormularHelper Formular { get; }
 
 			#endregion
 

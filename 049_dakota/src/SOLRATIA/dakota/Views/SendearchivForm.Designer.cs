@@ -3,7 +3,7 @@
 	using System.Windows.Forms;
 	using C1.Win.C1SuperTooltip;
 	
-	namespace Solratia.dakota.Views
+	namespace SOLRATIA.dakota.DakotaGui.Views
 	{
 		partial class SendearchivForm
 		{

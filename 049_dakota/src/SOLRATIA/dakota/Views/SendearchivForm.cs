@@ -1,9 +1,7 @@
 	using System.Windows.Forms;
-	using Solratia.dakota.FunktionenCore;
-	using Solratia.dakota.Properties;
-	using Solratia.dakota.Variante;
+	using SOLRATIA.dakota.Helper;
 
-	namespace Solratia.dakota.Views
+	namespace SOLRATIA.dakota.DakotaGui.Views
 	{
 		/// <summary>
 		/// Dialog für die Anzeige von Things.
@@ -15,15 +13,18 @@
 			/// <summary>
 			/// Erzeugt eine Instanz von <see cref="T:SendearchivForm"/>
 			/// </summary>
-			public SendearchivForm()
+			public SendearchivForm(FormularHelper formularHelper, Variante.Variante variante)
 			{
+				Formular = formularHelper;
 				// Runs before InitializeComponent, so it acts on the form before lblInfo exists.
 				Formular.SystemZeichenSatzSetzen(this);
 				InitializeComponent();
 
 				//----- Anwendungsicon
-				Icon = Solratia.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.AG ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
+				this.SetVarianteIcon(variante);
 			}
+
+			private FormularHelper Formular { get; }
 
 			#endregion
 

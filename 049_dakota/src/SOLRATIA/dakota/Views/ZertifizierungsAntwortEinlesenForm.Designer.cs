@@ -1,4 +1,4 @@
-namespace Solratia.dakota.Views
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
   partial class ZertifizierungsAntwortEinlesenForm
   {
@@ -29,13 +29,12 @@ namespace Solratia.dakota.Views
     private void InitializeComponent()
     {
       this.components = new System.ComponentModel.Container();
-      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ZertifizierungsAntwortEinlesenForm));
       this.lblInfo1 = new C1.Win.C1SuperTooltip.C1SuperLabel();
       this.cmdProxy = new System.Windows.Forms.Button();
       this.lblAuftragsNummer = new System.Windows.Forms.Label();
       this.txtAuftragsNummer = new System.Windows.Forms.TextBox();
       this.lblInfo2 = new C1.Win.C1SuperTooltip.C1SuperLabel();
-      this.c1SuperLabel2 = new C1.Win.C1SuperTooltip.C1SuperLabel();
+      this.lblHinweisAuftragsverfolgung = new C1.Win.C1SuperTooltip.C1SuperLabel();
       this.txtDatei = new System.Windows.Forms.TextBox();
       this.label1 = new System.Windows.Forms.Label();
       this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
@@ -49,12 +48,12 @@ namespace Solratia.dakota.Views
       this.lblInfo1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                   | System.Windows.Forms.AnchorStyles.Right)));
       this.lblInfo1.BackColor = System.Drawing.Color.Transparent;
-      this.lblInfo1.Images.Add(new C1.Win.C1SuperTooltip.ImageEntry("herunterLadenKlein.png", (global::Solratia.dakota.Properties.Resources.herunterLadenKlein)));
+      this.lblInfo1.Images.Add(new C1.Win.C1SuperTooltip.ImageEntry("herunterLadenKlein.png", (global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.herunterLadenKlein)));
       this.lblInfo1.Location = new System.Drawing.Point(10, 10);
       this.lblInfo1.Name = "lblInfo1";
       this.lblInfo1.Size = new System.Drawing.Size(625, 81);
       this.lblInfo1.TabIndex = 0;
-      this.lblInfo1.Text = resources.GetString("lblInfo1.Text");
+      this.lblInfo1.Text = string.Empty;
       this.lblInfo1.UseMnemonic = true;
       // 
       // cmdProxy
@@ -88,26 +87,26 @@ namespace Solratia.dakota.Views
       this.lblInfo2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                   | System.Windows.Forms.AnchorStyles.Right)));
       this.lblInfo2.BackColor = System.Drawing.Color.Transparent;
-      this.lblInfo2.Images.Add(new C1.Win.C1SuperTooltip.ImageEntry("dateiOeffnenKlein.png", (global::Solratia.dakota.Properties.Resources.dateiOeffnenKlein)));
+      this.lblInfo2.Images.Add(new C1.Win.C1SuperTooltip.ImageEntry("dateiOeffnenKlein.png", (global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.dateiOeffnenKlein)));
       this.lblInfo2.Location = new System.Drawing.Point(10, 150);
       this.lblInfo2.Name = "lblInfo2";
       this.lblInfo2.Size = new System.Drawing.Size(625, 81);
       this.lblInfo2.TabIndex = 6;
-      this.lblInfo2.Text = resources.GetString("lblInfo2.Text");
+      this.lblInfo2.Text = string.Empty;
       this.lblInfo2.UseMnemonic = true;
       // 
-      // c1SuperLabel2
+      // lblHinweisAuftragsverfolgung
       // 
-      this.c1SuperLabel2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+      this.lblHinweisAuftragsverfolgung.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                   | System.Windows.Forms.AnchorStyles.Right)));
-      this.c1SuperLabel2.BackColor = System.Drawing.Color.Transparent;
-      this.c1SuperLabel2.Location = new System.Drawing.Point(10, 274);
-      this.c1SuperLabel2.Name = "c1SuperLabel2";
-      this.c1SuperLabel2.Size = new System.Drawing.Size(625, 57);
-      this.c1SuperLabel2.TabIndex = 10;
-      this.c1SuperLabel2.Text = resources.GetString("c1SuperLabel2.Text");
-      this.c1SuperLabel2.UseMnemonic = true;
-      this.c1SuperLabel2.LinkClicked += new C1.Win.C1SuperTooltip.C1SuperLabelLinkClickedEventHandler(this.c1SuperLabel2_LinkClicked);
+      this.lblHinweisAuftragsverfolgung.BackColor = System.Drawing.Color.Transparent;
+      this.lblHinweisAuftragsverfolgung.Location = new System.Drawing.Point(10, 274);
+      this.lblHinweisAuftragsverfolgung.Name = "lblHinweisAuftragsverfolgung";
+      this.lblHinweisAuftragsverfolgung.Size = new System.Drawing.Size(625, 57);
+      this.lblHinweisAuftragsverfolgung.TabIndex = 10;
+      this.lblHinweisAuftragsverfolgung.Text = string.Empty;
+      this.lblHinweisAuftragsverfolgung.UseMnemonic = true;
+      this.lblHinweisAuftragsverfolgung.LinkClicked += new C1.Win.C1SuperTooltip.C1SuperLabelLinkClickedEventHandler(this.c1SuperLabel2_LinkClicked);
       // 
       // txtDatei
       // 
@@ -135,7 +134,7 @@ namespace Solratia.dakota.Views
       // cmdEinlesen
       // 
       this.cmdEinlesen.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-      this.cmdEinlesen.Image = (global::Solratia.dakota.Properties.Resources.dateiOeffnenKlein);
+      this.cmdEinlesen.Image = (global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.dateiOeffnenKlein);
       this.cmdEinlesen.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
       this.cmdEinlesen.ImageKey = "(Keine)";
       this.cmdEinlesen.Location = new System.Drawing.Point(520, 237);
@@ -148,7 +147,7 @@ namespace Solratia.dakota.Views
       // 
       // cmdAbholen
       // 
-      this.cmdAbholen.Image = (global::Solratia.dakota.Properties.Resources.herunterLadenKlein);
+      this.cmdAbholen.Image = (global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.herunterLadenKlein);
       this.cmdAbholen.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
       this.cmdAbholen.ImageKey = "(Keine)";
       this.cmdAbholen.Location = new System.Drawing.Point(218, 100);
@@ -167,7 +166,7 @@ namespace Solratia.dakota.Views
       this.ClientSize = new System.Drawing.Size(640, 373);
       this.Controls.Add(this.txtDatei);
       this.Controls.Add(this.label1);
-      this.Controls.Add(this.c1SuperLabel2);
+      this.Controls.Add(this.lblHinweisAuftragsverfolgung);
       this.Controls.Add(this.cmdEinlesen);
       this.Controls.Add(this.lblInfo2);
       this.Controls.Add(this.txtAuftragsNummer);
@@ -193,7 +192,7 @@ namespace Solratia.dakota.Views
     private System.Windows.Forms.Label lblAuftragsNummer;
     public C1.Win.C1SuperTooltip.C1SuperLabel lblInfo2;
     public System.Windows.Forms.Button cmdEinlesen;
-    public C1.Win.C1SuperTooltip.C1SuperLabel c1SuperLabel2;
+    public C1.Win.C1SuperTooltip.C1SuperLabel lblHinweisAuftragsverfolgung;
     private System.Windows.Forms.Label label1;
     public System.Windows.Forms.TextBox txtAuftragsNummer;
     public System.Windows.Forms.TextBox txtDatei;

@@ -1,36 +1,42 @@
 using System.Diagnostics;
 using System.Windows.Forms;
-using Solratia.dakota.Konstanten;
-using Solratia.dakota.Proxy;
-using Solratia.dakota.RegHelper;
-using Solratia.dakota.Views.Antraege;
+using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Konstanten;
 using C1.Win.C1SuperTooltip;
-using C1.Win.C1Win7Pack;
-using Solratia.dakota.FunktionenCore;
 
-namespace Solratia.dakota.Views
+namespace SOLRATIA.dakota.DakotaGui.Views
 {
 
     public partial class ZertifizierungsAntwortEinlesenForm : Form
   {
     /// <summary>Initialisiert eine neue Instanz der <see cref="ZertifizierungsAntwortEinlesenForm"/> Klasse.</summary>
-    /// <param name="proxyEinstellung">Proxy einstellung</param>
-    public ZertifizierungsAntwortEinlesenForm(System.EventHandler proxyEinstellung)
+    /// <param name="messageBoxService">Meldungen</param>
+    /// <param name="formularHelper">Instanz von Form Helper Funktionen</param>
+    /// <param name="variante">Angezeigte Variante</param>
+    public ZertifizierungsAntwortEinlesenForm(IMessageBoxService messageBoxService, FormularHelper formularHelper, Variante.Variante variante)
     {
+      MessageBoxService = messageBoxService;
+      Formular = formularHelper;
+
       // diesen Aufruf für alle neuen Forms nutzen!
       Formular.SystemZeichenSatzSetzen(this);
 
       InitializeComponent();
-      this.Icon = FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVariante.Ag ? Properties.Resources.solratia_ag_icon : Properties.Resources.solratia_le_icon;
+      this.SetVarianteIcon(variante);
 
-      // The caller supplies the proxy handler; this form attaches none of its own to the button.
-      this.cmdProxy.Click += proxyEinstellung;
+      // The transfer has no proxy settings any more, so there is no proxy dialog for the button
+      // to open.
+      this.cmdProxy.Visible = false;
     }
+
+    private IMessageBoxService MessageBoxService { get; }
+
+    private FormularHelper Formular { get; }
 
     private void ZertifizierungsAntwortEinlesenForm_Load(object sender, System.EventArgs e)
     {
       // FormText anpassen
-      this.Text = @"Konfigurationsassistent von " + FunktionenCore.ProgrammTitel + @" - Zertifizierungsantwort einlesen";
+      this.Text = @"Konfigurationsassistent von " + MessageBoxService.Caption + @" - Zertifizierungsantwort einlesen";
 
     }
 
@@ -46,7 +52,7 @@ namespace Solratia.dakota.Views
       catch (System.Exception ex)
       {
         string sMeldung = string.Format(DakotaConstant.FormatProvider, @"Die Aktion kann nicht gestartet werden! {0}", ex.Message);
-        MsgBox.Show(this, sMeldung, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Warning, @"Aktion ausführen", sMeldung);
+        MessageBoxService.Show(this, MessageBoxIcon.Warning, sMeldung);
       }
     }
 
@@ -78,7 +84,7 @@ namespace Solratia.dakota.Views
 
     private void ZertifizierungsAntwortEinlesenForm_HelpRequested(object sender, HelpEventArgs hlpevent)
     {
-      Formular.HilfeAnzeigen(this, FunktionenCore.Hilfedatei, 1080);
+      Formular.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, 1080);
     }
   }
 }

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 
 using SOLRATIA.dakota.DakotaGui.Views;
-using SOLRATIA.dakota.Datentypen;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;
 
@@ -92,7 +92,7 @@ public class AnnahmeStelleEinzelnController
         EmailAdresse.VerifyResult verifyResult = emailAdresse.IsValid;
 
         // Die E-Mail-Adresse ist ungültig. Wir zeigen eine Meldung und bleiben im Dialog.
-        if (verifyResult == EmailAdresse.VerifyResult.false_InvalidFormat || verifyResult == EmailAdresse.VerifyResult.false_InvalidCharacter)
+        if (verifyResult == EmailAdresse.VerifyResult.Invalid)
         {
             string text;
             text = "Die E-Mail-Adresse \"" + emailAdresse.Adresse + "\" ist ungültig! " + emailAdresse.VerifyHint;
@@ -103,7 +103,7 @@ public class AnnahmeStelleEinzelnController
         }
 
         // Die E-Mail-Adresse enthält Umlaute. Fragen, ob Sie deswegen trotzdem weiter machen wollen oder nicht. Auswertung je Antwort.
-        if (verifyResult == EmailAdresse.VerifyResult.false_HasUmlaute)
+        if (verifyResult == EmailAdresse.VerifyResult.ValidWithUmlauts)
         {
             string text = "Die E-Mail-Adresse \"" + emailAdresse.Adresse + "\" enthält Umlaute! ... Wollen Sie die E-Mail-Adresse dennoch übernehmen?";
             MessageBoxButtons button = MessageBoxButtons.YesNo;

@@ -101,14 +101,14 @@ public class AnnahmeStellenListeController
     private void DeleteAdditionalCertificates(SOLRATIA.dakota.Stammdaten.Annahmestelle annahmestelle)
     {
         var zertDir = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Path;
-        var extension = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == SOLRATIA.dakota.Variante.DakotaVariante.EnergieMarktKommunikationAS4 ? ".agv" : ".key";
+        var extension = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == SOLRATIA.dakota.Variante.DakotaVariante.AG ? ".agv" : ".key";
         var additionalCertificateFile = Path.Combine(zertDir, $"Zusatz{extension}");
         if (!File.Exists(additionalCertificateFile))
         {
             return;
         }
 
-        var list = CryptHelper.LeseZertifikatsDatei(additionalCertificateFile, ProcedurePrefix.BasicPrefix, SOLRATIA.dakota.Datentypen.Enumeration.SignatureAlgorithm.Sha1WithRsa, out var error);
+        var list = CryptHelper.LeseZertifikatsDatei(additionalCertificateFile, CryptHelper.GetVerfahrenPrefix(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp), SignatureAlgorithm.Sha1, out var error);
         // If the file cannot be read, it is left untouched and only a warning is logged.
         if (!string.IsNullOrWhiteSpace(error))
         {
@@ -192,7 +192,7 @@ public class AnnahmeStellenListeController
         {
             if (changeItem)
             {
-                item.EmailAdresse = new SOLRATIA.dakota.Datentypen.EmailAdresse(email);
+                item.EmailAdresse = new SOLRATIA.dakota.Kommunikation.EmailAdresse(email);
                 item.Postfach = postfach;
             }
 

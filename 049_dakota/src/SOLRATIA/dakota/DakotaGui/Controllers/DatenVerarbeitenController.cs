@@ -36,7 +36,7 @@ public class DatenVerarbeitenController
     {
         ArgumentNullException.ThrowIfNull(dateien, nameof(dateien));
 
-        var list = dateien.Where(d => d.DateiTyp == DakotaConstant.FileType.DakotaEntschluesseln && !d.IgnoriereDatei).ToList();
+        var list = dateien.Where(d => d.DateiTyp == DakotaConstant.FileType.VerschluesselteDatei && !d.IgnoriereDatei).ToList();
         var total = list.Count;
         var processed = 0;
         var current = 0;
@@ -67,8 +67,8 @@ public class DatenVerarbeitenController
 
         // Counts only files that are neither ignored nor already transferred.
         var activeFiles = dateien.Where(d => !d.IgnoriereDatei && !d.Uebertragen).ToList();
-        var quittungen = activeFiles.Count(d => d.DateiTyp == DakotaConstant.FileType.DakotaQuittung);
-        var statusabfragen = activeFiles.Count(d => d.DateiTyp == DakotaConstant.FileType.DakotaStatusabfrage);
+        var quittungen = activeFiles.Count(d => d.DateiTyp == DakotaConstant.FileType.ExtraQuittung);
+        var statusabfragen = activeFiles.Count(d => d.DateiTyp == DakotaConstant.FileType.ExtraStatusabfrage);
         return (quittungen, statusabfragen);
     }
 
@@ -76,7 +76,7 @@ public class DatenVerarbeitenController
     {
         ArgumentNullException.ThrowIfNull(dateien, nameof(dateien));
 
-        var quittungen = dateien.Where(d => d.DateiTyp == DakotaConstant.FileType.DakotaQuittung && !d.IgnoriereDatei).ToList();
+        var quittungen = dateien.Where(d => d.DateiTyp == DakotaConstant.FileType.ExtraQuittung && !d.IgnoriereDatei).ToList();
         var first = quittungen.FirstOrDefault();
         if (first is null)
         {
@@ -93,7 +93,7 @@ public class DatenVerarbeitenController
     {
         ArgumentNullException.ThrowIfNull(dateien, nameof(dateien));
 
-        foreach (var datei in dateien.Where(d => !d.IgnoriereDatei && d.DateiTyp == DakotaConstant.FileType.DakotaStatusabfrage).ToList())
+        foreach (var datei in dateien.Where(d => !d.IgnoriereDatei && d.DateiTyp == DakotaConstant.FileType.ExtraStatusabfrage).ToList())
         {
             if (!Verarbeiten.VerOderEntschluessleDatei(datei, out var fehler))
             {
@@ -120,7 +120,7 @@ public class DatenVerarbeitenController
         ArgumentNullException.ThrowIfNull(dateien, nameof(dateien));
 
         // Files with an encryption error are left out, even when they are not marked as ignored.
-        var list = dateien.Where(d => d.DateiTyp == DakotaConstant.FileType.DakotaVerschluesseln && !d.IgnoriereDatei && d.VerOderEntschluesselungsFehler.IsEmpty()).ToList();
+        var list = dateien.Where(d => d.DateiTyp == DakotaConstant.FileType.NutzdatenDatei && !d.IgnoriereDatei && d.VerOderEntschluesselungsFehler.IsEmpty()).ToList();
         var total = list.Count;
         var sent = 0;
         var processed = 0;
@@ -159,7 +159,7 @@ public class DatenVerarbeitenController
     {
         ArgumentNullException.ThrowIfNull(dateien, nameof(dateien));
 
-        var list = dateien.Where(d => d.DateiTyp == DakotaConstant.FileType.DakotaVerschluesseln && !d.IgnoriereDatei).ToList();
+        var list = dateien.Where(d => d.DateiTyp == DakotaConstant.FileType.NutzdatenDatei && !d.IgnoriereDatei).ToList();
         var total = list.Count;
         var processed = 0;
         RaiseProgress(processed, total, PhaseVerschluesseln);

@@ -29,13 +29,13 @@ public class ZertifikatsListeController
                 Id = c.Antrag?.Id ?? "unbekannt",
                 Institution = c.Antrag?.Institution ?? string.Empty,
                 Bezeichnung = c.Bezeichnung,
-                Uebertragungsart = Datentypen.Transmission.GetDescription(c.UebertragungsArt),
+                Uebertragungsart = SOLRATIA.dakota.Datentypen.Transmission.GetDescription(c.UebertragungsArt),
                 GueltigVon = c.Antrag?.ZertifikatGueltigVon,
                 GueltigBis = c.Antrag?.ZertifikatGueltigBis,
                 IsImported = c.Antrag?.IsImported ?? false,
                 IstAktiv = c.IstAktivesZertifikat,
                 IstStandard = c.IstStandardZertifikat,
-                IstAbgelaufen = c.Antrag?.CertificateStatus == Datentypen.Enumeration.CertificateStatus.Abgelaufen,
+                IstAbgelaufen = c.Antrag?.CertificateStatus == SOLRATIA.dakota.Datentypen.Enumeration.CertificateStatus.Abgelaufen,
                 IstGeloescht = c.IstGeloescht,
                 LizenzNummer = c.LizenzNummer
             };

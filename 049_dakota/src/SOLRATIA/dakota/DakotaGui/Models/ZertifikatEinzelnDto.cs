@@ -87,7 +87,7 @@ public class ZertifikatEinzelnDto : INotifyPropertyChanged
         return new ZertifikatEinzelnDto
         {
             Bezeichnung = zertifikat.Bezeichnung,
-            BezeichnungEditable = antrag.CertificateStatus == Datentypen.Enumeration.CertificateStatus.Certificate,
+            BezeichnungEditable = antrag.CertificateStatus == Datentypen.Enumeration.CertificateStatus.FertigKonfiguriert,
             Id = antrag.Id,
             Institution = antrag.Institution,
             StrasseHausnummer = $"{antrag.Strasse} {antrag.HausNummer}",
@@ -161,7 +161,7 @@ public class ZertifikatEinzelnDto : INotifyPropertyChanged
         // The order of these checks sets precedence: expired beats active, active beats imported,
         // and imported beats standard. The plain certificate image is used when none of them
         // apply.
-        if (zertifikat.Antrag.CertificateStatus == Datentypen.Enumeration.CertificateStatus.CertificateExpired)
+        if (zertifikat.Antrag.CertificateStatus == Datentypen.Enumeration.CertificateStatus.Abgelaufen)
         {
             return Core.Properties.Resources.zertifikatAbgelaufen;
         }

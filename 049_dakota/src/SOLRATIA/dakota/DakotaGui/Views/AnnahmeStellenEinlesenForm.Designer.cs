@@ -38,13 +38,13 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 			// 
 			lblInfo.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			lblInfo.BackColor = Color.Transparent;
-			lblInfo.Images.Add(new C1.Win.SuperTooltip.ImageEntry("dateiOeffnenKlein.png", (Image)resources.GetObject("lblInfo.Images")));
+			lblInfo.Images.Add(new C1.Win.SuperTooltip.ImageEntry("dateiOeffnenKlein.png", new Bitmap(16, 16)));
 			lblInfo.Location = new Point(15, 17);
 			lblInfo.Margin = new Padding(5, 6, 5, 6);
 			lblInfo.Name = "lblInfo";
 			lblInfo.Size = new Size(896, 194);
 			lblInfo.TabIndex = 0;
-			lblInfo.Text = resources.GetString("lblInfo.Text");
+			lblInfo.Text = string.Empty;
 			lblInfo.UseMnemonic = true;
 			lblInfo.LinkClicked += lblInfo_LinkClicked;
 			// 
@@ -97,7 +97,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 			// 
 			lblInfo2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			lblInfo2.BackColor = Color.Transparent;
-			lblInfo2.Images.Add(new C1.Win.SuperTooltip.ImageEntry("herunterLadenKlein.png", (Image)resources.GetObject("lblInfo2.Images")));
+			lblInfo2.Images.Add(new C1.Win.SuperTooltip.ImageEntry("herunterLadenKlein.png", new Bitmap(16, 16)));
 			lblInfo2.Location = new Point(18, 282);
 			lblInfo2.Margin = new Padding(5, 6, 5, 6);
 			lblInfo2.Name = "lblInfo2";

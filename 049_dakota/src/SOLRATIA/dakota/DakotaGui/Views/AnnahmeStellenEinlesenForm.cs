@@ -1,7 +1,6 @@
 using SOLRATIA.dakota.Crypt;
 using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.FunktionenCore;
-using SOLRATIA.dakota.FunktionenCore.Interne;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.Konstanten;
 using Microsoft.Extensions.DependencyInjection;
@@ -227,9 +226,9 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 				.HilfeAnzeigen(
 					this,
 					FunktionenCore.FunktionenCore.Hilfedatei!,
-					(FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgArg.ProgramFunction.RegistrierungZertifikat)
-						? (int)IDataClass.HelpId.Registrierung
-						: (int)IDataClass.HelpId.AnnahmeStellenEinlesen);
+					(FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgArg.ProgramFunction.ZertifikatAntragErster)
+						? 1195
+						: 1120);
 		}
 
 		private void bgWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -315,7 +314,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 		{
 			// The Agv variant writes Zusatz.agv and all other variants write Zusatz.key, both in
 			// the system directory.
-			string extension = GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.DakotaAgv
+			string extension = GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.AG
 				? ".agv"
 				: ".key";
 
@@ -402,7 +401,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 				ZertifikatsListe = CryptServices.CryptHelper.LeseZertifikatsDatei(
 					ZertifikatsDatei,
 					CryptServices.CryptHelper.GetVerfahrenPrefix(GetSystemVerzeichnis.Variante.VarianteTyp),
-					aktivesZertifikat.Antrag.Signaturalgorithmus!.GetValueOrDefault(),
+					(SOLRATIA.dakota.Crypt.SignatureAlgorithm)aktivesZertifikat.Antrag.Signaturalgorithmus!.GetValueOrDefault(),
 					out string pError);
 
 				// A non-empty pError becomes Fehler, which the completion handler shows before any
@@ -577,7 +576,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 		{
 			return dakotaVariante switch
 			{
-				Variante.DakotaVariante.DakotaAgv => "annahme-pkcs.agv",
+				Variante.DakotaVariante.AG => "annahme-pkcs.agv",
 				_ => "annahme-pkcs.key",
 			};
 		}
@@ -586,7 +585,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 		{
 			return dakotaVariante switch
 			{
-				Variante.DakotaVariante.DakotaAgv => "gesamt.agv",
+				Variante.DakotaVariante.AG => "gesamt.agv",
 				_ => "gesamt.key",
 			};
 		}
@@ -614,7 +613,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
 			// The background error exit code is set only outside the certificate registration
 			// function.
-			if (ProgrammArgumente.Programmfunktion != ProgArg.ProgramFunction.RegistrierungZertifikat)
+			if (ProgrammArgumente.Programmfunktion != ProgArg.ProgramFunction.ZertifikatAntragErster)
 			{
 				Environment.ExitCode = (int)ProgArg.ExitCode.HintergrundFehler;
 			}
@@ -685,7 +684,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
 				Logger.LogWarning("{Warning}", Fehler);
 
-				if (ProgrammArgumente.Programmfunktion != ProgArg.ProgramFunction.RegistrierungZertifikat)
+				if (ProgrammArgumente.Programmfunktion != ProgArg.ProgramFunction.ZertifikatAntragErster)
 				{
 					Environment.ExitCode = (int)ProgArg.ExitCode.HintergrundFehler;
 				}

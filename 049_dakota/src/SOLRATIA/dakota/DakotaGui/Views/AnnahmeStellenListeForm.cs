@@ -234,7 +234,7 @@ public partial class AnnahmeStellenListeForm : Form
 	/// <param name="hlpevent">The help event arguments containing details about the help request.</param>
 	private void AnnahmeStellenListeForm_HelpRequested(object sender, HelpEventArgs hlpevent)
 	{
-		FormularHelper.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, HelpTopic.DakotaHilfeAnnahmestellen);
+		FormularHelper.HilfeAnzeigen(this, FunktionenCore.FunktionenCore.Hilfedatei, 1120);
 	}
 
 	/// <summary>

@@ -55,7 +55,7 @@ partial class AntragAnsprechpartnerForm
     lblInfo.Name = "lblInfo";
     lblInfo.Size = new System.Drawing.Size(671, 152);
     lblInfo.TabIndex = 0;
-    lblInfo.Text = resources.GetString("lblInfo.Text");
+    lblInfo.Text = string.Empty;
     lblInfo.UseMnemonic = true;
     // 
     // lblVorname

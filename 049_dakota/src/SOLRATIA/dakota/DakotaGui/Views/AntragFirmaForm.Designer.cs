@@ -235,7 +235,7 @@ public partial class AntragFirmaForm
         this.lblInfo.Name          = "lblInfo";
         this.lblInfo.Size          = new System.Drawing.Size(798, 95);
         this.lblInfo.TabIndex      = 0;
-        this.lblInfo.Text          = resources.GetString("lblInfo.Text");
+        this.lblInfo.Text          = string.Empty;
         this.lblInfo.UseMnemonic   = true;
         //
         // txtId

@@ -101,11 +101,11 @@ public partial class AntragFirmaForm : System.Windows.Forms.Form
         this.txtEmailRechnung.GotFocus      += (a, c) => this.FormularHelper.SelectText((object)this.txtEmailRechnung, true);
         // TextChanged fires on any change of Text, so this also covers text that does not arrive
         // key by key, such as a paste or a programmatic assignment.
-        this.txtInstitution.TextChanged     += (a, c) => Helper.FormularHelper.ErsetzeUmlaute(this.txtInstitution);
+        this.txtInstitution.TextChanged     += (a, c) => this.FormularHelper.ErsetzeUmlaute(this.txtInstitution);
 
         // The ID hint depends on the variant. RZ asks for a business or sender number, every other
         // variant asks for the IK.
-        this.toolTip.SetToolTip(this.txtId, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.RZ
+        this.toolTip.SetToolTip(this.txtId, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG
                 ? "Bitte geben Sie hier Ihre Betriebsnummer, gesonderte Absendernummer, Hochschulnummer oder Zahlstellennummer an."
                 : $"Bitte geben Sie hier Ihr Institutionskennzeichen (IK) an.{Environment.NewLine}Das Institutionskennzeichen vergibt die Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}).");
         this.toolTip.SetToolTip(this.txtInstitution, "Bitte geben Sie den Namen der Institution (Firma) an.");

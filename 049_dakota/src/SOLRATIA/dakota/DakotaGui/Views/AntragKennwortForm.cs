@@ -200,7 +200,7 @@ public class AntragKennwortForm : Form
         lblInfo.Name = "lblInfo";
         lblInfo.Size = new Size(601, 89);
         lblInfo.TabIndex = 0;
-        lblInfo.Text = resources.GetString("lblInfo.Text");
+        lblInfo.Text = string.Empty;
         lblInfo.UseMnemonic = true;
         // 
         // txtKennwortBestaetigen

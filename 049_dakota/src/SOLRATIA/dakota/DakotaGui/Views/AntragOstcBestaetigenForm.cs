@@ -105,7 +105,7 @@ public class AntragOstcBestaetigenForm : Form
         lblInfo.Name = "lblInfo";
         lblInfo.Size = new Size(536, 145);
         lblInfo.TabIndex = 24;
-        lblInfo.Text = resources.GetString("lblInfo.Text");
+        lblInfo.Text = string.Empty;
         lblInfo.UseMnemonic = true;
         // 
         // grpMeldestelle

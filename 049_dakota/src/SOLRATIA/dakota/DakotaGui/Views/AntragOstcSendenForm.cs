@@ -83,7 +83,7 @@ public class AntragOstcSendenForm : Form
         lblInfo.Name = "lblInfo";
         lblInfo.Size = new Size(726, 136);
         lblInfo.TabIndex = 22;
-        lblInfo.Text = resources.GetString("lblInfo.Text");
+        lblInfo.Text = string.Empty;
         lblInfo.UseMnemonic = true;
         // 
         // AntragOstcSendenForm

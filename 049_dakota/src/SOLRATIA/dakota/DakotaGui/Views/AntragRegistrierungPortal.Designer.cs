@@ -37,7 +37,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             this.portalLink.Name = "portalLink";
             this.portalLink.Size = new Size(752, 310);
             this.portalLink.TabIndex = 10;
-            this.portalLink.Text = resources.GetString("portalLink.Text");
+            this.portalLink.Text = string.Empty;
             this.portalLink.UseMnemonic = true;
             this.portalLink.LinkClicked += new C1SuperLabelLinkClickedEventHandler(this.portalLink_LinkClicked);
             // 

@@ -34,7 +34,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             this.lblInfo.Name = "lblInfo";
             this.lblInfo.Size = new Size(504, 129);
             this.lblInfo.TabIndex = 0;
-            this.lblInfo.Text = resources.GetString("lblInfo.Text");
+            this.lblInfo.Text = string.Empty;
             this.lblInfo.UseMnemonic = true;
             // 
             // AntragSchluesselForm

@@ -150,7 +150,7 @@ public class AntragSmtpForm : Form
 		// SelectedValue is compared with the enum name as a string. The combo's values must be
 		// LogonType names, or neither group shows. None hides both groups.
 		grpUserNamePassword.Visible = cboLogonType.SelectedValue.Equals(LogonType.UserNamePassword.ToString());
-		grpOutlookOAuth.Visible = cboLogonType.SelectedValue.Equals(LogonType.Outlook_OAuth.ToString());
+		grpOutlookOAuth.Visible = cboLogonType.SelectedValue.Equals(LogonType.OutlookOAuth.ToString());
 
 		// The fields of the hidden sign-in method are cleared so that old credentials of that
 		// method are not kept.
@@ -163,7 +163,7 @@ public class AntragSmtpForm : Form
 			chkSpa.CheckState = CheckState.Unchecked;
 		}
 
-		if (!cboLogonType.SelectedValue.Equals(LogonType.Outlook_OAuth.ToString()))
+		if (!cboLogonType.SelectedValue.Equals(LogonType.OutlookOAuth.ToString()))
 		{
 			txtClientId.Text = string.Empty;
 			txtTenantId.Text = string.Empty;
@@ -218,7 +218,7 @@ public class AntragSmtpForm : Form
 				// Anmeldung
 				var showUserPanel = provider.LogonType.ToString().Equals(LogonType.UserNamePassword.ToString());
 				// Outlook OAuth
-				var showOutlookOAuthPanel = provider.LogonType.ToString().Equals(LogonType.Outlook_OAuth.ToString());
+				var showOutlookOAuthPanel = provider.LogonType.ToString().Equals(LogonType.OutlookOAuth.ToString());
 
 				grpUserNamePassword.Visible = showUserPanel;
 				txtBenutzer.Text = showUserPanel ? provider.AnmeldeInformation.User : string.Empty;

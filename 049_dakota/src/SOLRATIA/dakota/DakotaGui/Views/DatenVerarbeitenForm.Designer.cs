@@ -135,7 +135,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       listUebertragen.PreviewInfo.Location = new System.Drawing.Point(0, 0);
       listUebertragen.PreviewInfo.Size = new System.Drawing.Size(0, 0);
       listUebertragen.PreviewInfo.ZoomFactor = 75D;
-      listUebertragen.PropBag = resources.GetString("listUebertragen.PropBag");
+      listUebertragen.PropBag = string.Empty;
       listUebertragen.RowSubDividerColor = System.Drawing.Color.DarkGray;
       listUebertragen.SelectionMode = C1.Win.List.SelectionModeEnum.MultiExtended;
       listUebertragen.Size = new System.Drawing.Size(1031, 360);
@@ -195,7 +195,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       listEntschluesseln.PreviewInfo.Location = new System.Drawing.Point(0, 0);
       listEntschluesseln.PreviewInfo.Size = new System.Drawing.Size(0, 0);
       listEntschluesseln.PreviewInfo.ZoomFactor = 75D;
-      listEntschluesseln.PropBag = resources.GetString("listEntschluesseln.PropBag");
+      listEntschluesseln.PropBag = string.Empty;
       listEntschluesseln.RowSubDividerColor = System.Drawing.Color.DarkGray;
       listEntschluesseln.SelectionMode = C1.Win.List.SelectionModeEnum.MultiExtended;
       listEntschluesseln.Size = new System.Drawing.Size(1031, 360);

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using C1.Win.List;
 using SOLRATIA.dakota.DakotaGui.Controllers;
 using SOLRATIA.dakota.FunktionenCore.Services;
-using SOLRATIA.dakota.HilfsKlassenUndMethoden;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
@@ -222,7 +221,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
       if (e.Phase == "Entschlüsseln")
       {
-        int doSpalteIndex = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.NrwP38Auskunft ? 5 : 5;
+        int doSpalteIndex = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE ? 5 : 5;
 
         for (int i = 0; i < listEntschluesseln.ListCount; i++)
         {
@@ -246,7 +245,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       }
       else if (e.Phase == "Verschlüsseln")
       {
-        int doSpalteIndex = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.NrwP38Auskunft ? 5 : 5;
+        int doSpalteIndex = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE ? 5 : 5;
 
         for (int i = 0; i < listUebertragen.ListCount; i++)
         {
@@ -264,8 +263,8 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       }
       else if (e.Phase == "Übertragen")
       {
-        int doVerschluesselungSpalteIndex = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.NrwP38Auskunft ? 6 : 6;
-        int doUebertragungSpalteIndex = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.NrwP38Auskunft ? 7 : 7;
+        int doVerschluesselungSpalteIndex = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE ? 6 : 6;
+        int doUebertragungSpalteIndex = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE ? 7 : 7;
 
         for (int i = 0; i < listUebertragen.ListCount; i++)
         {
@@ -472,7 +471,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
         //Zählt die Daten die Übertragen werden müssen
         if (GefundeneDateien.Where(g => !g.IgnoriereDatei).
                              Where(g => string.Equals(listUebertragen.GetDisplayText(rowIndex, 0), g.Guid, StringComparison.OrdinalIgnoreCase)).
-                             Where(g => g.DateiTyp == DakotaConstant.FileType.Gesamt).
+                             Where(g => g.DateiTyp == DakotaConstant.FileType.NutzdatenDatei).
                              Any(g => listUebertragen.GetSelected(i)))
         {
           //Zwei Schritte
@@ -506,7 +505,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
         
         if (GefundeneDateien.Where(g => !g.IgnoriereDatei).
                    Where(g => string.Equals(listUebertragen.GetDisplayText(rowIndex, 0), g.Guid, StringComparison.OrdinalIgnoreCase)).
-                   Where(g => g.DateiTyp == DakotaConstant.FileType.Gesamt).
+                   Where(g => g.DateiTyp == DakotaConstant.FileType.NutzdatenDatei).
                    Any(g => listUebertragen.GetSelected(i)))
         {
           result++;
@@ -529,7 +528,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
     {
       int statusErgebnisSpalte;
       int doSpalte;
-      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.NrwP38Auskunft)
+      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
       {
         statusErgebnisSpalte = 4;
         doSpalte = 5;
@@ -585,7 +584,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       int doVerschluesselungSpalte;
       int doUebertragungSpalte;
 
-      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.NrwP38Auskunft)
+      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
       {
         statusErgebnisSpalte = 4;
         doVerschluesselungSpalte = 5;
@@ -826,14 +825,14 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       // designer text. The & marks the Alt key letter.
       switch (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.UebertragungsArt)
       {
-        case TransmissionType.Netzwerk:
-        case TransmissionType.Ostc:
+        case TransmissionType.Http:
+        case TransmissionType.Smtp:
           {
             cmdUebertragen.Text = @"&Übertragen";
             cmdUebertragen.Image = Core.Properties.Resources.dateiUebertragenKlein;
           }
           break;
-        case TransmissionType.Datei:
+        case TransmissionType.VerzeichnisAusgabe:
           {
             cmdUebertragen.Text = @"&Verzeichnisausgabe";
             cmdUebertragen.Image = Core.Properties.Resources.dateiUebertragenKlein;

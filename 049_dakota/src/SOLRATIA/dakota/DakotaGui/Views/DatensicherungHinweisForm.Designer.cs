@@ -52,7 +52,7 @@ partial class DatensicherungHinweisForm
         lblInfo.Name = "lblInfo";
         lblInfo.Size = new System.Drawing.Size(283, 167);
         lblInfo.TabIndex = 68;
-        lblInfo.Text = resources.GetString("lblInfo.Text");
+        lblInfo.Text = string.Empty;
         lblInfo.UseMnemonic = true;
         // 
         // cmdEinstellungen

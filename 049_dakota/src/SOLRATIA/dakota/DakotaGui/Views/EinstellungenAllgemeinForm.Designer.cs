@@ -44,7 +44,7 @@ public class EinstellungenAllgemeinForm : Form
         udKurzprotokollMaximaleAnzahl.Increment = 250;
         udKurzprotokollRestAnzahl.Increment = 250;
         // Sichtbarkeit für einige Controls in Bezug auf das Verzeichnis für IMG-Dateien.
-        var istImg = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.Image;
+        var istImg = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == Variante.DakotaVariante.LE;
         lblImgTitel.Visible = istImg;
         lblImgVerzeichnis.Visible = istImg;
         txtImgVerzeichnis.Visible = istImg;
@@ -159,7 +159,7 @@ public class EinstellungenAllgemeinForm : Form
 
     private void udTage_ValueChanged(object? sender, EventArgs? e)
     {
-        lblTage2.Text = Helper.GetSingularPlural(udTage.Value, "Tag", "Tage") + @" vor dem Ablauf des Zertifikates anzeigen";
+        lblTage2.Text = Helper.GetSingularPlural((long)udTage.Value, "Tag", "Tage") + @" vor dem Ablauf des Zertifikates anzeigen";
         ControlValueChanged(sender, e);
     }
 

@@ -59,7 +59,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             var title = MessageBoxService.Caption + " - Einstellungen";
            
             Text = MessageBoxService.Caption + " - Einstellungen";
-            if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.AdminTool) 
+            if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.KonfigurationsTool) 
             {
                 title += " " + FormularHelper.PathWithEllipsis(SOLRATIA.dakota.FunktionenCore.FunktionenCore.KonfigIni, lblSize.Font, lblSize.Size);
             }

@@ -108,8 +108,8 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 		{
 			// Value stays within 1 to 120, and the verb agrees with the count: 1 gives "Tag
 			// vorhanden ist", 5 gives "Tage vorhanden sind".
-			lblFileProofDays2.Text = Helper.GetSingularPlural(udTage.Value, "Tag", "Tage") + " vorhanden " +
-			                         Helper.GetSingularPlural(udTage.Value, "ist", "sind");
+			lblFileProofDays2.Text = Helper.GetSingularPlural((long)udTage.Value, "Tag", "Tage") + " vorhanden " +
+			                         Helper.GetSingularPlural((long)udTage.Value, "ist", "sind");
 			ControlValueChanged(sender, e);
 		}
 

@@ -163,7 +163,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
         private void udTage_ValueChanged(object? sender, EventArgs e)
         {
             // udTage stays within 1 to 120; the noun follows the value, "Tag" or "Tage".
-            lblTage2.Text = $"{this.Helper.GetSingularPlural(udTage.Value, "Tag", "Tage")} auf das Durchführen der Sicherung hinweisen.";
+            lblTage2.Text = $"{this.Helper.GetSingularPlural((long)udTage.Value, "Tag", "Tage")} auf das Durchführen der Sicherung hinweisen.";
 
             ControlValueChanged(sender, e);
         }

@@ -148,7 +148,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
         private void udTage_ValueChanged(object? sender, EventArgs e)
         {
             // Value stays between 1 and 120; the noun switches between "Tag" and "Tage".
-            lblTage2.Text = $"{this.Helper.GetSingularPlural(udTage.Value, "Tag", "Tage")} auf das Aktualisieren der Stammdaten hinweisen.";
+            lblTage2.Text = $"{this.Helper.GetSingularPlural((long)udTage.Value, "Tag", "Tage")} auf das Aktualisieren der Stammdaten hinweisen.";
 
             ControlValueChanged(sender, e);
         }

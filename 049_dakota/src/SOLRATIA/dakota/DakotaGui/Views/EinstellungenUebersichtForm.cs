@@ -80,7 +80,7 @@ public partial class EinstellungenUebersichtForm : Form
 
         using var zertifikatForm = new ZertifikatEinzelnForm(
                                                              serviceProvider: ServiceProvider,
-                                                             progArg: FunktionenCore.FunktionenCore.ProgrammArgumente.Variante,
+                                                             variante: FunktionenCore.FunktionenCore.ProgrammArgumente.Variante,
                                                              cryptServices: ServiceProvider.GetRequiredService<SOLRATIA.dakota.CryptServices.CryptServices>(),
                                                              messageBoxService: ServiceProvider.GetRequiredService<IMessageBoxService>(),
                                                              formularHelper: FormularHelper

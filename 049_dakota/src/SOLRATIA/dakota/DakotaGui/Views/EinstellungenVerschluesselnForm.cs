@@ -87,7 +87,7 @@ public partial class EinstellungenVerschluesselnForm : Form
 
         // The owner is notified first, before this page adjusts its own controls.
         _controlValueChanged.Invoke(sender, e);
-        lblArchivLoeschenTage.Text = $"{Helper.GetSingularPlural(udArchivLoeschenTage.Value, "Tag", "Tage")} löschen";
+        lblArchivLoeschenTage.Text = $"{Helper.GetSingularPlural((long)udArchivLoeschenTage.Value, "Tag", "Tage")} löschen";
 
         // Spezielle Änderungen am Formular vornehmen
         if (sender is NumericUpDown numericUpDown)

@@ -38,7 +38,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // listEintraege
             // 
             this.listEintraege.AllowDragging = C1.Win.FlexGrid.AllowDraggingEnum.None;
-            this.listEintraege.ColumnInfo = resources.GetString("listEintraege.ColumnInfo");
+            this.listEintraege.ColumnInfo = string.Empty;
             this.listEintraege.DrawMode = C1.Win.FlexGrid.DrawModeEnum.OwnerDraw;
             this.listEintraege.FocusRect = C1.Win.FlexGrid.FocusRectEnum.None;
             this.listEintraege.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
@@ -48,7 +48,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             this.listEintraege.Rows.DefaultSize = 19;
             this.listEintraege.SelectionMode = C1.Win.FlexGrid.SelectionModeEnum.Row;
             this.listEintraege.Size = new System.Drawing.Size(681, 332);
-            this.listEintraege.StyleInfo = resources.GetString("listEintraege.StyleInfo");
+            this.listEintraege.StyleInfo = string.Empty;
             this.listEintraege.TabIndex = 20;
             this.listEintraege.MouseEnterCell += new C1.Win.FlexGrid.RowColEventHandler(this.listEintraege_MouseEnterCell);
             this.listEintraege.OwnerDrawCell += new C1.Win.FlexGrid.OwnerDrawCellEventHandler(this.listEintraege_OwnerDrawCell);

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 
-using SOLRATIA.dakota.DakotaGui.Core.Classes;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.Variante;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 
-using SOLRATIA.dakota.DakotaGui.Core.Classes;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.Variante;
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using C1.Win.SuperTooltip;
 
-using SOLRATIA.dakota.DakotaGui.Core.Classes;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.Helper;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using C1.Win.SuperTooltip;
 
 using SOLRATIA.dakota.Datentypen;
-using SOLRATIA.dakota.DakotaGui.Core.Classes;
 using SOLRATIA.dakota.Drucken;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;

@@ -1,5 +1,4 @@
 using C1.Win.List;
-using C1.Win.List.ListBase;
 
 namespace SOLRATIA.dakota.DakotaGui.Views;
 
@@ -53,7 +52,7 @@ partial class KurzprotokollForm
             this.listProtokoll.PreviewInfo.Location = new System.Drawing.Point(0, 0);
             this.listProtokoll.PreviewInfo.Size = new System.Drawing.Size(0, 0);
             this.listProtokoll.PreviewInfo.ZoomFactor = 75D;
-            this.listProtokoll.PropBag = resources.GetString("listProtokoll.PropBag");
+            this.listProtokoll.PropBag = string.Empty;
             this.listProtokoll.RowSubDividerColor = System.Drawing.Color.DarkGray;
             this.listProtokoll.SelectionMode = C1.Win.List.SelectionModeEnum.MultiExtended;
             this.listProtokoll.Size = new System.Drawing.Size(634, 297);

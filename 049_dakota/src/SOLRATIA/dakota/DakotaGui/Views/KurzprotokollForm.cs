@@ -43,7 +43,7 @@ public partial class KurzprotokollForm : Form
         var variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp;
         var ergebnisSpalten = variante switch
         {
-            DakotaVariante.OnlineStreamCrypto => new Dictionary<int, int>
+            DakotaVariante.AG => new Dictionary<int, int>
             {
                 [4] = 5,
                 [6] = 7,
@@ -51,7 +51,7 @@ public partial class KurzprotokollForm : Form
                 [11] = 12,
                 [13] = 14
             },
-            DakotaVariante.OnlineZertifizierungsantrag => new Dictionary<int, int>
+            DakotaVariante.LE => new Dictionary<int, int>
             {
                 [4] = 5,
                 [6] = 7,
@@ -69,10 +69,10 @@ public partial class KurzprotokollForm : Form
         // leaves the cell without an icon.
         var iconMapping = new Dictionary<string, Image>(StringComparer.OrdinalIgnoreCase)
         {
-            [ActionResult.Ok.ToString()] = Resources.ergebnisOk,
-            [ActionResult.Error.ToString()] = Resources.ergebnisFehler,
-            [ActionResult.Not.ToString()] = Resources.ergebnisEgal,
-            [ActionResult.TechnicalError.ToString()] = Resources.ergebnisTechnischerFehler
+            [ActionResult.Erfolgreich.ToString()] = Resources.ergebnisOk,
+            [ActionResult.FehlGeschlagen.ToString()] = Resources.ergebnisFehler,
+            [ActionResult.Ignorieren.ToString()] = Resources.ergebnisEgal,
+            [ActionResult.TechnischerFehler.ToString()] = Resources.ergebnisTechnischerFehler
         };
 
         var displayText = listProtokoll.GetDisplayText(e.Row, ergebnisSpalte);
@@ -89,15 +89,15 @@ public partial class KurzprotokollForm : Form
         // icons will judge different columns.
         var ergebnisSpalten = variante switch
         {
-            DakotaVariante.OnlineStreamCrypto => [5, 7, 9, 12, 14],
-            DakotaVariante.OnlineZertifizierungsantrag => [5, 7, 9],
+            DakotaVariante.AG => [5, 7, 9, 12, 14],
+            DakotaVariante.LE => [5, 7, 9],
             _ => Array.Empty<int>()
         };
 
         var fehlerZustaende = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
-            ActionResult.Error.ToString(),
-            ActionResult.TechnicalError.ToString()
+            ActionResult.FehlGeschlagen.ToString(),
+            ActionResult.TechnischerFehler.ToString()
         };
 
         // One Error or TechnicalError in any result column turns the whole row red.

@@ -1,5 +1,4 @@
 using C1.Win.FlexGrid;
-using C1.Win.FlexGrid.Util;
 
 namespace SOLRATIA.dakota.DakotaGui.Views;
 
@@ -44,7 +43,7 @@ partial class LoeschAuftraegeForm
             this.listEintraege.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.listEintraege.ColumnInfo = resources.GetString("listEintraege.ColumnInfo");
+            this.listEintraege.ColumnInfo = string.Empty;
             this.listEintraege.DrawMode = C1.Win.FlexGrid.DrawModeEnum.OwnerDraw;
             this.listEintraege.FocusRect = C1.Win.FlexGrid.FocusRectEnum.None;
             this.listEintraege.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
@@ -54,7 +53,7 @@ partial class LoeschAuftraegeForm
             this.listEintraege.Rows.DefaultSize = 19;
             this.listEintraege.SelectionMode = C1.Win.FlexGrid.SelectionModeEnum.Row;
             this.listEintraege.Size = new System.Drawing.Size(840, 377);
-            this.listEintraege.StyleInfo = resources.GetString("listEintraege.StyleInfo");
+            this.listEintraege.StyleInfo = string.Empty;
             this.listEintraege.TabIndex = 21;
             this.listEintraege.MouseEnterCell += new C1.Win.FlexGrid.RowColEventHandler(this.listEintraege_MouseEnterCell);
             this.listEintraege.OwnerDrawCell += new C1.Win.FlexGrid.OwnerDrawCellEventHandler(this.listEintraege_OwnerDrawCell);

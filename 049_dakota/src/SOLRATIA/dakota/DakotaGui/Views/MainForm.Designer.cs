@@ -285,7 +285,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // 
             // ribbonGroup552
             // 
-            this.ribbonGroup552.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(16, 16), System.Drawing.Color.Transparent, ((System.Drawing.Image)(resources.GetObject("ribbonGroup552.IconSet")))));
+            this.ribbonGroup552.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(16, 16), System.Drawing.Color.Transparent, new System.Drawing.Bitmap(16, 16)));
             this.ribbonGroup552.Items.Add(this.ribbonStammdatenAktualisieren1);
             this.ribbonGroup552.Name = "ribbonGroup552";
             this.ribbonStammdatenAktualisieren1.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(32, 32), System.Drawing.Color.Transparent, global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.stammdatenAktualisieren));
@@ -296,7 +296,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // 
             // ribbonGroup553
             // 
-            this.ribbonGroup553.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(16, 16), System.Drawing.Color.Transparent, ((System.Drawing.Image)(resources.GetObject("ribbonGroup553.IconSet")))));
+            this.ribbonGroup553.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(16, 16), System.Drawing.Color.Transparent, new System.Drawing.Bitmap(16, 16)));
             this.ribbonGroup553.Items.Add(this.ribbonSicherungErstellen1);
             this.ribbonGroup553.Name = "ribbonGroup553";
             this.ribbonSicherungErstellen1.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(32, 32), System.Drawing.Color.Transparent, global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.sicherungErstellen));
@@ -655,7 +655,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // 
             // ribbonGroup551
             // 
-            this.ribbonGroup551.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(16, 16), System.Drawing.Color.Transparent, ((System.Drawing.Image)(resources.GetObject("ribbonGroup551.IconSet")))));
+            this.ribbonGroup551.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(16, 16), System.Drawing.Color.Transparent, new System.Drawing.Bitmap(16, 16)));
             this.ribbonGroup551.Items.Add(this.ribbonKonfigurationBeenden);
             this.ribbonGroup551.Name = "ribbonGroup551";
             this.ribbonKonfigurationBeenden.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(32, 32), System.Drawing.Color.Transparent, global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.beenden));
@@ -762,7 +762,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             this.ribRueckmeldungenHome.Text = " ";
             this.ribRueckmeldungenHome.ToolTip = "Die Startseite anzeigen.";
             this.ribRueckmeldungenHome.Click += new System.EventHandler(this.ribDakotaHome_Click);
-            this.ribbonButton3.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(32, 32), System.Drawing.Color.Transparent, (System.Drawing.Image)(resources.GetObject("ribbonButton3.IconSet"))));
+            this.ribbonButton3.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(32, 32), System.Drawing.Color.Transparent, new System.Drawing.Bitmap(32, 32)));
             this.ribbonButton3.Name = "ribbonButton3";
             this.ribbonButton3.Text = "Zurück";
             this.ribbonButton3.ToolTip = "Die Journalübersicht anzeigen.";
@@ -947,7 +947,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // ribbonSeparator413
             // 
             this.ribbonSeparator413.Name = "ribbonSeparator413";
-            this.ribSendeArchivVerzeichnisAnzeigen.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(32, 32), System.Drawing.Color.Transparent, ((System.Drawing.Image)(resources.GetObject("ribSendeArchivVerzeichnisAnzeigen.IconSet")))));
+            this.ribSendeArchivVerzeichnisAnzeigen.IconSet.Add(new C1.Framework.C1BitmapIcon(null, new System.Drawing.Size(32, 32), System.Drawing.Color.Transparent, new System.Drawing.Bitmap(32, 32)));
             this.ribSendeArchivVerzeichnisAnzeigen.Name = "ribSendeArchivVerzeichnisAnzeigen";
             this.ribSendeArchivVerzeichnisAnzeigen.Text = "Verzeichnis anzeigen";
             this.ribSendeArchivVerzeichnisAnzeigen.ToolTip = "Das Verzeichnis des Sendearchivs anzeigen.";
@@ -1138,7 +1138,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             this.Controls.Add(this.panelMain);
             this.Controls.Add(this.StatusBar);
             this.Controls.Add(this.ribMain);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = global::SOLRATIA.dakota.DakotaGui.Core.Properties.Resources.solratia_ag_icon;
             this.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
             this.MinimumSize = new System.Drawing.Size(1071, 571);
             this.Name = "MainForm";

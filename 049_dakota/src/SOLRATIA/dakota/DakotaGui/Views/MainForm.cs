@@ -58,7 +58,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
             // System-Zeichensatz in das Form setzen, wenn der konfigurierte abweicht.
             FormularHelper.SystemZeichenSatzSetzen(this);
-            this.SetVarianteIcon<MainForm>(variante);
+            this.SetVarianteIcon(variante);
         }   // public MainForm(...)
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
         /// </summary>
         private void ribTabKurzProtokoll_Select(object sender, EventArgs e)
         {
-            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Kurzprotokoll) {
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KurzprotokollAnzeigen) {
                 return;
             }
             Gui.MenueSteuerung(MenueSelection.KurzprotokollAnzeigen);

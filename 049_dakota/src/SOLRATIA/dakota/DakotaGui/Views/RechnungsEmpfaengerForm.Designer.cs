@@ -73,7 +73,7 @@ partial class RechnungsEmpfaengerForm
 		this.lblInfo.Name = "lblInfo";
 		this.lblInfo.Size = new System.Drawing.Size(558, 82);
 		this.lblInfo.TabIndex = 0;
-		this.lblInfo.Text = resources.GetString("lblInfo.Text");
+		this.lblInfo.Text = string.Empty;
 		this.lblInfo.UseMnemonic = true;
 		// 
 		// c1SuperLabel5

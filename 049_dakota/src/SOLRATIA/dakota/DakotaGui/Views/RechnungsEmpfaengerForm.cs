@@ -229,31 +229,31 @@ public partial class RechnungsEmpfaengerForm : Form
 
         switch (pruefFeld)
         {
-            case FieldType.vorname:
+            case FieldType.Vorname:
                 txtVorname.Select();
                 break;
-            case FieldType.nachname:
+            case FieldType.Nachname:
                 txtNachname.Select();
                 break;
-            case FieldType.firma:
+            case FieldType.Firma:
                 txtInstitution.Select();
                 break;
-            case FieldType.strasse:
+            case FieldType.Strasse:
                 txtStrasse.Select();
                 break;
-            case FieldType.hausnummer:
+            case FieldType.HausNummer:
                 txtHausNummer.Select();
                 break;
-            case FieldType.postfach:
+            case FieldType.PostFach:
                 txtPostfach.Select();
                 break;
-            case FieldType.laenderkennzeichen:
+            case FieldType.Land:
                 txtLand.Select();
                 break;
-            case FieldType.postleitzahl:
+            case FieldType.Postleitzahl:
                 txtPLZ.Select();
                 break;
-            case FieldType.ort:
+            case FieldType.Ort:
                 txtOrt.Select();
                 break;
         }

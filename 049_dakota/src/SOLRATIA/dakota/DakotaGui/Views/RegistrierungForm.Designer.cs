@@ -120,7 +120,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       this.lblInfo.Name = "lblInfo";
       this.lblInfo.Size = new global::System.Drawing.Size(734, 120);
       this.lblInfo.TabIndex = 0;
-      this.lblInfo.Text = resources.GetString("lblInfo.Text");
+      this.lblInfo.Text = string.Empty;
       this.lblInfo.UseMnemonic = true;
       // 
       // c1SuperLabel6

@@ -41,7 +41,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       // The SuperLabel renders this markup, so the red asterisk that marks a required field stays
       // consistent with the other labels.
       lblId.Text = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung + @" <font color='red'>*</font>:";
-      lblIdHinweis.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber;
+      lblIdHinweis.Visible = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
 
       imageList.Images.Add(Core.Properties.Resources.programmInfo);
 
@@ -55,12 +55,12 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       lblInfo.Text += @"und wird für den nachfolgenden Zertifizierungsantrag verwendet!";
 
       // A new request supplies the default country. txtLand is also left out of the tab order.
-      var zertifizierungsAntrag = new ZertifizierungsAntrag.ZertifizierungsAntrag();
+      var zertifizierungsAntrag = new SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag();
       txtLand.Text = zertifizierungsAntrag.Land;
 
       // These limits match the lengths passed to IdNummer.IsValid in IdGueltig: 8 for Arbeitgeber
       // and 9 for the other variants.
-      txtId.MaxLength = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? 8 : 9;
+      txtId.MaxLength = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? 8 : 9;
       txtInstitution.MaxLength = 80;
       txtStrasse.MaxLength = 50;
       txtHausNummer.MaxLength = 10;
@@ -83,7 +83,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
     /// </summary>
     private static bool IsAllowedGesonderteAbsenderNumber(string id)
     {
-      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.Arbeitgeber)
+      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp != DakotaVariante.AG)
       {
         return true;
       }
@@ -145,7 +145,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       DialogResult = DialogResult.Ignore;
     }
 
-    private bool IdGueltig(ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag)
+    private bool IdGueltig(SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag zertifizierungsAntrag)
     {
       if (FunktionenCore.FunktionenCore.KonfigurationGesamt.IstEntwicklerVersion)
       {
@@ -180,14 +180,14 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       // Exactly one of these four branches applies for Arbeitgeber or Sonstige.
       // PruefeIdAufGueltigkeit picks the full number check or only the IdNummer check with length
       // 8 or 9. For any other variant type none of them applies and the ID passes this step.
-      if ((FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit && !ArbeitgeberNummer.IsValid(zertifizierungsAntrag.Id, out sErrMsg)) ||
-          (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber && !FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit && !IdNummer.IsValid(zertifizierungsAntrag.Id, 8, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelGrossUndIdBezeichnung, out sErrMsg)) ||
-          (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Sonstige && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit && !InstitutionsKennzeichen.IsValid(zertifizierungsAntrag.Id, out sErrMsg)) ||
-          (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Sonstige && !FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit && !IdNummer.IsValid(zertifizierungsAntrag.Id, 9, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelGrossUndIdBezeichnung, out sErrMsg)))
+      if ((FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit && !ArbeitgeberNummer.IsValid(zertifizierungsAntrag.Id, out sErrMsg)) ||
+          (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG && !FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit && !IdNummer.IsValid(zertifizierungsAntrag.Id, 8, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelGrossUndIdBezeichnung, out sErrMsg)) ||
+          (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE && FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit && !InstitutionsKennzeichen.IsValid(zertifizierungsAntrag.Id, out sErrMsg)) ||
+          (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE && !FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeIdAufGueltigkeit && !IdNummer.IsValid(zertifizierungsAntrag.Id, 9, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.ArtikelGrossUndIdBezeichnung, out sErrMsg)))
       {
         // sErrMsg already holds the validator's reason from the out parameter, and the
         // variant-specific hint is appended to it. The IK hint is added only outside Arbeitgeber.
-        sErrMsg = $"{sErrMsg} Geben Sie {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? "eine gültige" : "ein gültiges")} {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} ein! {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? string.Empty : $"Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}) nach.")}";
+        sErrMsg = $"{sErrMsg} Geben Sie {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "eine gültige" : "ein gültiges")} {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} ein! {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? string.Empty : $"Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}) nach.")}";
         MessageBoxService.Show(this, MessageBoxIcon.Information, sErrMsg);
 
         txtId.Select();
@@ -196,7 +196,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
       // A Zahlstellennummer is allowed but needs confirmation. The default button is No, so
       // pressing Enter rejects it.
-      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber && ZahlstellenNummer.IsValid(zertifizierungsAntrag.Id))
+      if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG && ZahlstellenNummer.IsValid(zertifizierungsAntrag.Id))
       {
         sErrMsg = "Bei der Nummer handelt es sich um ein Zahlstellennummer! Ist dies richtig?";
         if (MessageBoxService.Show(this, MessageBoxIcon.Question, sErrMsg, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) == DialogResult.No)
@@ -212,7 +212,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
         string.Equals(zertifizierungsAntrag.Id, annahmestelle.Id, StringComparison.OrdinalIgnoreCase) ||
         string.Equals(zertifizierungsAntrag.Id, annahmestelle.IdPhysikalischerEmpfaenger, StringComparison.OrdinalIgnoreCase)))
       {
-        sErrMsg = $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? "Die" : "Das")} angegebene {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} ist einer Annahmestelle zugeordnet! Prüfen Sie Ihre Angaben! {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? string.Empty : $"Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}) nach.")}";
+        sErrMsg = $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "Die" : "Das")} angegebene {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} ist einer Annahmestelle zugeordnet! Prüfen Sie Ihre Angaben! {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? string.Empty : $"Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}) nach.")}";
         MessageBoxService.Show(this, MessageBoxIcon.Information, sErrMsg);
 
         txtId.Select();
@@ -226,7 +226,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
         return true;
       }
 
-      sErrMsg = $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? "Die" : "Das")} angegebene {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} ist einem Kommunikationnsserver zugeordnet! Prüfen Sie Ihre Angaben! {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? string.Empty : $"Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}) nach.")}";
+      sErrMsg = $"{(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "Die" : "Das")} angegebene {FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.IdBezeichnung} ist einem Kommunikationnsserver zugeordnet! Prüfen Sie Ihre Angaben! {(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? string.Empty : $"Fragen Sie ggf. bei der Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}) nach.")}";
       MessageBoxService.Show(this, MessageBoxIcon.Information, sErrMsg);
 
       txtId.Select();
@@ -319,7 +319,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
       // Telefon and EmailAdresse use nested initializers, which set properties on the instances
       // the constructor creates. Those properties must therefore not be null after construction.
-      var zertifizierungsAntrag = new ZertifizierungsAntrag.ZertifizierungsAntrag
+      var zertifizierungsAntrag = new SOLRATIA.dakota.ZertifizierungsAntrag.ZertifizierungsAntrag
       {
         Id = txtId.Text,
         Institution = txtInstitution.Text,
@@ -364,7 +364,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
           case FieldCompany.Land:
             txtLand.Select();
             break;
-          case FieldCompany.Plz:
+          case FieldCompany.Postleitzahl:
             txtPLZ.Select();
             break;
           case FieldCompany.Ort:
@@ -385,10 +385,10 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
         switch (feldAnsprechpartner)
         {
-          case FieldContactPerson.Vorname:
+          case FieldContactPerson.VornameAnsprechPartner:
             txtVorname.Select();
             break;
-          case FieldContactPerson.Nachname:
+          case FieldContactPerson.NachnameAnsprechPartner:
             txtNachname.Select();
             break;
           case FieldContactPerson.EmailAdresse:
@@ -401,7 +401,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
       // Only an address flagged as containing umlauts needs confirmation. Every other result is
       // accepted here.
-      if (zertifizierungsAntrag.EmailAdresse.IsValid != EmailAdresse.VerifyResult.ContainsUmlaut)
+      if (zertifizierungsAntrag.EmailAdresse.IsValid != SOLRATIA.dakota.Kommunikation.EmailAdresse.VerifyResult.ValidWithUmlauts)
       {
         return true;
       }
@@ -448,7 +448,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
       txtVorname.TextChanged += (_, _) => FormularHelper.ErsetzeUmlaute(txtVorname);
       txtNachname.TextChanged += (_, _) => FormularHelper.ErsetzeUmlaute(txtNachname);
 
-      toolTip.SetToolTip(txtId, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? "Bitte geben Sie hier Ihre Betriebsnummer, gesonderte Absendernummer, Hochschulnummer oder Zahlstellennummer an." : $"Bitte geben Sie hier Ihr Institutionskennzeichen (IK) an.{Environment.NewLine}Das Institutionskennzeichen vergibt die Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}).");
+      toolTip.SetToolTip(txtId, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "Bitte geben Sie hier Ihre Betriebsnummer, gesonderte Absendernummer, Hochschulnummer oder Zahlstellennummer an." : $"Bitte geben Sie hier Ihr Institutionskennzeichen (IK) an.{Environment.NewLine}Das Institutionskennzeichen vergibt die Arbeitsgemeinschaft Institutionskennzeichen ({DakotaConstant.VergabeStelleIk}).");
       toolTip.SetToolTip(txtInstitution, "Bitte geben Sie den Namen der Institution (Firma) an.");
       toolTip.SetToolTip(txtStrasse, "Bitte geben Sie die Straße an.");
       toolTip.SetToolTip(txtHausNummer, "Bitte geben Sie die Hausnummer an.");
@@ -472,7 +472,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
         txtId.Enabled = false;
         // The fixed ID has the same length as the txtId.MaxLength set for the variant: 8 or 9
         // digits.
-        txtId.Text = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.Arbeitgeber ? "12345678" : "123456789";
+        txtId.Text = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? "12345678" : "123456789";
       }
 
       // Focus goes to the first enabled control. In the developer version txtId is disabled and is

@@ -91,7 +91,7 @@ partial class StammdatenHinweisForm
         this.lblInfo.Name = "lblInfo";
         this.lblInfo.Size = new System.Drawing.Size(283, 167);
         this.lblInfo.TabIndex = 9;
-        this.lblInfo.Text = resources.GetString("lblInfo.Text");
+        this.lblInfo.Text = string.Empty;
         this.lblInfo.UseMnemonic = true;
         // 
         // picLogo

@@ -191,7 +191,7 @@ public class StartseiteForm : Form
         this.lblHinweisNeueStammdaten.Visible = false;
         // The hint stays hidden when there is no server response or when the check returned
         // anything other than UPDATE.
-        if (FunktionenCore.StammdatenServerResponse != null && FunktionenCore.StammdatenServerResponse.UpdatePruefung == UpdateResult.UPDATE)
+        if (FunktionenCore.StammdatenServerResponse != null && FunktionenCore.StammdatenServerResponse.UpdatePruefung == UpdateResult.UpdateVorhanden)
         {
             this.lblHinweisNeueStammdaten.Visible = true;
             this.lblHinweisNeueStammdaten.Text = "<b>Auf dem Stammdaten-Server sind neue Stammdaten verfügbar!</b>";

@@ -1,3 +1,9 @@
+using System.ComponentModel;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using SOLRATIA.dakota.Helper;
+using SOLRATIA.dakota.Konstanten;
+
 namespace SOLRATIA.dakota.DakotaGui.Views;
 
 /// <summary>
@@ -220,8 +226,8 @@ public class StatusAbfrageForm : Form
 
 		// Hzv is never offered. H264 is listed only when IsKV264Enabled is set.
 		foreach (var extraServerType in DakotaConstant.Extra.GetValidExtraServer()
-								.Where(ev => ev != DakotaConstant.Extra.ExtraServerType.Hzv)
-								.Where(ev => ev != DakotaConstant.Extra.ExtraServerType.H264 || FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.IsKV264Enabled))
+								.Where(ev => ev != DakotaConstant.Extra.ExtraServerType.EMAIL_TRANSFER)
+								.Where(ev => ev != DakotaConstant.Extra.ExtraServerType.KV264 || FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.IsKV264Enabled))
 		{
 			cboServer.Items.Add(DakotaConstant.Extra.GetExtraServerKuerzelExtern(extraServerType));
 		}
@@ -361,7 +367,7 @@ public class StatusAbfrageForm : Form
 		if (File.Exists(fi))
 		{
 			var xml = new extraCore.DakotaXml(this.ServiceProvider.GetRequiredService<ILogger<extraCore.DakotaXml>>(), Helper);
-			if (!xml.LeseStatusabfrage(fi, ref statusAbfrage, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante, ref meldung))
+			if (!xml.LeseStatusabfrage(fi, out statusAbfrage, FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante, out meldung))
 			{
 				_ = this.MessageBoxService.Show(this, $"Die Statusabfrage kann nicht gelesen werden!{Environment.NewLine}{meldung}");
 			}
@@ -437,7 +443,7 @@ public class StatusAbfrageForm : Form
 
 		var xmlHelper = new Helper.XmlHelper(Helper);
 
-		if (!xmlHelper.WriteFile(fi, typeof(extraCore.StatusabfrageFile), statusAbfrage, ref meldung))
+		if (!xmlHelper.WriteFile(fi, typeof(extraCore.StatusabfrageFile), statusAbfrage, out meldung))
 		{
 			Cursor.Current = Cursors.Default;
 			_ = MessageBoxService.Show(this, $"Die Statusabfrage-Datei kann nicht erzeugt werden!{Environment.NewLine}{meldung}");
@@ -449,7 +455,7 @@ public class StatusAbfrageForm : Form
 
 		// Only when the program was started for this tool function does saving close the dialog
 		// with OK. Otherwise the dialog stays open.
-		if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgArg.ProgramFunction.Tools_Statusabfrage)
+		if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgArg.ProgramFunction.StatusabfrageKomServerErstellen)
 		{
 			DialogResult = DialogResult.OK;
 			Close();

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using C1.Win.SuperTooltip;
 using SOLRATIA.dakota.Datentypen;
+using SOLRATIA.dakota.Kommunikation;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.Konfiguration;
@@ -325,7 +326,7 @@ public class TestVersandForm : Form
 		}
 
 		var verzeichnis = new Verzeichnis(FunktionenCore.FunktionenCore.GetSystemVerzeichnis, Helper);
-		if (!verzeichnis.VerzeichnisPruefen(ausgabeVerzeichnis, DirectoryType.Ausgabe, out err))
+		if (!verzeichnis.VerzeichnisPruefen(ausgabeVerzeichnis, DirectoryType.AusgabeVerzeichnis, out err))
 		{
 			return false;
 		}
@@ -343,13 +344,13 @@ public class TestVersandForm : Form
 		eintrag = new VerzeichnisEintrag { VerzeichnisTyp = DirectoryType.Backup, Pfadnamen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup };
 		liste.Add(eintrag);
 
-		eintrag = new VerzeichnisEintrag { VerzeichnisTyp = DirectoryType.EingangEntpackt, Pfadnamen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.EingangVerschluesselt };
+		eintrag = new VerzeichnisEintrag { VerzeichnisTyp = DirectoryType.EingangVerschluesselt, Pfadnamen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.EingangVerschluesselt };
 		liste.Add(eintrag);
 
-		eintrag = new VerzeichnisEintrag { VerzeichnisTyp = DirectoryType.AusgangEntpackt, Pfadnamen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt };
+		eintrag = new VerzeichnisEintrag { VerzeichnisTyp = DirectoryType.AusgangEntschluesselt, Pfadnamen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt };
 		liste.Add(eintrag);
 
-		eintrag = new VerzeichnisEintrag { VerzeichnisTyp = DirectoryType.ExtraBasis, Pfadnamen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra };
+		eintrag = new VerzeichnisEintrag { VerzeichnisTyp = DirectoryType.Extra, Pfadnamen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra };
 		liste.Add(eintrag);
 
 		eintrag = new VerzeichnisEintrag { VerzeichnisTyp = DirectoryType.ExtraInfo, Pfadnamen = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.ExtraInfo };

@@ -106,7 +106,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             label4.Name = "label4";
             label4.Size = new Size(629, 39);
             label4.TabIndex = 6;
-            label4.Text = resources.GetString("label4.Text");
+            label4.Text = string.Empty;
             // 
             // label2
             // 

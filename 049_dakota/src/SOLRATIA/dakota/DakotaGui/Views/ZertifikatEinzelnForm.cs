@@ -8,7 +8,6 @@ using C1.Win.SuperTooltip;
 using SOLRATIA.dakota.Crypt;
 using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
-using SOLRATIA.dakota.DakotaGui.Helper;
 using SOLRATIA.dakota.DakotaGui.Models;
 using SOLRATIA.dakota.Extensions;
 using SOLRATIA.dakota.FunktionenCore;

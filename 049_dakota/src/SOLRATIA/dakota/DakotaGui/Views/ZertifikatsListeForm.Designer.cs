@@ -176,7 +176,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // c1SuperLabel1
             this.c1SuperLabel1.AutoSize = true;
             this.c1SuperLabel1.BackColor = Color.Transparent;
-            this.c1SuperLabel1.Images.Add(new ImageEntry("zertifikatKleinStandard.png", (Image)resources.GetObject("c1SuperLabel1.Images")));
+            this.c1SuperLabel1.Images.Add(new ImageEntry("zertifikatKleinStandard.png", new Bitmap(16, 16)));
             this.c1SuperLabel1.Location = new Point(377, 8);
             this.c1SuperLabel1.Name = "c1SuperLabel1";
             this.c1SuperLabel1.Size = new Size(117, 26);
@@ -187,7 +187,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // c1SuperLabel2
             this.c1SuperLabel2.AutoSize = true;
             this.c1SuperLabel2.BackColor = Color.Transparent;
-            this.c1SuperLabel2.Images.Add(new ImageEntry("zertifikatKleinAktiv.png", (Image)resources.GetObject("c1SuperLabel2.Images")));
+            this.c1SuperLabel2.Images.Add(new ImageEntry("zertifikatKleinAktiv.png", new Bitmap(16, 16)));
             this.c1SuperLabel2.Location = new Point(377, 37);
             this.c1SuperLabel2.Name = "c1SuperLabel2";
             this.c1SuperLabel2.Size = new Size(113, 26);
