@@ -486,11 +486,16 @@ public class Encryption : IEncryption
                 umschlag.AddRecipientInfoGenerator(new KeyTransRecipientInfoGenerator(empfaenger, new Asn1KeyWrapper("RSA/None/OAEPWITHSHA256ANDMGF1PADDING", empfaenger)));
             else
                 umschlag.AddKeyTransRecipient(empfaenger);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileEncrypted)));
             using (var ausgabe = File.Create(fileEncrypted))
             using (var umschlagStrom = umschlag.Open(ausgabe, CmsEnvelopedGenerator.Aes256Cbc))
             {
                 umschlagStrom.Write(signiert, 0, signiert.Length);
             }
+
+            // Wie CryptasHealth50.VerschluesseleDatei: die Klartextdatei ist nach dem Verschlüsseln weg (Verarbeiten hält die Sicherungskopie .SICH).
+            if (!string.Equals(Path.GetFullPath(file), Path.GetFullPath(fileEncrypted), StringComparison.OrdinalIgnoreCase))
+                File.Delete(file);
 
             return true;
         }

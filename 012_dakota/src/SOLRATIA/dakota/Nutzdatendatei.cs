@@ -35,21 +35,21 @@ public static class NutzdatenDatei
                                      EubpFolgeMessage = string.Empty, EubpKennzeichenSendungKomplett = string.Empty, EubpKennzeichenStornierung = string.Empty, EubpSchnittstellenVersion = string.Empty};
         err = string.Empty;
 
-        // Referenzdatei ist bei DAV-Variante die Nutzdatendatei
-        if (dakotaVariante == DakotaVariante.LE && !File.Exists(nutzDatenDatei))
+        // Referenzdatei ist bei AG die Nutzdatendatei (den Auftragssatz erzeugt Verarbeiten erst nach dem Verschlüsseln)
+        if (dakotaVariante == DakotaVariante.AG && !File.Exists(nutzDatenDatei))
         {
             err = $"Die Nutzdatendatei \"{nutzDatenDatei}\" existiert nicht!";
             return false;
         }
 
-        // Referenzdatei ist bei AG-Variante die Auftragssatzdatei
-        if (dakotaVariante == DakotaVariante.AG && !File.Exists(auftragsSatztDatei))
+        // Referenzdatei ist bei LE die Auftragssatzdatei
+        if (dakotaVariante == DakotaVariante.LE && !File.Exists(auftragsSatztDatei))
         {
             err = $"Die Auftragssatzdatei \"{auftragsSatztDatei}\" existiert nicht!";
             return false;
         }
 
-        if (dakotaVariante == DakotaVariante.LE)
+        if (dakotaVariante == DakotaVariante.AG)
         {
             // Datei dateinummer.vvv.R rrr.rrr.n, Verfahrenskennung wird aus dem Dateinamen übernommen
             var fileName = Path.GetFileName(nutzDatenDatei);
@@ -214,7 +214,7 @@ public static class NutzdatenDatei
                 return false;
             }
         }
-        else if (dakotaVariante == DakotaVariante.AG)
+        else if (dakotaVariante == DakotaVariante.LE)
         {
             AuftragsSatz auftragsSatz = new AuftragsSatz();
             if (!auftragsSatz.Read(auftragsSatztDatei, out err))

@@ -159,9 +159,9 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
         }
       }
 
-      // Extra folders are read only for LeCloud and the IMG folder only for ImgCloud; for other
+      // Extra folders are read only for AG (the eXTra variant) and the IMG folder only for ImgCloud; for other
       // variants those properties keep their earlier values.
-      if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
+      if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
       {
         Extra = ReadDir("EXTRA");
         ExtraInfo = ReadDir("KOMMAILFUNC");
@@ -395,7 +395,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
       return false;
     }
 
-    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
+    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
     {
       if (!CheckDir(Extra, DirectoryType.Extra, out err))
       {
@@ -600,7 +600,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
       return false;
     }
 
-    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE)
+    if (GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
     {
       if (!CreateDirectory(Extra, out err))
       {
