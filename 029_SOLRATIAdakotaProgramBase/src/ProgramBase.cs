@@ -36,7 +36,7 @@ namespace SOLRATIA.dakota.ProgramBase
     public class ProgramBase
     {
         private static int _handlingFatalException;
-        public ProgramBase(Variante.Variante variante, ProgramKind programKind)
+        public ProgramBase(Variante variante, ProgramKind programKind)
         {
             ArgumentNullException.ThrowIfNull(variante);
             this.Variante = variante;
@@ -45,7 +45,7 @@ namespace SOLRATIA.dakota.ProgramBase
 
         private string ShrinkLogFileMessage { get; set; } = string.Empty;
         private ProgramKind ProgramKind { get; }
-        private Variante.Variante Variante { get; }
+        private Variante Variante { get; }
 
         public int Execute(string[] args)
         {
@@ -62,7 +62,7 @@ namespace SOLRATIA.dakota.ProgramBase
 
                 using var host =
                     this.CreateHostBuilder(systemverzeichnis, this.Variante.VarianteTyp).Build();
-                var programm = host.Services.GetRequiredService<ProgrammStart.ProgrammStart>();
+                var programm = host.Services.GetRequiredService<ProgrammStart>();
                 programm.Initialize(this.ProgramKind, Assembly.GetExecutingAssembly(), this.ShrinkLogFileMessage);
                 Environment.ExitCode = programm.Start(args);
                 return Environment.ExitCode;
@@ -200,7 +200,7 @@ namespace SOLRATIA.dakota.ProgramBase
             }
         }
 
-        private IGetSystemVerzeichnis GetSystemVerzeichnis(Variante.Variante variante)
+        private IGetSystemVerzeichnis GetSystemVerzeichnis(Variante variante)
         {
             return new GetSystemVerzeichnisRegistry(variante);
         }
@@ -259,16 +259,16 @@ namespace SOLRATIA.dakota.ProgramBase
             IGetSystemVerzeichnis getSystemVerzeichnis, DakotaVariante dakotaVariante)
         {
             services.AddSingleton(getSystemVerzeichnis);
-            services.AddSingleton<Backup.Backup>();
+            services.AddSingleton<Backup>();
             services.AddTransient<IDateiVersand, DateiVersand>();
-            services.AddSingleton<Helper.Helper>();
+            services.AddSingleton<Helper>();
             services.AddSingleton<KonfigHelper>();
             services.AddTransient<Verarbeiten>();
             services.AddSingleton<VerarbeitenService>();
             services.AddSingleton<VerEntSchluesseln>();
             // This is registered as its own singleton, separate from the Variante instance passed
             // to the constructor.
-            services.AddSingleton<Variante.Variante>();
+            services.AddSingleton<Variante>();
             services.AddSingleton<IDakotaVariantenContext>(new DakotaVariantenContext(dakotaVariante));
             services.AddTransient<IExtraRequestBuilderService, ExtraRequestBuilderService>();
             services.Configure<OptionenSettings>(configuration.GetSection("OPTIONEN"));
@@ -278,6 +278,7 @@ namespace SOLRATIA.dakota.ProgramBase
             new FunktionenCoreDiModule().RegisterServices(services, configuration);
             new ZertifikatDiModule().RegisterServices(services, configuration);
             new CryptHelperDiModule().RegisterServices(services, configuration);
+            new SOLRATIA.dakota.CryptasHealth50.CryptServiceDiModule().RegisterServices(services, configuration);
             new SOLRATIA.dakota.KundenServer.EncryptionDiModule().RegisterServices(services, configuration);
             new CryptServicesDiModule().RegisterServices(services, configuration);
             new DakotaGuiDiModule().RegisterServices(services, configuration);

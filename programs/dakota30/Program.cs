@@ -8,5 +8,5 @@ internal static class Program
 {
     [STAThread]
     private static int Main(string[] args) =>
-        new ProgramBase(new Variante.Variante(new DakotaVariantenContext(DakotaVariante.LE)), ProgramKind.Dakota).Execute(args);
+        new ProgramBase.ProgramBase(new Variante.Variante(new DakotaVariantenContext(DakotaVariante.LE)), ProgramKind.Dakota).Execute(args);
 }
