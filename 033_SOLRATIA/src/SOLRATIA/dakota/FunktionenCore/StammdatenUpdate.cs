@@ -236,8 +236,8 @@ public class StammdatenUpdate : IStammdatenUpdate
         // Only the certificate list is used. The other outputs are ignored.
         if (!core.StammdatenUpdateiDateiZulaessig(StammdatenDatei,
                 Funktionen.KonfigurationGesamt.Allgemein.Optionen.IsKV264Enabled, out err,
-                out string[]? dateien, out List<string>? zertifikat, out string versionsDatei,
-                out string annahmestellenDatei, out string err1))
+                out string[]? dateien, out List<string>? zertifikat, out string annahmestellenDatei,
+                out string versionsDatei, out string err1))
         {
             helper.DeleteDirectory(GetVerzeichnis(StammdatenDatei), true);
             return;
@@ -317,8 +317,8 @@ public class StammdatenUpdate : IStammdatenUpdate
         // files. tmpVerz comes from the check and is deleted on every failure path below.
         if (!core.StammdatenUpdateiDateiZulaessig(stammdatenDatei,
             Funktionen.KonfigurationGesamt.Allgemein.Optionen.IsKV264Enabled, out string tmpVerz,
-            out string[]? dateien, out List<string>? zertifikat, out string versionsDatei,
-            out string annahmestellenDatei, out err) || dateien == null || dateien.Length == 0)
+            out string[]? dateien, out List<string>? zertifikat, out string annahmestellenDatei,
+            out string versionsDatei, out err) || dateien == null || dateien.Length == 0)
         {
             // Keeps a non-empty message for the caller when the check itself gave none.
             if (string.IsNullOrWhiteSpace(err))
