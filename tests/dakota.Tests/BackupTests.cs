@@ -30,7 +30,7 @@ public class BackupTests
     {
         using var verzeichnis = new TestVerzeichnis();
         var quelle = Path.Combine(verzeichnis.Path, "quelle");
-        var dateien = new[] { "Konfig.ini", "mf.dat", "Protokoll.xml", Path.Combine("CertReqs", "ABCDEFGH.p10"), Path.Combine("UserKeys", "ABCDEFGH1234.p12"), Path.Combine("Archiv", "2024", "gesendet.dat") };
+        var dateien = new[] { "Konfig.ini", "Zert.ini", "Protokoll.xml", Path.Combine("CertReqs", "ABCDEFGH.p10"), Path.Combine("UserKeys", "ABCDEFGH1234.p12"), Path.Combine("Archiv", "2024", "gesendet.dat") };
         var zufall = new Random(7);
         foreach (var datei in dateien)
         {

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
@@ -43,7 +42,7 @@ public class ExtraTests
         var meldung = Meldung();
         generator.CreateXml(meldung);
 
-        var port = FreierPort();
+        var port = TestVerzeichnis.FreierPort();
         using var listener = new HttpListener();
         listener.Prefixes.Add($"http://127.0.0.1:{port}/extra/");
         listener.Start();
@@ -85,14 +84,5 @@ public class ExtraTests
             NutzdatenDateiStream = new MemoryStream(new byte[1]),
             DataContainer = { DateiName = "EDU" },
         }));
-    }
-
-    private static int FreierPort()
-    {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        return port;
     }
 }

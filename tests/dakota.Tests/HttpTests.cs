@@ -1,6 +1,5 @@
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using SOLRATIA.dakota.Http;
@@ -15,10 +14,7 @@ public class HttpTests
         using var verzeichnis = new TestVerzeichnis();
         var anfrage = verzeichnis.Datei("req.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><a/>");
         var antwort = Path.Combine(verzeichnis.Path, "resp.xml");
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        var port = TestVerzeichnis.FreierPort();
 
         using var listener = new HttpListener();
         listener.Prefixes.Add($"http://127.0.0.1:{port}/");

@@ -1,5 +1,4 @@
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -11,15 +10,6 @@ namespace dakota.Tests;
 
 public class StammdatenServerTests
 {
-    private static int FreierPort()
-    {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        return port;
-    }
-
     private static (StammdatenServerAnbindung anbindung, KuServer server) Anbindung(TestVerzeichnis verzeichnis, int port)
     {
         verzeichnis.Datei("KuServerAg.ini", $"[SETTING]\r\nURL=http://127.0.0.1\r\nPORT={port}\r\n");
@@ -35,7 +25,7 @@ public class StammdatenServerTests
     public void ServerInWartungUndNichtErreichbarerServerWerdenErkannt()
     {
         using var verzeichnis = new TestVerzeichnis();
-        var port = FreierPort();
+        var port = TestVerzeichnis.FreierPort();
         var (anbindung, server) = Anbindung(verzeichnis, port);
         Assert.Equal(ServerResponseResult.Offline, anbindung.StammdatenServerErreichbar(server, out _));
 
@@ -59,7 +49,7 @@ public class StammdatenServerTests
     public void NurEineFreigeschalteteLizenzGiltAlsGueltig(LicenceValidationResult ergebnis, bool gueltig)
     {
         using var verzeichnis = new TestVerzeichnis();
-        var (anbindung, _) = Anbindung(verzeichnis, FreierPort());
+        var (anbindung, _) = Anbindung(verzeichnis, TestVerzeichnis.FreierPort());
         var err = string.Empty;
         Assert.Equal(gueltig, anbindung.VerarbeiteLizenzPruefungsErgebnis(new StammdatenServerResponse { LizenzPruefung = ergebnis }, ref err));
         Assert.Equal(gueltig, string.IsNullOrEmpty(err));

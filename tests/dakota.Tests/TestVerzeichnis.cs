@@ -24,6 +24,16 @@ public sealed class TestVerzeichnis : IDisposable
     {
         try { Directory.Delete(Path, true); } catch (IOException) { }
     }
+
+    /// <summary>Ein freier Port auf 127.0.0.1 für einen Empfänger im Test.</summary>
+    public static int FreierPort()
+    {
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
 }
 
 /// <summary>Das Systemverzeichnis einer Variante, hier ein Testverzeichnis statt des Registry-Eintrags.</summary>

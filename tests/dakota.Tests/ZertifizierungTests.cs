@@ -17,25 +17,27 @@ namespace dakota.Tests;
 
 public class ZertifizierungTests
 {
-    /// <summary>Die Test-CA signiert den Antrag und liefert die Antwort als PKCS#7 (.p7c).</summary>
-    private static void SchreibeAntwort(byte[] antrag, string datei)
+    /// <summary>Die Test-CA signiert den Antrag und liefert die Antwort als PKCS#7 (.p7c); das Zertifikat gilt bis gueltigBis (sonst drei Jahre), ab gestern oder, wenn es schon abgelaufen ist, ab einem Jahr davor.</summary>
+    internal static X509Certificate SchreibeAntwort(byte[] antrag, string datei, DateTime? gueltigBis = null)
     {
+        var bis = gueltigBis ?? DateTime.UtcNow.AddYears(3);
         var generator = new RsaKeyPairGenerator();
         generator.Init(new KeyGenerationParameters(new SecureRandom(), 2048));
         var ca = generator.GenerateKeyPair();
         var caName = new X509Name("C=DE,O=SOLRATIA TrustCenter fuer Arbeitgeber");
         var csr = new Pkcs10CertificationRequest(antrag);
         var builder = new X509V3CertificateGenerator();
-        builder.SetSerialNumber(BigInteger.ValueOf(1001));
+        builder.SetSerialNumber(BigInteger.ValueOf(DateTime.Now.Ticks));
         builder.SetIssuerDN(caName);
         builder.SetSubjectDN(csr.GetCertificationRequestInfo().Subject);
-        builder.SetNotBefore(DateTime.UtcNow.AddDays(-1));
-        builder.SetNotAfter(DateTime.UtcNow.AddYears(3));
+        builder.SetNotBefore(bis < DateTime.UtcNow ? bis.AddYears(-1) : DateTime.UtcNow.AddDays(-1));
+        builder.SetNotAfter(bis);
         builder.SetPublicKey(csr.GetPublicKey());
         var zertifikat = builder.Generate(new Asn1SignatureFactory("SHA256WithRSA", ca.Private));
         var cms = new CmsSignedDataGenerator();
         cms.AddCertificates(CollectionUtilities.CreateStore(new[] { zertifikat }));
         File.WriteAllBytes(datei, cms.Generate(new CmsProcessableByteArray(Array.Empty<byte>()), false).GetEncoded());
+        return zertifikat;
     }
 
     [Fact]

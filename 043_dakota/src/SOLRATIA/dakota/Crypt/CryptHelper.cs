@@ -177,7 +177,8 @@ namespace SOLRATIA.dakota.Crypt
 
       try
       {
-        return new X509Certificate2(Encoding.ASCII.GetBytes(zertifikat)); // X509CertificateLoader calls crypt32.dll, which Mono lacks
+        // X509CertificateLoader calls crypt32.dll, which Mono lacks. Mono reads DER and PEM only, so a block of a key list (bare Base64) is decoded first.
+        return new X509Certificate2(zertifikat.TrimStart().StartsWith("-----", StringComparison.Ordinal) ? Encoding.ASCII.GetBytes(zertifikat) : Convert.FromBase64String(zertifikat));
       }
       catch (Exception ex)
       {
