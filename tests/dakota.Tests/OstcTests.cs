@@ -35,7 +35,7 @@ public class OstcTests
     {
         using var verzeichnis = new TestVerzeichnis();
         var datei = Path.Combine(verzeichnis.Path, "antrag.xml");
-        Assert.True(Dienst().ErzeugeAntragsDatei(datei, Procedure.Arbeitgeberverfahren, Antrag("47114711"), out var err), err);
+        Assert.True(Dienst().ErzeugeAntragsDatei(datei, Procedure.Arbeitgeberverfahren, Antrag("13572468"), out var err), err);
 
         var xml = XDocument.Load(datei);
         string Wert(string name) => xml.Descendants().First(e => e.Name.LocalName == name).Value;
@@ -43,14 +43,14 @@ public class OstcTests
         Assert.Equal("Muster GmbH", Wert("Firma"));
         Assert.Equal("Mustermann", Wert("Nachname"));
         Assert.Equal("05.03.2025", Wert("Datum"));
-        Assert.Equal("47114711", Wert("Dakota_Lizenz"));
+        Assert.Equal("13572468", Wert("Dakota_Lizenz"));
     }
 
     [Fact]
     public void AntragMitFalscherLizenznummerWirdAbgelehnt()
     {
         using var verzeichnis = new TestVerzeichnis();
-        Assert.False(Dienst().ErzeugeAntragsDatei(Path.Combine(verzeichnis.Path, "antrag.xml"), Procedure.Arbeitgeberverfahren, Antrag("4711"), out var err));
+        Assert.False(Dienst().ErzeugeAntragsDatei(Path.Combine(verzeichnis.Path, "antrag.xml"), Procedure.Arbeitgeberverfahren, Antrag("1357"), out var err));
         Assert.Contains("8 Zeichen", err);
     }
 }
