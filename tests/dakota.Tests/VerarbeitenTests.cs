@@ -1,17 +1,12 @@
 using System.IO;
 using System.Net;
-using System.Net.Http;
 using System.Threading.Tasks;
-using System.Xml;
-using System.Xml.Linq;
+using ExtraServer;
 using Org.BouncyCastle.X509;
 using SOLRATIA.dakota;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.NorneNia;
 using SOLRATIA.dakota.ProgArg;
-using SOLRATIA.ExtraGenerator.Datentypen;
-using SOLRATIA.ExtraGenerator.Datentypen.Enumeration;
-using SOLRATIA.ExtraGenerator.Generator;
 
 namespace dakota.Tests;
 
@@ -54,63 +49,8 @@ public class VerarbeitenTests
         return listener;
     }
 
-    /// <summary>eXTra-Empfänger auf 127.0.0.1: liest die Meldung mit 010 und antwortet wie stubs/ExtraServer mit angenommenem Paket.</summary>
-    private static Task<byte[]> ExtraEmpfaenger(HttpListener listener, ExtraGeneratorService generator) => Task.Run(() =>
-    {
-        var context = listener.GetContext();
-        var body = new MemoryStream();
-        context.Request.InputStream.CopyTo(body);
-        var content = new ByteArrayContent(body.ToArray());
-        content.Headers.TryAddWithoutValidation("Content-Type", context.Request.ContentType);
-        var mtom = new Dictionary<string, MulipartFile>();
-        var xml = body.ToArray();
-        if (content.IsMimeMultipartContent())
-        {
-            var teile = content.ReadAsMultipartAsync().GetAwaiter().GetResult().Contents;
-            xml = teile[0].ReadAsByteArrayAsync().GetAwaiter().GetResult();
-            for (var i = 1; i < teile.Count; i++)
-                mtom[teile[i].Headers.GetValues("Content-ID").First().Trim('<', '>')] = new MulipartFile { FileStream = new MemoryStream(teile[i].ReadAsByteArrayAsync().GetAwaiter().GetResult()) };
-        }
-
-        var meldung = generator.ParseStream(new MemoryStream(xml), KomServerType.GKV, false, mtom);
-        var paket = meldung.Packages.Single();
-        var nutzdaten = !string.IsNullOrEmpty(paket.MtomContentID) ? ((MemoryStream)mtom[paket.MtomContentID].FileStream).ToArray() : paket.Base64Stream.ToArray();
-
-        var antwort = new ExtraMeldung(KomServerType.GKV, false, meldung.IsTestData, meldung.ReceiverId, meldung.SenderId, CharacterEncoding.U8, false, true, true)
-        {
-            TrackingNummer = meldung.TrackingNummerRequest,
-            Procedure = meldung.Procedure,
-            Product = "eXTra-Empfänger (Test)",
-        };
-        antwort.AddPackage(new ExtraData
-        {
-            ReceiverId = paket.ReceiverId, TrackingNummer = paket.TrackingNummerRequest, DateifolgeNummer = paket.DateifolgeNummer, DataEncoding = paket.DataEncoding,
-            NutzdatenDateiStream = new MemoryStream(), Procedure = paket.Procedure, Contacts = paket.Contacts, DataTransforms = paket.DataTransforms, DataContainer = paket.DataContainer,
-        }).SenderId = meldung.SenderId;
-        generator.CreateXml(antwort);
-        var dokument = XDocument.Load(antwort.RequestStream);
-        XNamespace xcpt = ExtraNamespace.xcpt.GetNamespace();
-        var responseId = TrackingNumber.GetNumber(99, TrackingNumberType.TransportHeader);
-        var kopfNummer = 0;
-        foreach (var kopf in dokument.Descendants().Where(e => e.Name.LocalName is "TransportHeader" or "PackageHeader").ToList())
-        {
-            kopf.Elements().First(e => e.Name.LocalName == "RequestDetails").AddAfterSelf(new XElement(xcpt + "ResponseDetails",
-                new XElement(xcpt + "ResponseID", kopfNummer == 0 ? responseId : TrackingNumber.GetPackageNumber(responseId, kopfNummer)),
-                new XElement(xcpt + "TimeStamp", DateTime.Now.ToString(SOLRATIA.ExtraGenerator.Constant.Constant.DateTimeFormat)),
-                new XElement(xcpt + "Report", new XAttribute("highestWeight", "http://www.extra-standard.de/weight/INFO"),
-                    new XElement(xcpt + "Flag", new XAttribute("weight", "http://www.extra-standard.de/weight/INFO"),
-                        new XElement(xcpt + "Code", "0"), new XElement(xcpt + "Text", "angenommen")))));
-            kopfNummer++;
-        }
-
-        var ausgabe = new MemoryStream();
-        using (var writer = XmlWriter.Create(ausgabe, SOLRATIA.ExtraGenerator.Constant.Constant.DefaultXmlWriterSettings(SOLRATIA.ExtraGenerator.Constant.Constant.Utf8Encoding)))
-            dokument.Save(writer);
-        context.Response.ContentType = "text/xml; charset=utf-8";
-        context.Response.OutputStream.Write(ausgabe.ToArray(), 0, (int)ausgabe.Length);
-        context.Response.Close();
-        return nutzdaten;
-    });
+    /// <summary>eXTra-Empfänger auf 127.0.0.1: der eXTra-Server aus stubs/ExtraServer beantwortet eine Anfrage und legt die Nutzdaten in seiner Ablage ab.</summary>
+    private static Task Empfange(HttpListener listener, string ablage) => Task.Run(() => new ExtraDienst(new Ablage(ablage)).Bearbeite(listener.GetContext()));
 
     [Fact]
     public async Task DatenWerdenVerschluesseltGesendetUndImVersandarchivAbgelegt()
@@ -121,12 +61,14 @@ public class VerarbeitenTests
         using var installation = Einrichten(port, Installation.Zertifikat(empfaengerVerzeichnis, Empfaenger));
         File.WriteAllText(Path.Combine(installation.Path, "DATEN", "EDUA0001"), Nutzdaten());
         using var listener = Lausche(port);
-        var empfangen = ExtraEmpfaenger(listener, installation.Dienst<ExtraGeneratorService>());
+        var ablage = Path.Combine(v.Path, "Ablage");
+        var empfangen = Empfange(listener, ablage);
 
         var rc = Verarbeite(installation, out var err);
         Assert.True(rc == 0, $"{rc}: {err}");
         Assert.Same(empfangen, await Task.WhenAny(empfangen, Task.Delay(30000)));
-        var nutzdaten = await empfangen;
+        await empfangen;
+        var nutzdaten = File.ReadAllBytes(Assert.Single(Directory.GetFiles(ablage, "*.bin", SearchOption.AllDirectories)));
 
         var verschluesselt = Path.Combine(installation.Path, "empfangen.p7m");
         File.WriteAllBytes(verschluesselt, nutzdaten);
