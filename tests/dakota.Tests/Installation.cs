@@ -111,19 +111,19 @@ public sealed class Installation : IDisposable
         };
         FunktionenCore.InitializeKonfiguration(konfiguration, true);
         var service = Dienst<KonfigurationService>();
-        foreach (var schritt in new[] { "LoadAllgemein", "LoadKennungen", "LoadAnnahmestellen", "LoadDefaultWerte", "LoadEmail", "LoadExtra", "LoadSynchron",
-            "LoadDsrvExtraSetting", "LoadOstcKonfiguration", "LoadProvider", "LoadSperrliste", "LoadVerfahren", "LoadVerfahrenEncoding", "LoadDavEncoding",
-            "LoadVorbelegungAuftragssatz", "LoadZertifikate", "LoadKuServer", "LoadLizenz", "LoadUpdateServer", "LoadEubpSetting", "CreateTP5Directories" })
+        void Lade(params string[] schritte)
         {
-            if (schritt == "LoadZertifikate")
+            foreach (var schritt in schritte)
             {
-                LeseZertifikate(konfiguration);
-                continue;
+                var argumente = new object?[] { konfiguration, null };
+                Assert.True((bool)Schritt(service, schritt, argumente)!, (string?)argumente[1]);
             }
-
-            var argumente = new object?[] { konfiguration, null };
-            Assert.True((bool)Schritt(service, schritt, argumente)!, (string?)argumente[1]);
         }
+
+        Lade("LoadAllgemein", "LoadKennungen", "LoadAnnahmestellen", "LoadDefaultWerte", "LoadEmail", "LoadExtra", "LoadSynchron", "LoadDsrvExtraSetting",
+            "LoadOstcKonfiguration", "LoadProvider", "LoadSperrliste", "LoadVerfahren", "LoadVerfahrenEncoding", "LoadDavEncoding", "LoadVorbelegungAuftragssatz");
+        LeseZertifikate(konfiguration);
+        Lade("LoadKuServer", "LoadLizenz", "LoadUpdateServer", "LoadEubpSetting", "CreateTP5Directories");
 
         var zertifikate = new Zertifikate(Dienste, systemVerzeichnis, helper, Dienst<CryptServices>(), konfiguration.DefaultWerte);
         Assert.True(zertifikate.SetzeNeuestesZertifikat(konfiguration.Zertifikate.ZertifikatsListe, out var err) && string.IsNullOrEmpty(err), err);
