@@ -52,41 +52,20 @@ public class C1FlexGrid : C1.Win.FlexGrid.C1FlexGrid
     }
 }
 
-/// <summary>Data of MouseEnterCell: grid row (fixed rows counted) and column.</summary>
-public class RowColEventArgs : EventArgs
+/// <summary>Data of MouseEnterCell (see <see cref="C1.Win.FlexGrid.RowColEventArgs"/>).</summary>
+public class RowColEventArgs : C1.Win.FlexGrid.RowColEventArgs
 {
-    public RowColEventArgs(int row, int col)
+    public RowColEventArgs(int row, int col) : base(row, col)
     {
-        Row = row;
-        Col = col;
     }
-
-    public int Row { get; }
-
-    public int Col { get; }
 }
 
-/// <summary>Data of OwnerDrawCell; set Handled when the cell has been drawn.</summary>
-public class OwnerDrawCellEventArgs : EventArgs
+/// <summary>Data of OwnerDrawCell (see <see cref="C1.Win.FlexGrid.OwnerDrawCellEventArgs"/>).</summary>
+public class OwnerDrawCellEventArgs : C1.Win.FlexGrid.OwnerDrawCellEventArgs
 {
-    public OwnerDrawCellEventArgs(Graphics graphics, int row, int col, Rectangle bounds)
+    public OwnerDrawCellEventArgs(Graphics graphics, int row, int col, Rectangle bounds) : base(graphics, row, col, bounds)
     {
-        Graphics = graphics;
-        Row = row;
-        Col = col;
-        Bounds = bounds;
     }
-
-    public Graphics Graphics { get; }
-
-    public int Row { get; }
-
-    public int Col { get; }
-
-    /// <summary>The cell's rectangle in grid coordinates.</summary>
-    public Rectangle Bounds { get; }
-
-    public bool Handled { get; set; }
 }
 
 public delegate void RowColEventHandler(object sender, RowColEventArgs e);
