@@ -12,7 +12,7 @@ using SOLRATIA.dakota.ProgArg;
 namespace SOLRATIA.dakota.DakotaGui.Views
 {
 	/// <summary>
-	/// Asks for the backup folder. In the backup assistant, when a backup is required, closing by
+	/// Asks for the backup folder. In the backup before uninstalling, when a backup is required, closing by
 	/// any route other than SchliesseFormular asks the user to confirm the cancellation first.
 	/// </summary>
 	public class DatenSicherungForm : Form
@@ -124,7 +124,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 				return;
 			}
 
-			if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.SicherungErstellen)
+			if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.SicherungErstellenBeimDeinstallieren)
 			{
 				return;
 			}

@@ -151,9 +151,9 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 				string cErgebnisDatei = string.Empty;
 
 				// Diese Meldung kann auch vom Programm-Aufrufer (Remote-Desktop-Übergabe, Daten-Import | Daten-Export)
-				if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellen)
+				if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungErstellenBeimDeinstallieren)
 				{
-					// Outside the backup assistant an empty file name is passed on.
+					// Outside the backup before uninstalling an empty file name is passed on.
 					cErgebnisDatei = FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei;
 				}
 
