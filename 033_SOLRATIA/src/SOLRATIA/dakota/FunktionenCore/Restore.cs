@@ -269,7 +269,7 @@ public class Restore
         string[] zertifikatsVerzeichnisse;
         try
         {
-            zertifikatsVerzeichnisse = Directory.GetDirectories(zertifikatsBasisVerzeichnis, "*Zert*");
+            zertifikatsVerzeichnisse = Directory.GetDirectories(zertifikatsBasisVerzeichnis);
         }
         catch (Exception ex)
         {
@@ -277,7 +277,7 @@ public class Restore
             return FehlerUndAufräumen(tempVerzeichnis);
         }
 
-        // Only folders ending in "Zert" followed by a number without leading zero are considered,
+        // Only folders ending in "Zert" (in any case) followed by a number without leading zero are considered,
         // e.g. "Zert3" or "Zert12", but not "Zert0" or "Zert01".
         Regex reg = new(@"[\\/]Zert[1-9][0-9]*$", RegexOptions.IgnoreCase);
 
