@@ -410,7 +410,7 @@ namespace SOLRATIA.dakota.DakotaGui
                                                       $"Bitte importieren Sie bei einer {programmName} Datenrücksicherung alle gültigen Zertifikate und Anträge.";
                 }
                 datenSicherungForm.cmdSichern.Text = "&Sichern";
-                Environment.ExitCode = datenSicherungForm.ShowDialog() == DialogResult.OK ? 0 : 6;
+                using (datenSicherungForm) Environment.ExitCode = datenSicherungForm.ShowDialog() == DialogResult.OK ? 0 : 6;
                 return;
             }
             SetzeFormularInHauptPanel(datenSicherungForm);
