@@ -1,6 +1,8 @@
 using System.IO;
+using Microsoft.Extensions.DependencyInjection;
 using SOLRATIA.dakota;
 using SOLRATIA.dakota.CryptServices;
+using SOLRATIA.dakota.DakotaGui.Views;
 using SOLRATIA.dakota.FunktionenCore;
 using SOLRATIA.dakota.KonfigurationBase;
 using SOLRATIA.dakota.ProgArg;
@@ -9,25 +11,38 @@ using CertificateStatus = SOLRATIA.dakota.Datentypen.Enumeration.CertificateStat
 
 namespace dakota.Tests;
 
-/// <summary>Sicherung (-save), Wiederherstellung (-restoreu) und Zertifikatsstatus als Exitcode (-s) wie der Programmstart.</summary>
+/// <summary>Sicherung vor dem Deinstallieren (-backupd) mit Ergebnisdatei, Wiederherstellung über das vorhandene Zertifikat und in eine neue Installation (-restoreu), Zertifikatsstatus als Exitcode (-s) wie der Programmstart.</summary>
 [Collection("FunktionenCore")]
 public class FunktionenCoreTests
 {
     [Fact]
     public void SicherungWirdInNeuerInstallationWiederhergestellt()
     {
-        using var alt = new Installation();
+        using var alt = new Installation(dienste: d => d.AddSingleton<SOLRATIA.dakota.Helper.FormularHelper>());
         alt.Zertifikat(DateTime.UtcNow.AddYears(1));
-        alt.Starte(ProgramKind.Dakota, "-save");
-        var backupVerzeichnis = FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup;
-        Assert.True(alt.Dienst<Sicherung>().ErstelleSicherung(null!, backupVerzeichnis, string.Empty, true, null, out var err), err);
-        var sicherung = Assert.Single(Directory.GetFiles(backupVerzeichnis, "Sicherung_dakotaag_*.dag"));
+        var ergebnisDatei = Path.Combine(alt.Path, "Ergebnis.txt");
+        alt.Starte(ProgramKind.Dakota, "-backupd", ergebnisDatei);
+        using (var fortschritt = new DatenSicherungFortschrittForm(alt.Dienste, alt.Dienst<SOLRATIA.dakota.Helper.Helper>(), FunktionenCore.ProgrammArgumente.Variante))
+        {
+            fortschritt.ShowDialog();
+            Assert.True(fortschritt.Ergebnis, fortschritt.FehlerMeldung);
+        }
+        Assert.Contains("deinstalliert", File.ReadAllText(ergebnisDatei));
+        var sicherung = Assert.Single(Directory.GetFiles(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup, "Sicherung_dakotaag_*.dag"));
+
+        // Über das vorhandene Zertifikatsverzeichnis ZERT1 derselben Nummer.
+        var restore = new Restore(alt.Dienste, FunktionenCore.GetSystemVerzeichnis, alt.Dienst<CryptServices>(), alt.Dienst<SOLRATIA.dakota.Helper.Helper>(), alt.Dienst<KonfigHelper>());
+        var ziel = restore.ErmittleZielVerzeichnis(sicherung, out var err);
+        Assert.Equal(Path.Combine(alt.Path, "ZERT1"), ziel);
+        Assert.Equal(0, restore.SicherungWiederherstellen(sicherung, ziel, restore.Bezeichnung, string.Empty, out err));
+        alt.LeseKonfiguration();
+        Assert.Equal(CertificateStatus.FertigKonfiguriert, Assert.Single(FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe).Antrag.CertificateStatus);
 
         using var neu = new Installation();
         neu.Starte(ProgramKind.Assistent, "-restoreu:" + sicherung);
-        var restore = new Restore(neu.Dienste, FunktionenCore.GetSystemVerzeichnis, neu.Dienst<CryptServices>(), neu.Dienst<SOLRATIA.dakota.Helper.Helper>(), neu.Dienst<KonfigHelper>());
+        restore = new Restore(neu.Dienste, FunktionenCore.GetSystemVerzeichnis, neu.Dienst<CryptServices>(), neu.Dienst<SOLRATIA.dakota.Helper.Helper>(), neu.Dienst<KonfigHelper>());
         Assert.True(restore.BackupDateiGueltig(FunktionenCore.ProgrammArgumente.BackupDatei, out err), err);
-        var ziel = restore.ErmittleZielVerzeichnis(sicherung, out err);
+        ziel = restore.ErmittleZielVerzeichnis(sicherung, out err);
         Assert.True(string.IsNullOrEmpty(err), err);
         Assert.Equal(RestorePruefErgebnis.Ok, restore.PruefeZielverzeichnis(neu.Path, sicherung, ziel, out err));
         Assert.Equal(0, restore.SicherungWiederherstellen(sicherung, ziel, restore.Bezeichnung, string.Empty, out err));
