@@ -219,8 +219,8 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
   }
 
   /// <summary>
-  /// Rewrites the file from scratch: back it up, delete it, then write every entry with a non-blank
-  /// Id. Any failure or exception restores the backup in the finally block, and success deletes it.
+  /// Rewrites the file from scratch: back it up, delete it, create it empty, then write every entry
+  /// with a non-blank Id. Any failure or exception restores the backup in the finally block, and success deletes it.
   /// </summary>
   public bool SetAnnahmestellen(string datei, out string err)
   {
@@ -251,6 +251,9 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
       {
         return false;
       }
+
+      // Leer anlegen, damit die Datei auch ohne Annahmestelle bestehen bleibt.
+      File.Create(konfigurationsdatei).Dispose();
 
       // schreibe alles wieder auf die Datei
       var num = 1;
