@@ -51,7 +51,7 @@
 				// 
 				this.listEintraege.AllowDragging = AllowDraggingEnum.None;
 				this.listEintraege.Anchor = ((AnchorStyles) ((((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right)));
-				this.listEintraege.ColumnInfo = string.Empty;
+				this.listEintraege.ColumnInfo = "7,0,0,0,0,95,Columns:0{Width:200;Caption:\"Kasse\";}\t1{Width:350;Caption:\"Datei\";}\t2{Width:90;Caption:\"Datum\";}\t3{Width:25;Caption:\"\";}\t4{Width:25;Caption:\"\";}\t";
 				this.listEintraege.DrawMode = DrawModeEnum.OwnerDraw;
 				this.listEintraege.FocusRect = FocusRectEnum.None;
 				this.listEintraege.Font = new Font("Microsoft Sans Serif", 8.25F);

@@ -38,7 +38,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // listEintraege
             // 
             this.listEintraege.AllowDragging = C1.Win.FlexGrid.AllowDraggingEnum.None;
-            this.listEintraege.ColumnInfo = string.Empty;
+            this.listEintraege.ColumnInfo = "6,0,0,0,0,95,Columns:0{Width:450;Caption:\"Datei\";}\t1{Width:90;Caption:\"Datum\";}\t2{Width:25;Caption:\"\";}\t3{Width:25;Caption:\"\";}\t";
             this.listEintraege.DrawMode = C1.Win.FlexGrid.DrawModeEnum.OwnerDraw;
             this.listEintraege.FocusRect = C1.Win.FlexGrid.FocusRectEnum.None;
             this.listEintraege.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);

@@ -43,7 +43,7 @@ partial class LoeschAuftraegeForm
             this.listEintraege.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.listEintraege.ColumnInfo = string.Empty;
+            this.listEintraege.ColumnInfo = "6,0,0,0,0,95,Columns:0{Width:500;Caption:\"Datei\";}\t1{Width:90;Caption:\"Datum\";}\t2{Width:25;Caption:\"\";}\t3{Width:25;Caption:\"\";}\t";
             this.listEintraege.DrawMode = C1.Win.FlexGrid.DrawModeEnum.OwnerDraw;
             this.listEintraege.FocusRect = C1.Win.FlexGrid.FocusRectEnum.None;
             this.listEintraege.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
