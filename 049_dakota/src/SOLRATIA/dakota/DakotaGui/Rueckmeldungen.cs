@@ -523,7 +523,7 @@ public class Rueckmeldungen
                             // The fund is the third segment from the end of the path. Example:
                             // ...\Root\KasseX\Unterordner\datei.xml gives "KasseX". Paths with
                             // three or fewer segments keep an empty Kasse.
-                            var dateipfadBestandteile = datei.Split('\\');
+                            var dateipfadBestandteile = datei.Split('\\', '/');
                             if (dateipfadBestandteile.Length > 3)
                             {
                                 rueckmeldungsEintrag.Kasse = dateipfadBestandteile[^3];
