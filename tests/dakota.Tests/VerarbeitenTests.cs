@@ -27,10 +27,10 @@ public class VerarbeitenTests
         return installation;
     }
 
-    /// <summary>Start wie ProgrammStart für "-x": Argumente, Konfiguration, dann VerarbeiteDateien.</summary>
-    private static int Verarbeite(Installation installation, out string err)
+    /// <summary>Start wie ProgrammStart für "-x" (oder "-e"): Argumente, Konfiguration, dann VerarbeiteDateien.</summary>
+    private static int Verarbeite(Installation installation, out string err, string funktion = "-x")
     {
-        installation.Starte(ProgramKind.Dakota, "-x");
+        installation.Starte(ProgramKind.Dakota, funktion);
         var verarbeiten = installation.Dienst<Verarbeiten>();
         verarbeiten.DateiVersand.ZeigeFortschrittsFormularAn = FunktionenCore.ProgrammArgumente.FortschrittsDialogFuerExtraAnzeigen;
         return verarbeiten.VerarbeiteDateien(FunktionenCore.ProgrammArgumente.Programmfunktion, out err);
@@ -40,6 +40,16 @@ public class VerarbeitenTests
     private static string Nutzdaten() =>
         "VOSZDEUEV" + Absender.PadRight(15) + Empfaenger.PadRight(15) + "20240101" + "000001" + new string(' ', 50) + "\r\n" +
         "DSKO04" + new string(' ', 100) + "\r\n" + "NCSZ" + new string(' ', 100) + "\r\n";
+
+    /// <summary>Eine Datei, die die Annahmestelle für das Zertifikat ZERT1 verschlüsselt und signiert hat.</summary>
+    private static byte[] VonDerAnnahmestelle(Installation installation, string annahmestelle)
+    {
+        var eigenes = new Encryption().GetCertificateDetailsFromId(Path.Combine(installation.Path, "ZERT1"), Absender, out var err);
+        Assert.True(new Encryption().ImportKeyFile(annahmestelle, installation.Datei("eigen.key", eigenes.CertificateData + "\r\n\r\n"), out err), err);
+        var verschluesselt = Path.Combine(installation.Path, "annahmestelle.p7m");
+        Assert.True(new Encryption().FileEncrypt(annahmestelle, installation.Datei("klartext", Nutzdaten()), verschluesselt, Absender, Empfaenger, out err), err);
+        return File.ReadAllBytes(verschluesselt);
+    }
 
     private static HttpListener Lausche(int port)
     {
@@ -96,5 +106,19 @@ public class VerarbeitenTests
         Assert.True(File.Exists(Path.Combine(installation.Path, "DATEN", "XYZA0001")));
         Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "VERSAND"), "*", SearchOption.AllDirectories));
         Assert.Contains("Namenskonvention", File.ReadAllText(Path.Combine(installation.Path, "ZERT1", "Protokoll.xml")));
+    }
+
+    [Fact]
+    public void EmpfangeneDateiWirdEntschluesselt()
+    {
+        using var v = new TestVerzeichnis();
+        var annahmestelle = Path.Combine(v.Path, "Empfaenger");
+        using var installation = Einrichten(TestVerzeichnis.FreierPort(), Installation.Zertifikat(annahmestelle, Empfaenger));
+        File.WriteAllBytes(Path.Combine(installation.Path, "ENCIN", "EDUA0002"), VonDerAnnahmestelle(installation, annahmestelle));
+
+        var rc = Verarbeite(installation, out var err, "-e");
+        Assert.True(rc == 0, $"{rc}: {err}");
+        Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA0002", SearchOption.AllDirectories))));
+        Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "ENCIN"), "*", SearchOption.AllDirectories));
     }
 }

@@ -517,7 +517,16 @@ public class Encryption : IEncryption
         try
         {
             byte[] inhalt = Entschluessele(GetSecurePath(securePath), verschluesselteDatei, out _);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zielDatei)));
             File.WriteAllBytes(zielDatei, inhalt);
+            // Wie CryptasHealth50.EntschluessleDatei: die verschlüsselte Datei ist nach dem Entschlüsseln weg, ihre AUF-Datei liegt bei der Zieldatei (Verarbeiten hält die Sicherungskopie .SICH).
+            if (!string.Equals(Path.GetFullPath(verschluesselteDatei), Path.GetFullPath(zielDatei), StringComparison.OrdinalIgnoreCase))
+            {
+                File.Delete(verschluesselteDatei);
+                if (File.Exists(verschluesselteDatei + ".AUF"))
+                    File.Copy(verschluesselteDatei + ".AUF", zielDatei + ".AUF", true);
+                File.Delete(verschluesselteDatei + ".AUF");
+            }
             cryptProtokollierung?.ProtokolliereEntschluesseln(DateTime.Now, zielDatei);
             return true;
         }
