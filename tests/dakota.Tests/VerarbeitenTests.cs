@@ -4,9 +4,13 @@ using System.Threading.Tasks;
 using ExtraServer;
 using Org.BouncyCastle.X509;
 using SOLRATIA.dakota;
+using SOLRATIA.dakota.extraCore;
 using SOLRATIA.dakota.FunktionenCore;
+using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.NorneNia;
 using SOLRATIA.dakota.ProgArg;
+using SOLRATIA.ExtraGenerator.Datentypen;
+using SOLRATIA.ExtraGenerator.Datentypen.Enumeration;
 
 namespace dakota.Tests;
 
@@ -120,5 +124,34 @@ public class VerarbeitenTests
         Assert.True(rc == 0, $"{rc}: {err}");
         Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA0002", SearchOption.AllDirectories))));
         Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "ENCIN"), "*", SearchOption.AllDirectories));
+    }
+
+    [Fact]
+    public void StatusabfrageDesDialogsHoltBereitgestellteDateiAb()
+    {
+        using var v = new TestVerzeichnis();
+        var annahmestelle = Path.Combine(v.Path, "Empfaenger");
+        var port = TestVerzeichnis.FreierPort();
+        using var installation = Einrichten(port, Installation.Zertifikat(annahmestelle, Empfaenger));
+        var ablage = Path.Combine(v.Path, "Ablage");
+        new Ablage(ablage).Speichere("GKV", new AblageEintrag
+        {
+            ResponseId = "R1", RequestId = "Q1", Absender = Empfaenger, Empfaenger = Absender, Verfahren = "DUA", DateifolgeNummer = 1, Eingang = DateTime.Now,
+            DataContainer = new DataContainer { DateiName = "EDUA0002" }, DataTransforms = new DataTransforms { EnryptionAlg = EnryptionAlg.PKCS7, CompressionAlg = CompressionAlg.NONE }
+        }, VonDerAnnahmestelle(installation, annahmestelle));
+        // wie StatusAbfrageForm.Speichern mit "Alle Server", "Alle Datenannahmestellen", "Alle Verfahren (E*)"
+        var statusabfrage = Path.Combine(installation.Path, "DATEN", "Statusabfrage.xml");
+        Assert.True(new XmlHelper(installation.Dienst<SOLRATIA.dakota.Helper.Helper>()).WriteFile(statusabfrage, typeof(StatusabfrageFile),
+            new StatusabfrageFile { Server = "*", Datenannahmestelle = "*", Verfahren = "E*" }, out var err), err);
+        FunktionenCore.LetzteQuittungsUebertragung = DateTime.MinValue;
+        using var listener = Lausche(port);
+        var empfangen = Empfange(listener, ablage);
+
+        var rc = Verarbeite(installation, out err);
+        Assert.True(rc == 0, $"{rc}: {err}");
+        Assert.True(empfangen.Wait(30000), "Der eXTra-Server wurde nicht angefragt.");
+        Assert.False(File.Exists(statusabfrage));
+        Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA*", SearchOption.AllDirectories), d => !d.EndsWith(".xml"))));
+        Assert.Single(Directory.GetFiles(installation.Path, "*.qit.xml", SearchOption.AllDirectories));
     }
 }

@@ -193,11 +193,15 @@ namespace SOLRATIA.dakota
             err = string.Empty;
 
             var extraVerfahrenListe = FunktionenCore.FunktionenCore.KonfigurationGesamt.Extra.Verfahren;
-            // Both the procedure and the key act as wildcards when empty. A non-empty key is only
-            // valid if it equals the web key, and a non-empty procedure must match a configured
-            // procedure id. An empty procedure list always fails.
-            if (extraVerfahrenListe.Any(v => (string.IsNullOrEmpty(dakotaStatusabfrage.Verfahren) || v.Id == dakotaStatusabfrage.Verfahren)
-                                        && (string.IsNullOrEmpty(dakotaStatusabfrage.Schluessel) || dakotaStatusabfrage.Schluessel == VerfahrenDefine.Web)))
+            // A configured procedure must match the server (or the server is "*"), and the
+            // procedure must be "E*" or "T*" (or empty), the receiving office "*", or office and
+            // procedure pass the eXTra check. The key acts as a wildcard when empty, otherwise it
+            // must equal the web key. An empty procedure list always fails.
+            if (extraVerfahrenListe.Where(v => dakotaStatusabfrage.Server == "*" || string.Equals(dakotaStatusabfrage.Server, DakotaConstant.Extra.GetExtraServerKuerzelExtern(v.ExtraServer), StringComparison.OrdinalIgnoreCase))
+                                   .Any(v => (string.IsNullOrEmpty(dakotaStatusabfrage.Verfahren) || string.Equals(dakotaStatusabfrage.Verfahren, "E*", StringComparison.OrdinalIgnoreCase)
+                                              || string.Equals(dakotaStatusabfrage.Verfahren, "T*", StringComparison.OrdinalIgnoreCase) || dakotaStatusabfrage.Datenannahmestelle == "*"
+                                              || FunktionenCore.FunktionenCore.KonfigurationGesamt.Extra.StatusabfrageViaExtra(v.ExtraServer, dakotaStatusabfrage.Datenannahmestelle, dakotaStatusabfrage.Verfahren[1..]))
+                                             && (string.IsNullOrEmpty(dakotaStatusabfrage.Schluessel) || dakotaStatusabfrage.Schluessel == VerfahrenDefine.Web)))
             {
                 return true;
             }
