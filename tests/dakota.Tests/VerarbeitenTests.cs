@@ -154,4 +154,26 @@ public class VerarbeitenTests
         Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA*", SearchOption.AllDirectories), d => !d.EndsWith(".xml"))));
         Assert.Single(Directory.GetFiles(installation.Path, "*.qit.xml", SearchOption.AllDirectories));
     }
+
+    [Fact]
+    public void QuittungWirdAngenommen()
+    {
+        using var v = new TestVerzeichnis();
+        var port = TestVerzeichnis.FreierPort();
+        using var installation = Einrichten(port, Installation.Zertifikat(Path.Combine(v.Path, "Empfaenger"), Empfaenger));
+        var ablage = Path.Combine(v.Path, "Ablage");
+        new Ablage(ablage).Speichere("GKV", new AblageEintrag { ResponseId = "R1", Absender = Empfaenger, Empfaenger = Absender, Eingang = DateTime.Now }, new byte[1]);
+        // die Quittung zum Paket der Antwort auf eine Statusabfrage, wie Verarbeiten sie schreibt
+        var paket = new ExtraData { SenderId = Empfaenger, ReceiverId = Absender, TrackingNummer = "R1", DateifolgeNummer = 1, DataContainer = new DataContainer { DateiName = "EDUA0002" } };
+        new DakotaXml(installation.Dienst<Microsoft.Extensions.Logging.ILogger<DakotaXml>>(), installation.Dienst<SOLRATIA.dakota.Helper.Helper>())
+            .SchreibeQuittung("EDUA0002", paket, false, ExtraProfilType.Standard, "000001", Path.Combine(installation.Path, "DATEN"));
+        using var listener = Lausche(port);
+        var empfangen = Empfange(listener, ablage);
+
+        var rc = Verarbeite(installation, out var err);
+        Assert.True(rc == 0, $"{rc}: {err}");
+        Assert.True(empfangen.Wait(30000), "Der eXTra-Server wurde nicht angefragt.");
+        Assert.True(File.Exists(Path.Combine(ablage, "GKV", Absender, "quittiert", "R1.xml")));
+        Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "DATEN")));
+    }
 }

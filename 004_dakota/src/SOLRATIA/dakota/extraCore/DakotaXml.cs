@@ -461,12 +461,13 @@ public class DakotaXml
     public void SchreibeQuittung(string dateiName, ExtraData package, bool isTestData, ExtraProfilType extraProfil, string dateifolgeNummerAg, string verzeichnis)
     {
         // The caller provides the file name. No uniqueness check is made, so an existing
-        // ".qit.xml" with the same name is overwritten.
+        // ".qit.xml" with the same name is overwritten. The receipt goes back from the package's
+        // receiver (the own id) to its sender (the receiving office).
         string quittungsPfad = Path.Combine(verzeichnis, dateiName + ".qit.xml");
         QuittungItem quittung = new QuittungItem
         {
-            PackageSenderID = package.SenderId,
-            PackageReceiverID = package.ReceiverId,
+            PackageSenderID = package.ReceiverId,
+            PackageReceiverID = package.SenderId,
             PackageResponseID = package.TrackingNummer,
             BusinessProcessID = package.BusinessProcess?.Id.IfEmpty(package.TrackingNummer) ?? package.TrackingNummer,
             PackageRequestID = package.TrackingNummerRequest,
