@@ -493,9 +493,14 @@ public class Encryption : IEncryption
                 umschlagStrom.Write(signiert, 0, signiert.Length);
             }
 
-            // Wie CryptasHealth50.VerschluesseleDatei: die Klartextdatei ist nach dem Verschlüsseln weg (Verarbeiten hält die Sicherungskopie .SICH).
+            // Wie CryptasHealth50.VerschluesseleDatei: die Klartextdatei ist nach dem Verschlüsseln weg, ihre AUF-Datei liegt bei der verschlüsselten Datei (Verarbeiten hält die Sicherungskopien .SICH und .SICH.AUF).
             if (!string.Equals(Path.GetFullPath(file), Path.GetFullPath(fileEncrypted), StringComparison.OrdinalIgnoreCase))
+            {
                 File.Delete(file);
+                if (File.Exists(file + ".AUF"))
+                    File.Copy(file + ".AUF", fileEncrypted + ".AUF", true);
+                File.Delete(file + ".AUF");
+            }
 
             return true;
         }

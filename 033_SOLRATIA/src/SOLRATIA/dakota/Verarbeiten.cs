@@ -472,8 +472,10 @@ public partial class Verarbeiten
     private bool IgnoriereDateityp(GefundeneDatei datei, out string err)
     {
         err = string.Empty;
-        // Files in the input folder for encrypted files and files of unknown type are skipped.
-        return datei.VerzeichnisTyp == VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien || datei.DateiTyp == DakotaConstant.FileType.Unbekannt;
+        // Files in the input folder for encrypted files, files of unknown type and order records,
+        // which go with their data file, are skipped.
+        return datei.VerzeichnisTyp == VerzeichnisTypEnum.EingangsverzeichnisFuerVerschluesselteDateien || datei.DateiTyp == DakotaConstant.FileType.Unbekannt
+            || datei.DateiTyp == DakotaConstant.FileType.AuftragsSatzDateiDerNutzdatenDatei;
     }
 
     /// <summary>
