@@ -4,9 +4,13 @@ using System.Threading.Tasks;
 using ExtraServer;
 using Org.BouncyCastle.X509;
 using SOLRATIA.dakota;
+using SOLRATIA.dakota.extraCore;
 using SOLRATIA.dakota.FunktionenCore;
+using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.NorneNia;
 using SOLRATIA.dakota.ProgArg;
+using SOLRATIA.ExtraGenerator.Datentypen;
+using SOLRATIA.ExtraGenerator.Datentypen.Enumeration;
 
 namespace dakota.Tests;
 
@@ -27,10 +31,10 @@ public class VerarbeitenTests
         return installation;
     }
 
-    /// <summary>Start wie ProgrammStart für "-x": Argumente, Konfiguration, dann VerarbeiteDateien.</summary>
-    private static int Verarbeite(Installation installation, out string err)
+    /// <summary>Start wie ProgrammStart für "-x" (oder "-e"): Argumente, Konfiguration, dann VerarbeiteDateien.</summary>
+    private static int Verarbeite(Installation installation, out string err, string funktion = "-x")
     {
-        installation.Starte(ProgramKind.Dakota, "-x");
+        installation.Starte(ProgramKind.Dakota, funktion);
         var verarbeiten = installation.Dienst<Verarbeiten>();
         verarbeiten.DateiVersand.ZeigeFortschrittsFormularAn = FunktionenCore.ProgrammArgumente.FortschrittsDialogFuerExtraAnzeigen;
         return verarbeiten.VerarbeiteDateien(FunktionenCore.ProgrammArgumente.Programmfunktion, out err);
@@ -40,6 +44,16 @@ public class VerarbeitenTests
     private static string Nutzdaten() =>
         "VOSZDEUEV" + Absender.PadRight(15) + Empfaenger.PadRight(15) + "20240101" + "000001" + new string(' ', 50) + "\r\n" +
         "DSKO04" + new string(' ', 100) + "\r\n" + "NCSZ" + new string(' ', 100) + "\r\n";
+
+    /// <summary>Eine Datei, die die Annahmestelle für das Zertifikat ZERT1 verschlüsselt und signiert hat.</summary>
+    private static byte[] VonDerAnnahmestelle(Installation installation, string annahmestelle)
+    {
+        var eigenes = new Encryption().GetCertificateDetailsFromId(Path.Combine(installation.Path, "ZERT1"), Absender, out var err);
+        Assert.True(new Encryption().ImportKeyFile(annahmestelle, installation.Datei("eigen.key", eigenes.CertificateData + "\r\n\r\n"), out err), err);
+        var verschluesselt = Path.Combine(installation.Path, "annahmestelle.p7m");
+        Assert.True(new Encryption().FileEncrypt(annahmestelle, installation.Datei("klartext", Nutzdaten()), verschluesselt, Absender, Empfaenger, out err), err);
+        return File.ReadAllBytes(verschluesselt);
+    }
 
     private static HttpListener Lausche(int port)
     {
@@ -96,5 +110,70 @@ public class VerarbeitenTests
         Assert.True(File.Exists(Path.Combine(installation.Path, "DATEN", "XYZA0001")));
         Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "VERSAND"), "*", SearchOption.AllDirectories));
         Assert.Contains("Namenskonvention", File.ReadAllText(Path.Combine(installation.Path, "ZERT1", "Protokoll.xml")));
+    }
+
+    [Fact]
+    public void EmpfangeneDateiWirdEntschluesselt()
+    {
+        using var v = new TestVerzeichnis();
+        var annahmestelle = Path.Combine(v.Path, "Empfaenger");
+        using var installation = Einrichten(TestVerzeichnis.FreierPort(), Installation.Zertifikat(annahmestelle, Empfaenger));
+        File.WriteAllBytes(Path.Combine(installation.Path, "ENCIN", "EDUA0002"), VonDerAnnahmestelle(installation, annahmestelle));
+
+        var rc = Verarbeite(installation, out var err, "-e");
+        Assert.True(rc == 0, $"{rc}: {err}");
+        Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA0002", SearchOption.AllDirectories))));
+        Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "ENCIN"), "*", SearchOption.AllDirectories));
+    }
+
+    [Fact]
+    public void StatusabfrageDesDialogsHoltBereitgestellteDateiAb()
+    {
+        using var v = new TestVerzeichnis();
+        var annahmestelle = Path.Combine(v.Path, "Empfaenger");
+        var port = TestVerzeichnis.FreierPort();
+        using var installation = Einrichten(port, Installation.Zertifikat(annahmestelle, Empfaenger));
+        var ablage = Path.Combine(v.Path, "Ablage");
+        new Ablage(ablage).Speichere("GKV", new AblageEintrag
+        {
+            ResponseId = "R1", RequestId = "Q1", Absender = Empfaenger, Empfaenger = Absender, Verfahren = "DUA", DateifolgeNummer = 1, Eingang = DateTime.Now,
+            DataContainer = new DataContainer { DateiName = "EDUA0002" }, DataTransforms = new DataTransforms { EnryptionAlg = EnryptionAlg.PKCS7, CompressionAlg = CompressionAlg.NONE }
+        }, VonDerAnnahmestelle(installation, annahmestelle));
+        // wie StatusAbfrageForm.Speichern mit "Alle Server", "Alle Datenannahmestellen", "Alle Verfahren (E*)"
+        var statusabfrage = Path.Combine(installation.Path, "DATEN", "Statusabfrage.xml");
+        Assert.True(new XmlHelper(installation.Dienst<SOLRATIA.dakota.Helper.Helper>()).WriteFile(statusabfrage, typeof(StatusabfrageFile),
+            new StatusabfrageFile { Server = "*", Datenannahmestelle = "*", Verfahren = "E*" }, out var err), err);
+        FunktionenCore.LetzteQuittungsUebertragung = DateTime.MinValue;
+        using var listener = Lausche(port);
+        var empfangen = Empfange(listener, ablage);
+
+        var rc = Verarbeite(installation, out err);
+        Assert.True(rc == 0, $"{rc}: {err}");
+        Assert.True(empfangen.Wait(30000), "Der eXTra-Server wurde nicht angefragt.");
+        Assert.False(File.Exists(statusabfrage));
+        Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA*", SearchOption.AllDirectories), d => !d.EndsWith(".xml"))));
+        Assert.Single(Directory.GetFiles(installation.Path, "*.qit.xml", SearchOption.AllDirectories));
+    }
+
+    [Fact]
+    public void QuittungWirdAngenommen()
+    {
+        using var v = new TestVerzeichnis();
+        var port = TestVerzeichnis.FreierPort();
+        using var installation = Einrichten(port, Installation.Zertifikat(Path.Combine(v.Path, "Empfaenger"), Empfaenger));
+        var ablage = Path.Combine(v.Path, "Ablage");
+        new Ablage(ablage).Speichere("GKV", new AblageEintrag { ResponseId = "R1", Absender = Empfaenger, Empfaenger = Absender, Eingang = DateTime.Now }, new byte[1]);
+        // die Quittung zum Paket der Antwort auf eine Statusabfrage, wie Verarbeiten sie schreibt
+        var paket = new ExtraData { SenderId = Empfaenger, ReceiverId = Absender, TrackingNummer = "R1", DateifolgeNummer = 1, DataContainer = new DataContainer { DateiName = "EDUA0002" } };
+        new DakotaXml(installation.Dienst<Microsoft.Extensions.Logging.ILogger<DakotaXml>>(), installation.Dienst<SOLRATIA.dakota.Helper.Helper>())
+            .SchreibeQuittung("EDUA0002", paket, false, ExtraProfilType.Standard, "000001", Path.Combine(installation.Path, "DATEN"));
+        using var listener = Lausche(port);
+        var empfangen = Empfange(listener, ablage);
+
+        var rc = Verarbeite(installation, out var err);
+        Assert.True(rc == 0, $"{rc}: {err}");
+        Assert.True(empfangen.Wait(30000), "Der eXTra-Server wurde nicht angefragt.");
+        Assert.True(File.Exists(Path.Combine(ablage, "GKV", Absender, "quittiert", "R1.xml")));
+        Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "DATEN")));
     }
 }

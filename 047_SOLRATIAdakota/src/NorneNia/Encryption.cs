@@ -493,9 +493,14 @@ public class Encryption : IEncryption
                 umschlagStrom.Write(signiert, 0, signiert.Length);
             }
 
-            // Wie CryptasHealth50.VerschluesseleDatei: die Klartextdatei ist nach dem Verschlüsseln weg (Verarbeiten hält die Sicherungskopie .SICH).
+            // Wie CryptasHealth50.VerschluesseleDatei: die Klartextdatei ist nach dem Verschlüsseln weg, ihre AUF-Datei liegt bei der verschlüsselten Datei (Verarbeiten hält die Sicherungskopien .SICH und .SICH.AUF).
             if (!string.Equals(Path.GetFullPath(file), Path.GetFullPath(fileEncrypted), StringComparison.OrdinalIgnoreCase))
+            {
                 File.Delete(file);
+                if (File.Exists(file + ".AUF"))
+                    File.Copy(file + ".AUF", fileEncrypted + ".AUF", true);
+                File.Delete(file + ".AUF");
+            }
 
             return true;
         }
@@ -517,7 +522,16 @@ public class Encryption : IEncryption
         try
         {
             byte[] inhalt = Entschluessele(GetSecurePath(securePath), verschluesselteDatei, out _);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zielDatei)));
             File.WriteAllBytes(zielDatei, inhalt);
+            // Wie CryptasHealth50.EntschluessleDatei: die verschlüsselte Datei ist nach dem Entschlüsseln weg, ihre AUF-Datei liegt bei der Zieldatei (Verarbeiten hält die Sicherungskopie .SICH).
+            if (!string.Equals(Path.GetFullPath(verschluesselteDatei), Path.GetFullPath(zielDatei), StringComparison.OrdinalIgnoreCase))
+            {
+                File.Delete(verschluesselteDatei);
+                if (File.Exists(verschluesselteDatei + ".AUF"))
+                    File.Copy(verschluesselteDatei + ".AUF", zielDatei + ".AUF", true);
+                File.Delete(verschluesselteDatei + ".AUF");
+            }
             cryptProtokollierung?.ProtokolliereEntschluesseln(DateTime.Now, zielDatei);
             return true;
         }
