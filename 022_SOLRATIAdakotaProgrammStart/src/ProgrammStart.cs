@@ -712,7 +712,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                         {
                             foreach (var cert in FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe)
                             {
-                                if (cert.Antrag.CertificateStatus == CertificateStatus.Beantragt &&
+                                if (cert.Antrag.CertificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen &&
                                     base2.StartsWith(cert.Antrag.Id.Substring(0, 8), StringComparison.OrdinalIgnoreCase))
                                 {
                                     selCert = cert;
@@ -767,7 +767,7 @@ namespace SOLRATIA.dakota.ProgrammStart
                     // -> alle Zertifikate vom Typ Beantragt mit der Datei abgleichen
                     foreach (var item in FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe.Where(x => !x.IstGeloescht))
                     {
-                        if (item.Antrag.CertificateStatus == CertificateStatus.Beantragt)
+                        if (item.Antrag.CertificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen)
                         {
                             var antwortEinlesen = ServiceProvider.GetRequiredService<ZertifizierungsAntwortEinlesen>();
                             antwortEinlesen.WindowsFormsAktivieren(!WindowsFormsAktiviert);

@@ -1489,10 +1489,10 @@ public class ProgArg
                 // must not be null here.
                 foreach (var zert in zertifikate!.ZertifikatsListe)
                 {
-                    if (zert.Antrag.CertificateStatus == CertificateStatus.Beantragt)
+                    if (zert.Antrag.CertificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen)
                     {
                         // The cast with the null-forgiving operator is safe to rely on, because
-                        // the comparison just above already guarantees AccAntwortNotwendig.
+                        // the comparison just above already guarantees ZertifizierungsAntwortNichtEingelesen.
                         checkCert = (CertificateStatus)zert.Antrag.CertificateStatus!;
                         break;
                     }
@@ -1561,7 +1561,7 @@ public class ProgArg
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
-                            ExitCode = (certificateStatus == CertificateStatus.Beantragt ? 6 : 20),
+                            ExitCode = (certificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen ? 6 : 20),
                             IsDialogModus = progArgOriginal.IsDialogModus,
                             IsExecuteModus = progArgOriginal.IsExecuteModus,
                             IsOleModus = progArgOriginal.IsOleModus
@@ -1851,7 +1851,7 @@ public class ProgArg
                         return new ProgArg(Helper, progArgOriginal.Variante)
                         {
                             Programmfunktion = ProgramFunction.Ungueltig,
-                            ExitCode = (certificateStatus == CertificateStatus.Beantragt ? 6 : 20),
+                            ExitCode = (certificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen ? 6 : 20),
                             IsDialogModus = progArgOriginal.IsDialogModus,
                             IsExecuteModus = progArgOriginal.IsExecuteModus,
                             IsOleModus = progArgOriginal.IsOleModus

@@ -686,7 +686,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 // An open request for the same Id always blocks, because its response has not been
                 // read in yet.
-                if (zertifikat.Antrag.CertificateStatus == CertificateStatus.Beantragt)
+                if (zertifikat.Antrag.CertificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen)
                 {
                     if (!this.DialogModus)
                     {
@@ -835,7 +835,7 @@ namespace SOLRATIA.dakota.DakotaGui
             }
 
             // Der privaten Schlüssel ist nun erzeugt
-            zertifikat.Antrag.CertificateStatus = CertificateStatus.Beantragt;
+            zertifikat.Antrag.CertificateStatus = CertificateStatus.ZertifizierungsAntwortNichtEingelesen;
 
             // Cursor auf den normalen Pfeil setzen
             this.SetzeCursor(antragSchluesselForm, Cursors.Default);

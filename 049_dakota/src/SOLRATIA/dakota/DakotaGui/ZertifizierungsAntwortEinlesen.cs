@@ -444,7 +444,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 foreach (var zertifikat in FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe)
                 {
-                    if (zertifikat.IstGeloescht == false && zertifikat.Antrag.CertificateStatus == CertificateStatus.Beantragt && !antragsId.Any(id => string.Equals(id, zertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase)))
+                    if (zertifikat.IstGeloescht == false && zertifikat.Antrag.CertificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen && !antragsId.Any(id => string.Equals(id, zertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase)))
                     {
                         // Setting this flag on the first matching application suppresses any later
                         // call, even if the user answers "No" to every prompt.
