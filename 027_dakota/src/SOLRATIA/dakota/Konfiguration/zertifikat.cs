@@ -1,6 +1,9 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Configuration;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities.Encoders;
 using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
@@ -982,6 +985,13 @@ namespace SOLRATIA.dakota.Konfiguration
                 Antrag.SerienNummer = certDetails?.SerienNummer;
                 Antrag.KeyBitLength = certDetails?.KeyBitLength ?? 0;
                 Antrag.Signaturalgorithmus = (SignatureAlgorithm)(certDetails?.Signaturalgorithmus ?? Crypt.SignatureAlgorithm.Unbekannt);
+                // Der Hashwert des öffentlichen Schlüssels (für die Auftragsbestätigung) steht nicht in der Konfigurationsdatei:
+                // er wird bei jedem Laden aus dem Zertifizierungsantrag (CertReqs\<ID>.p10) ermittelt.
+                string anfrageDatei = Path.Combine(CryptServices.CryptService.GetCertReqsPath(ZertifikatsVerzeichnis), $"{Antrag.Id[..8]}.p10");
+                if (File.Exists(anfrageDatei))
+                {
+                    Antrag.HashCode = Hex.ToHexString(DigestUtilities.CalculateDigest("SHA-256", new Pkcs10CertificationRequest(File.ReadAllBytes(anfrageDatei)).GetCertificationRequestInfo().SubjectPublicKeyInfo.GetDerEncoded())).ToUpperInvariant();
+                }
                 LizenzNummer = CryptServices.CryptHelper.ReadMfDat(Path.Combine(ZertifikatsVerzeichnis, "mf.dat"), out _, out msg);
 
                 // Falls das Zertifikat importiert wurde bzw. aus der Sicherung stammt, existiert KEINE p12-Datei!
