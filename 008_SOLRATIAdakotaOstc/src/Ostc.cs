@@ -1087,10 +1087,9 @@ namespace SOLRATIA.dakota.Ostc
         err = $"Das Datum des {location}s wurde nicht angegeben!";
         return false;
       }
-      // The date must both parse with the current culture and be exactly 10 characters long, for
-      // example "05.03.2025". Whether the parsing succeeds therefore depends on the culture of the
-      // process.
-      if (!DateTime.TryParse(antragsinfo.Datum, out _))
+      // The date must be in the form the application writes, "dd.MM.yyyy" (for example
+      // "05.03.2025"), and be exactly 10 characters long.
+      if (!DateTime.TryParseExact(antragsinfo.Datum, "dd.MM.yyyy", FormatProvider, System.Globalization.DateTimeStyles.None, out _))
       {
         err = $"Das Datum des {location}s ({antragsinfo.Datum}) ist ungültig!";
         return false;
