@@ -63,7 +63,7 @@ namespace SOLRATIA.dakota.OstcServer
             }
         }
 
-        private static void Bearbeite(HttpListenerContext kontext, TrustCenter trustCenter, TestCa ca)
+        internal static void Bearbeite(HttpListenerContext kontext, TrustCenter trustCenter, TestCa ca)
         {
             string pfad = kontext.Request.Url.AbsolutePath.TrimEnd('/').ToLowerInvariant();
             string methode = kontext.Request.HttpMethod;
