@@ -3,7 +3,6 @@ using Solratia.svnet.Feld;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using static Solratia.svnet.Baustein.ClassHelperSteine;
 using static Solratia.svnet.Feld.CFeld;
 
 namespace Solratia.svnet.Baustein

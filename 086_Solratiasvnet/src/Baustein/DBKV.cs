@@ -44,7 +44,7 @@ namespace Solratia.svnet.Baustein
          // created over a missing string.
          if (string.IsNullOrEmpty(zeile))
          {
-            throw new ArgumentException("Der Puffer für den \"" + BausteinGemeinsam.GetSteinTyp(this.SteinTyp) + "\" darf nicht leer sein!");
+            throw new ArgumentException("Der Puffer für den \"" + GetSteinTyp(this.SteinTyp) + "\" darf nicht leer sein!");
          }
 
          // OffSet and Zeile must be assigned before SetFelder runs, because SetFelder builds its
@@ -63,7 +63,7 @@ namespace Solratia.svnet.Baustein
          // buffer of exactly 150 characters passes even when offset is greater than 0.
          if (this.Zeile.Length < this.Laenge)
          {
-            throw new ArgumentException(string.Format("Der Puffer für den \"{0}\" muss mindestens {1} Zeichen enthalten!", BausteinGemeinsam.GetSteinTyp(this.SteinTyp), this.Laenge));
+            throw new ArgumentException(string.Format("Der Puffer für den \"{0}\" muss mindestens {1} Zeichen enthalten!", GetSteinTyp(this.SteinTyp), this.Laenge));
          }
 
          // This guards the layout table, not the input. The last field in SetFelder must end at
@@ -71,7 +71,7 @@ namespace Solratia.svnet.Baustein
          // construction fails here.
          if (this.Laenge != cFeld.Felder[cFeld.Felder.Count - 1].StelleBis)
          {
-            throw new ArgumentException("Die Länge des \"" + BausteinGemeinsam.GetSteinTyp(this.SteinTyp) + "\" ist falsch definiert");
+            throw new ArgumentException("Die Länge des \"" + GetSteinTyp(this.SteinTyp) + "\" ist falsch definiert");
          }
 
          // Objekt zur übergabe als Referenz auf alle Felder dieses Bausteins
@@ -495,7 +495,7 @@ namespace Solratia.svnet.Baustein
       public override string ToString()
       {
          //Alle CFeld-Felder anlegen.
-         this.Kennung = BausteinGemeinsam.GetSteinTyp(this.SteinTyp);
+         this.Kennung = GetSteinTyp(this.SteinTyp);
          // The table is rebuilt so that property changes made after construction reach the output.
          // The table built in the constructor still holds the values captured at parse time.
          CFeld cFeld = SetFelder();

@@ -44,7 +44,7 @@ namespace Solratia.svnet.Baustein
          // A null or empty buffer is rejected before the version-dependent length is chosen.
          if(string.IsNullOrEmpty(zeile))
          {
-            throw new ArgumentException("Der Puffer für den \"" + BausteinGemeinsam.GetSteinTyp(this.SteinTyp) + "\" darf nicht leer sein!");
+            throw new ArgumentException("Der Puffer für den \"" + GetSteinTyp(this.SteinTyp) + "\" darf nicht leer sein!");
          }
 
          // Only version "04" gets the longer block of 68 characters. A null version, or any other
@@ -73,7 +73,7 @@ namespace Solratia.svnet.Baustein
          // read. The offset is not added to the required length.
          if (this.Zeile.Length < this.Laenge)
          {
-            throw new ArgumentException(string.Format("Der Puffer für den \"{0}\" muss mindestens {1} Zeichen enthalten!", BausteinGemeinsam.GetSteinTyp(this.SteinTyp), this.Laenge));
+            throw new ArgumentException(string.Format("Der Puffer für den \"{0}\" muss mindestens {1} Zeichen enthalten!", GetSteinTyp(this.SteinTyp), this.Laenge));
          }
 
          // This ties the version switch above to the field table. With "04", the last field FB
@@ -81,7 +81,7 @@ namespace Solratia.svnet.Baustein
          // this check throws.
          if (this.Laenge != cFeld.Felder[cFeld.Felder.Count - 1].StelleBis)
          {
-            throw new ArgumentException("Die Länge des \"" + BausteinGemeinsam.GetSteinTyp(this.SteinTyp) + "\" ist falsch definiert");
+            throw new ArgumentException("Die Länge des \"" + GetSteinTyp(this.SteinTyp) + "\" ist falsch definiert");
          }
 
          // Objekt zur übergabe als Referenz auf alle Felder dieses Bausteins
@@ -559,7 +559,7 @@ namespace Solratia.svnet.Baustein
       public string ToString(string versionsNr)
       {
          //Alle CFeld-Felder anlegen.
-         this.Kennung = BausteinGemeinsam.GetSteinTyp(this.SteinTyp);
+         this.Kennung = GetSteinTyp(this.SteinTyp);
          // The version passed here selects the layout and must match the one used for parsing. A
          // null value writes the 60-character layout with BYSATZ and no allowance fields.
          CFeld cFeld = SetFelder(versionsNr);

@@ -34,7 +34,7 @@ namespace Solratia.svnet.Baustein
 			{
 				// A null or empty line is rejected before any layout is built. Any other short
 				// line is caught by the length check below.
-				throw new ArgumentException("Der Puffer für den \"" + BausteinGemeinsam.GetSteinTyp(SteinTyp) + "\" darf nicht leer sein!");
+				throw new ArgumentException("Der Puffer für den \"" + GetSteinTyp(SteinTyp) + "\" darf nicht leer sein!");
 			}
 
 			// OffSet is the column in Zeile where the record starts. It is handed to the field
@@ -55,7 +55,7 @@ namespace Solratia.svnet.Baustein
 			// 77-column one.
 			if (this.Zeile.Length < Laenge)
 			{
-                throw new ArgumentException(string.Format("Der Puffer für den \"{0}\" muss mindestens {1} Zeichen enthalten!", BausteinGemeinsam.GetSteinTyp(SteinTyp), Laenge));
+                throw new ArgumentException(string.Format("Der Puffer für den \"{0}\" muss mindestens {1} Zeichen enthalten!", GetSteinTyp(SteinTyp), Laenge));
 			}
 
 			// The layout table and Laenge are kept in two separate switches, so this guards
@@ -63,7 +63,7 @@ namespace Solratia.svnet.Baustein
 			// record length: 77 for "10"/"11", 197 for "07"–"09", and 212 otherwise.
 			if (this.Laenge != desFeldHelper.Felder[desFeldHelper.Felder.Count - 1].StelleBis)
 			{
-				throw new ArgumentException("Die Länge des \"" + BausteinGemeinsam.GetSteinTyp(SteinTyp) + "\" ist falsch definiert");
+				throw new ArgumentException("Die Länge des \"" + GetSteinTyp(SteinTyp) + "\" ist falsch definiert");
 			}
 
 			// The setters read through CFeldHelper, so it has to be assigned before the loop below

@@ -1,8 +1,6 @@
 using System;
 using System.Text;
-using Solratia.svnet.Error;
 using Solratia.svnet.Feld;
-using Solratia.svnet.Tools;
 
 namespace Solratia.svnet.Baustein
 {

@@ -3,6 +3,7 @@ namespace Solratia.svnet.BausteinSub
     using System;
     using System.Text;
     using Solratia.svnet.Feld;
+    using static Solratia.svnet.Baustein.BausteinGemeinsam;
 
     /// <summary>
     /// Klasse des Unterbausteins Bestandsfehler

@@ -1,6 +1,4 @@
 using Solratia.svnet.Baustein;
-using Solratia.svnet.Fachkonzept.Sonstiges;
-using Solratia.svnet.Kueck;
 using Solratia.svnet.Xml;
 using System;
 using System.Globalization;

@@ -213,7 +213,7 @@ namespace Solratia.svnet.Datensatz
         /// </summary>
         private void InitDatensatz()
         {
-            this.SatzTyp =  Solratia.svnet.Shared.CDatensatz.DatenSatzTyp.DSER;
+            this.SatzTyp =  CDatensatz.DatenSatzTyp.DSER;
             // This is the highest version number this record type knows.
             MaxVersionNr = "06";
         }

@@ -190,7 +190,7 @@ namespace Solratia.svnet.Datensatz
             // BELEGE den Datensatz mit den Inhalten
             InitDatensatz();
             // Kennung and VersionsNr are set before SetFelder because each field captures its
-            // value when it is constructed (feldValue: this.Kennung and so on). A property
+            // value when it is constructed (getter: this.Kennung and so on). A property
             // assigned after SetFelder returns would not appear in the output.
             this.Kennung = GetSatzTyp(this.SatzTyp);
             this.VersionsNr = versionsNr;
@@ -238,14 +238,14 @@ namespace Solratia.svnet.Datensatz
 
             // Kennung
             felder.Add(new Feld.CFeld.Feld(
-                anfang: 1, // 1
-                ende: 4, // 4
-                laenge: 4,
+                stelleVon: 1, // 1
+                stelleBis: 4, // 4
+                anzahlZeichen: 4,
                 datenTyp: Feld.CFeld.Feld.DatenTyp.AlphaNumerisch,
                 artTyp: Feld.CFeld.Feld.ArtTyp.Mussangabe,
-                feldName: "KE",
+                name: "KE",
                 setter: SetKennung,
-                feldValue: this.Kennung,
+                getter: this.Kennung,
                 Baustein.BausteinGemeinsam.BauSteinTyp.Ohne));
 
             // Verfahrensmerkmal
@@ -274,14 +274,14 @@ namespace Solratia.svnet.Datensatz
                 Baustein.BausteinGemeinsam.BauSteinTyp.Ohne));
 
             // VersNr
-            felder.Add(new Feld.CFeld.Feld(anfang: 40,
-                ende: 41,
-                laenge: 2,
+            felder.Add(new Feld.CFeld.Feld(stelleVon: 40,
+                stelleBis: 41,
+                anzahlZeichen: 2,
                 datenTyp: Feld.CFeld.Feld.DatenTyp.Numerisch,
                 artTyp: Feld.CFeld.Feld.ArtTyp.Mussangabe,
-                feldName: "VERNR",
+                name: "VERNR",
                 setter: SetVersionsNr,
-                feldValue: this.VersionsNr,
+                getter: this.VersionsNr,
                 Baustein.BausteinGemeinsam.BauSteinTyp.Ohne));
 
             #endregion

@@ -3,7 +3,6 @@ namespace Solratia.svnet.Datensatz
     using System;
     using System.Text;
     using Solratia.svnet.Baustein;
-    using Solratia.svnet.Exceptions;
     using Solratia.svnet.Feld;
     using static Solratia.svnet.Baustein.BausteinGemeinsam;
     using static Solratia.svnet.Feld.CFeld.Feld;

@@ -9,7 +9,7 @@ namespace Solratia.svnet.Feld
     /// Reads and formats fixed-width fields in a record line; positions are 1-based and fields must
     /// be added in order with no gaps.
     /// </summary>
-    public class CFeld
+    public class CFeld : System.Collections.IEnumerable
     {
         public class Feld
         {
@@ -22,17 +22,17 @@ namespace Solratia.svnet.Feld
             public enum ArtTyp { Pflichtangabe, Mussangabe, Kannangabe, MussangabeBedingungen };
             public enum DatenTyp { AlphaNumerisch, Numerisch };
 
-            internal Feld(int stelleVon, int stelleBis, int laenge, DatenTyp typ, ArtTyp art, string name, SetValue setter, object fieldValue, BausteinGemeinsam.BauSteinTyp bauSteinTyp = BausteinGemeinsam.BauSteinTyp.Ohne)
+            internal Feld(int stelleVon, int stelleBis, int anzahlZeichen, DatenTyp datenTyp, ArtTyp artTyp, string name, SetValue setter, object getter, BausteinGemeinsam.BauSteinTyp subStein = BausteinGemeinsam.BauSteinTyp.Ohne)
             {
                 StelleVon = stelleVon;
                 StelleBis = stelleBis;
-                Typ = typ;
-                Laenge = laenge;
-                Art = art;
+                Typ = datenTyp;
+                Laenge = anzahlZeichen;
+                Art = artTyp;
                 Name = name;
                 Setter = setter;
-                FieldValue = fieldValue;
-                BauSteinTyp = bauSteinTyp;
+                FieldValue = getter;
+                BauSteinTyp = subStein;
             }
 
             public int StelleVon { get; private set; }
@@ -47,6 +47,7 @@ namespace Solratia.svnet.Feld
         }
 
         public List<Feld> Felder;
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => Felder.GetEnumerator();
         String Zeile { get; set; }
         int OffSet { get; set; }
         int MaxAnzahl { get; set; }
@@ -54,7 +55,7 @@ namespace Solratia.svnet.Feld
         /// <summary>
         /// A MaxAnzahl of 0 means repetitions are not limited by index.
         /// </summary>
-        public CFeld(string zeile, int offset)
+        public CFeld(string zeile, int offset = 0)
         {
             this.Zeile = zeile;
             this.OffSet = offset;
