@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Globalization;
 using System.Windows.Forms;
-using SOLRATIA.dakota.Properties;
+using SOLRATIA.dakota.Drucken.Properties;
 
 namespace SOLRATIA.dakota
 {
@@ -80,7 +80,7 @@ namespace SOLRATIA.dakota
             public const string Punkt9Str6 = "→ \"Unterlagen zum Download\") zur Verfügung stehen.";
         }
 
-        public Variante.DakotaVarianteEnum DakotaVariante { private get; set; }
+        public Variante.DakotaVariante DakotaVariante { private get; set; }
         public string Id { private get; set; }
 
         public string Institution { private get; set; }
@@ -162,8 +162,8 @@ namespace SOLRATIA.dakota
         }
 
         /// <summary>
-        /// Draws page 1. The IK row is active only for the Arbeitgeber variant and the
-        /// Betriebsnummer row only for Zahlstelle. The inactive one is still drawn, but in
+        /// Draws page 1. The IK row is active only for the LE variant and the
+        /// Betriebsnummer row only for AG. The inactive one is still drawn, but in
         /// LightGray, so the form layout never changes between variants.
         /// </summary>
         private void DruckeSeite1(PrintPageEventArgs e)
@@ -173,7 +173,7 @@ namespace SOLRATIA.dakota
             e.Graphics.DrawString("Ich/Wir bitte(n) um Erteilung eines Zertifikates für den maschinellen Datenaustausch", PrintFont12B, Brushes.Black, LinkerRand, _zeile);
             _zeile += 30;
 
-            if (DakotaVariante == Variante.DakotaVarianteEnum.Arbeitgeber) {
+            if (DakotaVariante == Variante.DakotaVariante.LE) {
                 // The label box is 1 + 21 * 2 = 43 px wide and 15 + 5 = 20 px high. The nine digit
                 // cells start right after it, at x = 80 + 43 = 123.
                 e.Graphics.DrawRectangle(BlackPen, LinkerRand, _zeile, (1 + 21 * 2), (15) + 5);
@@ -192,15 +192,15 @@ namespace SOLRATIA.dakota
             // Nine 20 px cells, one per IK character, span x = 123 to 303.
             for (var i = 1; i<=9; i++)
             {
-                e.Graphics.DrawRectangle(DakotaVariante == Variante.DakotaVarianteEnum.Arbeitgeber ? BlackPen : GrayPen, xWert, _zeile, 20, (15) + 5);
+                e.Graphics.DrawRectangle(DakotaVariante == Variante.DakotaVariante.LE ? BlackPen : GrayPen, xWert, _zeile, 20, (15) + 5);
                 xWert += 20;
             }
             _zeile += 6;
             // The first character position is one pixel right of the first cell, at 124, and each
             // character steps 20 px to stay in its own cell. Id must be non-null here for the
-            // Arbeitgeber variant. An Id longer than nine characters runs past the last cell.
+            // LE variant. An Id longer than nine characters runs past the last cell.
             var xIkWert = (LinkerRand + (1 + 21 * 2)) + 1;
-            if(DakotaVariante == Variante.DakotaVarianteEnum.Arbeitgeber) {
+            if(DakotaVariante == Variante.DakotaVariante.LE) {
                 foreach (var c in Id) {
                     e.Graphics.DrawString(c.ToString(CultureInfo.InvariantCulture), PrintFont12, Brushes.Black, xIkWert + 1, _zeile - 3);
                     xIkWert += 20;
@@ -220,7 +220,7 @@ namespace SOLRATIA.dakota
             xWert = xIkWert + 90;
             xIkWert = (xIkWert + 90) + 125;
 
-            if(DakotaVariante == Variante.DakotaVarianteEnum.Zahlstelle) {
+            if(DakotaVariante == Variante.DakotaVariante.AG) {
                 e.Graphics.DrawRectangle(BlackPen, xWert, _zeile - 6, 125, (15) + 5);
                 e.Graphics.DrawString("Betriebsnummer*", PrintFont9, Brushes.Black, xWert + 3, _zeile);
                 e.Graphics.DrawString("2", PrintFont6B, Brushes.Black, xWert + 101, _zeile - 2);
@@ -236,12 +236,12 @@ namespace SOLRATIA.dakota
             // higher than _zeile because _zeile was already moved down for the text baseline.
             for (var i = 1; i <= 8; i++)
             {
-                e.Graphics.DrawRectangle(DakotaVariante == Variante.DakotaVarianteEnum.Zahlstelle ? BlackPen : GrayPen, xWert, _zeile - 6, 20, 15 + 5);
+                e.Graphics.DrawRectangle(DakotaVariante == Variante.DakotaVariante.AG ? BlackPen : GrayPen, xWert, _zeile - 6, 20, 15 + 5);
                 xWert += 20;
             }
-            // Id is printed here only for the Zahlstelle variant, so at most one of the two rows
+            // Id is printed here only for the AG variant, so at most one of the two rows
             // ever carries characters. Id must be non-null for this variant.
-            if(DakotaVariante == Variante.DakotaVarianteEnum.Zahlstelle) {
+            if(DakotaVariante == Variante.DakotaVariante.AG) {
                 foreach (var c in Id) {
                     e.Graphics.DrawString(c.ToString(CultureInfo.InvariantCulture), PrintFont12, Brushes.Black, xIkWert + 2, _zeile - 3);
                     xIkWert += 20;
@@ -414,7 +414,7 @@ namespace SOLRATIA.dakota
             _zeile += ZeilenAbstand;
             // The footnotes follow the same variant rule as the ID rows: the one for the active
             // identifier is black, the other is LightGray.
-            if (DakotaVariante == Variante.DakotaVarianteEnum.Arbeitgeber) {
+            if (DakotaVariante == Variante.DakotaVariante.LE) {
                 e.Graphics.DrawString("1", PrintFont6, Brushes.Black, LinkerRand, _zeile - 2);
                 e.Graphics.DrawString("Das Institutionskennzeichen (IK) wird von der SVI Arbeitsgemeinschaft Institutionskennzeichen erteilt.", PrintFont6, Brushes.Black, LinkerRand + 8, _zeile + 2);
             } else {
@@ -423,7 +423,7 @@ namespace SOLRATIA.dakota
             }
 
             _zeile += ZeilenAbstand;
-            if(DakotaVariante == Variante.DakotaVarianteEnum.Zahlstelle) {
+            if(DakotaVariante == Variante.DakotaVariante.AG) {
                 e.Graphics.DrawString("2", PrintFont6, Brushes.Black, LinkerRand, _zeile - 2);
                 e.Graphics.DrawString("Die Betriebsnummer wird vom Betriebsnummern-Service der Bundesagentur für Arbeit erteilt. Die Zahlstellennummer wird vom\n" +
                                       "AOK-Bundesverband für Zahlstellen erteilt.", PrintFont6, Brushes.Black, LinkerRand + 8, _zeile + 2);
@@ -442,11 +442,11 @@ namespace SOLRATIA.dakota
         {
             DruckeKopfzeile(e);
 
-            // The prefix is "BN" for Zahlstelle and "IK" for every other variant. " - Auftrag: "
+            // The prefix is "BN" for AG and "IK" for every other variant. " - Auftrag: "
             // is added only when AuftragsNummer is non-empty. Example: "IK: 123456789 - Auftrag:
             // 42".
             e.Graphics.DrawString(string.Format(StringHelper.FormatProvider, "{0}: {1}{2}{3}",
-                DakotaVariante == Variante.DakotaVarianteEnum.Zahlstelle ? "BN" : "IK", Id,
+                DakotaVariante == Variante.DakotaVariante.AG ? "BN" : "IK", Id,
                 !string.IsNullOrEmpty(AuftragsNummer) ? " - Auftrag: " : string.Empty, AuftragsNummer), PrintFont8B, Brushes.Black, 565, _zeile);
             e.Graphics.DrawString("6. Sperrung", PrintFont12B, Brushes.Black, (LinkerRand), _zeile);
             _zeile += AbsatzAbstand;
@@ -600,13 +600,13 @@ namespace SOLRATIA.dakota
             e.Graphics.DrawString("→\tunterschriebener Ausdruck des öffentlichen Schlüssels (Hashcode/Fingerprint)", PrintFont9, Brushes.Black, LinkerRand, _zeile);
             _zeile += ZeilenAbstand;
             // Attachment lines follow the variant: the Betriebsnummer notice is black only for
-            // Zahlstelle, and the IK notice is black only for Arbeitgeber. The other notice is
+            // AG, and the IK notice is black only for LE. The other notice is
             // grayed out.
             e.Graphics.DrawString("→\tKopie vom Zuteilungsbescheid Ihrer Betriebsnummer bzw. Zahlstellennummer im Arbeitgeberverfahren", PrintFont9,
-                DakotaVariante == Variante.DakotaVarianteEnum.Zahlstelle ? Brushes.Black : Brushes.LightGray, LinkerRand, _zeile);
+                DakotaVariante == Variante.DakotaVariante.AG ? Brushes.Black : Brushes.LightGray, LinkerRand, _zeile);
             _zeile += ZeilenAbstand;
             e.Graphics.DrawString("→\tKopie vom Zuteilungsbescheid Ihres Institutionskennzeichen (IK) im Leistungsbringerverfahren", PrintFont9,
-                DakotaVariante == Variante.DakotaVarianteEnum.Arbeitgeber ? Brushes.Black : Brushes.LightGray, LinkerRand, _zeile);
+                DakotaVariante == Variante.DakotaVariante.LE ? Brushes.Black : Brushes.LightGray, LinkerRand, _zeile);
             _zeile += ZeilenAbstand;
             e.Graphics.DrawString("→\tggf. Vollmacht des Antragstellers für den verantwortlichen Ansprechpartner", PrintFont9, Brushes.Black, LinkerRand, _zeile);
         }
