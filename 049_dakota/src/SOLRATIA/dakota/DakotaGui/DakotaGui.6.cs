@@ -336,7 +336,9 @@ namespace SOLRATIA.dakota.DakotaGui
                     einstellungsFormular.Fill(einstellungsFormular.Formular);
                 }
 
-                ZeigeFormularInPanelAn();
+                // The page is shown once the dialog loads: Mono's ShowDialog disables every form
+                // already shown, an embedded page too, until the dialog closes.
+                EinstellungenHauptFormular!.Load += (_, _) => ZeigeFormularInPanelAn();
             }
 
             /// <summary>
