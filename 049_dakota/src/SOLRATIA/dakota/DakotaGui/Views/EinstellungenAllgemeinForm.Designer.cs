@@ -227,7 +227,6 @@ public class EinstellungenAllgemeinForm : Form
         this.udTage.Name = "udTage";
         this.udTage.Size = new System.Drawing.Size(44, 20);
         this.udTage.TabIndex = 6;
-        this.udTage.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
         this.udTage.Value = new decimal(new int[] {
             1,
             0,
@@ -291,7 +290,6 @@ public class EinstellungenAllgemeinForm : Form
         this.udKurzprotokollRestAnzahl.Name = "udKurzprotokollRestAnzahl";
         this.udKurzprotokollRestAnzahl.Size = new System.Drawing.Size(48, 20);
         this.udKurzprotokollRestAnzahl.TabIndex = 11;
-        this.udKurzprotokollRestAnzahl.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
         this.udKurzprotokollRestAnzahl.Value = new decimal(new int[] {
             500,
             0,
@@ -325,7 +323,6 @@ public class EinstellungenAllgemeinForm : Form
         this.udKurzprotokollMaximaleAnzahl.Name = "udKurzprotokollMaximaleAnzahl";
         this.udKurzprotokollMaximaleAnzahl.Size = new System.Drawing.Size(48, 20);
         this.udKurzprotokollMaximaleAnzahl.TabIndex = 13;
-        this.udKurzprotokollMaximaleAnzahl.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
         this.udKurzprotokollMaximaleAnzahl.Value = new decimal(new int[] {
             750,
             0,

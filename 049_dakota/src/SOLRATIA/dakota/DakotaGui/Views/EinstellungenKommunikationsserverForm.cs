@@ -285,7 +285,6 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 			udTage.Name = "udTage";
 			udTage.Size = new Size(44, 20);
 			udTage.TabIndex = 12;
-			udTage.TextAlign = HorizontalAlignment.Right;
 			udTage.Value = new decimal(new int[] { 1, 0, 0, 0 });
 			udTage.ValueChanged += udTage_ValueChanged;
 			// 

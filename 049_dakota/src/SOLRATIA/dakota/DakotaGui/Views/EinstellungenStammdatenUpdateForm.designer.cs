@@ -111,7 +111,6 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             udTage.Name = "udTage";
             udTage.Size = new System.Drawing.Size(44, 20);
             udTage.TabIndex = 3;
-            udTage.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             udTage.Value = new decimal(new int[] { 1, 0, 0, 0 });
             udTage.ValueChanged += udTage_ValueChanged;
             // 

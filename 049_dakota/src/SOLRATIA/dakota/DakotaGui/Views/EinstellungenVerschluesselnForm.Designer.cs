@@ -186,7 +186,6 @@ partial class EinstellungenVerschluesselnForm
         udArchivLoeschenTage.Name = "udArchivLoeschenTage";
         udArchivLoeschenTage.Size = new System.Drawing.Size(46, 20);
         udArchivLoeschenTage.TabIndex = 12;
-        udArchivLoeschenTage.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
         udArchivLoeschenTage.ThousandsSeparator = true;
         udArchivLoeschenTage.Value = new decimal(new int[] { 30, 0, 0, 0 });
         udArchivLoeschenTage.ValueChanged += ControlValueChanged;
