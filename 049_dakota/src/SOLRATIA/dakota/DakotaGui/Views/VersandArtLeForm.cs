@@ -157,8 +157,6 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             // 
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             ClientSize = new Size(656, 261);
             Controls.Add(c1SuperLabel1);
             Controls.Add(label4);
