@@ -282,17 +282,15 @@ public class C1List : DataGridView, ISupportInitialize
         e.Handled = true;
     }
 
-    /// <summary>Only the items selected before stay selected, not the row the grid makes current.</summary>
+    /// <summary>The grid clears the selection and selects the row it makes current: the items selected before are
+    /// selected again, and only they.</summary>
     private void OhneAutoAuswahl(Action basis)
     {
         var vorher = new HashSet<int>(SelectedIndices);
         basis();
-        foreach (DataGridViewRow row in SelectedRows)
+        foreach (DataGridViewRow row in Rows)
         {
-            if (!vorher.Contains(row.Index))
-            {
-                row.Selected = false;
-            }
+            row.Selected = vorher.Contains(row.Index);
         }
     }
 
