@@ -411,6 +411,9 @@ namespace SOLRATIA.dakota.DakotaGui
                 }
                 datenSicherungForm.cmdSichern.Text = "&Sichern";
                 Environment.ExitCode = datenSicherungForm.ShowDialog() == DialogResult.OK ? 0 : 6;
+                // A dialog is not disposed by closing it; left to its finalizer, Mono lays out the
+                // form again there, with fonts already freed, and the process ends with 255.
+                datenSicherungForm.Dispose();
                 return;
             }
             SetzeFormularInHauptPanel(datenSicherungForm);
