@@ -410,6 +410,8 @@ namespace SOLRATIA.dakota.DakotaGui
                                                       $"Bitte importieren Sie bei einer {programmName} Datenrücksicherung alle gültigen Zertifikate und Anträge.";
                 }
                 datenSicherungForm.cmdSichern.Text = "&Sichern";
+                // A dialog is not disposed by closing it; left to its finalizer, Mono lays out the
+                // form again there, with fonts already freed, and the process ends with 255.
                 using (datenSicherungForm) Environment.ExitCode = datenSicherungForm.ShowDialog() == DialogResult.OK ? 0 : 6;
                 return;
             }
