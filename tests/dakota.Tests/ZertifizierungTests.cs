@@ -122,6 +122,8 @@ public class ZertifizierungTests
         datei = Path.Combine(v.Path, "auftrag.xml");
         Assert.True(ostc.AuftragErzeugen(datei, Procedure.Arbeitgeberverfahren, new AuftragsDaten { Auftragsnummer = beantragt.AuftragsNummer, Id = beantragt.Id, Hashcode = beantragt.HashCode }, transport, out err), err);
         Sende(installation, OstcFunction.AntragBestaetigen, ostcKonfiguration.UrlAntragBestaetigen, port, datei);
+        // ZertifizierungsAntwortSpeichern sichert die Bestätigung mit den Details des noch offenen Antrags
+        Assert.Equal(SOLRATIA.dakota.Crypt.CertificateStatus.ZertifizierungsAntwortNichtEingelesen, crypt.GetCertificateDetailsFromId(verzeichnis, beantragt.Id, out err)?.CertificateStatus);
         datei = Path.Combine(v.Path, "schluessel.xml");
         Assert.True(ostc.SchluesselDateiAbholenErzeugen(datei, Procedure.Arbeitgeberverfahren, new SchluesselDaten { Auftragsnummer = beantragt.AuftragsNummer, Id = beantragt.Id }, transport, out err), err);
         Sende(installation, OstcFunction.ZertifizierungsAntwortAbholen, ostcKonfiguration.UrlZertifikatAbholen, port, datei);

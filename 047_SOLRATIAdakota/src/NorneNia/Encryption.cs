@@ -354,8 +354,17 @@ public class Encryption : IEncryption
         err = string.Empty;
         try
         {
-            var eintrag = EigenesZertifikat(GetSecurePath(securePath), null, id);
-            return eintrag == null ? null : Details(eintrag);
+            string speicher = GetSecurePath(securePath);
+            var eintrag = EigenesZertifikat(speicher, null, id);
+            if (eintrag != null)
+            {
+                return Details(eintrag);
+            }
+
+            // Ein offener Antrag hat noch kein Zertifikat: die Angaben des Antrags, ohne Seriennummer und Gültigkeit.
+            var antrag = LadeEintraege(speicher).Where(e => e.IsCertRequest && e.Identifier == OhnePraefix(id)).OrderByDescending(e => e.ValidFrom).FirstOrDefault();
+            return antrag == null ? null : new ZertifikatsDetails { Id = antrag.Identifier, Institution = antrag.Organisation ?? string.Empty, Ansprechpartner = antrag.ResponsiblePerson ?? string.Empty,
+                KeyBitLength = antrag.KeyLength, CertificateStatus = Crypt.CertificateStatus.ZertifizierungsAntwortNichtEingelesen };
         }
         catch (Exception ex)
         {
