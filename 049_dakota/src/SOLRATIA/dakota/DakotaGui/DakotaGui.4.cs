@@ -143,7 +143,7 @@ namespace SOLRATIA.dakota.DakotaGui
             {
                 if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat != null)
                 {
-                    var kennwortForm = new KennwortForm(ServiceProvider, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.Kennwort, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Sicherheitsfrage, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Sicherheitsantwort, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante, DruckService);
+                    using var kennwortForm = new KennwortForm(ServiceProvider, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag.Kennwort, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Sicherheitsfrage, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Sicherheitsantwort, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante, DruckService);
                     kennwortForm.ShowDialog(Hauptformular);
 
                     FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.ZertifikatsKenwortAbgefragt = kennwortForm.KennwortKorrektEingegeben;

@@ -270,7 +270,11 @@ namespace SOLRATIA.dakota.DakotaGui
                 }
             }
 
-            // Formular schließen
+            // Formular schließen: closing does not dispose the dialog. Mono leaves each message box shown
+            // over a page undisposed and owned by the page; finalized at exit, it lays the page out again
+            // with fonts already freed and the process ends with 255.
+            UnterFormulare.ForEach(unterFormular => unterFormular.Formular.Dispose());
+            ZertifizierungsAntwortFormular.Dispose();
             Environment.ExitCode = result != DialogResult.OK ? 6 : 0;
 
             // Every result other than OK, including Cancel and Abort, gives exit code 6. The
