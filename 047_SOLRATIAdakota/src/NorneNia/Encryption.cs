@@ -502,14 +502,8 @@ public class Encryption : IEncryption
                 umschlagStrom.Write(signiert, 0, signiert.Length);
             }
 
-            // Wie CryptasHealth50.VerschluesseleDatei: die Klartextdatei ist nach dem Verschlüsseln weg, ihre AUF-Datei liegt bei der verschlüsselten Datei (Verarbeiten hält die Sicherungskopien .SICH und .SICH.AUF).
-            if (!string.Equals(Path.GetFullPath(file), Path.GetFullPath(fileEncrypted), StringComparison.OrdinalIgnoreCase))
-            {
-                File.Delete(file);
-                if (File.Exists(file + ".AUF"))
-                    File.Copy(file + ".AUF", fileEncrypted + ".AUF", true);
-                File.Delete(file + ".AUF");
-            }
+            // Wie CryptasHealth50.VerschluesseleDatei (Verarbeiten hält die Sicherungskopien .SICH und .SICH.AUF).
+            ErsetzeQuelldatei(file, fileEncrypted);
 
             return true;
         }
@@ -533,14 +527,8 @@ public class Encryption : IEncryption
             byte[] inhalt = Entschluessele(GetSecurePath(securePath), verschluesselteDatei, out _);
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(zielDatei)));
             File.WriteAllBytes(zielDatei, inhalt);
-            // Wie CryptasHealth50.EntschluessleDatei: die verschlüsselte Datei ist nach dem Entschlüsseln weg, ihre AUF-Datei liegt bei der Zieldatei (Verarbeiten hält die Sicherungskopie .SICH).
-            if (!string.Equals(Path.GetFullPath(verschluesselteDatei), Path.GetFullPath(zielDatei), StringComparison.OrdinalIgnoreCase))
-            {
-                File.Delete(verschluesselteDatei);
-                if (File.Exists(verschluesselteDatei + ".AUF"))
-                    File.Copy(verschluesselteDatei + ".AUF", zielDatei + ".AUF", true);
-                File.Delete(verschluesselteDatei + ".AUF");
-            }
+            // Wie CryptasHealth50.EntschluessleDatei (Verarbeiten hält die Sicherungskopie .SICH).
+            ErsetzeQuelldatei(verschluesselteDatei, zielDatei);
             cryptProtokollierung?.ProtokolliereEntschluesseln(DateTime.Now, zielDatei);
             return true;
         }
@@ -637,6 +625,19 @@ public class Encryption : IEncryption
     /// <summary>
     /// "BN12345678" / "IK123456789" → ohne Präfix.
     /// </summary>
+    /// <summary>
+    /// Die Quelldatei ist nach dem Ver- oder Entschlüsseln weg, ihre AUF-Datei liegt bei der Zieldatei; nichts, wenn beide dieselbe Datei sind.
+    /// </summary>
+    private static void ErsetzeQuelldatei(string quelle, string ziel)
+    {
+        if (string.Equals(Path.GetFullPath(quelle), Path.GetFullPath(ziel), StringComparison.OrdinalIgnoreCase))
+            return;
+        File.Delete(quelle);
+        if (File.Exists(quelle + ".AUF"))
+            File.Copy(quelle + ".AUF", ziel + ".AUF", true);
+        File.Delete(quelle + ".AUF");
+    }
+
     private static string OhnePraefix(string id)
     {
         id = (id ?? string.Empty).Trim().ToUpperInvariant();
