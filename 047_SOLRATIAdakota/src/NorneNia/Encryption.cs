@@ -623,9 +623,6 @@ public class Encryption : IEncryption
     private static string TrustCenter(bool istBn) => istBn ? "SOLRATIA TrustCenter fuer Arbeitgeber" : "SOLRATIA TrustCenter fuer sonstige Leistungserbringer";
 
     /// <summary>
-    /// "BN12345678" / "IK123456789" → ohne Präfix.
-    /// </summary>
-    /// <summary>
     /// Die Quelldatei ist nach dem Ver- oder Entschlüsseln weg, ihre AUF-Datei liegt bei der Zieldatei; nichts, wenn beide dieselbe Datei sind.
     /// </summary>
     private static void ErsetzeQuelldatei(string quelle, string ziel)
@@ -638,6 +635,9 @@ public class Encryption : IEncryption
         File.Delete(quelle + ".AUF");
     }
 
+    /// <summary>
+    /// "BN12345678" / "IK123456789" → ohne Präfix.
+    /// </summary>
     private static string OhnePraefix(string id)
     {
         id = (id ?? string.Empty).Trim().ToUpperInvariant();
