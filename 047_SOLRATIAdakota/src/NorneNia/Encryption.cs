@@ -354,15 +354,15 @@ public class Encryption : IEncryption
         err = string.Empty;
         try
         {
-            string speicher = GetSecurePath(securePath);
-            var eintrag = EigenesZertifikat(speicher, null, id);
+            var eintraege = LadeEintraege(GetSecurePath(securePath)).Where(e => e.Identifier == OhnePraefix(id)).OrderByDescending(e => e.ValidFrom).ToList();
+            var eintrag = eintraege.FirstOrDefault(e => !e.IsCertRequest);
             if (eintrag != null)
             {
                 return Details(eintrag);
             }
 
             // Ein offener Antrag hat noch kein Zertifikat: die Angaben des Antrags, ohne Seriennummer und Gültigkeit.
-            var antrag = LadeEintraege(speicher).Where(e => e.IsCertRequest && e.Identifier == OhnePraefix(id)).OrderByDescending(e => e.ValidFrom).FirstOrDefault();
+            var antrag = eintraege.FirstOrDefault(e => e.IsCertRequest);
             return antrag == null ? null : new ZertifikatsDetails { Id = antrag.Identifier, Institution = antrag.Organisation ?? string.Empty, Ansprechpartner = antrag.ResponsiblePerson ?? string.Empty,
                 KeyBitLength = antrag.KeyLength, CertificateStatus = Crypt.CertificateStatus.ZertifizierungsAntwortNichtEingelesen };
         }
