@@ -72,6 +72,12 @@ public class Encryption : IEncryption
     #endregion
 
     #region Zertifizierungsantrag und Import
+    /// <summary>
+    /// Hashwert (SHA-256, Hex in Großbuchstaben) des öffentlichen Schlüssels, wie ihn die Auftragsbestätigung trägt.
+    /// </summary>
+    public static string HashWertDesOeffentlichenSchluessels(SubjectPublicKeyInfo oeffentlicherSchluessel) =>
+        Hex.ToHexString(DigestUtilities.CalculateDigest("SHA-256", oeffentlicherSchluessel.GetDerEncoded())).ToUpperInvariant();
+
     public bool CreateCertRequest(string securePath, string identifier, string organisation, string responsiblePerson, SecureString password, out string err, out CertificateRequest certRequest, int keyLength = 4096, string sigAlg = "RSAESPSS")
     {
         err = string.Empty;
@@ -97,12 +103,11 @@ public class Encryption : IEncryption
             bool pss = string.Equals(sigAlg, "RSAESPSS", StringComparison.OrdinalIgnoreCase);
             var anfrage = new Pkcs10CertificationRequest(new Asn1SignatureFactory(pss ? "SHA256WITHRSAANDMGF1" : "SHA256WITHRSA", schluesselPaar.Private), subject, schluesselPaar.Public, null);
 
-            byte[] oeffentlicherSchluessel = SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(schluesselPaar.Public).GetDerEncoded();
             string kennwort = Kennwort(password);
             certRequest = new CertificateRequest
             {
                 CertRequest = anfrage.GetDerEncoded(),
-                Hash = Hex.ToHexString(DigestUtilities.CalculateDigest("SHA-256", oeffentlicherSchluessel)).ToUpperInvariant()
+                Hash = HashWertDesOeffentlichenSchluessels(SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(schluesselPaar.Public))
             };
 
             string anfragePfad = GetCertReqsPath(securePath);

@@ -2,8 +2,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Configuration;
 using Org.BouncyCastle.Pkcs;
-using Org.BouncyCastle.Security;
-using Org.BouncyCastle.Utilities.Encoders;
 using SOLRATIA.dakota.CryptServices;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Datentypen.Enumeration;
@@ -990,7 +988,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 string anfrageDatei = Path.Combine(CryptServices.CryptService.GetCertReqsPath(ZertifikatsVerzeichnis), $"{Antrag.Id[..8]}.p10");
                 if (File.Exists(anfrageDatei))
                 {
-                    Antrag.HashCode = Hex.ToHexString(DigestUtilities.CalculateDigest("SHA-256", new Pkcs10CertificationRequest(File.ReadAllBytes(anfrageDatei)).GetCertificationRequestInfo().SubjectPublicKeyInfo.GetDerEncoded())).ToUpperInvariant();
+                    Antrag.HashCode = NorneNia.Encryption.HashWertDesOeffentlichenSchluessels(new Pkcs10CertificationRequest(File.ReadAllBytes(anfrageDatei)).GetCertificationRequestInfo().SubjectPublicKeyInfo);
                 }
                 LizenzNummer = CryptServices.CryptHelper.ReadMfDat(Path.Combine(ZertifikatsVerzeichnis, "mf.dat"), out _, out msg);
 
