@@ -144,8 +144,9 @@ public static class Program
         var konfiguriert = new IniSharp(Path.Combine(pfad, "Zertifikat.ini")).GetKeys("ZERTIFIKAT");
         var cryptHelper = new CryptHelper(new SOLRATIA.dakota.Helper.Helper());
         var programm = AppDomain.CurrentDomain.BaseDirectory;
-        var assemblies = Directory.GetFiles(programm).Where(d => d.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) || d.EndsWith(".exe", StringComparison.OrdinalIgnoreCase)).ToList();
-        var vorhanden = new HashSet<string>(assemblies.Select(Path.GetFileNameWithoutExtension), StringComparer.OrdinalIgnoreCase);
+        var assemblies = Directory.GetFiles(programm).Where(d => d.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) || d.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+            .Select(d => (Datei: d, Name: AssemblyNameVon(d))).ToList();
+        var vorhanden = new HashSet<string>(assemblies.Select(a => Path.GetFileNameWithoutExtension(a.Datei)), StringComparer.OrdinalIgnoreCase);
         return new VarianteDaten
         {
             InstallationsDaten =
@@ -157,12 +158,12 @@ public static class Program
                     KonfigurationsDateien = Directory.GetFiles(pfad).Where(d => d.EndsWith(".ini", StringComparison.OrdinalIgnoreCase) || d.EndsWith(".txt", StringComparison.OrdinalIgnoreCase))
                         .Select(d => Datei(d, true)).ToList(),
                     Verzeichnisse = konfig.GetKeys("VERZEICHNIS").Select(k => Verzeichnis(k, konfig.GetValue("VERZEICHNIS", k, string.Empty))).ToList(),
-                    Assemblies = assemblies.Select(d => new MeinAssembly
+                    Assemblies = assemblies.Select(a => new MeinAssembly
                     {
-                        Name = Path.GetFileName(d), Version = AssemblyNameVon(d)?.Version?.ToString(), DateiGroesse = Zahl(new FileInfo(d).Length), Verzeichnis = programm
+                        Name = Path.GetFileName(a.Datei), Version = a.Name?.Version?.ToString(), DateiGroesse = Zahl(new FileInfo(a.Datei).Length), Verzeichnis = programm
                     }).ToList(),
                     // Verweise der Assemblies, die weder im Programmverzeichnis liegen noch sich (nach den Bindungsregeln) laden lassen
-                    FehlendeAssemblies = assemblies.Where(d => AssemblyNameVon(d) != null).SelectMany(d => Assembly.ReflectionOnlyLoadFrom(d).GetReferencedAssemblies())
+                    FehlendeAssemblies = assemblies.Where(a => a.Name != null).SelectMany(a => Assembly.ReflectionOnlyLoadFrom(a.Datei).GetReferencedAssemblies())
                         .Where(r => !vorhanden.Contains(r.Name) && !Ladbar(r)).GroupBy(r => r.Name)
                         .Select(g => new MeinAssembly { Name = g.Key, Version = g.Max(r => r.Version)?.ToString() }).ToList(),
                     Zertifikate = Directory.GetDirectories(pfad).Where(d => Path.GetFileName(d).StartsWith("ZERT", StringComparison.OrdinalIgnoreCase))
