@@ -1202,9 +1202,8 @@ namespace C1.Win.FlexGrid
         return p;  // return empty range
       }
 
-      // This branch reads _scrollOrientation while other methods test _direction for the storage
-      // order.
-      if (view._scrollOrientation == 0)
+      // This branch tests _direction for the storage order, like the other methods.
+      if (view._direction == 0)
       {
         // forward order: parent node comes first
 
