@@ -414,7 +414,6 @@ internal class ConditionEditorPanel : ColumnPanel
 		var color = colorSet.GetStyle(styleName);
 		style.Font = color.Font;
 		updateGeometry(style, color);
-		ScaleToDeviceDPI(style);
 		return style;
 	}
 
@@ -849,10 +848,6 @@ namespace C1.Win.FlexGrid
 				}
 			}
 
-			// listStyle and hotItemStyle are disposed here after being assigned to Style and the
-			// item Hot styles.
-			listStyle.Dispose();
-			hotItemStyle.Dispose();
 		}
 
 		private void UpdateGeometry(Style dest, Style source)
