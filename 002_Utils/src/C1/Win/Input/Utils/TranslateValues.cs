@@ -115,7 +115,7 @@ namespace C1.Win.Input.Utils
                 {
                     if (Convert.ToBoolean(value) &&
                         (Checked == null ||
-                            Checked.GetType() != typeof(bool) ||
+                            Checked.GetType() != typeof(bool) &&
                             Checked.GetType() != typeof(string) ||
                             ((Checked.GetType() == typeof(bool) || Checked.GetType() == typeof(string)) &&
                                 Convert.ToBoolean(Checked))))
