@@ -1091,7 +1091,17 @@ namespace SOLRATIA.dakota.Helper
 
             // Fallback: the first file with the same base name whose extension is not ".auf". The
             // order of GetFiles is not guaranteed, and the certificate file itself can match.
-            var files = Directory.GetFiles(directoryName, fileName + ".*");
+            string[] files;
+            try
+            {
+                files = Directory.GetFiles(directoryName, fileName + ".*");
+            }
+            catch (Exception ex)
+            {
+                err = string.Format(DakotaConstant.FormatProvider, "Das Verzeichnis \"{0}\" kann nicht gelesen werden und daher der Pfadname der Nutzdatendaqtei nicht ermittelt werden! {1}", directoryName, ex.Message);
+                return string.Empty;
+            }
+
             return (from file in files
                 where string.Compare(Path.GetExtension(file), ".auf", StringComparison.OrdinalIgnoreCase) != 0
                 select file).FirstOrDefault() ?? string.Empty;
