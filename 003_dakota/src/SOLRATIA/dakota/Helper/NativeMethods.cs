@@ -25,7 +25,7 @@ namespace SOLRATIA.dakota.Helper
         internal struct SHFILEINFO
         {
             readonly nint hIcon;
-            readonly nint iIcon;
+            readonly int iIcon;
             readonly uint dwAttributes;
 
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
