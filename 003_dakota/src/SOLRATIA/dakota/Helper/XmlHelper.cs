@@ -42,7 +42,7 @@ namespace SOLRATIA.dakota.Helper
             {
                 // The file is opened only to read its XML declaration and is closed before
                 // ReadFile opens it again. FileMode.Open throws if the file does not exist.
-                fileStream = new FileStream(file, FileMode.Open);
+                fileStream = new FileStream(file, FileMode.Open, FileAccess.Read);
 #pragma warning disable ERP021
                 return GetEncoding(fileStream);
 #pragma warning restore ERP021
@@ -373,20 +373,20 @@ namespace SOLRATIA.dakota.Helper
 
         private void SerializerUnknownAttribute(object? sender, XmlAttributeEventArgs e)
         {
-            // Stimmt folgende Bedingung nicht, kann jeder 2. Fehler nicht angezeigtet
-            xmlFehler += xmlFehler.IsEmpty() ? string.Empty : $" Das Attribut \"{e.Attr.Name}\" \"{e.Attr.InnerXml}\" in Zeile {e.LineNumber} Spalte {e.LinePosition} ist unbekannt.";
+            // Jeder Fehler wird an die Meldung angehängt.
+            xmlFehler += $" Das Attribut \"{e.Attr.Name}\" \"{e.Attr.InnerXml}\" in Zeile {e.LineNumber} Spalte {e.LinePosition} ist unbekannt.";
         }
 
         private void SerializerUnknownElement(object? sender, XmlElementEventArgs e)
         {
-            // Stimmt folgende Bedingung nicht, kann jeder 2. Fehler nicht angezeigtet
-            xmlFehler += xmlFehler.IsEmpty() ? string.Empty : $" Das Element \"{e.Element.Name}\" \"{e.Element.InnerXml}\" in Zeile {e.LineNumber} Spalte {e.LinePosition} ist unbekannt.";
+            // Jeder Fehler wird an die Meldung angehängt.
+            xmlFehler += $" Das Element \"{e.Element.Name}\" \"{e.Element.InnerXml}\" in Zeile {e.LineNumber} Spalte {e.LinePosition} ist unbekannt.";
         }
 
         private void SerializerUnknownNode(object? sender, XmlNodeEventArgs e)
         {
-            // Stimmt folgende Bedingung nicht, kann jeder 2. Fehler nicht angezeigtet
-            xmlFehler += xmlFehler.IsEmpty() ? string.Empty : $" Der Knoten \"{e.Name}\" in Zeile {e.LineNumber} Spalte {e.LinePosition} ist unbekannt.";
+            // Jeder Fehler wird an die Meldung angehängt.
+            xmlFehler += $" Der Knoten \"{e.Name}\" in Zeile {e.LineNumber} Spalte {e.LinePosition} ist unbekannt.";
         }
     }
 }
