@@ -374,9 +374,8 @@ public class Xml
         FileStream stream = null;
         try
         {
-            // FileMode.Open without an explicit FileAccess requests read/write access, so a
-            // read-only file fails here and is reported as GetXmlEncodingError.
-            stream = new FileStream(file, FileMode.Open);
+            // The file is opened for reading only, so a read-only file can be examined.
+            stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
             return this.GetXmlEncoding(stream, file);
         }
         catch (Exception e)

@@ -269,9 +269,8 @@ namespace Solratia.dakota
             FileStream fileStream = null;
             try
             {
-                // FileMode.Open without an explicit FileAccess requests read and write access, so
-                // a read-only file throws here.
-                fileStream = new FileStream(file, FileMode.Open);
+                // The file is opened for reading only, so a read-only file can be examined.
+                fileStream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
                 return GetXmlEncoding(fileStream, file);
             }
             finally
