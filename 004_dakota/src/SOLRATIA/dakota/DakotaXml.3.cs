@@ -160,6 +160,11 @@ namespace SOLRATIA.dakota
                 return;
             }
 
+            if (package.DateiName == null || package.DateiName.Length < 4)
+            {
+                return;
+            }
+
             // The file name has the form Dateiname_Folgenummer_Absender_Empfaenger.qit.xml, e.g.
             // "EXYZ0001_000123_12345678_87654321.qit.xml".
             var datei = Path.Combine(verzeichnis, $"{package.DateiName}_{package.DateifolgeNummer}_{package.AbsenderId}_{package.EmpfaengerId}.qit.xml");
