@@ -121,13 +121,14 @@ namespace SOLRATIA.dakota
             }
             catch (Exception ex)
             {
-                // This catch sets only the message. e.Result stays null, so RunWorkerCompleted
-                // copies no result or byte counts, and e.Error stays null because the exception is
-                // handled here.
+                // This catch sets the message and marks the send as failed. e.Result stays null, so
+                // RunWorkerCompleted copies no byte counts, and e.Error stays null because the
+                // exception is handled here.
                 if (BackgroundVersandErgebnis == null)
                 {
                     BackgroundVersandErgebnis = new BackgroundWorkerVersandErgebnis();
                 }
+                BackgroundVersandErgebnis.Ergebnis = Http.SendFileResult.Failure;
                 BackgroundVersandErgebnis.FehlerMeldung = string.Format(StringHelper.FormatProvider, "Der Datenaustausch mit dem Kommunikationsserver ist nicht möglich! {0}", ex.Message);
             }
         }
@@ -665,7 +666,7 @@ namespace SOLRATIA.dakota
         private static bool QuittungsParameterGueltig(IEnumerable<DakotaXml.Quittung> quittungen, out string err)
         {
             err = string.Empty;
-            if (quittungen == null)
+            if (quittungen == null || !quittungen.Any())
             {
                 err = "Die Quittungen wurde nicht angegeben!";
                 return false;
