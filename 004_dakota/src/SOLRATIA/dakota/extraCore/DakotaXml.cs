@@ -298,8 +298,14 @@ public class DakotaXml
             }
 
             // GetDateiName returns a name unique in the directory. The suffix ".erg.xml" is added
-            // afterwards, so the uniqueness check runs on the name without this suffix.
-            string ergebnisPfad = Path.Combine(verzeichnis, GetDateiName(verzeichnis, paket, j) + ".erg.xml");
+            // afterwards, so the full result path is checked again and given a "_<lfdNr>" suffix
+            // before the extension while it is taken.
+            string ergebnisName = GetDateiName(verzeichnis, paket, j);
+            string ergebnisPfad = Path.Combine(verzeichnis, ergebnisName + ".erg.xml");
+            for (int k = j; File.Exists(ergebnisPfad); k++)
+            {
+                ergebnisPfad = Path.Combine(verzeichnis, $"{Path.GetFileNameWithoutExtension(ergebnisName)}_{k}{Path.GetExtension(ergebnisName)}.erg.xml");
+            }
             Ergebnisdatei erg = new Ergebnisdatei
             {
                 TransportRequestID = response.TrackingNummerRequest,
@@ -412,7 +418,12 @@ public class DakotaXml
                     paket.DataContainer.DateiName = "Unbekannt";
                 }
 
-                string fehlerPfad = Path.Combine(verzeichnis, GetDateiName(verzeichnis, paket, j) + ".fhl.xml");
+                string fehlerName = GetDateiName(verzeichnis, paket, j);
+                string fehlerPfad = Path.Combine(verzeichnis, fehlerName + ".fhl.xml");
+                for (int k = j; File.Exists(fehlerPfad); k++)
+                {
+                    fehlerPfad = Path.Combine(verzeichnis, $"{Path.GetFileNameWithoutExtension(fehlerName)}_{k}{Path.GetExtension(fehlerName)}.fhl.xml");
+                }
                 Ergebnisdatei erg = new Ergebnisdatei
                 {
                     TransportRequestID = response.TrackingNummerRequest,
