@@ -487,7 +487,7 @@ namespace SOLRATIA.dakota.Ostc
         SetzeAntragsDaten(out object antrag, erstantrag, verfahrenen);
 
         XmlHelper xmlHelper = new(Helper);
-        return xmlHelper.WriteFile(xmlDatei, typeof(Erstantrag), erstantrag, out err,
+        return xmlHelper.WriteFile(xmlDatei, typeof(Erstantrag), antrag, out err,
                                    erstantrag.GetNameSpaces(), encoding: new UTF8Encoding(false));
       }
 
@@ -504,7 +504,7 @@ namespace SOLRATIA.dakota.Ostc
         SetzeAntragsDaten(out object antrag, folgeantrag, verfahrenen);
 
         XmlHelper xmlHelper = new(Helper);
-        return xmlHelper.WriteFile(xmlDatei, typeof(Folgeantrag), folgeantrag, out err,
+        return xmlHelper.WriteFile(xmlDatei, typeof(Folgeantrag), antrag, out err,
                                    folgeantrag.GetNameSpaces(), encoding: new UTF8Encoding(false));
       }
 
@@ -1836,8 +1836,7 @@ namespace SOLRATIA.dakota.Ostc
       if (ostcAntrag is Erstantrag erstantrag)
       {
         // The data is set on a clone, so the caller's object keeps its id without the prefix. The
-        // clone is not used by the callers shown, which write the original object. The written
-        // file therefore holds the id without the prefix.
+        // callers shown write the clone, so the written file holds the id with the prefix.
         antrag = (Erstantrag)erstantrag.Clone();
         ((Erstantrag)antrag).Antrag.Antragsteller.Id = folgeAntrag + ((Erstantrag)ostcAntrag).Antrag.Antragsteller.Id;
       }
