@@ -397,8 +397,8 @@ namespace SOLRATIA.ExtraGenerator.Http
         private HttpClientHandler InitHttpClientHandler(ProgressMessageHandler progressMsgHander)
         {
             // Builds the innermost handler and places it under the progress handler; the caller
-            // disposes it. Redirects are followed. SentBytes adds up the values reported by each
-            // send-progress event.
+            // disposes it. Redirects are followed. SentBytes takes the running total reported by
+            // the latest send-progress event.
             Logger.LogDebug("InitHttpClientHandler");
 
             HttpClientHandler httpClientHandler = new HttpClientHandler
@@ -416,7 +416,7 @@ namespace SOLRATIA.ExtraGenerator.Http
 
             progressMsgHander.HttpSendProgress += delegate (object sender, HttpProgressEventArgs e)
             {
-                SentBytes += e.BytesTransferred;
+                SentBytes = e.BytesTransferred;
             };
 
             Logger.LogDebug("InitHttpClientHandler: Ende");
