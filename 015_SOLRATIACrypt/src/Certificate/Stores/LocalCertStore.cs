@@ -98,6 +98,7 @@ namespace SOLRATIA.Crypt.Certificate.Stores
             _watcher = new FileSystemWatcher(_path, _storeFileName);
             _watcher.Changed += WatcherChanged;
             _watcher.Created += WatcherChanged;
+            _watcher.EnableRaisingEvents = true;
         }
 
         internal void Initialize(string storeFileName)
@@ -113,6 +114,7 @@ namespace SOLRATIA.Crypt.Certificate.Stores
             _watcher = new FileSystemWatcher(_path, _storeFileName);
             _watcher.Changed += WatcherChanged;
             _watcher.Created += WatcherChanged;
+            _watcher.EnableRaisingEvents = true;
         }
 
         public bool IsStoreLoadable(out int storeVersion)
