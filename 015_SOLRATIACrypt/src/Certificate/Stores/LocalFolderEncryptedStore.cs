@@ -52,6 +52,7 @@ namespace SOLRATIA.Crypt.Certificate.Stores
             _watcher = new FileSystemWatcher(_path, _storeFileName);
             _watcher.Changed += WatcherChanged;
             _watcher.Created += WatcherChanged;
+            _watcher.EnableRaisingEvents = true;
         }
 
         public bool IsStoreLoadable()
