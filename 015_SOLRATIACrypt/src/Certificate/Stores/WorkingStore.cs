@@ -40,6 +40,7 @@ namespace SOLRATIA.Crypt.Certificate.Stores
             var certs = certificates.Where(x => !x.IsCertRequest).ToList();
 
             _certificates = certs;
+            _serialStore.Clear();
             foreach (var cert in certs)
             {
                 var store = Load(cert.CertificateBytes, cert.Password);
