@@ -87,7 +87,7 @@ namespace Solratia.Common
                 foreach (var sourceFile in files)
                 {
                     // Pfad der Quelldatei analysieren und dabei das SourceDirectory entfernen
-                    var sourceFilePath = sourceFile.Substring(sourceDirectory.Length + 1, sourceFile.Length - sourceDirectory.Length - 1);
+                    var sourceFilePath = sourceFile.Substring(sourceDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length + 1);
                     var destPath = Path.Combine(destDirectory, sourceFilePath);
                     if (string.IsNullOrWhiteSpace(destPath))
                     {
