@@ -45,7 +45,7 @@ namespace Solratia.Common
                 // with CreateNew; without overWrite an existing target makes that open fail and is
                 // reported as FileCopyError. If the copy then fails, the old target is already
                 // gone.
-                if (overWrite && File.Exists(destFileName))
+                if (overWrite && File.Exists(destFileName) && !string.Equals(Path.GetFullPath(sourceFileName), Path.GetFullPath(destFileName), StringComparison.OrdinalIgnoreCase))
                 {
                     File.Delete(destFileName);
                 }
@@ -132,10 +132,11 @@ namespace Solratia.Common
                     this.DirectoryCreate(destDirectory);
                 }
 
+                var sourceRootLength = sourceDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length;
                 foreach (var sourceFile in files)
                 {
                     // Pfad der Quelldatei analysieren und dabei das SourceDirectory entfernen
-                    var sourceFilePath = sourceFile.Substring(sourceDirectory.Length + 1, sourceFile.Length - sourceDirectory.Length - 1);
+                    var sourceFilePath = sourceFile.Substring(sourceRootLength + 1, sourceFile.Length - sourceRootLength - 1);
                     var destPath = Path.Combine(destDirectory, sourceFilePath);
                     if (string.IsNullOrWhiteSpace(destPath))
                     {
