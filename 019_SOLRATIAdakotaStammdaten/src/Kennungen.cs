@@ -136,7 +136,7 @@ namespace SOLRATIA.dakota.Stammdaten
             if (!err.IsEmpty())
                 return false;
 
-            if (KennungListe == null || KennungListe.Count == 0)
+            if ((KennungListe == null || KennungListe.Count == 0) && !AlleDateiKennungenSindZugelassen)
             {
                 err = $"Die Konfigurationsdatei \"{Konfigurationsdatei}\" enthält keine Kennungen!";
                 return false;

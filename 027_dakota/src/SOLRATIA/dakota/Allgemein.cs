@@ -845,9 +845,9 @@ namespace Solratia.dakota
             this.DateiKennungen = new DateiKennung { Kennungsdatei = datei };
             this.DateiKennungen.Kennungen = this.LeseKennungen(this.DateiKennungen.Kennungsdatei, out err);
             if (!string.IsNullOrWhiteSpace(err)) return false;
-            // An empty list counts as an error even when the file holds only the all-permitted
-            // line, because that line is not added to the list.
-            if (this.DateiKennungen.Kennungen == null || this.DateiKennungen.Kennungen.Count == 0)
+            // An empty list counts as an error unless the file holds the all-permitted line,
+            // which is not added to the list.
+            if ((this.DateiKennungen.Kennungen == null || this.DateiKennungen.Kennungen.Count == 0) && !this.DateiKennungen.AlleDateiKennungenSindZugelassen)
             {
                 err = string.Format(DakotaConstant.FormatProvider, "Die Konfigurationsdatei \"{0}\" enthält keine Kennungen!", this.DateiKennungen.Kennungsdatei);
                 return false;
@@ -868,7 +868,7 @@ namespace Solratia.dakota
             this.DateiKennungen = new DateiKennung { Kennungsdatei = Path.Combine(SystemVerzeichnis, "Kennungen.txt") };
             this.DateiKennungen.Kennungen = this.LeseKennungen(this.DateiKennungen.Kennungsdatei, out err);
             if (!string.IsNullOrWhiteSpace(err)) return false;
-            if (this.DateiKennungen.Kennungen == null || this.DateiKennungen.Kennungen.Count == 0)
+            if ((this.DateiKennungen.Kennungen == null || this.DateiKennungen.Kennungen.Count == 0) && !this.DateiKennungen.AlleDateiKennungenSindZugelassen)
             {
                 err = string.Format(DakotaConstant.FormatProvider, "Die Konfigurationsdatei \"{0}\" enthält keine Kennungen!", this.DateiKennungen.Kennungsdatei);
                 return false;
