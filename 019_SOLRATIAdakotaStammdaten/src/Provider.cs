@@ -77,6 +77,9 @@ namespace SOLRATIA.dakota.Stammdaten
                     // Ermittlung des SMTPLOGONTYPE
                     eintrag.LogonType = GetLogonType(filePath, p, out err);
 
+                    if (!string.IsNullOrWhiteSpace(err))
+                        return false;
+
                     ProviderListe.Add(eintrag);
                 }
 
