@@ -80,9 +80,8 @@ namespace Solratia.dakota
         /// <returns>HTTP-Kommunikation konnte erfolgreich erfolgen oder nicht</returns>
         public SendFileResult GetBeitragssatzdatei(string url, string protokollDatei, out string empfangeneDatei, out string err)
         {
-            // These flags stay set on this instance. No shown code resets them, so later
-            // SendBinaryRequest calls on the same object also skip the request-file checks and the
-            // Content-Length header.
+            // These flags are set only for this download and are reset before this method
+            // returns, so later SendBinaryRequest calls on the same object work in normal mode.
             DownloadBeitragssatzdatei = true;
             IgnoreRequestDatei = true;
             IgnoreResponseDatei = true;
@@ -95,6 +94,9 @@ namespace Solratia.dakota
 
             if (!Helper.CreateDirectory(anfragePath, out err))
             {
+                DownloadBeitragssatzdatei = false;
+                IgnoreRequestDatei = false;
+                IgnoreResponseDatei = false;
                 return SendFileResult.ParameterFehler;
             }
 
@@ -106,6 +108,9 @@ namespace Solratia.dakota
             // EmpfangeneDatei is only filled on full success in download mode. On any error the
             // out value stays empty.
             empfangeneDatei = EmpfangeneDatei;
+            DownloadBeitragssatzdatei = false;
+            IgnoreRequestDatei = false;
+            IgnoreResponseDatei = false;
 
             return sendFileResult;
         }
@@ -609,9 +614,9 @@ namespace Solratia.dakota
                 if (kzIndex >= 0)
                 {
                     kzIndex = kzIndex + "filename=".Length;
-                    // Everything after "filename=" up to the end of the header is taken. Quotes or
-                    // later parameters stay in the name unless the next step rejects them.
-                    antwortDatei = content.Substring(kzIndex);
+                    // The value after "filename=" is taken up to the next ";", without
+                    // surrounding whitespace and quotes.
+                    antwortDatei = content.Substring(kzIndex).Split(';')[0].Trim().Trim('"');
                 }
             }
 
@@ -940,7 +945,15 @@ namespace Solratia.dakota
             // Check for the standard ports 80 or 443, if none of these ports are found the port must be added to the url 
             if (port > 0 && port != 80 && port != 443)
             {
-                ergebnis = http.QuickGetStr(string.Format("{0}:{1}", url, port));
+                Uri testUri;
+                if (Uri.TryCreate(url, UriKind.Absolute, out testUri))
+                {
+                    ergebnis = http.QuickGetStr(new UriBuilder(testUri) { Port = port }.Uri.AbsoluteUri);
+                }
+                else
+                {
+                    ergebnis = http.QuickGetStr(string.Format("{0}:{1}", url, port));
+                }
             }
             else
             {
