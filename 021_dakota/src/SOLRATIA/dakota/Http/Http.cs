@@ -173,9 +173,16 @@ namespace SOLRATIA.dakota.Http
                         method = HttpMethod.Get;
                     }
 
+                    var previousUri = currentUri;
                     currentUri = response.Headers.Location.IsAbsoluteUri
                         ? response.Headers.Location
                         : new Uri(currentUri, response.Headers.Location);
+
+                    // Anmeldedaten nur an denselben Host senden.
+                    if (!string.Equals(previousUri.Host, currentUri.Host, StringComparison.OrdinalIgnoreCase))
+                    {
+                        httpClient.DefaultRequestHeaders.Authorization = null;
+                    }
 
                     Logger.LogInformation("Redirect {HTTP_METHODE}: {Uri}:{Port} ({Scheme})",
                                           method, currentUri, currentUri.Port, currentUri.Scheme);
@@ -515,7 +522,16 @@ namespace SOLRATIA.dakota.Http
                 return false;
             }
 
-            requestEncoding = GetXmlEncoding(requestFile);
+            try
+            {
+                requestEncoding = GetXmlEncoding(requestFile);
+            }
+            catch (Exception ex)
+            {
+                err = $"Die Kodierung der Datei \"{requestFile}\" kann nicht ermittelt werden! {ex.Message}";
+                Logger.LogError("{Fehler}", err);
+                return false;
+            }
 
             return true;
         }
