@@ -1765,7 +1765,7 @@ namespace SOLRATIA.dakota
                                        XElement dateiTyp = p.Element("DateiTyp");
 
                                        return (dateifolgeNummerAg != null && empfaengerNutzer != null && verfahrenskennung != null && dateiTyp != null) &&
-                                          (dateifolgeNummerAg.Value == protokollEintrag.DateifolgeNummerAg.PadLeft(6, '0')) && (empfaengerNutzer.Value == protokollEintrag.EmpfaengerNutzer) &&
+                                          (protokollEintrag.DateifolgeNummerAg != null && dateifolgeNummerAg.Value == protokollEintrag.DateifolgeNummerAg.PadLeft(6, '0')) && (empfaengerNutzer.Value == protokollEintrag.EmpfaengerNutzer) &&
                                            (verfahrenskennung.Value == protokollEintrag.VerfahrensKennung) && (dateiTyp.Value == Konstanten.DateiTypEnum.NutzdatenAgUnverschl.ToString());
                                     });
             XElement guidDerNutzdatenDatei = eintrag?.Element("Guid");
@@ -1834,7 +1834,7 @@ namespace SOLRATIA.dakota
                                        XElement dateiTyp = p.Element("DateiTyp");
 
                                        return (dateifolgeNummerAg != null && empfaengerNutzer != null && verfahrenskennung != null && dateiTyp != null) &&
-                                          (dateifolgeNummerAg.Value == protokollEintrag.DateifolgeNummerAg.PadLeft(6, '0')) && (empfaengerNutzer.Value == protokollEintrag.EmpfaengerNutzer) &&
+                                          (protokollEintrag.DateifolgeNummerAg != null && dateifolgeNummerAg.Value == protokollEintrag.DateifolgeNummerAg.PadLeft(6, '0')) && (empfaengerNutzer.Value == protokollEintrag.EmpfaengerNutzer) &&
                                            (verfahrenskennung.Value == protokollEintrag.VerfahrensKennung) && (dateiTyp.Value == Konstanten.DateiTypEnum.NutzdatenAgUnverschl.ToString());
                                     });
             XElement guidDerNutzdatenDatei = eintrag?.Element("Guid");
@@ -1893,7 +1893,7 @@ namespace SOLRATIA.dakota
 		    List<XElement> elements = protokollEintrag.StatusabfrageListe.Select(statusabfrageEintrag => new XElement("Statusabfrage",
 
                                                        new XAttribute("eXTraServer", statusabfrageEintrag.eXTraServer),
-                                                       new XAttribute("Url", statusabfrageEintrag.Url),
+                                                       new XAttribute("Url", !string.IsNullOrEmpty(statusabfrageEintrag.Url) ? statusabfrageEintrag.Url : string.Empty),
                                                        new XAttribute("AbsenderId", !string.IsNullOrEmpty(statusabfrageEintrag.AbsenderId) ? statusabfrageEintrag.AbsenderId : string.Empty),
                                                        new XAttribute("DatenannahmeStelle", !string.IsNullOrEmpty(statusabfrageEintrag.DatenannahmeStelle) ? statusabfrageEintrag.DatenannahmeStelle : string.Empty),
                                                        new XAttribute("Verfahren", !string.IsNullOrEmpty(statusabfrageEintrag.Verfahren) ? statusabfrageEintrag.Verfahren : string.Empty),
