@@ -299,7 +299,7 @@ namespace SOLRATIA.dakota.Protokoll
                 protokollEintrag = new ProtokollItem
                 {
                     Guid = GetValue(eintrag, "Guid"),
-                    Version = GetAttributeValue(eintrag.Element("Guid"), "Version"),
+                    Version = GetAttributeValue(eintrag, "Version").IfEmpty(GetAttributeValue(eintrag.Element("Guid"), "Version")),
                     Aktion = default,
                     Zeitpunkt = default,
                     Information = string.Empty,
@@ -392,11 +392,10 @@ namespace SOLRATIA.dakota.Protokoll
             {
                 if (!string.Equals(aktion.Value, ActionType.DateiUebertragen.ToString(), StringComparison.OrdinalIgnoreCase)) return false;
 
-                // OrdinalIgnoreCase also treats two nulls as equal. An action without ResponseId
-                // therefore matches an item whose ResponseId is null, which can link unrelated
-                // entries.
-                bool sameResponseId = string.Equals(aktion.Attribute("ResponseId")?.Value, protokollEintrag.ResponseId, StringComparison.OrdinalIgnoreCase);
-                bool sameBusinessProcessId = string.Equals(aktion.Attribute("BusinessProcessId")?.Value, protokollEintrag.BusinessProcessId, StringComparison.OrdinalIgnoreCase);
+                // OrdinalIgnoreCase also treats two nulls as equal, so an empty id on the item
+                // never counts as a match.
+                bool sameResponseId = !string.IsNullOrEmpty(protokollEintrag.ResponseId) && string.Equals(aktion.Attribute("ResponseId")?.Value, protokollEintrag.ResponseId, StringComparison.OrdinalIgnoreCase);
+                bool sameBusinessProcessId = !string.IsNullOrEmpty(protokollEintrag.BusinessProcessId) && string.Equals(aktion.Attribute("BusinessProcessId")?.Value, protokollEintrag.BusinessProcessId, StringComparison.OrdinalIgnoreCase);
 
                 return sameResponseId || sameBusinessProcessId;
             });
@@ -873,15 +872,16 @@ namespace SOLRATIA.dakota.Protokoll
                 return false;
             }
 
+            // The oldest entries come first in document order, so Take removes them from the
+            // front. If Threshold is larger than MaxEntries, the check above makes this value
+            // at least 1.
+            var anzahlLoeschen = entryCount - Threshold;
+
+            var eintraege = protokoll.Elements().Take(anzahlLoeschen).ToList();
+
             try
             {
                 var logBackup = xDocument.Root ?? new XElement("Protokoll");
-                // The oldest entries come first in document order, so Take removes them from the
-                // front. If Threshold is larger than MaxEntries, the check above makes this value
-                // at least 1.
-                var anzahlLoeschen = entryCount - Threshold;
-
-                var eintraege = protokoll.Elements().Take(anzahlLoeschen).ToList();
 
                 foreach (var eintrag in eintraege)
                 {
@@ -907,6 +907,7 @@ namespace SOLRATIA.dakota.Protokoll
                 err = $"Die Protokolldatei kann nicht gekürzt werden! {ex.Message}";
 
                 Helper.FileDelete(dateiName);
+                protokoll.AddFirst(eintraege.Where(e => e.Parent == null));
                 return false;
             }
         }
