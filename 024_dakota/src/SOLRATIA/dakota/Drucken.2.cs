@@ -336,6 +336,7 @@ namespace SOLRATIA.dakota
     private int _aktuelleSeite = 1;
     private int _zeile;
     private int _index;
+    private float _breitenFaktor = 1f;
     /// <summary>
     /// Supplied by the caller to turn sender/recipient ids into display names. It is called without
     /// a null check in the non-BDT branch, so it must be set for that variant.
@@ -351,6 +352,11 @@ namespace SOLRATIA.dakota
     private void DruckeKopfzeile(PrintPageEventArgs e)
     {
       _zeile = e.MarginBounds.Top;
+      var gesamtBreite = 0;
+      var spaltenAnzahl = DakotaVariante == Variante.DakotaVarianteEnum.BDT ? 9 : 7;
+      for (var i = 1; i <= spaltenAnzahl; i++)
+        gesamtBreite += BasisSpaltenBreite(i);
+      _breitenFaktor = Math.Min(1f, (float) e.MarginBounds.Width / gesamtBreite);
       e.Graphics.DrawString("Kurzprotokoll", PrintFont14B, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top);
       // Version- / Logo-Informationen
       e.Graphics.DrawImage(Properties.Resources.solratia_logo, e.MarginBounds.Right - 90, e.MarginBounds.Top - 10, 90, 44);
@@ -435,10 +441,15 @@ namespace SOLRATIA.dakota
     /// header order of each variant: BDT uses 120/100/100 for file, insurer and sequence number and
     /// 100 for deletion order. The other variant uses 120 for file, sender and recipient and 100
     /// for the shipping method. Every unlisted index is 200. The BDT sum is
-    /// 120+100+100+200+200+200+200+100+200 = 1420, which needs the landscape page set up in
-    /// Kurzprotokoll.
+    /// 120+100+100+200+200+200+200+100+200 = 1420; SpaltenBreite scales the widths down when the
+    /// sum exceeds the printable width.
     /// </summary>
     private int SpaltenBreite(int spaltenIndex)
+    {
+      return (int) (BasisSpaltenBreite(spaltenIndex) * _breitenFaktor);
+    }
+
+    private int BasisSpaltenBreite(int spaltenIndex)
     {
       if (DakotaVariante == Variante.DakotaVarianteEnum.BDT)
       {
