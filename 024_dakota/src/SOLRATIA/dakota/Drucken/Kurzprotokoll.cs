@@ -390,7 +390,7 @@ public class Kurzprotokoll : DruckServiceBase
 			// The height is measured before anything is drawn, so a row that does not fit moves
 			// whole to the next page. The first row on a page is always drawn, even when it is too
 			// tall; otherwise the same row would start a new page forever.
-			if (mindestensEinEintragProSeite && y + zeile > marginBounds.Bottom)
+			if (mindestensEinEintragProSeite && y + zeile > marginBounds.Bottom - printFont9.Height)
 			{
 				DruckeFusszeile(graphics, marginBounds);
 				// The page counter is only increased here, when there is a next page. The footer
