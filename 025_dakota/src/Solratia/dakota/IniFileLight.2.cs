@@ -78,8 +78,8 @@ namespace SOLRATIA.dakota
 
             string sections = null;
             string commentGlobal = null;
-            // Peek returns -1 once the stream is exhausted.
-            while (reader.Peek() != -1) // noch nicht das Ende des Datenstroms erreicht
+            // ReadLine returns null once the stream is exhausted.
+            while (true) // bis zum Ende des Datenstroms lesen
             {
                 var line = reader.ReadLine();
                 if (line == null)

@@ -171,11 +171,11 @@ namespace Solratia.dakota
             // zwischengespeicherte Kommentare
             string cachedComment = string.Empty;
 
-            // Peek returns -1 only at end of input, so every line is read once. Blank lines are
-            // skipped without clearing cachedComment, so a comment still attaches across them.
-            while (reader.Peek() != -1)
+            // ReadLine returns null only at end of input, so every line is read once. Blank lines
+            // are skipped without clearing cachedComment, so a comment still attaches across them.
+            string tmpZeile;
+            while ((tmpZeile = reader.ReadLine()) != null)
             {
-                var tmpZeile = reader.ReadLine();
                 if (!(tmpZeile is null))
                 {
                     zeile = tmpZeile.Trim();
