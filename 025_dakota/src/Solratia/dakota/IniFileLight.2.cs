@@ -87,13 +87,13 @@ namespace SOLRATIA.dakota
                 line = line.Trim();
                 if (line.Length <= 0)
                     continue; // blank line Continue
-                // Only the text after the marker is kept, and only the latest comment survives
-                // until the next key or section claims it. A bare ";" or "#" does not replace a
-                // pending comment.
+                // Only the text after the marker is kept; consecutive comment lines are joined
+                // with line breaks until the next key or section claims them. A bare ";" or "#"
+                // does not change a pending comment.
                 if (line[0] == CommentStart1 || line[0] == CommentStart2)
                 {
                     if (line.Length > 1)
-                        commentGlobal = line.Substring(1);
+                        commentGlobal = commentGlobal == null ? line.Substring(1) : commentGlobal + Environment.NewLine + line.Substring(1);
                     continue;
                 }
 
@@ -172,7 +172,7 @@ namespace SOLRATIA.dakota
                 {
                     // Kommentar bevor Sektion schreiben
                     if (Comments.ContainsKey(kvp.Key))
-                        writer.WriteLine(CommentStart1 + Comments[kvp.Key]);
+                        writer.WriteLine(CommentStart1 + Comments[kvp.Key].Replace(Environment.NewLine, Environment.NewLine + CommentStart1));
 
                     // Adding a char to a string yields a string, e.g. '[' + "Main" + ']' gives
                     // "[Main]".
@@ -183,7 +183,7 @@ namespace SOLRATIA.dakota
                     {
                         // Kommentar bevor die Zeile geschrieben wird
                         if (Comments.ContainsKey(kvp.Key + "." + item.Key))
-                            writer.WriteLine(CommentStart1 + Comments[kvp.Key + "." + item.Key]);
+                            writer.WriteLine(CommentStart1 + Comments[kvp.Key + "." + item.Key].Replace(Environment.NewLine, Environment.NewLine + CommentStart1));
 
                         // Eintrag schreiben
                         writer.WriteLine(item.Key + EqualitySign + item.Value); // Eintrag schreiben
@@ -192,7 +192,7 @@ namespace SOLRATIA.dakota
 
                 // ggf. globalen Kommentar am Ende schreiben
                 if (Comments.ContainsKey(""))
-                    writer.WriteLine(CommentStart1 + Comments[""]);
+                    writer.WriteLine(CommentStart1 + Comments[""].Replace(Environment.NewLine, Environment.NewLine + CommentStart1));
             }
         }
 

@@ -186,10 +186,11 @@ namespace Solratia.dakota
                         {
                             if (zeile.Length > 1)
                             {
-                                // Only the last comment line before an item is kept: each new
-                                // comment line replaces the cache instead of appending. A bare ";"
+                                // Consecutive comment lines are joined with line breaks. A bare ";"
                                 // or "#" leaves the previous cached text unchanged.
-                                cachedComment = zeile.Substring(1);
+                                cachedComment = cachedComment.Length == 0
+                                    ? zeile.Substring(1)
+                                    : cachedComment + Environment.NewLine + zeile.Substring(1);
                             }
                             continue;
                         }
@@ -328,7 +329,7 @@ namespace Solratia.dakota
                     {
                         // Comments are always written with ';', so a '#' comment read in comes
                         // back as ';' after a round trip.
-                        writer.WriteLine($"{CommentStart1}{Comments[section.Key]}");
+                        writer.WriteLine($"{CommentStart1}{Comments[section.Key].Replace(Environment.NewLine, Environment.NewLine + CommentStart1)}");
                     }
 
                     // Section selber ausgeben
@@ -343,7 +344,7 @@ namespace Solratia.dakota
                             // Only comments whose key matches an existing section or key are
                             // written. Entries without a match in Comments are dropped from the
                             // output.
-                            writer.WriteLine($"{CommentStart1}{Comments[section.Key + "." + schluessel.Key]}");
+                            writer.WriteLine($"{CommentStart1}{Comments[section.Key + "." + schluessel.Key].Replace(Environment.NewLine, Environment.NewLine + CommentStart1)}");
                         }
 
                         // Schlüssel-Wert ausgeben
@@ -355,7 +356,7 @@ namespace Solratia.dakota
                 if (Comments.ContainsKey(""))
                 {
                     // restliche Kommentare am Ende ausgeben
-                    writer.WriteLine($"{CommentStart1}{Comments[""]}");
+                    writer.WriteLine($"{CommentStart1}{Comments[""].Replace(Environment.NewLine, Environment.NewLine + CommentStart1)}");
                 }
             }
         }
