@@ -538,9 +538,9 @@ namespace SOLRATIA.dakota
                     return false;
             }
 
-            // wenn die Option, Dateien vor einem Versand zu archivieren aktiv ist, dann die Option, eine eintreffende Datei, die bereits
+            // wenn die Option, Dateien vor einem Versand zu archivieren nicht aktiv ist, dann die Option, eine eintreffende Datei, die bereits
             // in Archiv vorhanden ist danach zu löschen deaktivieren
-            if (Optionen.DateienArchivieren)
+            if (!Optionen.DateienArchivieren)
             {
                 Optionen.ArchivierteDateienLoeschen = false;
                 if (!_konfiguration.SchreibeWert(Konfigurationsdatei, "OPTIONEN", "ARCHIVIERTE_DATEIEN_LOESCHEN", Optionen.ArchivierteDateienLoeschen, out err))
