@@ -59,6 +59,7 @@ namespace SOLRATIA.dakota
           err = string.Format(StringHelper.FormatProvider, @"Die Konfigurationsdatei ""{0}"" existiert nicht oder der Zugriff auf die Datei ist nicht möglich!", konfigDatei);
           return false;
         }
+        Konfigurationsdatei = konfigDatei;
       }
       else
       {
