@@ -231,9 +231,9 @@ namespace Solratia.dakota
 				}
 			}
 
-			// The empty argument makes SetAnnahmestellen fall back to the default file name, not
-			// the file read earlier.
-			return this.SetAnnahmestellen(string.Empty, out err);
+			// The merged list is written back to the file read earlier; with no file read yet,
+			// SetAnnahmestellen falls back to the default file name.
+			return this.SetAnnahmestellen(this.konfigurationsdatei, out err);
 		}
 
 		/// <summary>

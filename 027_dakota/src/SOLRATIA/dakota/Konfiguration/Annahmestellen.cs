@@ -167,9 +167,9 @@ namespace SOLRATIA.dakota.Konfiguration
                 }
             }
 
-            // Passing an empty name resets the target to the default Annahmest.??? file before
-            // writing the merged list.
-            return SetAnnahmestellen(string.Empty, out err);
+            // The merged list is written back to the file read earlier; with no file read yet,
+            // SetAnnahmestellen falls back to the default Annahmest.??? file.
+            return SetAnnahmestellen(konfigurationsdatei, out err);
         }
 
         /// <summary>
