@@ -207,10 +207,9 @@ namespace SOLRATIA.dakota
                 }
             }
 
-            // When all identifiers are allowed this fallback never runs, so a name that matches no
-            // entry gives an empty result. The condition can hold only after a match, and then
-            // verfahrensKennung is no longer empty.
-            if (dateiKennungZulaessig && !AlleDateiKennungenSindZugelassen && verfahrensKennung.Length == 0
+            // When all identifiers are allowed and a name matches no entry, this fallback takes
+            // the first five characters of the name as the procedure identifier.
+            if (dateiKennungZulaessig && AlleDateiKennungenSindZugelassen && verfahrensKennung.Length == 0
                 && dateiName.Length >= 5)
             {
                 // Die ersten 5 Stellen des Dateinamens sind als Verfahrenskennung anzusehen.
