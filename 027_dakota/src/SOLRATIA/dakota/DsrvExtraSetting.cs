@@ -131,11 +131,11 @@ namespace Solratia.dakota
                 switch (dateiTyp)
                 {
                     case FileType.FtgzMeldung:
-                        return procedure.Meldung.Procedure;
+                        return procedure.Meldung?.Procedure ?? string.Empty;
                     case FileType.FtgzAnfrage:
-                        return procedure.Anfrage.Procedure;
+                        return procedure.Anfrage?.Procedure ?? string.Empty;
                     case FileType.FtgzQuittung:
-                        return procedure.Quittung.Procedure;
+                        return procedure.Quittung?.Procedure ?? string.Empty;
                 }
             }
 
@@ -145,11 +145,11 @@ namespace Solratia.dakota
                 switch (dateiTyp)
                 {
                     case FileType.FtgzMeldung:
-                        return procedure.Meldung.Procedure;
+                        return procedure.Meldung?.Procedure ?? string.Empty;
                     case FileType.FtgzAnfrage:
-                        return procedure.Anfrage.Procedure;
+                        return procedure.Anfrage?.Procedure ?? string.Empty;
                     case FileType.FtgzQuittung:
-                        return procedure.Quittung.Procedure;
+                        return procedure.Quittung?.Procedure ?? string.Empty;
                 }
             }
 

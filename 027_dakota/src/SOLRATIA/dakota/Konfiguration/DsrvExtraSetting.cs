@@ -116,11 +116,11 @@ namespace SOLRATIA.dakota.Konfiguration
                 switch (dateiTyp)
                 {
                     case DakotaConstant.FileType.Dakord:
-                        return procedureSetting.Meldung.Procedure;
+                        return procedureSetting.Meldung?.Procedure ?? string.Empty;
                     case DakotaConstant.FileType.Eucom:
-                        return procedureSetting.Anfrage.Procedure;
+                        return procedureSetting.Anfrage?.Procedure ?? string.Empty;
                     case DakotaConstant.FileType.Eursp:
-                        return procedureSetting.Quittung.Procedure;
+                        return procedureSetting.Quittung?.Procedure ?? string.Empty;
                 }
             }
 
@@ -133,11 +133,11 @@ namespace SOLRATIA.dakota.Konfiguration
                 switch (dateiTyp)
                 {
                     case DakotaConstant.FileType.Dakord:
-                        return procedureSetting.Meldung.Procedure;
+                        return procedureSetting.Meldung?.Procedure ?? string.Empty;
                     case DakotaConstant.FileType.Eucom:
-                        return procedureSetting.Anfrage.Procedure;
+                        return procedureSetting.Anfrage?.Procedure ?? string.Empty;
                     case DakotaConstant.FileType.Eursp:
-                        return procedureSetting.Quittung.Procedure;
+                        return procedureSetting.Quittung?.Procedure ?? string.Empty;
                 }
             }
 
