@@ -174,7 +174,7 @@ namespace SOLRATIA.dakota.Stammdaten
 			err = string.Empty;
 
 			// Each range must start at 1 or higher and satisfy Von <= Bis. For example, 1..1
-			// passes but 3..2 fails. The Verursacher range is read but not checked here.
+			// passes but 3..2 fails.
 			if (setting.KennungVon < 1)
 			{
 				err = $"Der Wert {setting.KennungVon} für KennungVon ist nicht zulässig.";
@@ -204,6 +204,17 @@ namespace SOLRATIA.dakota.Stammdaten
 			if (string.IsNullOrWhiteSpace(setting.Version))
 			{
 				err = $"Der Wert für Version darf nicht leer sein.";
+				return false;
+			}
+
+			if (setting.VerursacherVon < 1)
+			{
+				err = $"Der Wert {setting.VerursacherVon} für VerursacherVon ist nicht zulässig.";
+				return false;
+			}
+			if (setting.VerursacherVon > setting.VerursacherBis)
+			{
+				err = $"VerursacherVon {setting.VerursacherVon} darf nicht größer sein als VerursacherBis {setting.VerursacherBis}.";
 				return false;
 			}
 

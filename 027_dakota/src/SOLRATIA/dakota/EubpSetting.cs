@@ -264,6 +264,20 @@ namespace Solratia.dakota
                 return false;
             }
 
+            // VerursacherVon
+            if (setting.VerursacherVon < 1)
+            {
+                err = string.Format($"Der Wert {setting.VerursacherVon} für VerursacherVon ist nicht zulässig.");
+                return false;
+            }
+
+            // von > bis?
+            if (setting.VerursacherVon > setting.VerursacherBis)
+            {
+                err = string.Format($"VerursacherVon {setting.VerursacherVon} darf nicht größer sein als VerursacherBis {setting.VerursacherBis}.");
+                return false;
+            }
+
             // SendungsKomplettVon
             if (setting.SendungsKomplettVon < 1)
             {

@@ -211,8 +211,8 @@ namespace SOLRATIA.dakota.Konfiguration
         }
 
         /// <summary>
-        /// Each checked range needs Von of at least 1 and Von no greater than Bis. Verursacher is
-        /// not checked. Example: KennungVon 3, KennungBis 2 is rejected.
+        /// Each checked range needs Von of at least 1 and Von no greater than Bis.
+        /// Example: KennungVon 3, KennungBis 2 is rejected.
         /// </summary>
         private bool IsValid(EubpSettingEintrag setting, out string err)
         {
@@ -252,6 +252,19 @@ namespace SOLRATIA.dakota.Konfiguration
             if (string.IsNullOrWhiteSpace(setting.Version))
             {
                 err = "Der Wert für Version darf nicht leer sein.";
+                return false;
+            }
+
+
+            if (setting.VerursacherVon < 1)
+            {
+                err = $"Der Wert {setting.VerursacherVon} für VerursacherVon ist nicht zulässig.";
+                return false;
+            }
+
+            if (setting.VerursacherVon > setting.VerursacherBis)
+            {
+                err = $"VerursacherVon {setting.VerursacherVon} darf nicht größer sein als VerursacherBis {setting.VerursacherBis}.";
                 return false;
             }
 
