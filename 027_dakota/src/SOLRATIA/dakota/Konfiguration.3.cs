@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System;
+using System.Globalization;
 
 // NLog Logging Framework
 using NLog;
@@ -505,8 +506,10 @@ namespace SOLRATIA.dakota
                 return null;
 
             DateTime result;
-            // Parsing uses the current culture, whereas writing uses StringHelper.FormatProvider,
-            // so a round trip depends on both agreeing on the "dd.MM.yyyy HH:mm:ss" layout.
+            // The layout written by SchreibeWert is read first with the same format provider;
+            // other values are still parsed with the current culture.
+            if (DateTime.TryParseExact(value, "dd.MM.yyyy HH:mm:ss", StringHelper.FormatProvider, DateTimeStyles.None, out result))
+                return result;
             if (DateTime.TryParse(value, out result))
                 return result;
             err = $"Der Wert aus Schlüssel \"{key}\" im Abschnitt \"{section}\" der Datei \"{file}\" kann nicht gelesen werden! Der Wert \"{value}\" kann nicht konvertiert werden!";
