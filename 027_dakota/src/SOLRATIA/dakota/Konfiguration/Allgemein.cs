@@ -947,11 +947,12 @@ public class Allgemein : KonfigurationBase
                                                                   key: "BCCEMAIL");
             // Addresses are split on DakotaConstant.SemikolonSeparator, and empty parts are
             // skipped. Each part becomes an EmailAdresse without further checks here.
+            Optionen.BccReceiver = [];
             foreach (var emailBccReceiver in rEmailBccReceiver.Split(separator: DakotaConstant.SemikolonSeparator, StringSplitOptions.RemoveEmptyEntries))
             {
                 var emailAdresse = new EmailAdresse(emailBccReceiver);
                 // This guards against Optionen having been replaced with an instance whose list is
-                // null. New addresses are appended to the existing list.
+                // null. The list is rebuilt on every read, so earlier entries are not kept.
                 Optionen.BccReceiver ??= [];
                 Optionen.BccReceiver.Add(emailAdresse);
             }
@@ -1134,11 +1135,12 @@ public class Allgemein : KonfigurationBase
             // STAMMCONFIG: -1 disables the hint, 0 means an update at every program start, and a
             // positive value is the number of days between hints. Any value below -1 is rejected
             // with an error.
+            Optionen.HinweisAufStammdatenupdateDeaktiviert = false;
+            Optionen.StammdatenupdateBeimProgrammstart = false;
             switch (hinweisIntervallUpdateKonfig)
             {
                 case -1:
-                    // These flags are only ever set to true here. Reading a positive interval does
-                    // not set either of them back to false.
+                    // Both flags are reset before the switch, so only the matching one is true.
                     Optionen.HinweisAufStammdatenupdateDeaktiviert = true;
                     Optionen.HinweisAufStammdatenupdateAlleTage = hinweisIntervallUpdateKonfig;
                     break;
