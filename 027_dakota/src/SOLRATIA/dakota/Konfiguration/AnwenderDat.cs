@@ -72,9 +72,9 @@ namespace SOLRATIA.dakota.Konfiguration
        
         private IServiceProvider ServiceProvider { get; }
 
-        private DakotaSmtp Smtp => LazySmtp.Value;
+        private DakotaSmtp Smtp => Zertifikat.SmtpEinstellungen ??= LazySmtp.Value;
 
-        private VerzeichnisAusgabe.VerzeichnisAusgabe VerzeichnisAusgabe => LazyVerzeichnisAusgabe.Value;
+        private VerzeichnisAusgabe.VerzeichnisAusgabe VerzeichnisAusgabe => Zertifikat.VerzeichnisAusgabeEinstellungen ??= LazyVerzeichnisAusgabe.Value;
         public bool DialogModus { get; private set; }
 
         /// <summary>
