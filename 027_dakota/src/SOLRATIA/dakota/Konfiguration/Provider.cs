@@ -100,10 +100,13 @@ public class Provider : KonfigurationBase
                 return false;
             }
 
-            // This err is not checked before adding the entry. An invalid SMTPLOGONTYPE still adds
-            // the provider with the default LogonType and returns true, unless a later section
-            // fails.
+            // This err is checked before adding the entry. An invalid SMTPLOGONTYPE stops reading
+            // and returns false.
             p.LogonType = this.GetLogonType(file, prov, out err);
+            if (!err.IsEmpty())
+            {
+                return false;
+            }
 
             this.ProviderListe.Add(p);
         }
