@@ -676,6 +676,7 @@ namespace SOLRATIA.dakota.Konfiguration
                 RechnungsAdresse.Laenderkennzeichen = ReadValueOrThrow<string>(Konfigurationsdatei, "RECHNUNG", "LAND");
                 RechnungsAdresse.Postleitzahl = ReadValueOrThrow<string>(Konfigurationsdatei, "RECHNUNG", "PLZ");
                 RechnungsAdresse.Ort = ReadValueOrThrow<string>(Konfigurationsdatei, "RECHNUNG", "ORT");
+                RechnungsAdresse.Email = ReadValueOrThrow<string>(Konfigurationsdatei, "RECHNUNG", "EMAIL");
 
                 return true;
             }
@@ -1185,11 +1186,12 @@ namespace SOLRATIA.dakota.Konfiguration
         private void LoadSicherheitsfragen()
         {
             // Frage/Antwort
-            Sicherheitsfrage.Verschluesselt = ReadValueOrThrow<string>(Konfigurationsdatei, "SECURE", $"QUESTION{ZertifikatsNummer}");
+            var zertifikate = new Zertifikate(ServiceProvider, GetSystemVerzeichnis, Helper, CryptServices, DefaultWerte);
+            Sicherheitsfrage.Verschluesselt = ReadValueOrThrow<string>(zertifikate.Konfigurationsdatei, "SECURE", $"QUESTION{ZertifikatsNummer}");
             // Falls das Passwort nicht Base64-Verschlüsselt ist...
             DateiAktualisieren |= (!string.IsNullOrWhiteSpace(Sicherheitsfrage.Unverschluesselt) && !Sicherheitsfrage.IsBase64Verschluesselt);
 
-            Sicherheitsantwort.Verschluesselt = ReadValueOrThrow<string>(Konfigurationsdatei, "SECURE", $"ANSWER{ZertifikatsNummer}");
+            Sicherheitsantwort.Verschluesselt = ReadValueOrThrow<string>(zertifikate.Konfigurationsdatei, "SECURE", $"ANSWER{ZertifikatsNummer}");
             // Falls das Passwort nicht Base64-Verschlüsselt ist...
             DateiAktualisieren |= (!string.IsNullOrWhiteSpace(Sicherheitsantwort.Unverschluesselt) && !Sicherheitsantwort.IsBase64Verschluesselt);
 
