@@ -55,6 +55,7 @@ public class Verfahren(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper
                 }
 
 
+                this.VerfahrensListe.Clear();
                 foreach (string section in sectionsNames)
                 {
                     var sectionEntries = GetAllChildrenFromParent(Konfigurationsdatei, section, out err);

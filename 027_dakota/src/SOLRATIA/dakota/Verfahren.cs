@@ -64,6 +64,7 @@ namespace Solratia.dakota
                 return false;
             }
 
+            VerfahrensListe.Clear();
             foreach(string verfahrensKategorie in allVerfahren)
             {
                 var verfahrenKuerzel = konfiguration.GetAllChildrenFromParent(Konfigurationsdatei, verfahrensKategorie, out err);
