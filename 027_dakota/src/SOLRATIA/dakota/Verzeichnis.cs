@@ -209,7 +209,7 @@ namespace Solratia.dakota {
 				// unchanged. The variant then picks the last folder name.
 				this.Backup = Environment.GetFolderPath(!this.konfiguration.getSystemVerzeichnis.IsUserRelated ? Environment.SpecialFolder.CommonApplicationData : Environment.SpecialFolder.Personal);
 				this.Backup = System.IO.Path.Combine(this.Backup, !this.konfiguration.getSystemVerzeichnis.IsUserRelated ? "SOLRATIA" : string.Empty);
-				this.Backup = System.IO.Path.Combine(this.Backup, this.konfiguration.DakotaVariante == Variante.DakotaVariante.DakotaLE ? "dakota_s" : "dakota_le");
+				this.Backup = System.IO.Path.Combine(this.Backup, this.konfiguration.DakotaVariante == Variante.DakotaVariante.DakotaLE ? "dakota_le" : "dakota_s");
 				// The replacement is written back to the file at once, so reading can change the
 				// configuration file. A write failure aborts the whole read.
 				if (!this.konfiguration.SchreibeWert(dateiLoc, "VERZEICHNIS", "BACKUP", this.Backup, out err)) {

@@ -140,7 +140,7 @@ public class Verzeichnis : KonfigurationBase.KonfigurationBase
         {
           Backup = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                                 "SOLRATIA",
-                                GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE ? "dakota_s" : "dakota_le");
+                                GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.LE ? "dakota_le" : "dakota_s");
 
           try
           {
