@@ -235,8 +235,8 @@ namespace SOLRATIA.dakota
 
                 switch (status)
                 {
-                    case Crypt.ZertifikatsStatusEnum.Widerrufen:
-                        // A revoked certificate gives "B" only if the application has a
+                    case Crypt.ZertifikatsStatusEnum.Gueltig:
+                        // A valid certificate gives "B" only if the application has a
                         // confirmation date, and "A" otherwise.
                         return ZertifizierungsAntrag.AntragBestaetigtAm.HasValue ? "B" : "A";
                     case Crypt.ZertifikatsStatusEnum.Unzulaessig:
