@@ -1042,6 +1042,26 @@ namespace Solratia.dakota
           Antrag.ZertifikatGueltigVon = certDetails.GueltigVon;
           Antrag.ZertifikatGueltigBis = certDetails.GueltigBis;
         }
+        else
+        {
+          Antrag.ZertifikatGueltigVon = konfiguration.LeseWertDateTime(Konfigurationsdatei,
+                                                                      "TCANTRAG",
+                                                                      "VALIDFROM",
+                                                                      out err);
+          if (!string.IsNullOrWhiteSpace(err))
+          {
+            return false;
+          }
+
+          Antrag.ZertifikatGueltigBis = konfiguration.LeseWertDateTime(Konfigurationsdatei,
+                                                                      "TCANTRAG",
+                                                                      "VALIDUNTIL",
+                                                                      out err);
+          if (!string.IsNullOrWhiteSpace(err))
+          {
+            return false;
+          }
+        }
 
         // Zertifikatsstatus (prüfen ob aktuell) ermitteln
         Crypt.CertificateStatus certStatus = Icrypt.ErmittleZertifikatsStatus(ZertifikatsVerzeichnis,

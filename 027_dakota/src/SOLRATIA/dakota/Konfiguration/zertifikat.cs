@@ -948,6 +948,11 @@ namespace SOLRATIA.dakota.Konfiguration
                     Antrag.ZertifikatGueltigVon = certDetails?.GueltigVon;
                     Antrag.ZertifikatGueltigBis = certDetails?.GueltigBis;
                 }
+                else
+                {
+                    Antrag.ZertifikatGueltigVon = ReadValueOrThrow<DateTime?>(Konfigurationsdatei, "TCANTRAG", "VALIDFROM");
+                    Antrag.ZertifikatGueltigBis = ReadValueOrThrow<DateTime?>(Konfigurationsdatei, "TCANTRAG", "VALIDUNTIL");
+                }
 
                 // For NichtValidBenutzbar the validity dates are cleared even for deleted
                 // certificates, so this step must stay after the IstGeloescht check.
