@@ -56,6 +56,7 @@ namespace SOLRATIA.dakota.Backup;
             tempPath = Helper.GetTempDirectory();
 
             var success = false;
+            var voraussetzungenErfuellt = false;
 
             try
             {
@@ -64,6 +65,7 @@ namespace SOLRATIA.dakota.Backup;
                 {
                     return success;
                 }
+                voraussetzungenErfuellt = true;
                 //Wenn keines der aufgeführten Dateien vorhanden ist, dann wurde die DaKonWin Konfiguration noch nicht begonnen
                 if (ZuSicherndeDateienVorhanden(BackupQuellVerzeichnis) == false)
                 {
@@ -88,10 +90,11 @@ namespace SOLRATIA.dakota.Backup;
             }
             finally
             {
-                // On any failure the partly written archive is deleted; on success it is kept. The
+                // On any failure after the prerequisite checks the partly written archive is deleted;
+                // on success it is kept. The
                 // description file is deleted in both cases, so the caller's copy of it is
                 // consumed by every call.
-                CleanUpBackup(!success);
+                CleanUpBackup(voraussetzungenErfuellt && !success);
             }
         }
 
@@ -164,15 +167,6 @@ namespace SOLRATIA.dakota.Backup;
                 return false;
             }
 
-            // Any existing archive at the target path is deleted here, before the source directory
-            // is checked, so it is gone even if a later check fails.
-            if (Helper.LoescheDatei(BackupDatei, out var err) == false)
-            {
-                Fehlermeldung = err;
-
-                return false;
-            }
-
             if (BackupQuellVerzeichnis.IsEmpty())
             {
                 Fehlermeldung = @"Das Quellverzeichnis für das Backup wurde nicht angegeben!";
@@ -197,6 +191,15 @@ namespace SOLRATIA.dakota.Backup;
             if (File.Exists(BackupBeschreibungsDatei) == false)
             {
                 Fehlermeldung = $@"Die Beschreibungsdatei ""{BackupBeschreibungsDatei}"" existiert nicht oder der Zugriff auf die Datei ist nicht möglich!";
+
+                return false;
+            }
+
+            // Any existing archive at the target path is deleted here, only after the other
+            // checks have passed.
+            if (Helper.LoescheDatei(BackupDatei, out var err) == false)
+            {
+                Fehlermeldung = err;
 
                 return false;
             }
