@@ -646,9 +646,8 @@ namespace SOLRATIA.dakota.Konstanten
             {
                 // Reverse lookup from a code string, matched exactly and case-sensitively, so
                 // "gkv" or " GKV" give Unbekannt. A null string also falls to the discard and
-                // gives Unbekannt. For the e-mail server this expects "E-Mail-Transfer", which is
-                // the Description text, not the "EMAIL_TRANSFER" returned by the overload above,
-                // so that output fed back here yields Unbekannt.
+                // gives Unbekannt. For the e-mail server this accepts both "E-Mail-Transfer", which is
+                // the Description text, and the "EMAIL_TRANSFER" returned by the overload above.
                 return extraServer switch
                 {
                     "GKV" => ExtraServerType.GKV,
@@ -656,6 +655,7 @@ namespace SOLRATIA.dakota.Konstanten
                     "DSRV" => ExtraServerType.DSRV,
                     "OSTC" => ExtraServerType.OSTC,
                     "E-Mail-Transfer" => ExtraServerType.EMAIL_TRANSFER,
+                    "EMAIL_TRANSFER" => ExtraServerType.EMAIL_TRANSFER,
                     _ => ExtraServerType.Unbekannt,
                 };
             }
