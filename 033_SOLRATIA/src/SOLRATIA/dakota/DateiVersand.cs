@@ -195,7 +195,7 @@ namespace Solratia.dakota
             }
             // Normale Dateien und AVWG Dateien Verfahren 7010 für die FileTransmission, haben als Verfahrenskennung von > 3 Zeichen.
             // Die 7011 Dateien sind also aus der Abfrage ausgefiltert.
-            else if (datei.VerfahrensKennung != null && datei.VerfahrensKennung.Length >= 3)
+            else if (datei.VerfahrensKennung != null && datei.VerfahrensKennung.Length > 3)
             {
                 // Request-Datei-Pfad ermitteln
                 DakotaConstant.Extra.ExtraServerType extraServerNew = FunktionenCore.KonfigurationGesamt.Extra.GetExtraServer(datei.VerfahrensKennung.Substring(1, 3), datei.EmpfaengerNutzer);
