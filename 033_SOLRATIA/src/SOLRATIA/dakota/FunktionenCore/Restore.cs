@@ -512,14 +512,6 @@ public class Restore
             }
         }
 
-        // The target is emptied before unpacking; if a later step fails, the old contents are
-        // already gone.
-        if (!Helper.DeleteDirectory(zielVerzeichnis, true, out err))
-        {
-            Logger.LogError("{Fehler}", err);
-            return 20;
-        }
-
         // A caller may pass an already unpacked backup; that folder belongs to the caller and is
         // never deleted here.
         string tempVerzeichnis = entpacktesBackupVerzeichnis;
@@ -553,10 +545,38 @@ public class Restore
                 Bezeichnung = bezeichnung;
             }
 
+            // The old target is set aside only after the backup has been unpacked and read; it is
+            // put back if the copy fails and removed once the copy succeeded.
+            string altVerzeichnis = string.Empty;
+            if (Directory.Exists(zielVerzeichnis))
+            {
+                altVerzeichnis = Path.TrimEndingDirectorySeparator(zielVerzeichnis) + "_" + Guid.NewGuid().ToString("N");
+                try
+                {
+                    Directory.Move(zielVerzeichnis, altVerzeichnis);
+                }
+                catch (Exception ex)
+                {
+                    err = $"Das Verzeichnis \"{zielVerzeichnis}\" kann nicht geleert werden! {ex.Message}";
+                    Logger.LogError("{Fehler}", err);
+                    return 20;
+                }
+            }
+
             if (!Helper.CopyDirectory(Path.Combine(tempVerzeichnis, "Zert"), zielVerzeichnis, true, null, null, out err))
             {
                 Logger.LogError("{Fehler}", err);
+                if (!string.IsNullOrEmpty(altVerzeichnis))
+                {
+                    Helper.DeleteDirectory(zielVerzeichnis, true);
+                    Directory.Move(altVerzeichnis, zielVerzeichnis);
+                }
                 return 20;
+            }
+
+            if (!string.IsNullOrEmpty(altVerzeichnis) && !Helper.DeleteDirectory(altVerzeichnis, true, out string errAlt))
+            {
+                Logger.LogWarning("{Warning}", errAlt);
             }
 
             // Extra files are copied only after the certificate folder copy succeeds; their
@@ -1031,7 +1051,20 @@ public class Restore
 
         if (File.Exists(certrpl) && TryLoadCertificate(certrpl, kennwort, out certStatus, out err))
         {
-            return certStatus;
+            if (certStatus != null)
+            {
+                return certStatus;
+            }
+
+            // A real certificate yields no details from TryLoadCertificate, so its validity is
+            // read here.
+            using var x509 = X509CertificateLoader.LoadPkcs12FromFile(certrpl, kennwort.Unverschluesselt, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
+            return new ZertifikatsDetails()
+            {
+                CertificateStatus = CertificateStatus.FertigKonfiguriert,
+                GueltigVon = x509.NotBefore,
+                GueltigBis = x509.NotAfter
+            };
         }
 
         return null;
