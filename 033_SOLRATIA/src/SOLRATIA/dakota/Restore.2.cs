@@ -654,14 +654,6 @@ namespace SOLRATIA.dakota
                 return FehlerProgrammabbruch;
             }
 
-            // The target is emptied before copying. If a later step fails, the old certificate is
-            // already gone.
-            if (!Helper.DeleteDirectory(zielVerzeichnis, true, out err))
-            {
-                logger.Warn(err);
-                return FehlerProgrammabbruch;
-            }
-
             String backupDirPath = Helper.GetTempDirectory();
 
             Backup backup = new Backup(logger) { BackupDatei = backupDatei, RestoreZielVerzeichnis = backupDirPath };
@@ -695,9 +687,31 @@ namespace SOLRATIA.dakota
             if (!String.IsNullOrEmpty(bezeichnung))
                 Bezeichnung = bezeichnung;
 
+            // The old target is kept in a temporary folder until copying has succeeded and is
+            // put back if emptying or copying fails.
+            String zielSicherungPath = Helper.GetTempDirectory();
+            Boolean zielVorhanden = Directory.Exists(zielVerzeichnis);
+            if (zielVorhanden && !Helper.CopyDirectory(zielVerzeichnis, zielSicherungPath, true, (List<string>)null, (List<string>)null, out err))
+            {
+                logger.Warn(err);
+                Helper.DeleteDirectory(zielSicherungPath, true);
+                Helper.DeleteDirectory(backupDirPath, true);
+                return FehlerProgrammabbruch;
+            }
+
+            // The target is emptied before copying.
+            if (!Helper.DeleteDirectory(zielVerzeichnis, true, out err))
+            {
+                logger.Warn(err);
+                StelleZielWiederHer(logger, zielSicherungPath, zielVerzeichnis, zielVorhanden);
+                Helper.DeleteDirectory(backupDirPath, true);
+                return FehlerProgrammabbruch;
+            }
+
             if (!Helper.CopyDirectory(Path.Combine(backupDirPath, "Zert"), zielVerzeichnis, true, (List<string>)null, (List<string>)null, out err))
             {
                 logger.Warn(err);
+                StelleZielWiederHer(logger, zielSicherungPath, zielVerzeichnis, zielVorhanden);
 
                 String err2;
                 Helper.DeleteDirectory(backupDirPath, true, out err2);
@@ -711,6 +725,7 @@ namespace SOLRATIA.dakota
             Helper.DeleteDirectory(backupDirPath, true, out err3);
             if (!string.IsNullOrEmpty(err3))
                 logger.Warn(err3);
+            Helper.DeleteDirectory(zielSicherungPath, true);
 
             Zertifikate zertifikate = new Zertifikate(_konfiguration) { ProxyKonfiguration = FunktionenCore.KonfigurationGesamt.ProxyKonfiguration };
 
@@ -726,6 +741,18 @@ namespace SOLRATIA.dakota
             logger.Info(String.Format("Backupdatei \"{0}\" unter \"{1}\" wiederhergestellt", backupDatei, zielVerzeichnis));
 
             return Ok;
+        }
+
+        private static void StelleZielWiederHer(Logger logger, String zielSicherungPath, String zielVerzeichnis, Boolean zielVorhanden)
+        {
+            String err;
+            Helper.DeleteDirectory(zielVerzeichnis, true, out err);
+            if (zielVorhanden && !Helper.CopyDirectory(zielSicherungPath, zielVerzeichnis, true, (List<string>)null, (List<string>)null, out err))
+            {
+                logger.Warn(err);
+                return;
+            }
+            Helper.DeleteDirectory(zielSicherungPath, true);
         }
 
         private Boolean ParameterFuerRestoreGueltig(Logger logger, String backupDatei, String zielVerzeichnis, out String err)
