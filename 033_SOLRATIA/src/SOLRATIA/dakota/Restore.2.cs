@@ -308,7 +308,7 @@ namespace SOLRATIA.dakota
 
             // An error from the comparison is checked first, so a failed read is reported as
             // Fehler and not as a differing key.
-            Boolean tmpErgebnis = IstPrivaterSchluesselIdentisch(backupDir, zielVerzeichnis, out err);
+            Boolean tmpErgebnis = !Directory.Exists(zielVerzeichnis) || IstPrivaterSchluesselIdentisch(backupDir, zielVerzeichnis, out err);
             if (!String.IsNullOrEmpty(err))
             {
                 Helper.DeleteDirectory(backupDir, true);

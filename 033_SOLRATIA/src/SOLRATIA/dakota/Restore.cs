@@ -281,7 +281,7 @@ namespace Solratia.dakota
 
             // An error here and a mismatch are told apart. An error counts as a parameter or
             // folder problem, and a different key counts as a wrong user key.
-            bool userKeyIdentisch = IstPrivaterSchluesselIdentisch(tmpVerzeichnis, zielverzeichnis, out err);
+            bool userKeyIdentisch = !Directory.Exists(zielverzeichnis) || IstPrivaterSchluesselIdentisch(tmpVerzeichnis, zielverzeichnis, out err);
             if (!string.IsNullOrWhiteSpace(err))
             {
                 Helper.DeleteDirectory(tmpVerzeichnis, true);
@@ -624,13 +624,6 @@ namespace Solratia.dakota
                 return 20;
             }
 
-            // Zielverzeichnis löschen
-            if (!Helper.DeleteDirectory(zielVerzeichnis, true, out err))
-            {
-                logger.Warn(err);
-                return 20;
-            }
-
             // ins Zielverzeichnis entpacken
             string tmpverzeichnis = Helper.GetTempDirectory();
             // This time the backup is unpacked with its archive part, unlike the checks that run
@@ -670,6 +663,18 @@ namespace Solratia.dakota
             if (!string.IsNullOrWhiteSpace(bezeichnung))
             {
                 Bezeichnung = bezeichnung;
+            }
+
+            // Zielverzeichnis löschen
+            if (!Helper.DeleteDirectory(zielVerzeichnis, true, out err))
+            {
+                logger.Warn(err);
+                Helper.DeleteDirectory(tmpverzeichnis, true, out string ignore);
+                if (!string.IsNullOrWhiteSpace(ignore))
+                {
+                    logger.Warn(ignore);
+                }
+                return 20;
             }
 
             // aus Backup ins Zielverzeichnis kopieren
