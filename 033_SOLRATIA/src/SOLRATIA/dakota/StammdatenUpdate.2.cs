@@ -735,9 +735,9 @@ namespace SOLRATIA.dakota
                         if (string.IsNullOrEmpty(annahmestellenZertifikatsDatei))
                             continue;
 
-                        var annahmestellenZertifikat = Path.Combine(aktivesZertifikat.ZertifikatsVerzeichnis, annahmestellenZertifikatsDatei);
+                        var annahmestellenZertifikat = Path.Combine(zert.ZertifikatsVerzeichnis, annahmestellenZertifikatsDatei);
                         string ermittelterDateiPfad;
-                        if (!Helper.DateiPfadeIdentisch(zertifikatsDatei, annahmestellenZertifikat, out ermittelterDateiPfad))
+                        if (!Helper.DateiPfadeIdentisch(eingelesenerZertifikatsDatei, annahmestellenZertifikat, out ermittelterDateiPfad))
                         {
                             if (!Helper.LoescheSchreibschutz(annahmestellenZertifikat, out ermittelterDateiPfad))
                                 FunktionenCore.ProgrammLogger.Warn(ermittelterDateiPfad);
@@ -747,7 +747,7 @@ namespace SOLRATIA.dakota
                     }
                     catch (Exception annahmeStellenCopyException)
                     {
-                        err = string.Format(StringHelper.FormatProvider, "Die Datei mit den Annahmestellen \"{0}\" kann nicht in das Zertifikatsverzeichnis \"{1}\" kopiert werden! {2}", eingelesenerZertifikatsDatei, aktivesZertifikat.ZertifikatsVerzeichnis, annahmeStellenCopyException.Message);
+                        err = string.Format(StringHelper.FormatProvider, "Die Datei mit den Annahmestellen \"{0}\" kann nicht in das Zertifikatsverzeichnis \"{1}\" kopiert werden! {2}", eingelesenerZertifikatsDatei, zert.ZertifikatsVerzeichnis, annahmeStellenCopyException.Message);
                         return false;
                     }
                 }
