@@ -47,8 +47,8 @@ namespace Solratia.dakota
 				};
 			}
 
-			datei.ExtraInformation.TransportReportCode = response.Report.Code;
-			datei.ExtraInformation.TransportReportText = response.Report.Text;
+			datei.ExtraInformation.TransportReportCode = response.Report?.Code;
+			datei.ExtraInformation.TransportReportText = response.Report?.Text;
 			datei.ExtraInformation.TransportHeaderProcedure = response.Procedure;
 			datei.ExtraInformation.ResponseId = response.TrackingNummer;
 			datei.ExtraInformation.RequestId = response.TrackingNummerRequest;
@@ -165,7 +165,7 @@ namespace Solratia.dakota
 						// Assigned on every comparison rather than or-ed, so the break below is
 						// what keeps a match; removing the break would let a later non-matching
 						// code clear the flag.
-						IsSynchronousTechnicalError = string.Compare(response.Report.Code, reportCode, StringComparison.OrdinalIgnoreCase) == 0;
+						IsSynchronousTechnicalError = string.Compare(response.Report?.Code, reportCode, StringComparison.OrdinalIgnoreCase) == 0;
 
 						if (IsSynchronousTechnicalError)
 							break;
@@ -176,7 +176,7 @@ namespace Solratia.dakota
 				{
 					foreach (var reportCode in extraCodeSetting.FachlicheFehlerSynchron)
 					{
-						IsSynchronousContentError = string.Compare(response.Report.Code, reportCode, StringComparison.OrdinalIgnoreCase) == 0;
+						IsSynchronousContentError = string.Compare(response.Report?.Code, reportCode, StringComparison.OrdinalIgnoreCase) == 0;
 
 						if (IsSynchronousContentError)
 							break;
@@ -185,7 +185,7 @@ namespace Solratia.dakota
 
 				if (response.Packages != null)
 				{
-					foreach (var package in response.Packages)
+					foreach (var package in response.Packages.Where(p => p.Report != null))
 					{
 						if (!IsSynchronousTechnicalError)
 						{

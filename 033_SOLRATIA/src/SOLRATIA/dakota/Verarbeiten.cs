@@ -242,7 +242,7 @@ public partial class Verarbeiten
             {
                 // Package codes are tested after the transport code, so a transport match skips
                 // the technical test for all packages.
-                foreach (ExtraData package in response.Packages)
+                foreach (ExtraData package in response.Packages.Where(p => p.Report != null))
                 {
                     if (!IsSynchronousTechnicalError)
                     {
