@@ -700,9 +700,10 @@ namespace Solratia.dakota
             catch (Exception ex)
             {
                 err = string.Format(DakotaConstant.FormatProvider, "Die Datei \"{0}\" kann nicht nach \"{1}\" kopiert werden! {2}", datei.Ausgabepfad, neuerPfad, ex.Message);
-                // A failed copy of the data file is logged, and the .AUF file is still handled;
-                // only a failed .AUF copy makes the method return false.
+                // A failed copy of the data file is logged and makes the method return false,
+                // just as a failed .AUF copy does.
                 FunktionenCore.ProgrammLogger.Warn(err);
+                return false;
             }
 
             // auch - wenn vorhanden - die Auf-Datei archivieren
