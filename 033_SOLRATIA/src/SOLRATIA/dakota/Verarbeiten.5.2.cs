@@ -531,16 +531,16 @@ namespace Solratia.dakota
                 }
             }
 
-            // "#,0" prints the byte counts with group separators of the configured format
-            // provider, for example 12345 as "12,345" or "12.345".
-            FunktionenCore.ProgrammLogger.Info(string.Format(DakotaConstant.FormatProvider, "{0:#,0} Bytes übertragen; {1:#,0} Bytes empfangen", responseData.SentBytes, responseData.ReceivedBytes));
-
             if (responseData == null)
             {
                 err = string.Format(DakotaConstant.FormatProvider, "Die Meldung an den {0} ({1}, URL: {2}, Datenannahmestelle: {3}, Verfahren: {4}) wurde übertragen. Die Rückmeldung konnte jedoch nicht empfangen werden!", DakotaConstant.Extra.GetExtraServerBezeichnung(extraServer), meldung.ResponseFile, extraUrl, datei.EmpfaengerNutzer, datei.VerfahrensKennung.Substring(1, 3));
                 sendeErgebnis = Http.SendFileResult.FailedCommunication;
                 return false;
             }
+
+            // "#,0" prints the byte counts with group separators of the configured format
+            // provider, for example 12345 as "12,345" or "12.345".
+            FunktionenCore.ProgrammLogger.Info(string.Format(DakotaConstant.FormatProvider, "{0:#,0} Bytes übertragen; {1:#,0} Bytes empfangen", responseData.SentBytes, responseData.ReceivedBytes));
 
             if (responseData.Report == null)
             {
