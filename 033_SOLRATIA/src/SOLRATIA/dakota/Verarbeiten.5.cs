@@ -351,7 +351,7 @@ public partial class Verarbeiten
 
         if (datei.VerfahrenKennung.IsEmpty() && !FunktionenCore.FunktionenCore.KonfigurationGesamt.Kennungen.AlleDateiKennungenSindZugelassen)
         {
-            if (!FunktionenCore.FunktionenCore.ProgrammArgumente.IgnoriereVerfahrensKennungen || !optionen.IgnoriereVerfahrensKennungen)
+            if (!FunktionenCore.FunktionenCore.ProgrammArgumente.IgnoriereVerfahrensKennungen && !optionen.IgnoriereVerfahrensKennungen)
             {
                 err = $"Zu dem Dateinamen \"{datei.DateinameOriginal.IfEmpty("<leer>")}\" kann keine Verfahrenskennung ermittelt werden!";
 
