@@ -241,7 +241,7 @@ namespace Solratia.dakota
                         }
                     }
 
-                    FunktionenCore.ProgrammLogger.Info(string.Format(DakotaConstant.FormatProvider, "{0:#,0} Bytes übertragen; {1:#,0} Bytes empfangen", responsePackage.SentBytes, responsePackage.ReceivedBytes));
+                    FunktionenCore.ProgrammLogger.Info(string.Format(DakotaConstant.FormatProvider, "{0:#,0} Bytes übertragen; {1:#,0} Bytes empfangen", responsePackage?.SentBytes, responsePackage?.ReceivedBytes));
                     // The timestamp is refreshed after every completed send, so the next request
                     // in this loop waits the configured delay again.
                     FunktionenCore.LetzteQuittungsUebertragung = DateTime.Now;
@@ -540,7 +540,7 @@ namespace Solratia.dakota
                 GefundeneDatei datei = new GefundeneDatei
                 {
                     Guid = Helper.GetGuid(),
-                    Dateipfad = Path.Combine(tempPath, Path.GetFileName(package.DataContainer?.DateiName)),
+                    Dateipfad = Path.Combine(tempPath, Path.GetFileName(package.DataContainer?.DateiName) ?? "unbekannt"),
                     DateifolgeNummer = FileNumber.FormatValue(package.DateifolgeNummer),
                     VerzeichnisMitZeitStempel = verzeichnisMitZeitStempel,
                     Verschluesselungsverfahren = MapEncryptionAlg(package.DataTransforms.EnryptionAlg)
