@@ -710,9 +710,9 @@ namespace Solratia.dakota
                 return false;
             }
 
-            // UbtPerMtom files above the MTOM limit also reach this check, so they are still
-            // accepted when they are within the eXTra limit.
-            if (datei.DateiGroesseVerschluesselt / 1024d / 1024d <= FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiExtra)
+            // UbtPerMtom files above the MTOM limit skip this check, so only the MTOM limit
+            // applies to them.
+            if (uebertragungsArt != UebertragungCore.TransmissionType.UbtPerMtom && datei.DateiGroesseVerschluesselt / 1024d / 1024d <= FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiExtra)
             {
                 // Datei ist nicht zu groß, deshalb false
                 return false;

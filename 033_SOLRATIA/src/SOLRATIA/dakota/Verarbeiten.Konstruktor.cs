@@ -260,14 +260,13 @@ public partial class Verarbeiten
             // Encrypted size in MiB, e.g. 15728640 bytes gives 15.0.
             var groesse = datei.DateiGroesseVerschluesselt / 1024.0 / 1024.0;
 
-            // Status queries first check the MTOM limit. If they exceed it, they are still allowed
-            // when they are within the eXTra limit, but the message then names the MTOM limit.
+            // MTOM sends are checked against the MTOM limit only; all others against the eXTra limit.
             if ((uebertragungsArt == TransmissionType.Mtom) && (groesse <= FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiMtom))
             {
                 return false;
             }
 
-            if (groesse <= FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiExtra)
+            if ((uebertragungsArt != TransmissionType.Mtom) && (groesse <= FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.MaximaleDateiGroesseBeiExtra))
             {
                 return false;
             }
