@@ -136,13 +136,13 @@ namespace Solratia.dakota
             // unverschlüsselte Datei verschieben (Datei nicht entschlüsseln)
             if (gefundeneDatei.DateiTyp == DakotaConstant.FileType.DakotaUnverschluesselt)
             {
-                // This path moves into Zielpfad without creating the folder first; the encrypted
-                // path below creates it for unencrypted content.
+                // This path creates Zielpfad before the move, as File.Move does not create folders.
                 if (File.Exists(gefundeneDatei.Dateipfad))
                 {
                     try
                     {
                         // Datei wird verschoben
+                        Directory.CreateDirectory(gefundeneDatei.Zielpfad);
                         File.Move(gefundeneDatei.Dateipfad, Path.Combine(gefundeneDatei.Zielpfad, gefundeneDatei.Dateiname));
                         // Zielpfad is widened to the full file path only after the move succeeded,
                         // so later steps and the short log see where the file actually went.
