@@ -125,16 +125,20 @@ namespace Solratia.dakota
                         // below.
                         if (!File.Exists(dateipfadNeu))
                         {
+                            bool aufUmbenannt = false;
                             try
                             {
                                 // The .AUF file is moved first, so that after a successful rename
                                 // the payload file and its order record still share the same stem.
                                 if (FunktionenCore.ProgrammArgumente.DakotaVariante == Variante.DakotaVariante.Originaldatenaustausch && File.Exists(gefundeneDatei.Dateipfad + ".AUF"))
+                                {
                                     File.Move(gefundeneDatei.Dateipfad + ".AUF", dateipfadNeu + ".AUF");
+                                    aufUmbenannt = true;
+                                }
                                 File.Move(gefundeneDatei.Dateipfad, dateipfadNeu);
 
                                 // Path and name are updated only after both moves succeed; if the
-                                // second move fails, the .AUF file has already been renamed.
+                                // second move fails, the .AUF file is renamed back below.
                                 gefundeneDatei.Dateipfad = dateipfadNeu;
                                 gefundeneDatei.Dateiname = dateinameSich;
                                 dateiNameVeraendert = true;
@@ -144,6 +148,17 @@ namespace Solratia.dakota
                                 // On a failed rename the file is marked as ignored and the checks
                                 // below are skipped.
                                 string msg = string.Format(DakotaConstant.FormatProvider, "Die Datei \"{0}\" kann nicht umbenannt werden. {1}", gefundeneDatei.Dateiname, x.ToString());
+                                if (aufUmbenannt)
+                                {
+                                    try
+                                    {
+                                        File.Move(dateipfadNeu + ".AUF", gefundeneDatei.Dateipfad + ".AUF");
+                                    }
+                                    catch (Exception xAuf)
+                                    {
+                                        FunktionenCore.ProgrammLogger.Warn(xAuf.Message);
+                                    }
+                                }
                                 gefundeneDatei.IgnoriereDatei = true;
                                 gefundeneDatei.PruefFehler = msg;
                                 FunktionenCore.ProgrammLogger.Warn(gefundeneDatei.PruefFehler);

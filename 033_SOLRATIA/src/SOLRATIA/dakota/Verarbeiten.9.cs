@@ -169,6 +169,7 @@ public partial class Verarbeiten
           string dateipfad = gefundeneDatei.Dateipfad[..^".sich".Length];
           if (!File.Exists(dateipfad))
           {
+            bool aufUmbenannt = false;
             try
             {
               // With Tax4You the matching order record "<name>.sich.AUF" is renamed first, so
@@ -179,11 +180,12 @@ public partial class Verarbeiten
                 if (File.Exists(gefundeneDatei.Dateipfad + ".AUF"))
                 {
                   File.Move(gefundeneDatei.Dateipfad + ".AUF", dateipfad + ".AUF");
+                  aufUmbenannt = true;
                 }
               }
 
-              // If this rename fails after the order record was already moved, only the record
-              // carries the restored name.
+              // If this rename fails after the order record was already moved, the record is
+              // renamed back to its backup name.
               File.Move(gefundeneDatei.Dateipfad, dateipfad);
               gefundeneDatei.Dateipfad = dateipfad;
               gefundeneDatei.Dateiname = dateiname;
@@ -192,6 +194,17 @@ public partial class Verarbeiten
             catch (Exception ex)
             {
               string meldung = $"Die Datei \"{gefundeneDatei.Dateiname}\" kann nicht umbenannt werden. {ex.Message}";
+              if (aufUmbenannt)
+              {
+                try
+                {
+                  File.Move(dateipfad + ".AUF", gefundeneDatei.Dateipfad + ".AUF");
+                }
+                catch (Exception exAuf)
+                {
+                  Logger.LogWarning("{Warning}", exAuf.Message);
+                }
+              }
               gefundeneDatei.IgnoriereDatei = true;
               gefundeneDatei.PruefFehler = meldung;
               Logger.LogWarning("{Meldung}", gefundeneDatei.PruefFehler);
