@@ -319,7 +319,7 @@ namespace Solratia.dakota
             }
             // Retries once with the same type when the first attempt failed and the call is not
             // already the alternative one.
-            if (!uebertragungUeberHttp && !uebertragungsArtIstAlternativ && datei.UebertragungsVersuche < 1)
+            if (!uebertragungUeberHttp && !uebertragungsArtIstAlternativ && datei.UebertragungsVersuche <= 1)
             {
                 return UebertrageDatei(ref datei, datei.UebertragungsArt, verzeichnisMitZeitStempel, false, owner, out uebertragungAbbrechen, out err);
             }

@@ -47,8 +47,8 @@ public partial class Verarbeiten
 
         // Transport-level fields come from the outer response; package-level fields are filled per
         // package further down.
-        datei.ExtraInformation.TransportReportCode = response.Report.Code;
-        datei.ExtraInformation.TransportReportText = response.Report.Text;
+        datei.ExtraInformation.TransportReportCode = response.Report?.Code;
+        datei.ExtraInformation.TransportReportText = response.Report?.Text;
         datei.ExtraInformation.TransportHeaderProcedure = response.Procedure;
         datei.ExtraInformation.ResponseId = response.TrackingNummer;
         datei.ExtraInformation.RequestId = response.TrackingNummerRequest;
@@ -218,7 +218,7 @@ public partial class Verarbeiten
                 {
                     // Codes are compared ordinally and case-insensitively; the transport report
                     // code is tested before any package code.
-                    IsSynchronousTechnicalError = string.Equals(response.Report.Code, technischerFehlerCode, StringComparison.OrdinalIgnoreCase);
+                    IsSynchronousTechnicalError = string.Equals(response.Report?.Code, technischerFehlerCode, StringComparison.OrdinalIgnoreCase);
                     if (IsSynchronousTechnicalError)
                     {
                         break;
@@ -230,7 +230,7 @@ public partial class Verarbeiten
             {
                 foreach (string fachlicheFehlerCode in extraCodes.FachlicheFehlerSynchron)
                 {
-                    IsSynchronousContentError = string.Equals(response.Report.Code, fachlicheFehlerCode, StringComparison.OrdinalIgnoreCase);
+                    IsSynchronousContentError = string.Equals(response.Report?.Code, fachlicheFehlerCode, StringComparison.OrdinalIgnoreCase);
                     if (IsSynchronousContentError)
                     {
                         break;
@@ -432,7 +432,7 @@ public partial class Verarbeiten
         }
 
         // Nochmaliger Übertragungsversuch
-        if (!uebertragen && !uebertragungsArtIstAlternativ && datei.UebertragungsVersuche < 1)
+        if (!uebertragen && !uebertragungsArtIstAlternativ && datei.UebertragungsVersuche <= 1)
         {
             // The retry uses the transfer type stored on the file, not the parameter, and passes
             // false so it may still fall back afterwards.
