@@ -14,7 +14,7 @@ public class ZertifikatsDaten : ICloneable
 	/// Maps a property name to a predicate deciding whether that property is written out; one rule
 	/// per name, and a name with no entry is always serialized.
 	/// </summary>
-	private readonly Dictionary<string, Func<bool>> serializeRules = [];
+	private Dictionary<string, Func<bool>> serializeRules = [];
 
 	#region public Properties
 	/// <summary>
@@ -141,7 +141,16 @@ public class ZertifikatsDaten : ICloneable
 	public object Clone()
 	{
 		// Mit dem Member-Wise-Operator werden Refrenzen an der selben Speicheradresse kopiert.
-		return MemberwiseClone();
+		var clone = (ZertifikatsDaten)MemberwiseClone();
+		// Regeln, die an diese Instanz gebunden sind, werden an die Kopie gebunden.
+		clone.serializeRules = new Dictionary<string, Func<bool>>();
+		foreach (var (name, rule) in serializeRules)
+		{
+			clone.serializeRules[name] = ReferenceEquals(rule.Target, this)
+				? (Func<bool>)Delegate.CreateDelegate(typeof(Func<bool>), clone, rule.Method)
+				: rule;
+		}
+		return clone;
 	}
 
 	/// <summary>
