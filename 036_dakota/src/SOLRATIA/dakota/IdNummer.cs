@@ -54,10 +54,10 @@ namespace SOLRATIA.dakota.Datentypen
             }
 
             var gesondert = value.Substring(0, 1) == new AbsenderNummer().Praefix;
-            var gesondertValid = gesondert && value.Substring(1).Any(t => t >= '0' && t <= '9');
-            // A value passes once any single character is a digit, e.g. "ABCDEFG1" with idLength 8
-            // is accepted.
-            var anschlussValid = value.Any(t => t >= '0' && t <= '9');
+            var gesondertValid = gesondert && value.Substring(1).All(t => t >= '0' && t <= '9');
+            // A value passes only when every character is a digit, e.g. "ABCDEFG1" with idLength 8
+            // is rejected.
+            var anschlussValid = value.All(t => t >= '0' && t <= '9');
 
             if (gesondertValid || anschlussValid)
             {
