@@ -113,7 +113,7 @@ namespace SOLRATIA.Crypt.CertStore.KeyList
                 using var file = new StreamReader(filepath);
                 _logger?.LogDebug("Zertifikatsabruf - Starte Extraktion der Zertifikate");
                 string? line;
-                while ((line = file.ReadLine()) != null)
+                while ((line = file.ReadLine() ?? (cert.Length > 100 ? string.Empty : null)) != null)
                 {
                     // A certificate ends at an empty line, but only once more than 100 Base64
                     // characters have been gathered, so blank lines before the first block or
@@ -394,9 +394,9 @@ namespace SOLRATIA.Crypt.CertStore.KeyList
                         if (filename.Contains("_"))
                         {
                             string[] certSpecs = filename.Split('_');
-                            // Add throws if two files share the same serial part, which aborts the
-                            // load before _initialized is set.
-                            _serialPaths.Add(certSpecs[1], path);
+                            // If two files share the same serial part, the later one replaces the
+                            // earlier entry in the serial map.
+                            _serialPaths[certSpecs[1]] = path;
 
                             if (_identifierPaths.ContainsKey(certSpecs[0]))
                             {
