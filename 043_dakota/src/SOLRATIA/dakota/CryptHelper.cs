@@ -352,7 +352,7 @@ namespace Solratia.dakota
       {
         var dateiname = Path.Combine(Path.Combine(zertifikatsVerzeichnis, "CertStor"), "Smile.cst");
         var zertifikatsSpeicher = new FileInfo(dateiname);
-        zertifikatsSpeicher.Create();
+        zertifikatsSpeicher.Create().Dispose();
       }
       catch (Exception ex)
       {
