@@ -31,7 +31,7 @@ namespace Solratia.dakota
     {
       err = string.Empty;
 
-      if (ueberschreiben && File.Exists(zielDateiname))
+      if (ueberschreiben && File.Exists(quellDateiname) && File.Exists(zielDateiname))
       {
         try
         {
@@ -257,7 +257,6 @@ namespace Solratia.dakota
       catch (Exception ex)
       {
         err = "Das Zertifikat kann nicht rückgesichert werden! " + ex.Message;
-        Helper.DeleteDirectory(verzeichnisDerSicherung, true);
         return false;
       }
 

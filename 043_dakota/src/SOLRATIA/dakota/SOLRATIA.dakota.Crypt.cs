@@ -178,7 +178,7 @@ namespace SOLRATIA.dakota
             public bool VerschiebeDatei(string quellDateiname, string zielDateiname, bool ueberschreiben, out string err)
             {
                 err = string.Empty;
-                if (ueberschreiben)
+                if (ueberschreiben && File.Exists(quellDateiname))
                 {
                     if (File.Exists(zielDateiname))
                     {
@@ -464,7 +464,6 @@ namespace SOLRATIA.dakota
                 catch (Exception ex)
                 {
                     err = string.Format("Das Zertifikat kann nicht rückgesichert werden! {0}", ex.Message);
-                    Helper.DeleteDirectory(verzeichnisDerSicherung, true);
                     return false;
                 }
 

@@ -581,7 +581,6 @@ namespace SOLRATIA.dakota.Crypt
       catch (Exception ex)
       {
         err = $"Das Zertifikat kann nicht rückgesichert werden! {ex.Message}";
-        Helper.DeleteDirectory(verzeichnisDerSicherung, true);
         return false;
       }
 
@@ -597,7 +596,7 @@ namespace SOLRATIA.dakota.Crypt
     {
       err = String.Empty;
 
-      if (ueberschreiben && IOFile.Exists(zielDateiname))
+      if (ueberschreiben && IOFile.Exists(quellDateiname) && IOFile.Exists(zielDateiname))
       {
         try
         {
