@@ -501,8 +501,8 @@ namespace SOLRATIA.dakota
         }
 
         /// <summary>
-        /// Builds the server description from settings: optional sign-in, connection type, LOGIN
-        /// authentication, EHLO with the HELO domain, and an optional proxy route.
+        /// Builds the server description from settings: optional sign-in, connection type,
+        /// authentication type, EHLO with the HELO domain, and an optional proxy route.
         /// </summary>
         private SmtpServer SetServer()
         {
@@ -536,7 +536,7 @@ namespace SOLRATIA.dakota
                     break;
             }
 
-            oSmtpServer.AuthType = SmtpAuthType.AuthLogin;
+            oSmtpServer.AuthType = Einstellungen.SPAErforderlich ? SmtpAuthType.AuthNtlm : SmtpAuthType.AuthAuto;
             oSmtpServer.EHLO = true;
 
             var heloDomain = Einstellungen.HeloDomain;
