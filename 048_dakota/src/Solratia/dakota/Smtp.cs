@@ -140,17 +140,27 @@ namespace Solratia.dakota
                 return false;
             }
 
-            oMail.From = new MailAddress(Einstellungen.AbsenderEmailAdresse.Adresse);
+            try
+            {
+                oMail.From = new MailAddress(Einstellungen.AbsenderEmailAdresse.Adresse);
 
-            // Empfänger hinterlegen
-            var empfaenger = new List<string> {Kommunikation.EmpfaengerEmailAdresse.Adresse};
+                // Empfänger hinterlegen
+                var empfaenger = new List<string> {Kommunikation.EmpfaengerEmailAdresse.Adresse};
 
-            foreach (var s in empfaenger)
-                oMail.To.Add(new MailAddress(s));
+                foreach (var s in empfaenger)
+                    oMail.To.Add(new MailAddress(s));
 
-            // Each blind-copy address is added as BCC. An empty list adds none.
-            foreach (var bk in Kommunikation.BlindkopienEmpfaenger)
-                oMail.Bcc.Add(new MailAddress(bk.Adresse));
+                // Each blind-copy address is added as BCC. An empty list adds none.
+                foreach (var bk in Kommunikation.BlindkopienEmpfaenger)
+                    oMail.Bcc.Add(new MailAddress(bk.Adresse));
+            }
+            catch (Exception ex)
+            {
+                err = string.Format(DakotaConstant.FormatProvider,
+                    "Eine E-Mail-Adresse ist ungültig! {0}", ex.Message);
+                SmtpCleanUp(oServer, oClient, ueCore);
+                return false;
+            }
 
             oMail.Subject = Kommunikation.Email.Betreff;
             // The mail is always encoded as ISO-8859-1, whatever the content.
