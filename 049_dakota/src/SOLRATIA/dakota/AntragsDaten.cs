@@ -538,12 +538,10 @@ namespace Solratia.dakota
       DakotaGui.SicherungenVorhanden(AssistentFormular.cmdSicherungImportieren, AssistentFormular.toolTip, AssistentFormular.imageList);
       AssistentFormular.cmdSicherungImportieren.Visible = true;
       AssistentFormular.cmdSicherungImportieren.Enabled = true;
-      // A lambda is subscribed on every call. Each time the intro page is shown again, another
-      // subscription is added to the same button.
-      AssistentFormular.cmdSicherungImportieren.Click += (sender, e) =>
-        {
-          ImportiereSicherung();
-        };
+      // The handler is removed before it is subscribed, so showing the intro page again keeps a
+      // single subscription on the button.
+      AssistentFormular.cmdSicherungImportieren.Click -= SicherungImportierenClick;
+      AssistentFormular.cmdSicherungImportieren.Click += SicherungImportierenClick;
 
       // Focus goes to Weiter so that pressing Enter starts the request.
       AssistentFormular.cmdWeiter.Select();
@@ -594,6 +592,16 @@ namespace Solratia.dakota
       }
 
       MsgBox.Show(AssistentFormular, MessageBoxIcon.Asterisk, teilText, ProgrammTitel, TaskDialogCommonIcon.Information, "Zertifizierungsantrag erstellen", teilText);
+    }
+
+    /// <summary>
+    /// Click-Ereignisbehandlungsroutine für den Button Sicherung importieren.
+    /// </summary>
+    /// <param name="sender">Erforderlich für Ereignisbehandlung.</param>
+    /// <param name="e">Erforderlich für Ereignisbehandlung.</param>
+    private void SicherungImportierenClick(object sender, EventArgs e)
+    {
+      ImportiereSicherung();
     }
 
     /// <summary>
@@ -3224,7 +3232,7 @@ namespace Solratia.dakota
       // compared without regard to case.
       if (KonfigurationGesamt.Annahmestellen.AnnahmestellenListe.Any(annahmestelle => string.Compare(ZertifikatBeantragen.Zertifikat.Antrag.Id, annahmestelle.Id, StringComparison.OrdinalIgnoreCase) == 0 || string.Compare(ZertifikatBeantragen.Zertifikat.Antrag.Id, annahmestelle.IdPhysikalischerEmpfaenger, StringComparison.OrdinalIgnoreCase) == 0))
       {
-        if (!DialogModus) return false;
+        if (!DialogModus) return true;
 
         info = string.Format(FormatProvider, "{0} angegebene {1} ist einer Annahmestelle zugeordnet! Prüfen Sie Ihre Angaben! {2}",
             ProgrammArgumente.DakotaVariante == DakotaVariante.Dakosy ? "Die" : "Das", GetBezeichnungDerId(ProgrammArgumente.DakotaVariante), 
@@ -3234,7 +3242,7 @@ namespace Solratia.dakota
 
       if (KonfigurationGesamt.Extra.KommunikationsEinstellungen.Any(extraServer => string.Compare(ZertifikatBeantragen.Zertifikat.Antrag.Id, extraServer.Id, StringComparison.OrdinalIgnoreCase) == 0))
       {
-        if (!DialogModus) return false;
+        if (!DialogModus) return true;
 
         info = string.Format(FormatProvider, "{0} angegebene {1} ist einem Kommunikationnsserver zugeordnet! Prüfen Sie Ihre Angaben! {2}",
           ProgrammArgumente.DakotaVariante == DakotaVariante.Dakosy ? "Die" : "Das", GetBezeichnungDerId(ProgrammArgumente.DakotaVariante),
