@@ -123,10 +123,8 @@ namespace SOLRATIA.dakota
           zertifikatBeantragen.Zertifikat.KontaktEmailAdresse.Adresse = zertifikatsQuelle.KontaktEmailAdresse.Adresse;
         }
 
-        // Sender address is only defaulted when the source has SMTP settings, but the following
-        // lines read the source's SMTP settings unconditionally, so an Smtp source is expected to
-        // carry them.
-        if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungsArtEnum.Smtp)
+        // SMTP values are only taken when the source has SMTP settings.
+        if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungsArtEnum.Smtp && zertifikatsQuelle.SmtpEinstellungen != null)
         {
           if (zertifikatsQuelle.SmtpEinstellungen != null)
           {
@@ -195,12 +193,12 @@ namespace SOLRATIA.dakota
           }
         }
 
-        if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungsArtEnum.Smtp)
+        if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungsArtEnum.Smtp && zertifikatsQuelle.SmtpEinstellungen != null)
         {
           zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.SPAErforderlich = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.SPAErforderlich;
         }
 
-        if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungsArtEnum.Smtp)
+        if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungsArtEnum.Smtp && zertifikatsQuelle.SmtpEinstellungen != null)
         {
           zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.VerschluesselterVerbindungsTyp = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.VerschluesselterVerbindungsTyp;
         }
