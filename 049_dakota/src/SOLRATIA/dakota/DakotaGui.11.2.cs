@@ -161,7 +161,7 @@ namespace SOLRATIA.dakota
                     // entry. The last entry of Konstanten.Sicherheitsfragen is treated as the slot
                     // for a user-defined question, so the saved text goes into that slot and the
                     // free-text box is shown.
-                    if (antragKennwortForm.cboSicherheitsfrage.SelectedIndex == antragKennwortForm.cboSicherheitsfrage.Items.Count - 1 && !string.IsNullOrEmpty(ZertifikatBeantragen.Zertifikat.Sicherheitsfrage.Unverschluesselt))
+                    if ((antragKennwortForm.cboSicherheitsfrage.SelectedIndex == antragKennwortForm.cboSicherheitsfrage.Items.Count - 1 || string.Compare(antragKennwortForm.cboSicherheitsfrage.Items[antragKennwortForm.cboSicherheitsfrage.SelectedIndex].ToString(), ZertifikatBeantragen.Zertifikat.Sicherheitsfrage.Unverschluesselt, StringComparison.OrdinalIgnoreCase) != 0) && !string.IsNullOrEmpty(ZertifikatBeantragen.Zertifikat.Sicherheitsfrage.Unverschluesselt))
                     {
                         antragKennwortForm.cboSicherheitsfrage.Text = ZertifikatBeantragen.Zertifikat.Sicherheitsfrage.Unverschluesselt;
                         antragKennwortForm.cboSicherheitsfrage.SelectedIndex = antragKennwortForm.cboSicherheitsfrage.Items.Count - 1;

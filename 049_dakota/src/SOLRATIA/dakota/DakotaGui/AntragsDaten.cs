@@ -1103,9 +1103,10 @@ namespace SOLRATIA.dakota.DakotaGui
 
             this.FormularHelper.SetSelectedIndex(form.cboSicherheitsfrage, sicherheitsfrage, false);
 
-            // The last list entry means "own question". It is treated as chosen only if a stored
-            // question exists.
-            bool eigenefrage = form.cboSicherheitsfrage.SelectedIndex == form.cboSicherheitsfrage.Items.Count - 1
+            // The last list entry means "own question". It is chosen when a stored question exists
+            // that is that entry or matches none of the fixed questions.
+            bool eigenefrage = (form.cboSicherheitsfrage.SelectedIndex == form.cboSicherheitsfrage.Items.Count - 1
+                               || !string.Equals(form.cboSicherheitsfrage.SelectedItem as string, sicherheitsfrage, StringComparison.Ordinal))
                            && !sicherheitsfrage.IsEmpty();
 
             form.txtEigeneFrage.Visible = eigenefrage;
