@@ -121,13 +121,13 @@ namespace Solratia.dakota
                             "Sollen die {0:#,##0} archivierten Dateien wirklich endgültig gelöscht werden?", anzahlDateien);
                     }
 
-                    // Only an explicit No cancels. Any other result, such as the dialog being
-                    // closed, goes on to delete.
+                    // Only an explicit Yes goes on to delete. Any other result, such as the dialog
+                    // being closed, cancels.
                     if (MsgBox.Show(Hauptformular, MessageBoxIcon.Question,
                                 msgTxt, ProgrammTitel, 
                                 TaskDialogCommonIcon.Information,
                                 "Dateien löschen", msgTxt, 
-                                MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) == DialogResult.No)
+                                MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
                     {
                         return;
                     }

@@ -92,7 +92,7 @@ namespace SOLRATIA.dakota
 						MsgBox.Show(DakotaGui.Hauptformular, MessageBoxIcon.Question, meldung,
 							FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Information, @"Dateien löschen", meldung,
 							MessageBoxButtons.YesNo,
-							MessageBoxDefaultButton.Button2) == DialogResult.No)
+							MessageBoxDefaultButton.Button2) != DialogResult.Yes)
 						return;
 				}
 
