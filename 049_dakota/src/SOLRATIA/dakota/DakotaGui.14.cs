@@ -475,18 +475,18 @@ namespace Solratia.dakota
                         // Only a blank sender address is filled from the source. An address
                         // already entered is kept.
                         zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AbsenderEmailAdresse.Adresse = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AbsenderEmailAdresse.Adresse) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.AbsenderEmailAdresse.Adresse : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AbsenderEmailAdresse.Adresse;
-                    }
 
-                    // User name, password, server and HELO domain are only filled when blank.
-                    // Timeout, port and send attempts below are always taken from the source, so
-                    // they replace the one attempt set earlier.
-                    zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Benutzername = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Benutzername) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Benutzername : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Benutzername;
-                    zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Kennwort.Unverschluesselt = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Kennwort.Unverschluesselt) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Kennwort.Unverschluesselt : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Kennwort.Unverschluesselt;
-                    zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Server = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Server) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.Server : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Server;
-                    zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.HeloDomain = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.HeloDomain) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.HeloDomain : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.HeloDomain;
-                    zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Timeout = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.Timeout;
-                    zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Port = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.Port;
-                    zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.VerbindungsSendeVersuche = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.VerbindungsSendeVersuche;
+                        // User name, password, server and HELO domain are only filled when blank.
+                        // Timeout, port and send attempts below are always taken from the source, so
+                        // they replace the one attempt set earlier.
+                        zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Benutzername = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Benutzername) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Benutzername : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Benutzername;
+                        zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Kennwort.Unverschluesselt = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Kennwort.Unverschluesselt) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Kennwort.Unverschluesselt : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.AnmeldeInformation.Kennwort.Unverschluesselt;
+                        zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Server = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Server) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.Server : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Server;
+                        zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.HeloDomain = string.IsNullOrWhiteSpace(zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.HeloDomain) ? zertifikatsQuelle.SmtpEinstellungen.Einstellungen.HeloDomain : zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.HeloDomain;
+                        zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Timeout = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.Timeout;
+                        zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.Port = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.Port;
+                        zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.VerbindungsSendeVersuche = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.VerbindungsSendeVersuche;
+                    }
                 }
 
                 // Hier wird die Standard Testadresse übernommen, falls etwas angegeben ist
@@ -564,14 +564,14 @@ namespace Solratia.dakota
                 }
 
                 // Ausnahme
-                if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungCore.TransmissionType.Email)
+                if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungCore.TransmissionType.Email && zertifikatsQuelle.SmtpEinstellungen != null)
                 {
                     // Both SMTP connection flags always come from the source when the transfer
-                    // type is Email.
+                    // type is Email and the source has SMTP settings.
                     zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.SPAErforderlich = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.SPAErforderlich;
                 }
 
-                if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungCore.TransmissionType.Email)
+                if (zertifikatBeantragen.Zertifikat.UebertragungsArt == UebertragungCore.TransmissionType.Email && zertifikatsQuelle.SmtpEinstellungen != null)
                 {
                     zertifikatBeantragen.Zertifikat.SmtpEinstellungen.Einstellungen.VerschluesselterVerbindungsTyp = zertifikatsQuelle.SmtpEinstellungen.Einstellungen.VerschluesselterVerbindungsTyp;
                 }
