@@ -739,7 +739,7 @@ namespace SOLRATIA.dakota
 			// Without an earlier reminder, the span is exactly BackupIntervallInTagen days, so the
 			// reminder is due right away. With an interval of 7 and a last reminder 8 days ago, 8
 			// >= 7 gives true.
-			var ts = DateTime.Now - DateTime.Now.AddDays(-FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.BackupIntervallInTagen);
+			var ts = TimeSpan.FromDays(FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.BackupIntervallInTagen);
 			if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufBackupZuletztAm.HasValue)
 			{
                 ts = DateTime.Now - FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufBackupZuletztAm.Value;

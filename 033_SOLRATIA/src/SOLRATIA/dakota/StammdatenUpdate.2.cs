@@ -1277,7 +1277,7 @@ namespace SOLRATIA.dakota
             if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufStammdatenupdateDeaktiviert)
                 return false;
 
-            var alterStammdatenUpdate = DateTime.Now - DateTime.Now.AddDays(-FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufStammdatenupdateAlleTage);
+            var alterStammdatenUpdate = TimeSpan.FromDays(FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufStammdatenupdateAlleTage);
 
             if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufStammdatenupdateZuletztAm != null)
                 alterStammdatenUpdate = DateTime.Now - FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufStammdatenupdateZuletztAm.Value;

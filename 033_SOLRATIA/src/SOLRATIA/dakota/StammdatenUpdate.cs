@@ -1976,7 +1976,7 @@ namespace Solratia.dakota
 
             // liegt der letzte HinweisAufStammdatenupdateAlleTage außerhalb des Zeitintervalls?
             // wenn das Datum nicht vorhanden ist, liegt auch keine Prüfung vor
-            var difference = DateTime.Now - DateTime.Now.AddDays(-FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufStammdatenupdateAlleTage);
+            var difference = TimeSpan.FromDays(FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufStammdatenupdateAlleTage);
             if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufStammdatenupdateZuletztAm.HasValue)
             {
                 difference = DateTime.Now -

@@ -360,9 +360,9 @@ namespace SOLRATIA.dakota
         return false;
       }
 
-      // If the notice has never been shown, the time since it was last shown counts as about seven
+      // If the notice has never been shown, the time since it was last shown counts as seven
       // days.
-      TimeSpan gestartetVorTagen = DateTime.Now - DateTime.Now.AddDays(-7); // muss größer oder gleich 7 sein
+      TimeSpan gestartetVorTagen = TimeSpan.FromDays(7); // muss größer oder gleich 7 sein
       if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufProgrammupdateZuletztAm != null)
       {
         gestartetVorTagen = DateTime.Now - (DateTime)FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufProgrammupdateZuletztAm;

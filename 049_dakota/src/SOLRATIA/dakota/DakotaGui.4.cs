@@ -513,7 +513,7 @@ namespace Solratia.dakota
             // When the hint has never been shown, the elapsed time defaults to exactly 7 days.
             // That way a first run passes both the same-day check and the under-7-days check
             // below, and the hint appears.
-            var zuletztAngezeigt = DateTime.Now - DateTime.Now.AddDays(-7);
+            var zuletztAngezeigt = TimeSpan.FromDays(7);
             if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufProgrammupdateZuletztAm.HasValue)
             {
                 zuletztAngezeigt = DateTime.Now - FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.HinweisAufProgrammupdateZuletztAm.Value;
