@@ -560,7 +560,7 @@ namespace SOLRATIA.dakota
                                             {
                                                 new Zeichensatz("Zeichensatz I8 (Standard)", "I8", 0),
                                                 new Zeichensatz("Zeichensatz I7", "I7", 1),
-                                                new Zeichensatz("Zeichensatz I1", "I1,", 2)
+                                                new Zeichensatz("Zeichensatz I1", "I1", 2)
                                             };
                 einstellungenWeitereForm.cboZeichensatz.Items.Clear();
                 foreach (var zeichensatz in zeichensaetze)
