@@ -439,14 +439,15 @@ public partial class DakotaGui
 
 		stammdatenUpdateFormular.Arbeite = true;
 		StammdatenUpdate tu = new StammdatenUpdate();
-		// When processing fails, the form still closes with OK below in StammdatenAktualisieren
-		// mode. The error is reported only by the message box and the log.
+		// When processing fails, the form stays open. The error is reported by the message box
+		// and the log.
 		if(!tu.VerarbeiteStammdatenDatei(stammdatenUpdateFormular, datei, out err))
 		{
 			stammdatenUpdateFormular.Arbeite = false;
 			string txt = string.Format(DakotaConstant.FormatProvider, "Die Stammdatendatei kann nicht verarbeitet werden{0}{0}{1}", Environment.NewLine, err);
 			MsgBox.Show(stammdatenUpdateFormular, txt, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Warning, "Stammdatenupdate", txt);
 			FunktionenCore.ProgrammLogger.Warn(txt);
+			return;
 		}
 
 		stammdatenUpdateFormular.Arbeite = false;
