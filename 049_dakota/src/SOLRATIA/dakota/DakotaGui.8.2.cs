@@ -71,6 +71,7 @@ namespace SOLRATIA.dakota
                     // on the UI thread.
                     parameter.Ergebnis.AnfrageErgebnis = stammdatenServerAnbindung.LadeStammdateiHerunter(FunktionenCore.KundenServer, FunktionenCore.ProgrammArgumente.DakotaVariante, tempStammdatenDatei, out fehlermeldung);
                     parameter.Ergebnis.Fehlermeldung = fehlermeldung;
+                    parameter.Ergebnis.StammdatenDatei = tempStammdatenDatei;
 
                     e.Result = parameter;
                 }

@@ -60,6 +60,7 @@ namespace Solratia.dakota
           String error;
           parameter.Ergebnis.AnfrageErgebnis = serverAnbindung.LadeStammdateiHerunter(FunktionenCore.KundenServer, FunktionenCore.ProgrammArgumente.DakotaVariante, stammdatenDatei, out error);
           parameter.Ergebnis.Fehlermeldung = error;
+          parameter.Ergebnis.StammdatenDatei = stammdatenDatei;
           e.Result = parameter;
         }
         catch (Exception ex)
@@ -90,7 +91,6 @@ namespace Solratia.dakota
             if (parameter != null)
             {
               Ergebnis.AnfrageErgebnis = parameter.Ergebnis.AnfrageErgebnis;
-              // StammdatenDatei is copied from the result, but BgWorkerDownload never sets it.
               Ergebnis.StammdatenDatei = parameter.Ergebnis.StammdatenDatei;
               Ergebnis.Fehlermeldung = parameter.Ergebnis.Fehlermeldung;
             }
