@@ -240,7 +240,7 @@ namespace Solratia.dakota {
                 List<Zeichensatz> zeichensaetze = new List<Zeichensatz>() {
                     new Zeichensatz("Zeichensatz I8 (Standard)", "I8", 0),
                     new Zeichensatz("Zeichensatz I7", "I7", 1),
-                    new Zeichensatz("Zeichensatz I1", "I1,", 2),
+                    new Zeichensatz("Zeichensatz I1", "I1", 2),
                 };
                 // Items are cleared first, so filling the page again does not add the entries
                 // twice.
