@@ -78,6 +78,15 @@ namespace Solratia.dakota
             {
                 // Daten in der Proxykonfiguration speichern
                 PruefeHttpProxy(proxyForm);
+
+                // Bei ungültigen Eingaben bleibt das Formular offen, damit sie korrigiert werden können.
+                if (string.IsNullOrWhiteSpace(proxyForm.txtServerHttp.Text)
+                    || !int.TryParse(proxyForm.txtPortHttp.Text, out _)
+                    || string.IsNullOrWhiteSpace(proxyForm.txtBenutzerHttp.Text)
+                    != string.IsNullOrWhiteSpace(proxyForm.txtKennwortHttp.Text))
+                {
+                    return;
+                }
             }
 
             // This is a separate check rather than an else branch. The ProxyDeaktivieren flag is
