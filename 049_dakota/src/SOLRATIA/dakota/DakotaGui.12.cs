@@ -176,10 +176,14 @@ namespace Solratia.dakota
                             // If the file cannot be deleted, the entry that was just added, taken
                             // to be the last one, is extracted again. This keeps the zip and the
                             // archive from both holding a copy. The file is still counted in the
-                            // progress bar, and not as an error.
-                            if (!archivDatei.DateiPfad.LoescheDatei() && archivieren)
+                            // progress bar, and as an error.
+                            if (!archivDatei.DateiPfad.LoescheDatei())
                             {
-                                archivZipFile.Entries.Extract(archivZipFile.Entries.Count - 1);
+                                anzahlAnFehlern++;
+                                if (archivieren)
+                                {
+                                    archivZipFile.Entries.Extract(archivZipFile.Entries.Count - 1);
+                                }
                             }
 
                             Hauptformular.mainProgressBar.Value++;
@@ -209,8 +213,7 @@ namespace Solratia.dakota
 
                 // The count of files handled is derived from the counts taken before the loop,
                 // minus the failures. Example: 120 files older than three months with 4 failing
-                // gives "116 of 120". Files that could not be deleted, but raised no exception,
-                // are still counted as handled.
+                // gives "116 of 120". Files that could not be deleted count as failures too.
                 int anzahlGeloeschte = anzahlAnFehlern;
                 int anzahlZuLoeschende;
                 if (nurDateinenDieAelterAls3MonateSind)

@@ -132,11 +132,14 @@ namespace SOLRATIA.dakota
 
 						// ReSharper disable once InvertIf
 						if (!Helper.Helper.LoescheDatei(archivDatei1.DateiPfad))
+						{
+							anzahlNichtGeloeschteDateien++;
 							if (archivieren)
 								// Datei kann aus irgendeinem Grund nicht gelöscht werden.
 								// Folglich muss sie wieder aus dem Zip-Archiv entfernt werden
 								// (damit im Zip-Archiv nicht eine Datei ist, die es im Dateisystem nicht gibt).
 								archivDatei.Entries.Remove(archivDatei.Entries.Count - 1);
+						}
 
 						// The progress value is raised only after the zip and delete steps
 						// succeed. A file that throws does not advance the bar. The maximum is the

@@ -292,11 +292,12 @@ public class Sendearchiv
                                 if (!Helper.FileDelete(datei.DateiPfad))
                                 {
                                     entry.Delete();
+                                    ++fehler;
                                 }
                             }
-                            else
+                            else if (!Helper.FileDelete(datei.DateiPfad))
                             {
-                                Helper.FileDelete(datei.DateiPfad);
+                                ++fehler;
                             }
 
                             // Value only advances after a successful copy or delete, so a file
