@@ -383,7 +383,7 @@ namespace Solratia.dakota
                     try
                     {
                         // alle Ergebnisdateien zählen
-                        ergDateienAnzahl = Directory.GetFiles(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra, "*.erg.xml").Length;
+                        ergDateienAnzahl = Directory.GetFiles(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra, "*.erg.xml", SearchOption.AllDirectories).Length;
                     }
                     catch (Exception ex)
                     {

@@ -571,7 +571,7 @@ namespace SOLRATIA.dakota
                 }
                 try
                 {
-                    ret = Directory.GetFiles(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra, filter).LongLength;
+                    ret = Directory.GetFiles(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra, filter, SearchOption.AllDirectories).LongLength;
                 }
                 catch (Exception ex)
                 {

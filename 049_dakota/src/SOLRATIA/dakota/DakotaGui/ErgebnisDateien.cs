@@ -43,7 +43,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
       try
       {
-        return Directory.GetFiles(verzeichnis, "*.erg.xml").Length;
+        return Directory.GetFiles(verzeichnis, "*.erg.xml", SearchOption.AllDirectories).Length;
       }
       catch (IOException ex)
       {
@@ -649,8 +649,7 @@ namespace SOLRATIA.dakota.DakotaGui
       {
         try
         {
-          // The search goes into subfolders here, while GetCount looks only at the top folder, so
-          // the two counts can differ.
+          // The search goes into subfolders here, as in GetCount.
           string[] files = Directory.GetFiles(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Extra, "*.erg.xml", SearchOption.AllDirectories);
 
           foreach (string file in files)
