@@ -2747,7 +2747,7 @@ namespace Solratia.dakota
         return false;
       }
 
-      if (string.Compare(ZertifikatBeantragen.Zertifikat.Antrag.Kennwort.Unverschluesselt, antragKennwortForm.txtKennwortBestaetigen.Text, StringComparison.OrdinalIgnoreCase) != 0)
+      if (string.Compare(ZertifikatBeantragen.Zertifikat.Antrag.Kennwort.Unverschluesselt, antragKennwortForm.txtKennwortBestaetigen.Text, StringComparison.Ordinal) != 0)
       {
         if (DialogModus)
         {
@@ -3124,6 +3124,8 @@ namespace Solratia.dakota
       // 2. wenn Zahlstelle, dann nachfragen
       if (isZahlStelle)
       {
+        if (!DialogModus) return false;
+
         // A valid payment-office number still needs explicit confirmation. The default answer is
         // No.
         info = "Bei der Betriebsnummer handelt es sich um eine Zahlstellennummer! Ist dies richtig?";

@@ -89,9 +89,9 @@ namespace SOLRATIA.dakota
                         return false;
                     }
 
-                    // The confirmation is compared with OrdinalIgnoreCase, so a confirmation that
-                    // differs from the password only in letter case is accepted.
-                    if (string.Compare(this.ZertifikatBeantragen.Zertifikat.ZertifizierungsAntrag.Kennwort.Unverschluesselt, antragKennwortForm.txtKennwortBestaetigen.Text, StringComparison.OrdinalIgnoreCase) != 0)
+                    // The confirmation is compared with Ordinal, so a confirmation that differs
+                    // from the password only in letter case is refused.
+                    if (string.Compare(this.ZertifikatBeantragen.Zertifikat.ZertifizierungsAntrag.Kennwort.Unverschluesselt, antragKennwortForm.txtKennwortBestaetigen.Text, StringComparison.Ordinal) != 0)
                     {
                         if (DialogModus)
                         {

@@ -646,13 +646,14 @@ namespace SOLRATIA.dakota.DakotaGui
 
             int anzahlErlaubt = konfigG.DefaultWerte.MaximaleAnzahlZertifikate;
 
-            // Counts only certificates for the same Id that are not deleted and whose valid-until
-            // date is today or earlier. Certificates without such a date are not counted.
+            // Counts certificates for the same Id that are not deleted and whose valid-until date
+            // is still in the future. Certificates without such a date, like open requests, are
+            // counted too.
             IEnumerable<Zertifikat> zerts = zertifikatsListe
                 .Where(
                     z => string.Equals(this.ZertifikatBeantragen.Zertifikat.Antrag.Id, z.Antrag.Id, StringComparison.OrdinalIgnoreCase)
-                        && !z.IstGeloescht && z.Antrag.ZertifikatGueltigBis is not null
-                        && z.Antrag.ZertifikatGueltigBis <= DateTime.Now);
+                        && !z.IstGeloescht && (z.Antrag.ZertifikatGueltigBis is null
+                        || z.Antrag.ZertifikatGueltigBis > DateTime.Now));
 
             int anzahlVorhanden = 0;
 
@@ -1815,9 +1816,14 @@ namespace SOLRATIA.dakota.DakotaGui
             }
 
             // A paying-office number is accepted only after the user confirms. The default button
-            // is "No", and this question is asked even outside dialog mode.
+            // is "No"; outside dialog mode it is refused without asking.
             if (isZaHlStelle)
             {
+                if (!this.DialogModus)
+                {
+                    return false;
+                }
+
                 string info = "Bei der Betriebsnummer handelt es sich um eine Zahlstellennummer! Ist dies richtig?";
 
                 if (this.MessageBoxService.Show(antragFirmaForm,
@@ -2026,15 +2032,14 @@ namespace SOLRATIA.dakota.DakotaGui
                 return string.Equals(id, targetId, StringComparison.OrdinalIgnoreCase);
             }
 
-            // Outside dialog mode it returns false, so a reserved Id is not reported and the check
-            // passes.
+            // Outside dialog mode no text is built, but the reserved Id is still reported.
             bool SetzeHinweis(string typ, out string result)
             {
                 result = string.Empty;
 
                 if (!this.DialogModus)
                 {
-                    return false;
+                    return true;
                 }
 
                 result = $"{artikel} angegebene {idBezeichnung} ist {typ} zugeordnet! " +
@@ -2516,9 +2521,9 @@ namespace SOLRATIA.dakota.DakotaGui
                                    "'A'-'Z', 'a'-'z' und '0'-'9' zugelassen.", form.txtKennwort);
             }
 
-            // The two passwords are compared without regard to case, so "Abc123" and "abc123"
-            // count as the same.
-            if (!String.Equals(kennwort, bestaetigung, StringComparison.OrdinalIgnoreCase))
+            // The two passwords are compared with regard to case, so "Abc123" and "abc123"
+            // do not count as the same.
+            if (!String.Equals(kennwort, bestaetigung, StringComparison.Ordinal))
             {
                 if (this.DialogModus)
                 {
