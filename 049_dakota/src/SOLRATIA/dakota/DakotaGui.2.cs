@@ -856,7 +856,7 @@ namespace Solratia.dakota
             unterFormular.FormBorderStyle = FormBorderStyle.None;
             // The previous child forms are closed before the panel is cleared, so they receive
             // their close events and release their resources instead of being only removed.
-            foreach (var form in Hauptformular.panelMain.Controls.OfType<Form>())
+            foreach (var form in Hauptformular.panelMain.Controls.OfType<Form>().ToList())
             {
                 form.Close();
             }
@@ -910,7 +910,7 @@ namespace Solratia.dakota
         {
             // The embedded forms are closed before the main form, so each page can react to being
             // closed before the window goes away.
-            foreach (var form in Hauptformular.panelMain.Controls.OfType<Form>())
+            foreach (var form in Hauptformular.panelMain.Controls.OfType<Form>().ToList())
             {
                 form.Close();
             }

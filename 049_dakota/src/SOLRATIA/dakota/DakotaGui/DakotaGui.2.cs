@@ -105,7 +105,7 @@ public partial class DakotaGui : IDisposable
 
         // Forms already embedded in the panel are closed before Clear, because Clear only removes
         // them from the panel and does not close them.
-        foreach (Form formularPanel in Hauptformular.panelMain.Controls.OfType<Form>()) formularPanel.Close();
+        foreach (Form formularPanel in Hauptformular.panelMain.Controls.OfType<Form>().ToList()) formularPanel.Close();
 
         Hauptformular.panelMain.Controls.Clear();
         Hauptformular.panelMain.Controls.Add(unterFormular);

@@ -169,7 +169,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Embedded child forms are closed one by one before the panel is cleared. Clear only
             // removes them from the collection, so without this step they would not receive Close.
-            foreach (Form child in Hauptformular.panelMain.Controls.OfType<Form>())
+            foreach (Form child in Hauptformular.panelMain.Controls.OfType<Form>().ToList())
             {
                 child.Close();
             }
