@@ -179,9 +179,9 @@ namespace Solratia.dakota
                     {
                       dateiGeaendert |= formularKommunikationsserverForm.chkGenStatusAbfrage.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ErzeugeExtraStatusAbfrageBeimProgrammstart;
                       dateiGeaendert |= formularKommunikationsserverForm.chkFileProof.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien;
-                      // As with the other pages, the day count is compared only when the saved
-                      // file check flag is off, whatever the checkbox now shows.
-                      if (!FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien)
+                      // The day count is compared only when the saved file check flag is on,
+                      // whatever the checkbox now shows.
+                      if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien)
                       {
                         // The up-down value is truncated to int before the comparison, so a
                         // fractional value such as 30.7 compares as 30.

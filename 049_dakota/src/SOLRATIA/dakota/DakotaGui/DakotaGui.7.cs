@@ -125,7 +125,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 formularEinstellungenKommunikationsserver.udTage.Enabled = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien;
                 formularEinstellungenKommunikationsserver.lblFileProofDays2.Enabled = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien;
 
-                if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien)
+                if (FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien)
                 {
                     formularEinstellungenKommunikationsserver.udTage.Value = FormularHelper.SetUpDownValue(formularEinstellungenKommunikationsserver.udTage, FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.RueckgemeldeteDateienAelterAls);
                 }
@@ -375,7 +375,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                     // The day count is compared only under the same stored condition that decides
                     // whether the field was filled.
-                    if (!cfg.Optionen.PruefeRueckgemeldeteDateien && (int)form.udTage.Value != cfg.Optionen.RueckgemeldeteDateienAelterAls)
+                    if (cfg.Optionen.PruefeRueckgemeldeteDateien && (int)form.udTage.Value != cfg.Optionen.RueckgemeldeteDateienAelterAls)
                     {
                         return true;
                     }
