@@ -104,10 +104,17 @@ public partial class DakotaGui : IDisposable
 
         httpFortSchrittForm.ShowDialog(owner);
 
-        // On this path the busy flag of the owner stays set and no download directory is deleted,
-        // since no file path is known.
+        // On this path no download directory is deleted, since no file path is known.
         if (stammdatenDownLoad.Ergebnis == null || stammdatenDownLoad.Ergebnis.AnfrageErgebnis == null)
         {
+            if (owner is StammdatenUpdateForm form)
+            {
+                form.Arbeite = false;
+            }
+            if (owner is AnnahmeStellenEinlesenForm annahmeForm)
+            {
+                annahmeForm.Arbeite = false;
+            }
             string pMessage =
                 "Die Stammdatendatei kann nicht heruntergeladen werden! stammdatenDownLoad.Ergebnis oder stammdatenDownLoad.Ergebnis.AnfrageErgebnis ist null ";
             if (FunktionenCore.FunktionenCore.ProgrammArgumente.IsDialogOrOleMode)
@@ -502,6 +509,13 @@ public partial class DakotaGui : IDisposable
             string pMessage = $"Die Stammdatendatei kann nicht verarbeitet werden{Environment.NewLine}{Environment.NewLine}{stammdatenErr}";
             this.MessageBoxService.Show(stammdatenUpdateFormular, pMessage);
             this.Logger.LogWarning("{Warning}", pMessage);
+            AktualisiereStammdatenVersion(stammdatenUpdateFormular);
+            if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.StammdatenUpdate)
+            {
+                Environment.ExitCode = 6;
+            }
+
+            return;
         }
 
         // The busy flag is cleared on both outcomes, and the version label is refreshed even after
