@@ -386,12 +386,22 @@ namespace SOLRATIA.dakota.DakotaGui
 
             ZipArchiveEntry fileArchiveEntry = archive.CreateEntry(fileName, CompressionLevel.Optimal);
 
-            using (Stream streamWriter = fileArchiveEntry.Open())
+            try
             {
-              using (FileStream fileStreamReader = File.OpenRead(file))
+              using (Stream streamWriter = fileArchiveEntry.Open())
               {
-                fileStreamReader.CopyTo(streamWriter);
+                using (FileStream fileStreamReader = File.OpenRead(file))
+                {
+                  fileStreamReader.CopyTo(streamWriter);
+                }
               }
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+              Logger.LogWarning("{Warning}", ex.Message);
+              fileArchiveEntry.Delete();
+              filesNotDeleted++;
+              continue;
             }
 
             // löschen
