@@ -54,7 +54,9 @@ namespace SOLRATIA.dakota.DakotaGui
                     ErstelleFormular(TransferKind.ErsatzVerfahrenKonfigurieren),
                     ErstelleFormular(TransferKind.Fertig, new VersandArtAendernFertigForm(FormularHelper, SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Variante))
                 ],
-                ZuAenderndesZertifikat = new() { Zertifikat = zuAenderndesZertifikat },
+                // The stored certificate has no fallback flag of its own. KopiereVersandDaten keeps
+                // it only for an Http certificate with stored SMTP settings.
+                ZuAenderndesZertifikat = new() { Zertifikat = zuAenderndesZertifikat, ErsatzverfahrenSmtp = true },
                 AlteVersandDaten = new() { Zertifikat = ErstelleZertifikat() },
                 NeueVersandDaten = new() { Zertifikat = ErstelleZertifikat() }
             };

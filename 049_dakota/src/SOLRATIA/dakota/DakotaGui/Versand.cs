@@ -185,10 +185,9 @@ namespace SOLRATIA.dakota.DakotaGui
       bool zielEsNotwendig = zielZert.UebertragungsArt == TransmissionType.Http;
       bool zielStandardverfahren = zielZert.UebertragungsArt == TransmissionType.Smtp;
       bool quelleSmtpVorhanden = quelle.ErsatzverfahrenSmtpEinstellungen != null || quelleZert.SmtpEinstellungen != null;
-      // This also overwrites the source's own ErsatzverfahrenSmtp flag. The flag ends up true only
-      // for a DotNetHttps source that has SMTP settings in either place, so copying reshapes the
-      // source as well as the target.
-      quelle.ErsatzverfahrenSmtp = quelleEsNotwendig && quelleSmtpVorhanden;
+      // This also clears the source's own ErsatzverfahrenSmtp flag unless the source is a
+      // DotNetHttps source that has SMTP settings in either place; a flag turned off stays off.
+      quelle.ErsatzverfahrenSmtp = quelle.ErsatzverfahrenSmtp && quelleEsNotwendig && quelleSmtpVorhanden;
       ziel.ErsatzverfahrenSmtp = quelleEsNotwendig && quelleSmtpVorhanden && quelle.ErsatzverfahrenSmtp;
       // Mail fallback on failure needs both a fallback and a DotNetHttps target. For example, a
       // source of DotNetHttps with SMTP settings and a target of DotNetHttps gives true, while a
