@@ -130,11 +130,8 @@ namespace SOLRATIA.dakota.DakotaGui
                     return;
                 }
 
-                // Alle ausgewählten Einträge aus der Liste entfernen
-                foreach (ListViewItem item in VersicherungsNummernListeFormular.listVersicherungsNummern.SelectedItems)
-                {
-                    VersicherungsNummernListeFormular.listVersicherungsNummern.Items.Remove(item);
-                }
+                // Den gelöschten Eintrag aus der Liste entfernen
+                VersicherungsNummernListeFormular.listVersicherungsNummern.Items.Remove(selectedItem);
 
                 // Once the last row is gone, the columns are cleared and the list is rebuilt.
                 // SetzeHeaderVersicherungsNummernListe only appends columns, so without Clear
