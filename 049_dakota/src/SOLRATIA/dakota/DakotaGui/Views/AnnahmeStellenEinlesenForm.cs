@@ -415,7 +415,10 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 			{
 				Fehler = "Die Datei kann nicht eingelesen werden! " + ex.Message;
 				ZertifikatsListe?.Clear();
-				Arbeite = false;
+				SafeInvoke(this, () =>
+				{
+					Arbeite = false;
+				});
 			}
 			// These controls are restored after both success and failure.
 			SafeInvoke(cmdCancel, () =>
@@ -678,8 +681,13 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
 			// Any result other than true, including null, counts as a failure. Fehler then holds
 			// pError from the import.
-			if (e.Result is not true)
+			if (e.Error is not null || e.Result is not true)
 			{
+				if (e.Error is not null)
+				{
+					Fehler = e.Error.Message;
+				}
+
 				MessageBoxService.Show(this, Fehler);
 
 				Logger.LogWarning("{Warning}", Fehler);
@@ -780,7 +788,9 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
 				// Progress reported by the import is forwarded to this worker's ProgressChanged
 				// handler.
-				StammdatenServices.StammdatenUpdate.ProgressChangedVerarbeiteStammdatenDatei += (s, e) => worker.ReportProgress(e.ProgressPercentage);
+				void Weiterleiten(object? s, ProgressChangedEventArgs e) => worker.ReportProgress(e.ProgressPercentage);
+				StammdatenServices.StammdatenUpdate.ProgressChangedVerarbeiteStammdatenDatei += Weiterleiten;
+				worker.RunWorkerCompleted += (s, e) => StammdatenServices.StammdatenUpdate.ProgressChangedVerarbeiteStammdatenDatei -= Weiterleiten;
 
 				worker.RunWorkerAsync();
 			}
