@@ -137,7 +137,7 @@ public partial class AntragAnsprechpartnerForm : Form
     this.FormularHelper.NurBuchstabenZiffernLeerzeichenKlammerMinusPunktSlash(sender, e);
 
     // Hinweis anzeigen
-    if (this.DialogModus)
+    if (this.DialogModus && e.Handled)
     {
       // The hint appears only in dialog mode and closes after 1500 ms.
       this.toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + "Es sind nur die Zeichen \"A\"-\"Z\", \"a\"-\"z\", Leerzeichen, \"(\", \")\", \"-\" \".\" und \"/\" zugelassen!", txt, 1500);
