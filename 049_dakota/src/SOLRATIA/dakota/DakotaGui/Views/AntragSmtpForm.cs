@@ -227,8 +227,8 @@ public class AntragSmtpForm : Form
 				{
 					// This must follow the Text assignment above, because txtKennwort_TextChanged
 					// puts the mask back on every change. The provider's password therefore stays
-					// readable only until the next edit.
-					txtKennwort.PasswordChar = default;
+					// masked.
+					txtKennwort.PasswordChar = '*';
 				}
 
 				grpOutlookOAuth.Visible = showOutlookOAuthPanel;
