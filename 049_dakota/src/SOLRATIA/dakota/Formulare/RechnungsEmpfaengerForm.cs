@@ -141,7 +141,8 @@ namespace SOLRATIA.dakota.Formulare
 			Formular.NurBuchstabenZiffernSlashLeerzeichenMinus(sender, e);
 			// This hint text must list the same characters that
 			// NurBuchstabenZiffernSlashLeerzeichenMinus lets through.
-			toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", new object[] { "\"A\"-\"Z\", \"a\"-\"z\", \"0\"-\"9\", \"/\", Leerzeichen und \"-\"" }), c, 1500);
+			if (e.Handled)
+				toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", new object[] { "\"A\"-\"Z\", \"a\"-\"z\", \"0\"-\"9\", \"/\", Leerzeichen und \"-\"" }), c, 1500);
 		} // private void KeyPressNurBuchstabenZiffernSlashLeerzeichenMinus(object sender, KeyPressEventArgs e)
 
 
@@ -156,7 +157,8 @@ namespace SOLRATIA.dakota.Formulare
 			Formular.NurBuchstabenSlashLeerzeichenMinusKeinZiffern(sender, e);
 			// This hint text must list the same characters as
 			// NurBuchstabenSlashLeerzeichenMinusKeinZiffern, so it leaves out digits.
-			toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", new object[] { "\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\"" }), c, 1500);
+			if (e.Handled)
+				toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", new object[] { "\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\"" }), c, 1500);
 		} // private void KeyPressNurBuchstabenSlashLeerzeichenMinusKeinZiffern(object sender, KeyPressEventArgs e)
 
 

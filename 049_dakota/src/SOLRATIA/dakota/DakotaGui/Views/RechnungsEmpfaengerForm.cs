@@ -121,7 +121,8 @@ public partial class RechnungsEmpfaengerForm : Form
         FormularHelper.NurBuchstabenSlashLeerzeichenMinusKeinZiffern(sender, e);
 
         // ToolTip mit Text anzeigen
-        toolTip.Show($"Bitte verwenden Sie keine Umlaute oder Sonderzeichen!{Environment.NewLine}Es sind nur die Zeichen {"\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\""} zugelassen!", i_control, 1500);
+        if (e.Handled)
+            toolTip.Show($"Bitte verwenden Sie keine Umlaute oder Sonderzeichen!{Environment.NewLine}Es sind nur die Zeichen {"\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\""} zugelassen!", i_control, 1500);
     }
 
     private void KeyPressNurBuchstabenZiffernLeerzeichenKlammerMinusPunktSlash(object sender, KeyPressEventArgs e)
@@ -142,7 +143,8 @@ public partial class RechnungsEmpfaengerForm : Form
         FormularHelper.NurBuchstabenZiffernLeerzeichenKlammerMinusPunktSlash(sender, e);
 
         // ToolTip mit Text anzeigen
-        toolTip.Show($"Bitte verwenden Sie keine Umlaute oder Sonderzeichen!{Environment.NewLine}Es sind nur die Zeichen {"\"A\"-\"Z\", \"a\"-\"z\", Leerzeichen, \"(\", \")\", \"-\" \".\" und \"/\""} zugelassen!", i_control, 1500);
+        if (e.Handled)
+            toolTip.Show($"Bitte verwenden Sie keine Umlaute oder Sonderzeichen!{Environment.NewLine}Es sind nur die Zeichen {"\"A\"-\"Z\", \"a\"-\"z\", Leerzeichen, \"(\", \")\", \"-\" \".\" und \"/\""} zugelassen!", i_control, 1500);
     }
 
     private Boolean PruefeDaten()
