@@ -315,7 +315,8 @@ namespace SOLRATIA.dakota
         /// <summary>
         /// True when this application continues an earlier one: there must be a copied Id, a
         /// non-empty certificate list with an active certificate, and the copy must not have
-        /// expired; a case-insensitive match of the copied Id with the current Id then decides.
+        /// expired, a case-insensitive match of the copied Id with the current Id and none of the
+        /// exclusions below.
         /// </summary>
         public bool FolgeAntrag
         {
@@ -327,9 +328,7 @@ namespace SOLRATIA.dakota
             if (KonfigurationGesamt.Zertifikate.ZertifikatsListe == null) { return false; }
             if (KonfigurationGesamt.Zertifikate.ZertifikatsListe.Count == 0) { return false; }
             if (ZertifikatKopieGueltigBis != null && ZertifikatKopieGueltigBis < DateTime.Now) { return false; }
-            if (string.Compare(IdKopie, Zertifikat.ZertifizierungsAntrag.Id, StringComparison.OrdinalIgnoreCase) == 0) { return true; }
-            // Reached only when the Ids differ, so the final comparison below yields false as
-            // well.
+            if (string.Compare(IdKopie, Zertifikat.ZertifizierungsAntrag.Id, StringComparison.OrdinalIgnoreCase) != 0) { return false; }
             if (ProgrammArgumente.Programmtyp == ProgArg.ProgramTypEnum.Server ||
                 ProgrammArgumente.Programmfunktion != ProgArg.ProgramFunctionEnum.RegistrierungAnAnwedendungZur ||
                 KonfigurationGesamt.Zertifikate.AktivesZertifikat.ZertifizierungsAntrag.ZertifikatsStatus != ZertifikatsStatusEnum.Gueltig)

@@ -100,9 +100,9 @@ public class ZertifikatBeantragen
             // so a form with no certificate assigned can still ask this.
             if (Zertifikat == null) throw new InvalidOperationException("Zertifikat ist null.");
 
-            // A case-insensitive match of the source Id with this application's Id is enough,
-            // whatever the variant or program type.
-            if (string.Equals(IdKopie, Zertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase)) return true;
+            // Without a case-insensitive match of the source Id with this application's Id,
+            // the form is never a follow-up.
+            if (!string.Equals(IdKopie, Zertifikat.Antrag.Id, StringComparison.OrdinalIgnoreCase)) return false;
 
             var variante = FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante;
             
