@@ -135,7 +135,8 @@ namespace SOLRATIA.dakota
 
                 // Filling this page also asks the user to confirm a pending request, so the
                 // question comes up as soon as the page is shown and again on every later fill.
-                ZertifizierungsAntragBestaetigen();
+                if (!ZertifizierungsAntragBestaetigen())
+                    AktionAutomatischAusfuehren = false;
             }
 
             /// <summary>

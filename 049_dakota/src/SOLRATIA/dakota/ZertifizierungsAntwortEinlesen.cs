@@ -170,7 +170,10 @@ namespace Solratia.dakota
                 // This runs every time the page is filled, so an unconfirmed request is asked
                 // about as soon as the page shows. An already confirmed request, or one without an
                 // order number, returns true at once.
-                this.ZertifizierungsAntragBestaetigen();
+                if (!this.ZertifizierungsAntragBestaetigen())
+                {
+                    this.AktionAutomatischAusfuehren = false;
+                }
             }
 
             /// <summary>

@@ -584,7 +584,10 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Filling the page already prompts for a pending confirmation, so the user is asked
             // before any button is pressed.
-            this.ZertifizierungsAntragBestaetigen();
+            if (!this.ZertifizierungsAntragBestaetigen())
+            {
+                this.AktionAutomatischAusfuehren = false;
+            }
         }
 
         /// <summary>
