@@ -135,24 +135,23 @@ namespace SOLRATIA.dakota
                                  case Konstanten.eXTra.eXTraServerTyp.DRV:
                                     if( ExpertenModus )
                                     {
-                                       // The DRV, DSV and EUBP boxes are all compared with the
-                                       // same program-start status query option, not with a
-                                       // setting per server.
-                                       bDatenGeaendert |= kom.chkDrvKomAutoQuitt.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ErzeugeExtraStatusAbfrageBeimProgrammstart;
+                                       // The DRV, DSV and EUBP boxes are each compared with the
+                                       // auto-acknowledge setting of their own server.
+                                       bDatenGeaendert |= kom.chkDrvKomAutoQuitt.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.ExtraServer[( int )type].QuittiereAutomatisch;
                                     }
                                     break;
 
                                  case Konstanten.eXTra.eXTraServerTyp.DSV:
                                     if( ExpertenModus )
                                     {
-                                       bDatenGeaendert |= kom.chkDsvvKomAutoQuitt.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ErzeugeExtraStatusAbfrageBeimProgrammstart;
+                                       bDatenGeaendert |= kom.chkDsvvKomAutoQuitt.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.ExtraServer[( int )type].QuittiereAutomatisch;
                                     }
                                     break;
 
                                  case Konstanten.eXTra.eXTraServerTyp.EUBP:
                                     if( ExpertenModus )
                                     {
-                                       bDatenGeaendert |= kom.chkEubpKomAutoQuitt.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ErzeugeExtraStatusAbfrageBeimProgrammstart;
+                                       bDatenGeaendert |= kom.chkEubpKomAutoQuitt.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.ExtraServerEinstellungen.ExtraServer[( int )type].QuittiereAutomatisch;
                                     }
                                     break;
                               }
@@ -163,9 +162,9 @@ namespace SOLRATIA.dakota
                               bDatenGeaendert |= kom.chkGenStatusAbfrage.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.ErzeugeExtraStatusAbfrageBeimProgrammstart;
                               bDatenGeaendert |= kom.chkFileProof.Checked != FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien;
 
-                              // The day count is compared only while the stored file check is off,
+                              // The day count is compared only while the stored file check is on,
                               // and the decimal is cast to int first, so fractions are truncated.
-                              if( !FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien )
+                              if( FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.PruefeRueckgemeldeteDateien )
                               {
                                  bDatenGeaendert |= ( int )kom.udTage.Value != FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.RueckgemeldeteDateienAelterAls;
                               }
