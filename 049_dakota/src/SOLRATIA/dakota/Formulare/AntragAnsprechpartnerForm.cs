@@ -133,7 +133,7 @@ namespace SOLRATIA.dakota.Formulare
             Formular.NurBuchstabenSlashLeerzeichenMinusKeinZiffern(sender, e);
 
             // Zeichen Info anzeigen?
-            if (this.DialogModus)
+            if (this.DialogModus && e.Handled)
             {
                 // The balloon points at the field that got the key and closes after 1500 ms.
                 this.toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine +

@@ -92,7 +92,7 @@ namespace SOLRATIA.dakota.Formulare
             Formular.NurBuchstabenZiffernSlashLeerzeichenMinus(sender, e);
 
             // Hints are shown only in dialog mode.
-            if (DialogModus)
+            if (DialogModus && e.Handled)
             {
                 this.toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"0\"-\"9\", \"/\", Leerzeichen und \"-\""), ctrl, 1500);
             }
