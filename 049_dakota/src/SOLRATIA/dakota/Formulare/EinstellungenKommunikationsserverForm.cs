@@ -307,6 +307,7 @@ namespace SOLRATIA.dakota.Formulare
             this.chkDsvvKomAutoQuitt.TabIndex = 15;
             this.chkDsvvKomAutoQuitt.Text = "nach der Statusabfrage automatisch Empfangsquittungen erzeugen und versenden";
             this.chkDsvvKomAutoQuitt.UseVisualStyleBackColor = true;
+            this.chkDsvvKomAutoQuitt.CheckStateChanged += new System.EventHandler(this.ControlValueChanged);
             //'EinstellungenKommunikationsserverForm
             //'
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
