@@ -223,8 +223,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             }
             catch (Exception ex)
             {
-                Ergebnis = false;
-                FehlerMeldung = "Die Verarbeitung ist nicht möglich! " + ex.Message;
+                throw new InvalidOperationException("Die Verarbeitung ist nicht möglich! " + ex.Message, ex);
             }
 
             return;
@@ -238,6 +237,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
             {
                 Ergebnis = false;
                 FehlerMeldung = e.Error.Message;
+                strError = e.Error.Message;
             }
             else if (!e.Cancelled)
             {

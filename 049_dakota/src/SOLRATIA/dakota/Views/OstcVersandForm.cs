@@ -264,11 +264,8 @@ namespace Solratia.dakota.Views
             }
             catch (Exception exc)
             {
-                // No e.Result is set on this path, so the completion handler finds no
-                // VersandErgebnis, Ergebnis stays false, and the failure branch builds the message
-                // shown.
-                this.Ergebnis = false;
-                this.FehlerMeldung = "Die Verarbeitung ist nicht möglich! " + exc.Message;
+                // The completion handler gets this as e.Error and shows its text as the cause.
+                throw new InvalidOperationException("Die Verarbeitung ist nicht möglich! " + exc.Message, exc);
             }
         }
 
@@ -280,12 +277,11 @@ namespace Solratia.dakota.Views
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             string errorText = string.Empty;
-            // Only an exception that escapes DoWork arrives here. The catch in DoWork handles the
-            // ones raised inside its try block.
             if (e.Error != null)
             {
                 Ergebnis = false;
                 FehlerMeldung = e.Error.Message;
+                errorText = e.Error.Message;
             }
             else
             {
