@@ -48,7 +48,7 @@ namespace SOLRATIA.dakota.Formulare
 			// forced on, and the HTTPS, SMTP and FTP rows are emptied and locked. When the caller
 			// sets this box before the form loads, any values it put in those three rows are
 			// discarded.
-			if (chkProxyEinstellungFuerAlle.Checked)
+			if (chkProxyEinstellungFuerAlle.Checked && this.chkProxyEinstellungVerwenden.Checked)
 			{
 				chkProxyDeaktiveren.CheckState = CheckState.Unchecked;
 				chkHttpProxyDeaktiveren.CheckState = CheckState.Unchecked;
@@ -100,10 +100,9 @@ namespace SOLRATIA.dakota.Formulare
 				chkProxyFtp.Enabled = true;
 			}
 
-			// This runs after the shared-proxy branch. Unchecking the shared box here leaves the
-			// HTTPS, SMTP and FTP check boxes disabled until the next call, but they sit in a
-			// disabled group. Re-checking the master box runs the else branch and enables them
-			// again.
+			// This runs after the shared-proxy branch. With the master box unchecked the else
+			// branch has already enabled the HTTPS, SMTP and FTP check boxes, but they sit in a
+			// disabled group. Re-checking the master box keeps them enabled.
 			if (!this.chkProxyEinstellungVerwenden.Checked)
 			{
 				this.chkProxyHttp.CheckState = CheckState.Unchecked;
