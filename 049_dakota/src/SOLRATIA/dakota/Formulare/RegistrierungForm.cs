@@ -136,7 +136,7 @@ namespace SOLRATIA.dakota.Formulare
             if (e.Handled) return;
             Control control = (Control)sender;
             Formular.NurBuchstabenZiffernSlashLeerzeichenMinus(sender, e);
-            toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"0\"-\"9\", \"/\", Leerzeichen und \"-\""), control, 1500);
+            if (e.Handled) toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"0\"-\"9\", \"/\", Leerzeichen und \"-\""), control, 1500);
         }
 
         private void KeyPressNurNumerisch(object sender, KeyPressEventArgs e)
@@ -163,7 +163,7 @@ namespace SOLRATIA.dakota.Formulare
             if (e.Handled) return;
             Control control = (Control)sender;
             Formular.NurBuchstabenSlashLeerzeichenMinusKeinZiffern(sender, e);
-            toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\""), control, 1500);
+            if (e.Handled) toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(StringHelper.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\""), control, 1500);
         }
 
         private void RegistrierungForm_Shown(object sender, EventArgs e)

@@ -148,6 +148,7 @@ namespace Solratia.dakota.Views
 
             Formular.NurBuchstabenZiffernSlashLeerzeichenMinus(sender, e);
 
+            if (e.Handled)
             toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine +
                 string.Format(DakotaConstant.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"0\"-\"9\", \"/\", Leerzeichen und \"-\""),
                 control, 1500);
@@ -195,6 +196,7 @@ namespace Solratia.dakota.Views
 
             Formular.NurBuchstabenSlashLeerzeichenMinusKeinZiffern(sender, e);
 
+            if (e.Handled)
             toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine +
                 string.Format(DakotaConstant.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\""),
                 control, 1500);
