@@ -228,9 +228,16 @@ namespace SOLRATIA.dakota
                             DialogResult.No)
                             return;
 
-                        // The delete works on the list's current selection, not on
-                        // detailProtokollEintrag. This matches only because the dialog is modal
-                        // and opened from that selection.
+                        // The delete works on the list's current selection, so the selection is
+                        // first narrowed to the row of detailProtokollEintrag.
+                        KurzprotokollFormular.listProtokoll.SelectedIndices.Clear();
+                        for (var zeile = 0; zeile < KurzprotokollFormular.listProtokoll.ListCount; zeile++)
+                        {
+                            if (string.Compare(KurzprotokollFormular.listProtokoll.GetDisplayText(zeile, 0), detailProtokollEintrag.Guid, StringComparison.OrdinalIgnoreCase) != 0)
+                                continue;
+                            KurzprotokollFormular.listProtokoll.SelectedIndices.Add(zeile);
+                            break;
+                        }
                         LoescheMarkierteEintraege("Eintrag löschen");
 
                         // Das Formular wieder schließen

@@ -418,7 +418,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
 			using KurzprotokollDetailForm form = new KurzprotokollDetailForm(FormularHelper, FunktionenCore.ProgrammArgumente.Variante);
 
-			this.RegistriereLoeschenHandler(form);
+			this.RegistriereLoeschenHandler(form, eintrag);
 			this.RegistriereNeuversandHandler(form, eintrag);
 			this.SetzeUebertragungsDaten(form, eintrag);
 			this.SetzeDateiTypText(form, eintrag.DateiTyp);
@@ -1571,7 +1571,8 @@ namespace SOLRATIA.dakota.DakotaGui
 		/// Registriert den Click-Handler für den Löschknopf
 		/// </summary>
 		/// <param name="form">Die Detail-Form</param>
-		private void RegistriereLoeschenHandler(KurzprotokollDetailForm form)
+		/// <param name="eintrag">Der zugehörige Protokolleintrag</param>
+		private void RegistriereLoeschenHandler(KurzprotokollDetailForm form, ProtokollItem eintrag)
 		{
 			// The handlers are hooked to a new detail form on each call and end with it, because
 			// the form is disposed after ShowDialog.
@@ -1582,9 +1583,8 @@ namespace SOLRATIA.dakota.DakotaGui
 					return;
 				}
 
-				// Deletes the current list selection. This is the entry of the detail form,
-				// because DetailsAnzeigen opened the first selected row.
-				this.LoescheMarkierteEintraege();
+				// Deletes only the entry of the detail form, not the whole list selection.
+				this.LoescheEintraege(new[] { eintrag.Guid });
 				form.Close();
 			};
 		}
