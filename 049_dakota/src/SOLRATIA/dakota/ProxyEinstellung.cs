@@ -23,6 +23,11 @@ namespace SOLRATIA.dakota
         public bool DialogModus { private get; set; }
 
         /// <summary>
+        /// Set by PruefeHttpProxy once all HTTP entries were taken over into the configuration.
+        /// </summary>
+        private bool _httpProxyVollstaendig;
+
+        /// <summary>
         /// Called from the button handler each time a non-cancel button is clicked. The form is
         /// closed only when SetProxy succeeds; otherwise it stays open so the user can correct the
         /// entries and click again.
@@ -66,7 +71,11 @@ namespace SOLRATIA.dakota
             // HTTP is always validated when it is proxied, even with ProxyEinstellungFuerAlle set.
             // Its entries are the ones the shared setting refers to.
             if ((FunktionenCore.KonfigurationGesamt.ProxyKonfiguration.HttpProxy.UeberProxy))
+            {
                 PruefeHttpProxy(proxyForm);
+                if ((!_httpProxyVollstaendig))
+                    return;
+            }
             // The per-protocol "disable proxy" flag is taken from the form only for protocols that
             // are not proxied. Because the Proxy was replaced above, the flag is set on the new
             // instance.
@@ -121,10 +130,11 @@ namespace SOLRATIA.dakota
         /// Copies the HTTP entries into the configuration field by field, in the order server,
         /// port, user, password, authentication method. An early return leaves the fields written
         /// before it already changed, and the later fields keep their previous values. The caller
-        /// continues to SetProxy regardless, because nothing is returned.
+        /// stops before SetProxy unless the last field was written.
         /// </summary>
         private void PruefeHttpProxy(ProxyForm proxyForm)
         {
+            _httpProxyVollstaendig = false;
             // The text was trimmed beforehand by Formular.TextBoxTrim, so a server entry made only
             // of spaces counts as empty here.
             if ((string.IsNullOrEmpty(proxyForm.txtServerHttp.Text)))
@@ -193,6 +203,7 @@ namespace SOLRATIA.dakota
                 (Proxy.ProxyAuthentifizierungsMethodeEnum)
                 Enum.Parse(typeof(Proxy.ProxyAuthentifizierungsMethodeEnum),
                     proxyForm.cboHttpAuth.SelectedValue.ToString());
+            _httpProxyVollstaendig = true;
         }
 
         /// <summary>
