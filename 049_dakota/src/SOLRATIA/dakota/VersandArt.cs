@@ -422,16 +422,14 @@ namespace SOLRATIA.dakota
 
                 meldung =
                     $"Die E-Mail-Adresse enthält Umlaute!{Environment.NewLine}{Environment.NewLine}Dies ist zwar zulässig, doch die meisten E-Mail-Programme und E-Mail-Server lehnen E-Mail-Adressen mit Umlauten ab!{Environment.NewLine}{Environment.NewLine}Wollen Sie die E-Mail-Adresse dennoch übernehmen?";
-                // Any answer other than No accepts the address and returns true right away. The
-                // remaining checks are then not run.
+                // Any answer other than No accepts the address. The remaining checks then still run.
                 if (MsgBox.Show(antragSmtpForm, MessageBoxIcon.Question, meldung, FunktionenCore.ProgrammTitel,
-                                TaskDialogCommonIcon.Information, "Eingabe prüfen", meldung, MessageBoxButtons.YesNo) !=
+                                TaskDialogCommonIcon.Information, "Eingabe prüfen", meldung, MessageBoxButtons.YesNo) ==
                     DialogResult.No)
                 {
-                    return true;
+                    antragSmtpForm.txtEmailAdresse.Select();
+                    return false;
                 }
-                antragSmtpForm.txtEmailAdresse.Select();
-                return false;
             }
 
             // The length limit of 321 characters applies only outside the fallback procedure.
@@ -548,8 +546,12 @@ namespace SOLRATIA.dakota
                                                mapiEinstellungen.EmailClient,
                                                StringComparison.OrdinalIgnoreCase) != 0)
                             {
-                                emailClients.SetValue(String.Empty, mapiEinstellungen.EmailClient,
-                                                      RegistryValueKind.String);
+                                using (RegistryKey emailClientsSchreibbar =
+                                        Registry.LocalMachine.OpenSubKey("SOFTWARE\\Clients\\Mail", true))
+                                {
+                                    emailClientsSchreibbar.SetValue(String.Empty, mapiEinstellungen.EmailClient,
+                                                                    RegistryValueKind.String);
+                                }
                             }
                         }
                         catch (Exception exc)
