@@ -309,6 +309,14 @@ namespace Solratia.dakota.Views
                                                                                                     ProcedurePrefix.DVN,
                                                                                                     SignatureAlgorithm.SHA256,
                                                                                                     out error);
+              if (certificateList == null || !string.IsNullOrEmpty(error))
+              {
+                if (FunktionenCore.ProgrammArgumente.DialogModus || FunktionenCore.ProgrammArgumente.OleModus)
+                {
+                  MsgBox.Show(MessageBoxIcon.Exclamation, error, FunktionenCore.ProgrammTitel, TaskDialogCommonIcon.Warning, "Zusätzliche Zertifikate lesen", error);
+                }
+                break;
+              }
               foreach (ZertifikatsDetails zertifikatsDetailse in certificateList)
               {
                 // Das zu veändernde Zertifikat aus der Datei entfernen
