@@ -80,7 +80,7 @@ namespace Solratia.dakota.Views
       Formular.NurBuchstabenSlashLeerzeichenMinusKeinZiffern(sender, e);
 
       // In dialog mode the balloon is shown at the control for 1500 ms, after the filter has run.
-      if (this.DialogModus)
+      if (this.DialogModus && e.Handled)
       {
         // Bitte kein Sonderzeichen eingeben!" Es sind nur die Zeichen "A"-"Z", "a"-"z", "/", Leerzeichen und "-" zugelässig!
         this.toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(DakotaConstant.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\""), control, 1500);

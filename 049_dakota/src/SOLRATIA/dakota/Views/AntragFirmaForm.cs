@@ -106,7 +106,7 @@ namespace Solratia.dakota.Views
       if (e.Handled) { return; }
       var ueberwachtesControl = (Control)sender;
       Formular.NurBuchstabenZiffernSlashLeerzeichenMinus(sender, e);
-      if (this.DialogModus)
+      if (this.DialogModus && e.Handled)
       {
         toolTip.Show("Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine + string.Format(DakotaConstant.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"0\"-\"9\", \"/\", Leerzeichen und \"-\""), ueberwachtesControl, 1500);
       }
