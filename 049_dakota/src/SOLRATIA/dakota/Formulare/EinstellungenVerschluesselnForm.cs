@@ -117,7 +117,7 @@ namespace SOLRATIA.dakota.Formulare
             udArchivLoeschenTage.Enabled = (chkArchivLoeschen.CheckState == CheckState.Checked);
             lblArchivLoeschenTage.Enabled = (chkArchivLoeschen.CheckState == CheckState.Checked);
 
-            if (chkArchivLoeschen.CheckState == CheckState.Checked)
+            if (sender == chkArchivLoeschen && chkArchivLoeschen.CheckState == CheckState.Checked)
             {
                 udArchivLoeschenTage.Select();
             }

@@ -145,7 +145,7 @@ namespace Solratia.dakota.Views
             udArchivLoeschenTage.Enabled = chkArchivLoeschen.CheckState == CheckState.Checked;
             lblArchivLoeschenTage.Enabled = chkArchivLoeschen.CheckState == CheckState.Checked;
 
-            if (chkArchivLoeschen.CheckState == CheckState.Checked)
+            if (sender == chkArchivLoeschen && chkArchivLoeschen.CheckState == CheckState.Checked)
             {
                 udArchivLoeschenTage.Select();
             }

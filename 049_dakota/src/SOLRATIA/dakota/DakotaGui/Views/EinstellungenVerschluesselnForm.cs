@@ -111,7 +111,7 @@ public partial class EinstellungenVerschluesselnForm : Form
         udArchivLoeschenTage.Enabled = chkArchivLoeschen.CheckState == CheckState.Checked;
         lblArchivLoeschenTage.Enabled = chkArchivLoeschen.CheckState == CheckState.Checked;
 
-        if (chkArchivLoeschen.CheckState == CheckState.Checked)
+        if (sender == chkArchivLoeschen && chkArchivLoeschen.CheckState == CheckState.Checked)
         {
             udArchivLoeschenTage.Select();
         }
