@@ -37,7 +37,7 @@ namespace Solratia.dakota.Views
 			InitializeComponent();
 
 			// Programmsymbol setzen
-			this.Icon = FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.dakotaag
+			this.Icon = FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.DakotaAg
 							? dakota.Properties.Resources.solratia_ag_icon
 							: dakota.Properties.Resources.solratia_le_icon;
 

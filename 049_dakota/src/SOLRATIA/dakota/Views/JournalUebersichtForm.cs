@@ -30,7 +30,7 @@ namespace Solratia.dakota.Views
 			InitializeComponent();
 
 			// Programmsymbol setzen
-			Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.dakotaag) ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
+			Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.DakotaAg) ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
         }
 
         #endregion

@@ -89,7 +89,7 @@ namespace Solratia.dakota.Views
         private void Kennwort_Load(object sender, EventArgs e)
         {
 			// Programmsymbol setzen
-			Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.dakotaag) ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
+			Icon = (FunktionenCore.ProgrammArgumente.DakotaVariante == DakotaVariante.DakotaAg) ? Resources.solratia_ag_icon : Resources.solratia_le_icon;
 
             txtKennwort.Select();
             // While the recovery hint is hidden, the buttons sit directly below the password icon
