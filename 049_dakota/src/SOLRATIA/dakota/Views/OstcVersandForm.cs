@@ -388,7 +388,7 @@ namespace Solratia.dakota.Views
             {
                 text = "Die Antwort der Anfrage an das " + DakotaConstant.SolratiaTrustCenter + " konnte nicht gelesen werden!";
                 FehlerMeldung = string.Format(DakotaConstant.FormatProvider, "{0} {1}", text, response);
-                lblInfo.Text += string.Format(DakotaConstant.FormatProvider, "<br><br>{0}<br><br>Folgender Fehler ist aufgetreten<br><br><font color='red'>" + response + "</font>", text);
+                lblInfo.Text += string.Format(DakotaConstant.FormatProvider, "<br><br>{0}<br><br>Folgender Fehler ist aufgetreten<br><br><font color='red'>{1}</font>", text, response);
                 return false;
             }
 
