@@ -108,7 +108,7 @@ public  class ProxyForm : System.Windows.Forms.Form
             // The shared proxy is entered in the HTTP row. HTTP is therefore forced on, while
             // HTTPS and SMTP are unchecked, emptied and locked. All turn-off options are cleared
             // too, since the two modes exclude each other.
-            if (this.chkProxyEinstellungFuerAlle.Checked)
+            if (this.chkProxyEinstellungFuerAlle.Checked && this.chkProxyEinstellungVerwenden.Checked)
             {
                   this.chkProxyDeaktiveren.CheckState = CheckState.Unchecked;
                   this.chkHttpProxyDeaktiveren.CheckState = CheckState.Unchecked;
