@@ -129,6 +129,7 @@ namespace Solratia.dakota.Views
       Control c = (Control)sender;
       Formular.NurBuchstabenZiffernSlashLeerzeichenMinus( sender, e );
       // The hint appears next to the field that raised the key press and closes after 1500 ms.
+      if( e.Handled )
       toolTip.Show( "Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine +
           String.Format( DakotaConstant.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"0\"-\"9\", \"/\", Leerzeichen und \"-\"" ),
           c,
@@ -150,6 +151,7 @@ namespace Solratia.dakota.Views
       Control c = (Control)sender;
       Formular.NurBuchstabenSlashLeerzeichenMinusKeinZiffern( sender, e );
       // Same hint as for the firm field, but the listed characters leave out digits.
+      if( e.Handled )
       toolTip.Show( "Bitte verwenden Sie keine Umlaute oder Sonderzeichen!" + Environment.NewLine +
           String.Format( DakotaConstant.FormatProvider, "Es sind nur die Zeichen {0} zugelassen!", "\"A\"-\"Z\", \"a\"-\"z\", \"/\", Leerzeichen und \"-\"" ),
           c,
