@@ -271,13 +271,13 @@ namespace SOLRATIA.dakota.Formulare
                 }
 
                 // Measures the text at the label's width with word wrap; the measured string still
-                // contains the markup tags. Example: a 131-pixel label gives (int)144.1 = 144,
-                // text measured at 100 high gives 44, and the form grows by 44. Text 144 or taller
+                // contains the markup tags. Example: text measured at 200 high gives (int)220.0 =
+                // 220, a 131-pixel label gives 89, and the form grows by 89. Text up to 119 high
                 // leaves the height unchanged. The label is anchored top and bottom, so it grows
                 // with the form.
                 Size textGroesse = TextRenderer.MeasureText(lblInfo.Text, lblInfo.Font,
                     new Size(lblInfo.Size.Width, 0), TextFormatFlags.WordBreak);
-                int hoehenDifferenz = (int)(lblInfo.Height * 1.1) - textGroesse.Height;
+                int hoehenDifferenz = (int)(textGroesse.Height * 1.1) - lblInfo.Height;
 
                 if (hoehenDifferenz > 0)
                 {

@@ -238,9 +238,9 @@ namespace Solratia.dakota.Views
         // A height of 0 together with WordBreak measures the wrapped text at the label's width
         // without limiting its height.
         var textGroesse = TextRenderer.MeasureText(lblInfo.Text, lblInfo.Font, new System.Drawing.Size(lblInfo.Size.Width, 0), TextFormatFlags.WordBreak);
-        // Example: a label height of 131 and a text height of 100 give (int)144.1 - 100 = 44 extra
+        // Example: a text height of 200 and a label height of 131 give (int)220.0 - 131 = 89 extra
         // pixels. The label is anchored top and bottom, so growing the form stretches it.
-        int zusatzHoehe = (int)(lblInfo.Height * 1.1) - textGroesse.Height;
+        int zusatzHoehe = (int)(textGroesse.Height * 1.1) - lblInfo.Height;
 
         if (zusatzHoehe > 0)
         {

@@ -180,7 +180,7 @@ public class TestVersandForm : Form
 			}
 
 			var textGroesse = TextRenderer.MeasureText(lblInfo.Text, lblInfo.Font, new Size(lblInfo.Size.Width, 0), TextFormatFlags.WordBreak);
-			var diff = (int)(lblInfo.Height * 1.1) - textGroesse.Height;
+			var diff = (int)(textGroesse.Height * 1.1) - lblInfo.Height;
 			if (diff > 0)
 			{
 				Height += diff;
