@@ -143,9 +143,8 @@ namespace Solratia.dakota
                     FunktionenCore.ProgrammArgumente.Programmfunktion == ProgArg.ProgramFunction.Forderpruefung &&
                     ((ZertifikatsDaten)FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag).CertificateStatus == Crypt.CertificateStatus.Gültig)
                 {
-                    // This repeats the ID comparison above, so the special case returns false for
-                    // every input that reaches it.
-                    return string.Compare(IdKopie, ((ZertifikatsDaten)Zertifikat.Antrag).Id, StringComparison.OrdinalIgnoreCase) == 0;
+                    // Compares the copy ID with the ID of the valid active certificate.
+                    return string.Compare(IdKopie, ((ZertifikatsDaten)FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat.Antrag).Id, StringComparison.OrdinalIgnoreCase) == 0;
                 }
 
                 return false;
