@@ -101,8 +101,9 @@ namespace SOLRATIA.dakota
                             DakotaGui.SicherungenVorhanden(this.AssistentFormular.cmdSicherungImportieren, this.AssistentFormular.toolTip, this.AssistentFormular.imageList);
                             AssistentFormular.cmdSicherungImportieren.Visible = true;
                             AssistentFormular.cmdSicherungImportieren.Enabled = true;
-                            // A new handler is attached each time the intro page is filled.
-                            AssistentFormular.cmdSicherungImportieren.Click += (object a, EventArgs e) => ImportiereSicherung();
+                            // The handler is attached only once, even when the intro page is filled again.
+                            AssistentFormular.cmdSicherungImportieren.Click -= SicherungImportierenClick;
+                            AssistentFormular.cmdSicherungImportieren.Click += SicherungImportierenClick;
                             // Focus goes to Next, so pressing Enter starts the application instead
                             // of importing.
                             AssistentFormular.cmdWeiter.Select();
@@ -308,6 +309,11 @@ namespace SOLRATIA.dakota
                         default:
                             throw new ArgumentOutOfRangeException();
                     }
+                }
+
+                private void SicherungImportierenClick(object sender, EventArgs e)
+                {
+                    ImportiereSicherung();
                 }
 
                 /// <summary>
