@@ -147,11 +147,12 @@ namespace SOLRATIA.dakota
           else if (neuesZertifikatForm.optNeuesZertifikat.Checked)
           {
             // Choosing a new certificate turns off pre-filling from the registration. The
-            // follow-up path keeps it on. It also drops the active certificate as the data source,
-            // because ZertifizierungsAntragStellen receives null for Zertifikatnewantrag.
+            // follow-up path keeps it on. For a valid certificate it also drops the active
+            // certificate as the data source, because ZertifizierungsAntragStellen receives null
+            // for Zertifikatnewantrag. An expired certificate stays the source via Zertifikatneuantrag.
             erfrageBezeichnung = false;
 
-            antragsArt = ProgramFunctionEnum.Zertifikatnewantrag;
+            antragsArt = antragsArt == ProgramFunctionEnum.Zertifikatneuantrag ? antragsArt : ProgramFunctionEnum.Zertifikatnewantrag;
           }
         }
         else
