@@ -116,7 +116,7 @@ public partial class DakotaGui
 							return;
 						}
 					}
-					else if (antragFormular.optNeuesZertifikat.Checked)
+					else if (antragFormular.optNeuesZertifikat.Checked && neueFunktion == ProgArg.ProgramFunction.AntragFolgezertifikat)
 					{
 						// Choosing a new certificate overrides the preselected follow-up function.
 						neueFunktion = ProgArg.ProgramFunction.AntragNeuerKontext;

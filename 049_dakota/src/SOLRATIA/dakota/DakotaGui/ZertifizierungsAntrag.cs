@@ -146,9 +146,9 @@ public class ZertifizierungsAntrag
                     return;
                 }
             }
-            // Choosing "new certificate" overrides the function picked from the certificate
-            // status, including when an active certificate was offered a successor.
-            if (newCertForm.optNeuesZertifikat.Checked)
+            // Choosing "new certificate" overrides a successor offered for an active certificate.
+            // An expired certificate stays the source of its copy request.
+            if (newCertForm.optNeuesZertifikat.Checked && programFunktion == ProgramFunction.ZertifikatsAntragFolge)
             {
                 programFunktion = ProgramFunction.ZertifikatAntragErster;
             }
