@@ -467,13 +467,13 @@ namespace SOLRATIA.dakota
                 if (!string.IsNullOrEmpty(ZertifizierungsAntwortDatei))
                 {
                     dateiangabe = ZertifizierungsAntwortDatei;
-                    // A preset response file is checked first; if it is invalid the dialog is not
-                    // opened at all.
+                    // A preset response file is checked first; if it is invalid the dialog opens
+                    // without it.
                     if (!ZertifizierungsAntwortDateiGueltig(dateiangabe, out string fehlermeldung))
                     {
                         MsgBox.Show(ZertifizierungsAntwortFormular, MessageBoxIcon.Information, fehlermeldung, FunktionenCore.ProgrammTitel,
                                     TaskDialogCommonIcon.Information, "Zertifizierungsantwort einlesen", fehlermeldung);
-                        return;
+                        dateiangabe = string.Empty;
                     }
                 }
 

@@ -563,7 +563,7 @@ namespace Solratia.dakota
                 string startVerzeichnis = string.Empty;
 
                 // A stored response file is used as the start point of the dialog only if it
-                // passes the validity check. Otherwise the dialog does not open at all.
+                // passes the validity check. Otherwise the dialog opens without a start file.
                 if (!string.IsNullOrWhiteSpace(this.ZertifizierungsAntwortDatei))
                 {
                     startVerzeichnis = this.ZertifizierungsAntwortDatei;
@@ -572,7 +572,7 @@ namespace Solratia.dakota
                     if (!this.ZertifizierungsAntwortDateiGueltig(startVerzeichnis, out fehler))
                     {
                         MsgBox.Show(this.ZertifizierungsAntwortFormular, System.Windows.Forms.MessageBoxIcon.Asterisk, fehler, FunktionenCore.ProgrammTitel, C1.Win.C1Win7Pack.TaskDialogCommonIcon.Information, "Zertifizierungsantwort einlesen", fehler);
-                        return;
+                        startVerzeichnis = string.Empty;
                     }
                 }
 

@@ -1304,7 +1304,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 if (!this.ZertifizierungsAntwortDateiGueltig(vorbelegeDatei, out string err))
                 {
                     MessageBoxService.Show(ZertifizierungsAntwortFormular!, MessageBoxIcon.Information, err);
-                    return;
+                    vorbelegeDatei = string.Empty;
                 }
             }
 
