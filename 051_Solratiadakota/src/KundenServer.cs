@@ -131,9 +131,9 @@ namespace Solratia.dakota
             }
 
             Logger?.Info(string.Format(DakotaConstant.FormatProvider, "Anfrage an \"{0}\"", kuServer.StandardVerbindung.Url));
-            // proxyKonfiguration is dereferenced without a null check here, unlike in
+            // proxyKonfiguration may be null here, as in
             // LizenzPruefungRequest.
-            var getResult = LadestammdateiHerunter(kuServer.StandardVerbindung, kuServer.DakotaVariante, proxyKonfiguration.GetHttpHttpsProxy(kuServer.StandardVerbindung.Url), protokollDatei, out responseDatei, out err);
+            var getResult = LadestammdateiHerunter(kuServer.StandardVerbindung, kuServer.DakotaVariante, proxyKonfiguration?.GetHttpHttpsProxy(kuServer.StandardVerbindung.Url), protokollDatei, out responseDatei, out err);
             Logger?.Info(string.Format(DakotaConstant.FormatProvider, "Ergebnis: {0}", getResult));
             if (getResult != ServerResponseResult.OK)
             {
@@ -460,7 +460,7 @@ namespace Solratia.dakota
             {
                 // The fourth argument here is 0, where the requests use 10.
                 returnCode = httpRequest.TesteServerVerbindung(kuServer.StandardVerbindung.Url, kuServer.StandardVerbindung.Port,
-                   0, null, null, Http.Http.AuthenticationMethod.None, proxyKonfiguration.GetHttpHttpsProxy(kuServer.StandardVerbindung.Url), protokollDatei, out err);
+                   0, null, null, Http.Http.AuthenticationMethod.None, proxyKonfiguration?.GetHttpHttpsProxy(kuServer.StandardVerbindung.Url), protokollDatei, out err);
 
                 // hat der Test keine Verbindung aufbauen können?
                 if (returnCode == Http.Http.VerbindungResult.Nicht_Verbunden && kuServer.ZusatzVerbindung.Offline)
@@ -486,7 +486,7 @@ namespace Solratia.dakota
             }
 
             returnCode = httpRequest.TesteServerVerbindung(kuServer.ZusatzVerbindung.Url, kuServer.ZusatzVerbindung.Port,
-               0, null, null, Http.Http.AuthenticationMethod.None, proxyKonfiguration.GetHttpHttpsProxy(kuServer.ZusatzVerbindung.Url), protokollDatei, out err);
+               0, null, null, Http.Http.AuthenticationMethod.None, proxyKonfiguration?.GetHttpHttpsProxy(kuServer.ZusatzVerbindung.Url), protokollDatei, out err);
 
             // hat der Test keine Verbindung aufbauen können?
             if (returnCode == Http.Http.VerbindungResult.Nicht_Verbunden)
