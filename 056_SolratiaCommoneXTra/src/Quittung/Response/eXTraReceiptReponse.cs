@@ -25,15 +25,13 @@ namespace Solratia.Common.eXTra.Quittung.Response
         {
             get
             {
-                // Walks the header chain step by step so that a response with any missing level
-                // yields an empty code instead of throwing.
-                if (this.TransportHeader != null &&
-                    this.TransportHeader.ResponseDetailsTransport != null && 
-                    this.TransportHeader.ResponseDetailsTransport.Report != null &&
-                    this.TransportHeader.ResponseDetailsTransport.Report.ReportFlags != null &&
-                    this.TransportHeader.ResponseDetailsTransport.Report.ReportFlags.Length > 0)
+                // Uses the report flags (error response first, then header) so that a response with
+                // any missing level yields an empty code instead of throwing.
+                eXTraReportFlag[] flags = this.ReportFlags;
+                if (flags != null &&
+                    flags.Length > 0)
                 {
-                    return this.TransportHeader.ResponseDetailsTransport.Report.ReportFlags[0].Code;
+                    return flags[0].Code;
                 }
                 else
                 {

@@ -17,15 +17,15 @@ namespace Solratia.Common.eXTra.Statusanfrage.Response
         public bool IsTestData { get; set; }
 
         /// <summary>
-        /// Reads only the transport header's report and ignores ErrorReponse, unlike ReportFlags
-        /// below. Any null link in the chain, or an empty flag array, gives an empty string.
+        /// Reads ReportFlags below, so an error response wins over the transport header's report.
+        /// Any null link in the chain, or an empty flag array, gives an empty string.
         /// </summary>
         public string Code {
             get {
-                if (TransportHeader?.ResponseDetailsTransport?.Report?.ReportFlags == null || TransportHeader.ResponseDetailsTransport.Report.ReportFlags.Length < 1) {
+                if (ReportFlags == null || ReportFlags.Length < 1) {
                     return string.Empty;
                 }
-                return TransportHeader.ResponseDetailsTransport.Report.ReportFlags[0].Code;
+                return ReportFlags[0].Code;
             }
         }
         /// <summary>
