@@ -128,6 +128,12 @@ namespace NORBEMEX.Trace
         {
             // aktueller Logger holen  
             Hierarchy hierarchy = (Hierarchy)LogManager.GetRepository();
+            // vorherigen Appender dieses Produkts entfernen und schliessen
+            IAppender alterAppender = ((Logger)LogManager.GetLogger(produkt).Logger).RemoveAppender(produkt);
+            if (alterAppender != null)
+            {
+                alterAppender.Close();
+            }
             //neuen Appender fuer das Logging erzeugen
             PatternLayout patternLayout = new PatternLayout();
             patternLayout.ConversionPattern = "%date{yyyy-MM-dd HH:mm:ss} %username [%thread] %-5level - %message%newline";
