@@ -145,6 +145,12 @@ namespace NORBEMEX.Trace
         {
             // aktueller Logger holen  
             Hierarchy hierarchy = (Hierarchy)LogManager.GetRepository();
+
+            // Appender einer früheren Initialisierung entfernen und schließen
+            if (logger != null)
+            {
+                ((Logger)logger.Logger).RemoveAllAppenders();
+            }
            
             // Set before the layout so that %property{pid} and %property{pcName} resolve. These
             // global properties are shared by all loggers in the process.
