@@ -32,7 +32,7 @@ namespace Solratia.Common.Einstellungen.Editierbar
                 // the previous Errors.
                 OnPropertyChanged("IsValid");
 
-                if (!value)
+                if (value)
                 {
                     Errors = string.Empty;
                 }
