@@ -23,6 +23,11 @@ namespace SOLRATIA.dakota.Datentypen
         {
             int length = GetCheckDigitLength<T>();
 
+            if (value.Length != length)
+            {
+                return false;
+            }
+
             int digit = GetCheckDigit<T>(value);
 
             if (IsValidNumber<T>(value, length, digit))
