@@ -199,11 +199,12 @@ namespace Solratia.Common
                 // or extra read also uses up a step.
                 this.cancelWorkerAfterCountProcessing--;
 
-                // The counter has already been decremented, so it only goes below zero on the read
-                // after it reached zero. A worker built with 2 answers false, then true, and from
+                // The counter has already been decremented; a count that has just reached zero is
+                // moved below zero so that later reads do not take it as disabled. A worker built with 2 answers false, then true, and from
                 // then on keeps answering true while the count moves further below zero.
-                if (this.cancelWorkerAfterCountProcessing < 0)
+                if (this.cancelWorkerAfterCountProcessing <= 0)
                 {
+                    this.cancelWorkerAfterCountProcessing = System.Math.Min(this.cancelWorkerAfterCountProcessing, -1);
                     return true;
                 }
 
