@@ -307,6 +307,7 @@ namespace Solratia.Common
 
       // ------------------------------------------------------ 3. SCHRITT - SENDEN
       httpResponse = httpClient.SynchronousRequest(domain, ServerSettings.Port, ServerSettings.UseSsl, requestParameter);
+      requestParameter.Dispose();
 
       // ------------------------------------------------------ 4. SCHRITT - PROZESSIERUNG DER RESPONSE
       if (httpResponse == null)
@@ -350,10 +351,9 @@ namespace Solratia.Common
       {
         // Lines are used only up to the first one starting with "!Ende" or "<!DOCTYPE",
         // case-insensitive. That line and everything after it are ignored.
-        ResponseText = responseParts
+        ResponseText = string.Join(";", responseParts
           .TakeWhile(s => !s.StartsWith("!Ende", StringComparison.InvariantCultureIgnoreCase))
-          .TakeWhile(s => !s.StartsWith("<!DOCTYPE", StringComparison.InvariantCultureIgnoreCase))
-          .Aggregate(ResponseText, (current, s) => current + s + (!string.IsNullOrEmpty(current) ? ";" : string.Empty));
+          .TakeWhile(s => !s.StartsWith("<!DOCTYPE", StringComparison.InvariantCultureIgnoreCase)));
       }
     }
 
@@ -1001,7 +1001,7 @@ namespace Solratia.Common
       // --->
 
       // a) primäre XML hinzufügen ohmne Angabe eines Namen
-      var soapXmlString = File.ReadAllText(requestFile);
+      var soapXmlString = File.ReadAllText(requestFile, System.Text.Encoding.GetEncoding(headerEncoding));
       // Part 0 is the SOAP XML, encoded with the charset from the request file's declaration so
       // that the declared and the actual encoding agree.
       httpRequest.AddStringForUpload2("", "", soapXmlString, headerEncoding, $"application/xop+xml; type=\"text/xml\"; charset={headerEncoding}");
@@ -1117,6 +1117,7 @@ namespace Solratia.Common
       // This separate GET request is the one returned and sent, and it alone carries the
       // parameters.
       request.UseGet();
+      request.Path = uri.AbsolutePath;
 
       // -------------------- Übergabeparameter ---------------------
 
