@@ -96,9 +96,9 @@ namespace Solratia.Common
                ArchivFile zipFile = new ArchivFile();
                zipFile.FileName = Path.GetFileName(archiveFile);
                zipFile.Directory = Path.GetDirectoryName(archiveFile);
-               // The size is read while the archive is still open, before finally disposes it; the
-               // central directory is only written on Dispose, so this length can be smaller than
-               // the finished file.
+               // The archive is disposed before the size is read, because the central directory
+               // is only written on Dispose.
+               archiveDatei.Dispose();
                var zipFileInfo = new FileInfo(archiveFile);
                // The length is formatted with the shared FormatProvider, while the unzip and list
                // methods use the current culture.
@@ -203,6 +203,13 @@ namespace Solratia.Common
                   if (!targetFile.StartsWith(destinationRoot, StringComparison.OrdinalIgnoreCase))
                   {
                      throw new IOException("Archive entry '" + archiveEntry.FullName + "' is outside of the destination directory.");
+                  }
+
+                  // create missing subdirectories; directory entries have no file content
+                  IO.Directory.CreateDirectory(IO.Path.GetDirectoryName(targetFile));
+                  if (string.IsNullOrEmpty(archiveEntry.Name))
+                  {
+                     continue;
                   }
 
                   // all files from archive file write to destination on disc
