@@ -183,7 +183,7 @@ namespace Solratia.Common
         /// <summary>
         /// Liefert den Entire Name des Konfig-Datei-Namen.
         /// </summary>
-        public static string ConfigFile { get; }
+        public static string ConfigFile { get; private set; }
 
         /// <summary>
         /// Liefert eine neue GUID
@@ -219,6 +219,8 @@ namespace Solratia.Common
         {
             // HomePath über 'Helper' abrufen
             PathHomeDir = helper.GetHomeVariable();
+            // Konfig-Datei-Name (fällt bei leerem HomePath auf das Temp-Verzeichnis zurück)
+            ConfigFile = GetConfigFilePath();
             // HomePath leer
             if (string.IsNullOrWhiteSpace(PathHomeDir))
             {
