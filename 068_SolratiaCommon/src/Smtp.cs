@@ -492,9 +492,11 @@ namespace Solratia.Common
                 case eSmtpConnectionType.Obfuscated:
                     temp.ConnectType = SmtpConnectType.ConnectDirectSSL;
                     break;
-                // Both of these values connect without TLS at the start; with Passthrough the
+                // ClearText connects without TLS at the start; with Passthrough the
                 // library's default connect type stays in place.
                 case eSmtpConnectionType.ObfuscatedWithStartTLS:
+                    temp.ConnectType = SmtpConnectType.ConnectSTARTTLS;
+                    break;
                 case eSmtpConnectionType.ClearText:
                     temp.ConnectType = SmtpConnectType.ConnectNormal;
                     break;
