@@ -144,9 +144,9 @@ namespace Solratia.Common
         /// <returns>void</returns>
         public void CleanUp()
         {
-            // The returned task is not awaited, so cleanup may still be running when this method
-            // returns, or when ExitProgram ends the process.
-            this.cleanUp.DoCleanUpAsync();
+            // The returned task is waited for, so cleanup has finished when this method returns
+            // and any cleanup exception reaches the caller.
+            this.cleanUp.DoCleanUpAsync().GetAwaiter().GetResult();
         }
 
 
