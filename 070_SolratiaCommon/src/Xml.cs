@@ -1,6 +1,7 @@
 namespace Solratia.Common;
 
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,9 @@ using Fehlercodes;
 /// </summary>
 public class Xml
 {
+    private static readonly ConcurrentDictionary<string, XmlSerializer> SerializerCache =
+        new ConcurrentDictionary<string, XmlSerializer>();
+
     private readonly IFileSystem fileSystem;
     private string xmlFehler;
 
@@ -118,7 +122,9 @@ public class Xml
             if (brutto.Length > 0)
             {
                 // ja, mit Array!
-                serializer = new XmlSerializer(type, brutto);
+                string cacheKey = type.AssemblyQualifiedName + "|"
+                                  + string.Join("|", brutto.Select(x => x.AssemblyQualifiedName));
+                serializer = SerializerCache.GetOrAdd(cacheKey, _ => new XmlSerializer(type, brutto));
             }
             else
             {
