@@ -59,9 +59,9 @@ namespace SOLRATIA.dakota {
         public static string VerschluesseleBase64 (string zeichenKette, out string err) {
             err = String.Empty;
             try {
-                // ASCII replaces every non-ASCII character with '?', so umlauts do not survive a
+                // UTF-8 keeps umlauts and other non-ASCII characters, so they survive a
                 // round trip through EntschluesseleBase64ToString.
-                return Convert.ToBase64String(Encoding.ASCII.GetBytes(zeichenKette));
+                return Convert.ToBase64String(Encoding.UTF8.GetBytes(zeichenKette));
     	    }
 	        catch (Exception e) {
 	            err = String.Format(StringHelper.FormatProvider, "Die Base64-Kodierung ist nicht möglich! {0}", e.Message);
@@ -81,9 +81,9 @@ namespace SOLRATIA.dakota {
             err = String.Empty;
             try {
 	            byte[] encBytes = Convert.FromBase64String(zuDekodieren);
-                // The decoded bytes are read as ASCII, so bytes above 127 come back as '?'; only
-                // 7-bit text round-trips.
-                return Encoding.ASCII.GetString(encBytes);
+                // The decoded bytes are read as UTF-8, matching VerschluesseleBase64, so
+                // non-ASCII text round-trips.
+                return Encoding.UTF8.GetString(encBytes);
             }
             catch (Exception e) {
                 err = String.Format(StringHelper.FormatProvider, "Die Zeichenkette kann nicht Base64-dekodiert werden! {0}", e.Message);
