@@ -398,13 +398,13 @@ namespace Solratia.dakota
     private bool IsSignaturalgorithmus(HealthTrustCenter healthTrustCenter, SignatureAlgorithm signaturalgorithmus)
     {
       //Sha256, RSA2048
-      if ((signaturalgorithmus == SignatureAlgorithm.Sha256_RSA_2048) && (healthTrustCenter.KeyBitLength == 4096) && (healthTrustCenter.HashAlg != EnumHealthHashAlg.SHA256))
+      if ((signaturalgorithmus == SignatureAlgorithm.Sha256_RSA_2048) && ((healthTrustCenter.KeyBitLength == 4096) || (healthTrustCenter.HashAlg != EnumHealthHashAlg.SHA256)))
       {
         return false;
       }
 
       //Sha256, RSA4096
-      if ((signaturalgorithmus == SignatureAlgorithm.Sha256_RSA_2048) && (healthTrustCenter.KeyBitLength != 4096) && (healthTrustCenter.HashAlg != EnumHealthHashAlg.SHA256))
+      if ((signaturalgorithmus == SignatureAlgorithm.Sha256_RSA_4096) && ((healthTrustCenter.KeyBitLength != 4096) || (healthTrustCenter.HashAlg != EnumHealthHashAlg.SHA256)))
       {
         return false;
       }
@@ -2480,6 +2480,13 @@ namespace Solratia.dakota
       {
         return DecryptionResult.Parameterfehler;
       }
+      // When source and target are the same path, the library writes to a temporary file in the
+      // source directory, which is moved to the target at the end.
+      string entschluesselteDatei = zielDatei;
+      if (Helper.DateiPfadeIdentisch(quellDatei, zielDatei, out _))
+      {
+        entschluesselteDatei = Path.Combine(quellVerzeichnis, Helper.GetRandomTempFileName());
+      }
       if (!this.InitializeDecrypt(id, kennwort.Unverschluesselt, quellDatei, zielDatei, zertifikatsVerzeichnis, protokollierung, out err))
       {
         return DecryptionResult.Fehler;
@@ -2488,13 +2495,13 @@ namespace Solratia.dakota
       HealthProcessingInfo decryptResult;
       try
       {
-        decryptResult = this.healthDataProcessor.decryptFile(dataId.IsEmpty() ? Helper.GetGuid() : dataId, quellDatei, zielDatei);
+        decryptResult = this.healthDataProcessor.decryptFile(dataId.IsEmpty() ? Helper.GetGuid() : dataId, quellDatei, entschluesselteDatei);
       }
       catch (Exception ex)
       {
         this.DisposeHealthModular();
         err = string.Format(DakotaConstant.FormatProvider, "Das Entschlüsseln mit {0} ist nicht möglich! {1}", CryptasHealth50.SchnittstellenName, ex.Message);
-        if (!this.EntschluesselnCleanup(quellDatei, zielDatei, out string cleanupErr))
+        if (!this.EntschluesselnCleanup(quellDatei, entschluesselteDatei, out string cleanupErr))
         {
           err += " " + cleanupErr;
         }
@@ -2508,17 +2515,29 @@ namespace Solratia.dakota
 
       if (tmp != DecryptionResult.Ok)
       {
-        if (!this.EntschluesselnCleanup(quellDatei, zielDatei, out string cleanupErr))
+        if (!this.EntschluesselnCleanup(quellDatei, entschluesselteDatei, out string cleanupErr))
         {
           err += " " + cleanupErr;
         }
         return tmp;
       }
 
-      tmp = this.ValidDecryptedFile(quellDatei, zielDatei, out err);
+      tmp = this.ValidDecryptedFile(quellDatei, entschluesselteDatei, out err);
       if (tmp != DecryptionResult.Ok)
       {
         return tmp;
+      }
+      if (entschluesselteDatei != zielDatei)
+      {
+        if (!this.cryptHelper.VerschiebeDatei(entschluesselteDatei, zielDatei, true, out err) ||
+            (File.Exists(entschluesselteDatei + ".AUF") && !this.cryptHelper.VerschiebeDatei(entschluesselteDatei + ".AUF", zielDatei + ".AUF", true, out err)))
+        {
+          if (!this.EntschluesselnCleanup(quellDatei, entschluesselteDatei, out string cleanupErr))
+          {
+            err += " " + cleanupErr;
+          }
+          return DecryptionResult.Fehler;
+        }
       }
       // Decryption is logged only after the target file has been confirmed to exist.
       protokollierung?.ProtokolliereEntschluesseln(DateTime.Now, zielDatei);

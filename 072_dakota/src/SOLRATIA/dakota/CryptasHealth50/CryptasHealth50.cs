@@ -670,6 +670,14 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				return DecryptionResult.ParameterNichtGueltig;
 			}
 
+			// Sind Quell- und Zieldatei gleich, wird in eine temporäre Datei im Quellverzeichnis
+			// entschlüsselt, die erst nach dem Löschen der Quelldatei zur Zieldatei wird.
+			var l_strentschluesselteDatei = zielDatei;
+			if (Helper.Helper.ArePathsIdentical(quellDatei, zielDatei, out _))
+			{
+				l_strentschluesselteDatei = Path.Combine(l_strquellVerzeichnis, Helper.Helper.GetRandomTempFileName());
+			}
+
 			//// Initialize Decrypt
 			if (!InitializeDecrypt(id, kennwort.Unverschluesselt, quellDatei, zielDatei, zertifikatsVerzeichnis, protokollierung, out err))
 			{
@@ -681,7 +689,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			try
 			{
 				//// Datei entschlüsseln
-				l_objhealthProcessingInfo = healthDataProcessor.decryptFile((dataId.IsEmpty() ? Helper.Helper.GetGuid() : dataId), quellDatei, zielDatei);
+				l_objhealthProcessingInfo = healthDataProcessor.decryptFile((dataId.IsEmpty() ? Helper.Helper.GetGuid() : dataId), quellDatei, l_strentschluesselteDatei);
 			}
 			catch (Exception _ex)
 			{
@@ -690,7 +698,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				err = string.Format("Das Entschlüsseln mit {0} ist nicht möglich! {1}", SchnittstellenName, _ex);
 
-				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str))
+				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_str))
 				{
 					err = err + " " + l_str;
 				}
@@ -704,7 +712,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			DisposeHealthModular();
 			if (l_eResult != DecryptionResult.Ok)
 			{
-				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str))
+				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_str))
 				{
 					err = err + " " + l_str;
 				}
@@ -712,10 +720,19 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			}
 
 			//// Entschlüsselte Datei prüfen
-			l_eResult = ValidDecryptedFile(quellDatei, zielDatei, out err);
+			l_eResult = ValidDecryptedFile(quellDatei, l_strentschluesselteDatei, out err);
 			if (l_eResult != DecryptionResult.Ok)
 			{
 				return l_eResult;
+			}
+
+			if (l_strentschluesselteDatei != zielDatei && (!CryptHelper.VerschiebeDatei(l_strentschluesselteDatei, zielDatei, true, out err) || !CryptHelper.VerschiebeDatei(l_strentschluesselteDatei + ".AUF", zielDatei + ".AUF", true, out err)))
+			{
+				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_str))
+				{
+					err = err + " " + l_str;
+				}
+				return DecryptionResult.FehlerAufgetreten;
 			}
 
 			//// Das finale Logfile schreiben
