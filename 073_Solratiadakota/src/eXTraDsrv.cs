@@ -1107,6 +1107,8 @@ namespace Solratia.dakota
                 },
             };
 
+            if (!string.IsNullOrWhiteSpace(err)) return false;
+
             return true;
         }
 
@@ -1882,8 +1884,8 @@ namespace Solratia.dakota
                     // number, the same part that GetDataContainerName appends. For "EBNAZ000012"
                     // this gives "000012".
                     responsePackage.DateifolgeNummer = package.PackagePlugIns.DataSource.DataContainer.Name[5..11];
-                    responsePackage.Kompressionsverfahren = GetCompression(package.PackagePlugIns.DataTransforms.Compression.Algorithmus.AlgorithmusId);
-                    responsePackage.Verschluesselungsverfahren = GetEncryption(package.PackagePlugIns.DataTransforms.Encryption.Algorithmus.AlgorithmusId);
+                    responsePackage.Kompressionsverfahren = package.PackagePlugIns.DataTransforms == null ? DakotaConstant.Kompressionsverfahren.NONE : GetCompression(package.PackagePlugIns.DataTransforms.Compression.Algorithmus.AlgorithmusId);
+                    responsePackage.Verschluesselungsverfahren = package.PackagePlugIns.DataTransforms == null ? EncryptionType.NONE : GetEncryption(package.PackagePlugIns.DataTransforms.Encryption.Algorithmus.AlgorithmusId);
                 }
                 else
                 {

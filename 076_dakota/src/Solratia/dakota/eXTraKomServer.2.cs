@@ -2063,9 +2063,9 @@ namespace SOLRATIA.dakota
           // Stem "TABCD" for the second package gives "TABCD002".
           resPackage.DateiName = string.Format(StringHelper.FormatProvider, "{0}{1:000}", package.PackagePlugIns.DataSource.DataContainer.Name.Substring(0, 5), i + 1);
           resPackage.DateifolgeNummer = package.PackagePlugIns.DataSource.DataContainer.Name.Substring(5, 6);
-          // A package that is a technical error carries no transformed payload, so it is reported
-          // as uncompressed and unencrypted instead of reading its DataTransforms.
-          if (resPackage.IstTechnischerFehler)
+          // A package that is a technical error or has no DataTransforms carries no transformed
+          // payload, so it is reported as uncompressed and unencrypted.
+          if (resPackage.IstTechnischerFehler || package.PackagePlugIns.DataTransforms == null)
           {
             resPackage.Kompressionsverfahren = Konstanten.Kompressionsverfahren.Unkomprimiert;
             resPackage.Verschluesselungsverfahren = VerschluesselungsverfahrenEnum.Unverschluesselt;

@@ -2203,9 +2203,9 @@ namespace Solratia.dakota
                         package.DateifolgeNummer = item.PackagePlugIns.DataSource.DataContainer.Name.Substring(5, 6);
 
                         //Ist das Package ein Datentransfer, dann sind die Verfahren aus der Antwort zu übernehmen.
-                        //Ist das Package ein technischer Fehler, dann sind die Verfahren als Keine zu werten.
+                        //Ist das Package ein technischer Fehler oder fehlen die DataTransforms, dann sind die Verfahren als Keine zu werten.
 
-                        if (package.IstTechnischerFehler)
+                        if (package.IstTechnischerFehler || item.PackagePlugIns.DataTransforms == null)
                         {
                             package.Kompressionsverfahren = Kompressionsverfahren.keine;
                             package.Verschluesselungsverfahren = Crypt.EncryptionType.NONE;
@@ -2634,9 +2634,9 @@ namespace Solratia.dakota
                         package.DateifolgeNummer = item.PackagePlugIns.DataSource.DataContainer.Name.Substring(5, 6);
 
                         //Ist das Package ein Datentransfer, dann sind die Verfahren aus der Antwort zu übernehmen.
-                        //Ist das Package ein technischer Fehler, dann sind die Verfahren als Keine zu werten.
+                        //Ist das Package ein technischer Fehler oder fehlen die DataTransforms, dann sind die Verfahren als Keine zu werten.
 
-                        if (package.IstTechnischerFehler)
+                        if (package.IstTechnischerFehler || item.PackagePlugIns.DataTransforms == null)
                         {
                             package.Kompressionsverfahren = Kompressionsverfahren.keine;
                             package.Verschluesselungsverfahren = Crypt.EncryptionType.NONE;
