@@ -2401,10 +2401,9 @@ namespace Solratia.dakota
             public RequestResponseId RequestId { get; set; }
 
             /// <summary>
-            /// ReqId is written as mixed text content of RequestDetails; request builders leave it
-            /// null so nothing extra is written.
+            /// ReqId is not written; the identifier belongs inside RequestID.
             /// </summary>
-            [XmlText]
+            [XmlIgnore]
             public string ReqId { get; set; }
 
             [XmlElement("TimeStamp", Order = 2)]

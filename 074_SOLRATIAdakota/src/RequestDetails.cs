@@ -27,7 +27,7 @@ namespace SOLRATIA.dakota
             /// <value>
             /// The req identifier.
             /// </value>
-            [XmlText]
+            [XmlIgnore]
             public string ReqId { get; set; }
             /// <summary>
             /// Gets or sets the time stamp.

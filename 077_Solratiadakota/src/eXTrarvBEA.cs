@@ -574,7 +574,7 @@ namespace Solratia.dakota
             /// <summary>
             /// Die eindeutige Kennung des Requests für eXTra-Plugins
             /// </summary>
-            [XmlText]
+            [XmlIgnore]
             public string ReqId { get; set; }
 
             /// <summary>
