@@ -1881,18 +1881,17 @@ namespace SOLRATIA.dakota
 				if (!string.IsNullOrEmpty(package.PackageBody?.Data?.Base64CharSequence))
 					responsePackage.Base64CharSequence = package.PackageBody.Data.Base64CharSequence;
 
-				// PackagePlugIns is dereferenced without `?.`, so a package without plug-ins would
-				// throw here, even though validation accepted it.
-				if (!string.IsNullOrEmpty(package.PackagePlugIns.DataSource?.DataContainer?.Name) && package.PackagePlugIns.DataSource.DataContainer.Name.Length >= 11)
+				// A package without plug-ins has no container name and takes the else branch.
+				if (!string.IsNullOrEmpty(package.PackagePlugIns?.DataSource?.DataContainer?.Name) && package.PackagePlugIns.DataSource.DataContainer.Name.Length >= 11)
 				{
 					// Example: container "ABCDE000123" in the second package gives DateiName
 					// "ABCDE002" and DateifolgeNummer "000123".
 					responsePackage.DateiName = string.Format(StringHelper.StringHelper.FormatProvider, "{0}{1:000}", package.PackagePlugIns.DataSource.DataContainer.Name.Substring(0, 5), packageNummer + 1);
 					responsePackage.DateifolgeNummer = package.PackagePlugIns.DataSource.DataContainer.Name.Substring(5, 6);
 					// DataTransforms is only known to be non-null if validation found it present.
-					// If the plug-ins have a DataSource but no DataTransforms, this would throw.
-					responsePackage.Kompressionsverfahren = GetCompression(package.PackagePlugIns.DataTransforms.Compression.Algorithmus.AlgorithmusId);
-					responsePackage.Verschluesselungsverfahren = GetEncryption(package.PackagePlugIns.DataTransforms.Encryption.Algorithmus.AlgorithmusId);
+					// Without DataTransforms the package is treated as uncompressed and unencrypted.
+					responsePackage.Kompressionsverfahren = package.PackagePlugIns.DataTransforms == null ? Konstanten.Kompressionsverfahren.KN : GetCompression(package.PackagePlugIns.DataTransforms.Compression.Algorithmus.AlgorithmusId);
+					responsePackage.Verschluesselungsverfahren = package.PackagePlugIns.DataTransforms == null ? VerschluesselungsverfahrenEnum.VN : GetEncryption(package.PackagePlugIns.DataTransforms.Encryption.Algorithmus.AlgorithmusId);
 				}
 				else
 				{
