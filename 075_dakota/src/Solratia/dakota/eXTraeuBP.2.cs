@@ -1070,6 +1070,18 @@ namespace SOLRATIA.dakota
         return false;
       }
 
+      if (transportDaten.Kompression == null)
+      {
+        err = "Die Kompressionsdaten wurden nicht angegeben!";
+        return false;
+      }
+
+      if (transportDaten.Verschluesselung == null)
+      {
+        err = "Die Verschlüsselungsdaten wurden nicht angegeben!";
+        return false;
+      }
+
       return true;
     }
 
@@ -2592,8 +2604,8 @@ namespace SOLRATIA.dakota
     /// <summary>
     /// TransformedData holds bare Message elements. Wrapping them in an xres:Root with the
     /// namespace declarations makes a document that TransformedMessages can deserialize. The file
-    /// is read and written with the default UTF-8 StreamReader and StreamWriter, although the added
-    /// header declares iso-8859-1.
+    /// is read and written with the default UTF-8 StreamReader and StreamWriter, and the added
+    /// header declares utf-8.
     /// </summary>
     public bool VervollStaendigeTransformedData(string datei, out TransformedMessages euBPMessages, out string err)
     {
@@ -2606,7 +2618,7 @@ namespace SOLRATIA.dakota
         try
         {
           // Header
-          xmlText = "<?xml version=\"1.0\" encoding=\"iso-8859-1\"?>" + Environment.NewLine;
+          xmlText = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + Environment.NewLine;
           // The xplg, xcpt and xres prefixes must be declared here, because the fragment uses them
           // without declaring them itself.
           xmlText += "<xres:Root xmlns:xplg=\"http://www.extra-standard.de/namespace/plugins/1\" " + Environment.NewLine + "xmlns:xcpt=\"http://www.extra-standard.de/namespace/components/1\" " + Environment.NewLine + "xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" " + Environment.NewLine;

@@ -1047,6 +1047,18 @@ namespace Solratia.dakota
                 return false;
             }
 
+            if (transportDaten.Kompression == null)
+            {
+                err = "Die Kompressionsdaten wurden nicht angegeben!";
+                return false;
+            }
+
+            if (transportDaten.Verschluesselung == null)
+            {
+                err = "Die Verschlüsselungsdaten wurden nicht angegeben!";
+                return false;
+            }
+
             return true;
         }
         private void TransportHeaderDerQuittungSetzen(out eXTraRequestQuittung eXTraRequestQuittung, TransportDaten transportDaten)
