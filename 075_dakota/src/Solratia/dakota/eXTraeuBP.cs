@@ -2861,7 +2861,7 @@ namespace Solratia.dakota
             euBPMessages = null;
             string file;
 
-            using (StreamReader streamReader = new StreamReader(datei))
+            using (StreamReader streamReader = new StreamReader(datei, System.Text.Encoding.GetEncoding("iso-8859-1")))
             {
                 try
                 {
@@ -2888,7 +2888,7 @@ namespace Solratia.dakota
                 }
             }
 
-            using (StreamWriter sw = new StreamWriter(datei + ".erg"))
+            using (StreamWriter sw = new StreamWriter(datei + ".erg", false, System.Text.Encoding.GetEncoding("iso-8859-1")))
             {
                 try
                 {
