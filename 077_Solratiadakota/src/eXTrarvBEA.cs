@@ -3794,8 +3794,8 @@ namespace Solratia.dakota
                     // Characters 6 to 11 of the container name are the 6-digit sequence number.
                     // "ABCDE000115" gives "000115".
                     responsePackage.DateifolgeNummer = package.PackagePlugIns.DataSource.DataContainer.Name.Substring(5, 6);
-                    responsePackage.Kompressionsverfahren = GetCompression(package.PackagePlugIns.DataTransforms.Compression.Algorithmus.AlgorithmusId);
-                    responsePackage.Verschluesselungsverfahren = GetEncryption(package.PackagePlugIns.DataTransforms.Encryption.Algorithmus.AlgorithmusId);
+                    responsePackage.Kompressionsverfahren = package.PackagePlugIns.DataTransforms == null ? DakotaConstant.Kompressionsverfahren.Unbekannt : GetCompression(package.PackagePlugIns.DataTransforms.Compression.Algorithmus.AlgorithmusId);
+                    responsePackage.Verschluesselungsverfahren = package.PackagePlugIns.DataTransforms == null ? Crypt.EncryptionType.NONE : GetEncryption(package.PackagePlugIns.DataTransforms.Encryption.Algorithmus.AlgorithmusId);
                 }
                 else
                 {
