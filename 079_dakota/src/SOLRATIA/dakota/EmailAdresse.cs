@@ -56,7 +56,7 @@ namespace Solratia.dakota
                 hinweis = "Die E-Mail-Adresse enthält kein Domänenteil (lokal@domaene.de)!";
                 return PruefErgebnis.Ungueltig;
             }
-            if (this.Adresse.Split(new[] { '@' }, StringSplitOptions.RemoveEmptyEntries).Length != 2)
+            if (this.Adresse.Split(new[] { '@' }, StringSplitOptions.None).Length != 2)
             {
                 hinweis = "Die E-Mail-Adresse enthält kein Lokal- oder Domänenteil (lokal@domaene.de)!";
                 return PruefErgebnis.Ungueltig;
