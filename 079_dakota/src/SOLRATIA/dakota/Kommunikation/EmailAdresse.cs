@@ -81,7 +81,7 @@ namespace SOLRATIA.dakota.Kommunikation
                 return VerifyResult.Invalid;
             }
 
-            string[] lokalUndDomainenTeil = this.Adresse.Split(new char[] { '@' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lokalUndDomainenTeil = this.Adresse.Split(new char[] { '@' }, StringSplitOptions.None);
             if (lokalUndDomainenTeil.Length != 2)
             {
                 hinweis = "Die E-Mail-Adresse enthält kein Lokal- oder Domänenteil (lokal@domaene.de)!";
