@@ -30,8 +30,8 @@ namespace Solratia.svnet.Baustein
             // Laenge with the end position of the last field.
             Feld.CFeld f = SetFelder();
 
-            // The check uses the whole line length and ignores the offset.
-            if (Zeile.Length < Laenge)
+            // The block starts at the offset, so the line must reach offset plus block length.
+            if (Zeile.Length < OffSet + Laenge)
             {
                 throw new ArgumentException($@"Der Puffer für den ""{GetSteinTyp(SteinTyp)}"" muss mindestens {Laenge} Zeichen enthalten!");
             }

@@ -53,10 +53,10 @@ namespace Solratia.svnet.Baustein
             cFeldHelper.Add(new CFeld.Feld(313, 321, 9, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Kannangabe, "NRB", new CFeld.Feld.SetValue(this.SetHausNr), BauSteinTyp.Ohne));
 
             // muss ausreichend groß sein !
-            if (this.Zeile.Length < this.Laenge)
+            if (this.Zeile.Length < this.OffSet + this.Laenge)
             {
-                // Lines shorter than 321 characters are rejected before any field is parsed. Extra
-                // characters beyond 321 are ignored.
+                // Lines shorter than offset plus 321 characters are rejected before any field is parsed. Extra
+                // characters beyond offset plus 321 are ignored.
                 throw new ArgumentException(String.Format("Der Puffer für den \"{0}\" muss mindestens {1} Zeichen enthalten!"
                                                           , GetSteinTyp(this.SteinTyp)
                                                           , this.Laenge));
