@@ -327,10 +327,9 @@ namespace Solratia.svnet.Baustein
                if (String.Compare(this.BbnrKkNeu.Substring(0, 4), "DBAN", StringComparison.InvariantCultureIgnoreCase) == 0 ||
                   String.Compare(this.BbnrKkNeu.Substring(0, 4), "DBPS", StringComparison.InvariantCultureIgnoreCase) == 0)
                {
-                  // Laenge is reduced by the length of whatever field is last in the table at this
-                  // point. Without "04", that field is BBNRKKN: 60 - 15 = 45. With "04", it is FB:
-                  // 68 - 7 = 61.
-                  this.Laenge -= this.CFeldHelper.Felder[this.CFeldHelper.Felder.Count - 1].Laenge;
+                  // Laenge is reduced by the length of this field: 60 - 15 = 45, with "04"
+                  // 68 - 15 = 53.
+                  this.Laenge -= this.CFeldHelper.Felder.First(f => f.Name == name).Laenge;
                   // A value that starts with DBAN or DBPS is treated as the tag of a following
                   // block, not as a field value. The tag comparison ignores case.
                   this.BbnrKkNeu = string.Empty;
@@ -343,7 +342,7 @@ namespace Solratia.svnet.Baustein
                {
                   // Only null or empty values reach this branch. A non-empty value shorter than 4
                   // characters leaves the length unchanged.
-                  this.Laenge -= this.CFeldHelper.Felder[this.CFeldHelper.Felder.Count - 1].Laenge;
+                  this.Laenge -= this.CFeldHelper.Felder.First(f => f.Name == name).Laenge;
                }
             }
          }
@@ -351,7 +350,7 @@ namespace Solratia.svnet.Baustein
          {
             // If reading fails, BbnrKkNeu keeps whatever value it had before this call, which is
             // null in a new instance. Laenge is still reduced.
-            this.Laenge -= this.CFeldHelper.Felder[this.CFeldHelper.Felder.Count - 1].Laenge;
+            this.Laenge -= this.CFeldHelper.Felder.First(f => f.Name == name).Laenge;
          }
       }
 

@@ -191,24 +191,36 @@ namespace Solratia.svnet.Baustein
 
                     // When the field starts with DBAN or DBPS, the next segment follows directly
                     // and this optional field is absent. The segment length then drops by the
-                    // length of the last registered field, e.g. 60 - 15 = 45 outside version 04.
+                    // length of this field, e.g. 60 - 15 = 45 outside version 04.
                     // The value is cleared so the next segment's text is not kept as data.
-                    Laenge = Laenge - CFeldHelper.Felder[CFeldHelper.Felder.Count - 1].Laenge;
+                    Laenge = Laenge - GetFeldLaenge(name);
                     BbnrKkNeu = string.Empty;
                 }
                 else if (string.IsNullOrEmpty(BbnrKkNeu))
                 {
                     // An empty field also shortens the segment. A value under four characters that
                     // is not empty leaves the length as it is.
-                    Laenge = Laenge - CFeldHelper.Felder[CFeldHelper.Felder.Count - 1].Laenge;
+                    Laenge = Laenge - GetFeldLaenge(name);
                 }
             }
             catch
             {
                 // Any failure while reading the field counts as an absent field, so the length is
                 // shortened the same way.
-                Laenge = Laenge - CFeldHelper.Felder[CFeldHelper.Felder.Count - 1].Laenge;
+                Laenge = Laenge - GetFeldLaenge(name);
             }
+        }
+
+        private int GetFeldLaenge(string name)
+        {
+            foreach (CFeld.Feld fld in CFeldHelper.Felder)
+            {
+                if (fld.Name == name)
+                {
+                    return fld.Laenge;
+                }
+            }
+            return 0;
         }
 
         private void SetKennzFreibetrag(string name, int index)
