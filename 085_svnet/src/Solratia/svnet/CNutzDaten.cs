@@ -309,15 +309,15 @@ namespace Solratia.svnet
 		/// </summary>
 		private static void SerializerUnknownAttribute(object? sender, XmlAttributeEventArgs e)
 		{
-			xmlFehler += string.IsNullOrEmpty(xmlFehler) ? "" : " " + string.Format(FormatProvider, "Das Attribut \"{0}\" \"{1}\" in Zeile {2} Spalte {3} ist unbekannt.", new object[] { e.Attr.Name, e.Attr.InnerXml, e.LineNumber, e.LinePosition });
+			xmlFehler += (string.IsNullOrEmpty(xmlFehler) ? "" : " ") + string.Format(FormatProvider, "Das Attribut \"{0}\" \"{1}\" in Zeile {2} Spalte {3} ist unbekannt.", new object[] { e.Attr.Name, e.Attr.InnerXml, e.LineNumber, e.LinePosition });
 		}
 		private static void SerializerUnknownElement(object? sender, XmlElementEventArgs e)
 		{
-			xmlFehler += string.IsNullOrEmpty(xmlFehler) ? "" : " " + string.Format(FormatProvider, "Das Element \"{0}\" \"{1}\" in Zeile {2} Spalte {3} ist unbekannt.", new object[] { e.Element.Name, e.Element.InnerXml, e.LineNumber, e.LinePosition });
+			xmlFehler += (string.IsNullOrEmpty(xmlFehler) ? "" : " ") + string.Format(FormatProvider, "Das Element \"{0}\" \"{1}\" in Zeile {2} Spalte {3} ist unbekannt.", new object[] { e.Element.Name, e.Element.InnerXml, e.LineNumber, e.LinePosition });
 		}
 		private static void SerializerUnknownNode(object? sender, XmlNodeEventArgs e)
 		{
-			xmlFehler += string.IsNullOrEmpty(xmlFehler) ? "" : " " + string.Format(FormatProvider, "Der Knoten \"{0}\" in Zeile {1} Spalte {2} ist unbekannt.", new object[] { e.Name, e.LineNumber, e.LinePosition});
+			xmlFehler += (string.IsNullOrEmpty(xmlFehler) ? "" : " ") + string.Format(FormatProvider, "Der Knoten \"{0}\" in Zeile {1} Spalte {2} ist unbekannt.", new object[] { e.Name, e.LineNumber, e.LinePosition});
 		}
 
 		/// <summary>
