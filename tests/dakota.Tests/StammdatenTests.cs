@@ -19,4 +19,15 @@ public class StammdatenTests
         Assert.Equal(david, kennungen.DateiKennungZulaessig("DAVID001", false));
         Assert.Equal(verfahren, kennungen.ErmittleVerfahrensKennung("deuev001.auf"));
     }
+
+    [Fact]
+    public void AlleKennungenZugelassenWirdGeladen()
+    {
+        using var verzeichnis = new TestVerzeichnis();
+        verzeichnis.Datei("Kennungen.txt", "Verfahren;Kennung;Variante\r\n*;*;*\r\n");
+        var kennungen = new Kennungen(new TestSystemVerzeichnis(verzeichnis.Path, DakotaVariante.AG), new SOLRATIA.dakota.Helper.Helper());
+
+        Assert.True(kennungen.GetConfiguration(null, out var err), err);
+        Assert.True(kennungen.DateiKennungZulaessig("DEUEV001", false));
+    }
 }
