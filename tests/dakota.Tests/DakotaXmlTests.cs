@@ -19,4 +19,19 @@ public class DakotaXmlTests
         Assert.Equal("RESP-1", quittung.PackageResponseID);
         Assert.Equal("000042", quittung.FileNumberDav);
     }
+
+    [Fact]
+    public void ZweiteErgebnisdateiUeberschreibtDieErsteNicht()
+    {
+        using var verzeichnis = new TestVerzeichnis();
+        var paket = new SOLRATIA.ExtraGenerator.Datentypen.ExtraData { SenderId = "12345678", ReceiverId = "87654321", DateifolgeNummer = 1, Report = new("C00", "ok") };
+        paket.DataContainer.DateiName = "EDUA0001";
+        var antwort = new SOLRATIA.ExtraGenerator.Datentypen.ExtraData { Report = new("C00", "ok"), Packages = [paket] };
+        var xml = new DakotaXml(NullLogger<DakotaXml>.Instance, new SOLRATIA.dakota.Helper.Helper());
+
+        xml.SchreibeErgebnisdatei(antwort, verzeichnis.Path);
+        xml.SchreibeErgebnisdatei(antwort, verzeichnis.Path);
+
+        Assert.Equal(2, System.IO.Directory.GetFiles(verzeichnis.Path, "*.erg.xml").Length);
+    }
 }
