@@ -55,4 +55,18 @@ public class BackupTests
         foreach (var datei in dateien)
             Assert.Equal(File.ReadAllBytes(Path.Combine(quelle, datei)), File.ReadAllBytes(Path.Combine(ziel, "Zert", datei)));
     }
+
+    [Fact]
+    public void FehlendesQuellverzeichnisLaesstDieVorigeSicherungStehen()
+    {
+        using var verzeichnis = new TestVerzeichnis();
+        var vorige = verzeichnis.Datei("sicherung.dag", "vorige Sicherung");
+        var backup = Dienst(verzeichnis.Path);
+        backup.Id = "ABCDEFGH1234";
+        backup.BackupQuellVerzeichnis = Path.Combine(verzeichnis.Path, "fehlt");
+        backup.BackupBeschreibungsDatei = verzeichnis.Datei("Beschreibung.txt", "Sicherung");
+        backup.BackupDatei = vorige;
+        Assert.False(backup.BackupErstellen());
+        Assert.Equal("vorige Sicherung", File.ReadAllText(vorige));
+    }
 }
