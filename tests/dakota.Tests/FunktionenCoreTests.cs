@@ -53,6 +53,20 @@ public class FunktionenCoreTests
         Assert.Equal(CertificateStatus.FertigKonfiguriert, zertifikat.Antrag.CertificateStatus);
     }
 
+    [Fact]
+    public void BeschaedigteSicherungLaesstVorhandenesZertifikatStehen()
+    {
+        using var installation = new Installation();
+        installation.Zertifikat(DateTime.UtcNow.AddYears(1));
+        installation.Starte(ProgramKind.Dakota);
+        var sicherung = installation.Datei("Sicherung_dakotaag_1.dag", "keine Sicherung");
+        var ziel = Path.Combine(installation.Path, "ZERT1");
+
+        var restore = new Restore(installation.Dienste, FunktionenCore.GetSystemVerzeichnis, installation.Dienst<CryptServices>(), installation.Dienst<SOLRATIA.dakota.Helper.Helper>(), installation.Dienst<KonfigHelper>());
+        Assert.Equal(20, restore.SicherungWiederherstellen(sicherung, ziel, string.Empty, string.Empty, out _));
+        Assert.True(File.Exists(Path.Combine(ziel, "Zert.ini")));
+    }
+
     [Theory]
     [InlineData(365, 0)]
     [InlineData(10, 1)]
