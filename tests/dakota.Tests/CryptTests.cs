@@ -61,4 +61,17 @@ public class CryptTests
             Globals.PublicCertStores.Remove(provider);
         }
     }
+
+    [Fact]
+    public void LetztesZertifikatDerSchluessellisteOhneAbschliessendeLeerzeileWirdImportiert()
+    {
+        using var verzeichnis = new TestVerzeichnis();
+        var liste = verzeichnis.Datei("annahme.key", Convert.ToBase64String(ErzeugeZertifikat("IK123456789").zertifikat.GetEncoded()) + "\r\n\r\n"
+            + Convert.ToBase64String(ErzeugeZertifikat("IK987654321").zertifikat.GetEncoded()) + "\r\n");
+
+        var provider = new KeyListProvider(Path.Combine(verzeichnis.Path, "work"));
+        Assert.True(provider.ImportCertificateList(liste).Success);
+        Assert.NotNull(provider.GetCertificatesByIdentifier("123456789"));
+        Assert.NotNull(provider.GetCertificatesByIdentifier("987654321"));
+    }
 }
