@@ -85,4 +85,11 @@ public class ExtraTests
             DataContainer = { DateiName = "EDU" },
         }));
     }
+
+    [Fact]
+    public void I8KodierungGibtDenRueckstrichUnveraendertZurueck()
+    {
+        var kodierung = new EncodingMapper().GetCharacterEncoding(CharacterEncoding.I8);
+        Assert.Equal(@"C:\Daten\Ö.txt", kodierung.GetString(kodierung.GetBytes(@"C:\Daten\Ö.txt")));
+    }
 }
