@@ -21,4 +21,17 @@ public class ZertifizierungsAntragTests
         Assert.Equal(FieldCompany.Institution, feld);
         Assert.Equal("Geben Sie Institution (Firma) an!", info);
     }
+
+    [Fact]
+    public void EmailAdresseMitDoppeltemAtWirdAbgelehnt()
+    {
+        var antrag = Antrag();
+        antrag.NachnameAnsprechPartner = "Muster";
+        antrag.EmailAdresse = new SOLRATIA.dakota.Kommunikation.EmailAdresse("max@firma.de");
+        Assert.True(new ZertifizierungsAntragPruefung().IsAnsprechpartnerValid(antrag, true, out _, out var info), info);
+
+        antrag.EmailAdresse = new SOLRATIA.dakota.Kommunikation.EmailAdresse("max@@firma.de");
+        Assert.False(new ZertifizierungsAntragPruefung().IsAnsprechpartnerValid(antrag, true, out var feld, out info));
+        Assert.Equal(FieldContactPerson.EmailAdresse, feld);
+    }
 }
