@@ -64,8 +64,9 @@ public class DakotaXml
     /// <param name="path">Dateipfad</param>
     /// <param name="package">Package</param>
     /// <param name="lfdNr">laufende Nummer</param>
+    /// <param name="endung">Endung, die der Aufrufer noch anhängt (z.B. ".erg.xml")</param>
     /// <returns>letzmöglicher Dateiname</returns>
-    public string GetDateiName(string path, ExtraData package, int lfdNr)
+    public string GetDateiName(string path, ExtraData package, int lfdNr, string endung = "")
     {
         ArgumentNullException.ThrowIfNull(package, nameof(package));
 
@@ -116,10 +117,10 @@ public class DakotaXml
         // "ABCDE001_<FileNumber.Parse(7)>_S_R.dat"; the exact form of the number depends on
         // FileNumber.Parse.
         string dateiName = $"{name}_{FileNumber.Parse(dateifolgeNummer)}_{package.SenderId}_{package.ReceiverId}{extension.IfEmpty(string.Empty)}";
-        // The loop runs until the name is free in the target directory, so an existing result file
-        // is never overwritten. The first pass reuses the incoming lfdNr, and each later pass adds
-        // one to it.
-        while (File.Exists(Path.Combine(path, dateiName)))
+        // The loop runs until the name with the caller's ending is free in the target directory, so
+        // an existing result file is never overwritten. The first pass reuses the incoming lfdNr,
+        // and each later pass adds one to it.
+        while (File.Exists(Path.Combine(path, dateiName + endung)))
         {
             // On a clash a suffix "_<lfdNr>" goes before the extension. The number comes from
             // package.DateifolgeNummer, which the catch above has already replaced if it could not
@@ -297,15 +298,9 @@ public class DakotaXml
                 paket.DataContainer.DateiName = "Unbekannt";
             }
 
-            // GetDateiName returns a name unique in the directory. The suffix ".erg.xml" is added
-            // afterwards, so the full result path is checked again and given a "_<lfdNr>" suffix
-            // before the extension while it is taken.
-            string ergebnisName = GetDateiName(verzeichnis, paket, j);
-            string ergebnisPfad = Path.Combine(verzeichnis, ergebnisName + ".erg.xml");
-            for (int k = j; File.Exists(ergebnisPfad); k++)
-            {
-                ergebnisPfad = Path.Combine(verzeichnis, $"{Path.GetFileNameWithoutExtension(ergebnisName)}_{k}{Path.GetExtension(ergebnisName)}.erg.xml");
-            }
+            // GetDateiName returns a name that is unique in the directory together with the
+            // suffix ".erg.xml".
+            string ergebnisPfad = Path.Combine(verzeichnis, GetDateiName(verzeichnis, paket, j, ".erg.xml") + ".erg.xml");
             Ergebnisdatei erg = new Ergebnisdatei
             {
                 TransportRequestID = response.TrackingNummerRequest,
@@ -418,12 +413,7 @@ public class DakotaXml
                     paket.DataContainer.DateiName = "Unbekannt";
                 }
 
-                string fehlerName = GetDateiName(verzeichnis, paket, j);
-                string fehlerPfad = Path.Combine(verzeichnis, fehlerName + ".fhl.xml");
-                for (int k = j; File.Exists(fehlerPfad); k++)
-                {
-                    fehlerPfad = Path.Combine(verzeichnis, $"{Path.GetFileNameWithoutExtension(fehlerName)}_{k}{Path.GetExtension(fehlerName)}.fhl.xml");
-                }
+                string fehlerPfad = Path.Combine(verzeichnis, GetDateiName(verzeichnis, paket, j, ".fhl.xml") + ".fhl.xml");
                 Ergebnisdatei erg = new Ergebnisdatei
                 {
                     TransportRequestID = response.TrackingNummerRequest,
