@@ -90,10 +90,9 @@ namespace SOLRATIA.dakota.Backup;
             }
             finally
             {
-                // On any failure after the prerequisite checks the partly written archive is deleted;
-                // on success it is kept. The
-                // description file is deleted in both cases, so the caller's copy of it is
-                // consumed by every call.
+                // On any failure after the prerequisite checks the partly written archive is
+                // deleted; on success it is kept. The description file is deleted in both cases, so
+                // the caller's copy of it is consumed by every call.
                 CleanUpBackup(voraussetzungenErfuellt && !success);
             }
         }
