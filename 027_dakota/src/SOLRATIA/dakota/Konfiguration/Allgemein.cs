@@ -947,13 +947,11 @@ public class Allgemein : KonfigurationBase
                                                                   key: "BCCEMAIL");
             // Addresses are split on DakotaConstant.SemikolonSeparator, and empty parts are
             // skipped. Each part becomes an EmailAdresse without further checks here.
+            // The list is rebuilt on every read, so earlier entries are not kept.
             Optionen.BccReceiver = [];
             foreach (var emailBccReceiver in rEmailBccReceiver.Split(separator: DakotaConstant.SemikolonSeparator, StringSplitOptions.RemoveEmptyEntries))
             {
                 var emailAdresse = new EmailAdresse(emailBccReceiver);
-                // This guards against Optionen having been replaced with an instance whose list is
-                // null. The list is rebuilt on every read, so earlier entries are not kept.
-                Optionen.BccReceiver ??= [];
                 Optionen.BccReceiver.Add(emailAdresse);
             }
 
