@@ -268,6 +268,10 @@ namespace Solratia.svnet.Datensatz
                 {
                     dBsLaenge += (DBBF.Laenge + DBBF.LaengeBf);
                 }
+                if (HasDBBM)
+                {
+                    dBsLaenge += DBBM.Laenge;
+                }
                 // If the record is shorter than the fixed part plus the present blocks,
                 // DbfeContainer keeps its previous value.
                 if (zeile.Length >= (MinSatzLaenge + dBsLaenge))
