@@ -132,13 +132,6 @@ namespace Solratia.svnet.Datensatz
 
             // Datenteil
             var b = 0;
-            // Anything after position 570 is kept as the raw data part; for a line of exactly 570
-            // characters DbfeContainer stays unset. With b at 0 the second condition is already
-            // implied by the first.
-            if (zeile.Length > MinSatzLaenge && Zeile.Length >= MinSatzLaenge + b)
-            {
-                DbfeContainer = Zeile.Substring(MinSatzLaenge + b);
-            }
 
             // Gegenstellen auslesen
             for (int gtstzaehler = 0; gtstzaehler < AnzahlGtSt; gtstzaehler++)
@@ -150,6 +143,14 @@ namespace Solratia.svnet.Datensatz
                 var gtstInhalt = new Baustein.UVDSSDGTST(Zeile, (MinSatzLaenge + b), gtstzaehler);
                 GtStDaten.Add(gtstInhalt);
                 LaengeGtSt = LaengeGtSt + gtstInhalt.Laenge;
+            }
+
+            // Anything after the counterpart blocks is kept as the raw data part; for a line of
+            // exactly 570 characters DbfeContainer stays unset.
+            b = LaengeGtSt;
+            if (zeile.Length > MinSatzLaenge && Zeile.Length >= MinSatzLaenge + b)
+            {
+                DbfeContainer = Zeile.Substring(MinSatzLaenge + b);
             }
         }
 

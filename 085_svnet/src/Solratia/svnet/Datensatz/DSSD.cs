@@ -112,15 +112,6 @@ namespace Solratia.svnet.Datensatz
             // The start of the entries and of the container text is computed as MinSatzLaenge plus
             // this value.
             int offset = 0;
-            // Everything after position 570 is kept as the container text. A record of exactly 570
-            // characters leaves DbfeContainer unassigned by this constructor.
-            if (zeile.Length > MinSatzLaenge &&
-                Zeile.Length >= MinSatzLaenge + offset)
-            {
-                // Substring at index 570 starts right after the 570th character, which is position
-                // 571 in the 1-based field scheme.
-                this.DbfeContainer = Zeile.Substring(MinSatzLaenge + offset);
-            }
             // This loop relies on AnzahlGtSt having been filled by the setter loop above, so that
             // loop must stay before this one. A count of 0 leaves GtStDaten empty and LaengeGtSt
             // at 0. Each entry is read from the text after the fixed part, with its index i, and
@@ -130,6 +121,16 @@ namespace Solratia.svnet.Datensatz
                 var gtstDaten = new UVDSSDGTST(this.Zeile, this.MinSatzLaenge + offset, i);
                 this.GtStDaten.Add(gtstDaten);
                 this.LaengeGtSt += gtstDaten.Laenge;
+            }
+            offset = this.LaengeGtSt;
+            // Everything after the hazard tariff entries is kept as the container text. A record
+            // of exactly 570 characters leaves DbfeContainer unassigned by this constructor.
+            if (zeile.Length > MinSatzLaenge &&
+                Zeile.Length >= MinSatzLaenge + offset)
+            {
+                // Substring at index MinSatzLaenge + offset starts right after the last hazard
+                // tariff entry.
+                this.DbfeContainer = Zeile.Substring(MinSatzLaenge + offset);
             }
         }
 
