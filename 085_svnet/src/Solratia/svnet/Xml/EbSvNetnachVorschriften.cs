@@ -295,7 +295,7 @@ namespace Solratia.svnet.Xml
 		[System.Xml.Serialization.XmlIgnore()]
 		public AngabenArbeitnehmerChoiceType AngabenArbeitnehmerType;
 
-		[System.Xml.Serialization.XmlTypeAttribute(IncludeInSchema = false)]
+		[System.Xml.Serialization.XmlTypeAttribute(TypeName = "AblehnungAngabenArbeitnehmerChoiceType", IncludeInSchema = false)]
 		public enum AngabenArbeitnehmerChoiceType
 		{
 			None = 0,
