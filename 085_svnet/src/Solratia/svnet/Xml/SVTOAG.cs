@@ -81,7 +81,7 @@ namespace Solratia.svnet.Xml
                     {
                         // A core check whose code list is null yields null here and is skipped,
                         // not counted.
-                        if (kernpruefung?.Fehlercodes.Count > 0)
+                        if (kernpruefung?.Fehlercodes?.Count > 0)
                         {
                             anzDBFE = anzDBFE + kernpruefung.Fehlercodes.Count;
                         }
