@@ -191,9 +191,9 @@ namespace Solratia.svnet.Baustein
                 throw new ArgumentOutOfRangeException(text, string.Format("Der Text darf nicht länger als {0} Zeichen sein.", DBFU.MAX_TEXT_LENGTH));
             }
 
-            // The check uses Anzahl, but this method increments AnzahlFu and not Anzahl, so how
-            // many entries may be added depends on how Anzahl was set.
-            if (this.Anzahl >= DBFU.MAX_ANZAHL_DBFUFU)
+            // The check uses the number of entries already in FuDaten, whichever constructor
+            // built the block.
+            if (this.FuDaten.Count >= DBFU.MAX_ANZAHL_DBFUFU)
             {
                 throw new ArgumentOutOfRangeException(string.Format("Es dürfen maximal {0} Fehlerbausteine angehängt werden.", DBFU.MAX_ANZAHL_DBFUFU));
             }
