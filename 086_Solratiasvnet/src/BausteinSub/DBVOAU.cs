@@ -40,9 +40,9 @@ namespace Solratia.svnet.BausteinSub
             // MaxAnzahl is one more than the zero-based index, so index 0 gives 1, which passes
             // the field table enough repetitions to reach this occurrence.
             MaxAnzahl = index + 1;
-            // Starts at 1; SetBeginnAu raises it by one more for every non-empty start date that
+            // Starts at 0; SetBeginnAu raises it by one for every non-empty start date that
             // is read.
-            Anzahl = 1;
+            Anzahl = 0;
             Zeile = zeile;
 
             // Felder setzen

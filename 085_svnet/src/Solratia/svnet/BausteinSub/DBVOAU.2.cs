@@ -24,7 +24,7 @@ namespace SOLRATIA.svnet.BausteinSub
 
             OffSet = offset;
             MaxAnzahl = index + 1;
-            Anzahl = 1;
+            Anzahl = 0;
             Zeile = zeile;
 
             var cFeldHelper = new CFeld(Zeile, OffSet, MaxAnzahl);

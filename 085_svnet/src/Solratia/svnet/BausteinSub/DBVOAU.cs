@@ -84,7 +84,7 @@ namespace Solratia.svnet.BausteinSub
             // Anzahl der Sätze
             this.OffSet = offset;
             this.MaxAnzahl = index + 1;
-            this.Anzahl = 1;
+            this.Anzahl = 0;
             this.Zeile = zeile;
 
             var cFeld = new CFeld(this.Zeile, this.OffSet, this.MaxAnzahl);
