@@ -84,10 +84,11 @@ public class CNutzDaten
         bool result = true;
         VerarbeitungsFehler = string.Empty;
 
-        // Clears old results so that a second call does not add to the first; AnzahlVosz and
-        // AnzahlNcsz are not reset.
+        // Clears old results and counters so that a second call does not add to the first.
         DatenSaetze?.Clear();
         DateiInhalt?.Clear();
+        AnzahlVosz = 0;
+        AnzahlNcsz = 0;
         SetKksContent(inputStream, encoding);
         // Any line error makes the whole stream fail, even when other lines were read.
         if (DatenSaetze == null || DatenSaetze.Count == 0 ||

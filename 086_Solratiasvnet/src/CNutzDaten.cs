@@ -78,13 +78,15 @@ namespace Solratia.svnet
             bool results = true;
             VerarbeitungsFehler = String.Empty;
 
-            // DatenSaetze is cleared here, but AnzahlVosz, AnzahlNcsz and DateiInhalt are not. A
-            // second call on the same instance keeps counting and appends lines to the earlier
-            // content.
+            // DatenSaetze, AnzahlVosz, AnzahlNcsz and DateiInhalt are reset here, so a second call
+            // on the same instance starts from an empty state.
             if (null != DatenSaetze)
             {
                 DatenSaetze.Clear();
             }
+            AnzahlVosz = 0;
+            AnzahlNcsz = 0;
+            DateiInhalt = null;
 
             if (IsXmlContent(inputStream, encoding))
             {
