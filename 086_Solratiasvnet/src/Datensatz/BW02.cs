@@ -228,7 +228,7 @@ namespace Solratia.svnet.Datensatz
             felder.Add(new CFeld.Feld(130, 137, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "ZREND", SetZeitraumEnde, ZeitraumEnde));
             // Each amount is stored as a one-character sign field followed by an 11-digit value,
             // for example 138 and 139-149. The pairs repeat in steps of 12 columns.
-            felder.Add(new CFeld.Feld(138, 138, 1, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "VZKV1", SetVorzKvBeitrag1000, VorzKvBeitrag1000));
+            felder.Add(new CFeld.Feld(138, 138, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "VZKV1", SetVorzKvBeitrag1000, VorzKvBeitrag1000));
             felder.Add(new CFeld.Feld(139, 149, 11, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "KVBEITR1", SetKvBeitrag1000, KvBeitrag1000));
             felder.Add(new CFeld.Feld(150, 150, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "VZKV2", SetVorzKvBeitrag2000, VorzKvBeitrag2000));
             felder.Add(new CFeld.Feld(151, 161, 11, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "KVBEITR2", SetKvBeitrag2000, KvBeitrag2000));

@@ -84,7 +84,7 @@ namespace Solratia.svnet.Datensatz
             h.Add(new CFeld.Feld(107, 121, 15, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "BBNRAG", SetBbnrArbeitgeber, BausteinGemeinsam.BauSteinTyp.Ohne));
             h.Add(new CFeld.Feld(122, 129, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "ZRBEG", SetZeitraumBeginn, BausteinGemeinsam.BauSteinTyp.Ohne));
             h.Add(new CFeld.Feld(130, 137, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "ZREND", SetZeitraumEnde, BausteinGemeinsam.BauSteinTyp.Ohne));
-            h.Add(new CFeld.Feld(138, 138, 1, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "VZKV1", SetVorzKvBeitrag1000, BausteinGemeinsam.BauSteinTyp.Ohne));
+            h.Add(new CFeld.Feld(138, 138, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "VZKV1", SetVorzKvBeitrag1000, BausteinGemeinsam.BauSteinTyp.Ohne));
             h.Add(new CFeld.Feld(139, 149, 11, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "KVBEITR1", SetKvBeitrag1000, BausteinGemeinsam.BauSteinTyp.Ohne));
             h.Add(new CFeld.Feld(150, 150, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "VZKV2", SetVorzKvBeitrag2000, BausteinGemeinsam.BauSteinTyp.Ohne));
             h.Add(new CFeld.Feld(151, 161, 11, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "KVBEITR2", SetKvBeitrag2000, BausteinGemeinsam.BauSteinTyp.Ohne));
