@@ -749,7 +749,7 @@ namespace Solratia.svnet.Datensatz
                 }
             }
 
-            if (DBSVALG != null)
+            if (DBSVALG != null && versionsNr != "02" && versionsNr != "03")
             {
                 foreach (DBSVALG dbsv in DBSVALG)
                 {
