@@ -789,11 +789,12 @@ namespace Solratia.svnet.Datensatz
             // with. Fields that the target version lacks are dropped, and missing ones are written
             // from their current property values.
             VersionsNr = versionsNr;
-            // The block flags are derived from the presence of block objects rather than from the
-            // parsed flags. This must happen before SetFelder, because the field values are taken
-            // from the properties when the fields are built.
-            HasDBKA = DBKA != null;
-            HasDBPA = DBPA != null;
+            // The block flags are derived from the presence of block objects and from whether the
+            // target layout has the flag (MMKA except in 03 and 04, MMPA only in 03 and 04). This
+            // must happen before SetFelder, because the field values are taken from the properties
+            // when the fields are built.
+            HasDBKA = DBKA != null && versionsNr != "03" && versionsNr != "04";
+            HasDBPA = DBPA != null && (versionsNr == "03" || versionsNr == "04");
             HasDBTN = DBTN != null;
             // This also resets MinSatzLaenge, and it builds the field list over the stored Zeile.
             // Writing does not read from that line.
@@ -807,13 +808,13 @@ namespace Solratia.svnet.Datensatz
             }
 
             // Bausteine anhängen
-            if (DBKA != null)
+            if (HasDBKA)
                 returnString.Append(DBKA.ToString());
             // The blocks are appended in the same order the reader expects: DBKA or DBPA, then
             // DBTN, then the error block.
-            if (DBPA != null)
+            if (HasDBPA)
                 returnString.Append(DBPA.ToString());
-            if (DBTN != null)
+            if (HasDBTN)
                 returnString.Append(DBTN.ToString());
             // When DBFE is null, nothing is appended, and the output ends after the last attached
             // block.
