@@ -335,7 +335,7 @@ namespace Solratia.svnet.Datensatz
                     // Positions 354–455 close the 04–06 layout, so the last field ends at
                     // MinSatzLaenge = 455.
                     f.Add(new CFeld.Feld(354, 354, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "MMDBAA", new CFeld.Feld.SetValue(this.SetHasDBAA), HasDBAA, Baustein.BausteinGemeinsam.BauSteinTyp.DBAA));
-                    f.Add(new CFeld.Feld(355, 355, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "RESERVE3", new CFeld.Feld.SetValue(this.SetReserve3), Reserve3, Baustein.BausteinGemeinsam.BauSteinTyp.DBBF));
+                    f.Add(new CFeld.Feld(355, 355, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "MMDBBF", new CFeld.Feld.SetValue(this.SetHasDBBF), HasDBBF, Baustein.BausteinGemeinsam.BauSteinTyp.DBBF));
                     f.Add(new CFeld.Feld(356, 455, 100, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "RESERVE4", new CFeld.Feld.SetValue(this.SetReserve4), Reserve4));
 
                     break;

@@ -247,7 +247,7 @@ namespace Solratia.svnet.Datensatz
             }
 
             // The tail of the fixed part depends on the version. Version 01 announces DBAN at
-            // position 223, 04 announces DBAA and DBBF, 05 announces DBAA only, and all other
+            // position 223, 04 and 05 announce DBAA and DBBF, and all other
             // versions announce DBAA at 223.
             switch (VersionsNr)
             {
@@ -273,11 +273,8 @@ namespace Solratia.svnet.Datensatz
                     fe.Add(new CFeld.Feld(354, 354, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe,
                                           "MMDBAA", SetHasDBAA,
                                           BausteinGemeinsam.BauSteinTyp.DBAA));
-                    // In version 05, position 355 is read as the string Reserve3 rather than
-                    // through SetHasDBBF. HasDBBF therefore stays false for this version, and no
-                    // DBBF length enters the offsets.
                     fe.Add(new CFeld.Feld(355, 355, 1, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe,
-                                          "RESERVE3", SetReserve3,
+                                          "MMBF", SetHasDBBF,
                                           BausteinGemeinsam.BauSteinTyp.DBBF));
                     fe.Add(new CFeld.Feld(356, 455, 100, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe,
                                           "RESERVE4", SetReserve4,
