@@ -168,7 +168,7 @@ namespace Solratia.svnet
                             svtoag = ReadAblehnungA1(svtoag, rd);
                             continue;
                         // Handles the start tag of the wrapper and then its end tag. The Read()
-                        // below that follows always steps past one more node after the wrapper.
+                        // below only steps past a closing wrapper tag met on its own.
                         case "Rvbea_RVTOAG":
                             if (rd.IsStartElement())
                             {
@@ -176,7 +176,8 @@ namespace Solratia.svnet
                                 svtoag = this.ReadRvbea_RVTOAG(svtoag, rd);
                                 rd.ReadEndElementX();
                             }
-                            rd.Read();
+                            else
+                                rd.Read();
                             continue;
                         case "Bewilligung":
                             svtoag = ReadBewilligungNummervergabe(svtoag, rd);
@@ -500,7 +501,7 @@ namespace Solratia.svnet
             }
 
             // arbeitnehmer or eeigene person
-            if (rd.LocalName == "Angaben_zur_Arbeitnehmer" || rd.LocalName == "Angaben_Person")
+            if (rd.LocalName == "Angaben_zur_Arbeitnehmer" || rd.LocalName == "Angaben_Person" || rd.LocalName == "Angaben_Arbeitnehmer")
             {
                 ablehnung.AngabenPerson = GetAngabenPersonA1(rd);
             }
