@@ -138,8 +138,8 @@ namespace Solratia.svnet.Datensatz
             {
                 // Every counterpart block is given the same start offset (MinSatzLaenge + b) plus
                 // its index, so the block class itself must locate entry n from that index; the
-                // running LaengeGtSt total is only accumulated and not used to advance the offset
-                // here.
+                // running LaengeGtSt total does not advance that offset, it only marks where the
+                // raw data part starts.
                 var gtstInhalt = new Baustein.UVDSSDGTST(Zeile, (MinSatzLaenge + b), gtstzaehler);
                 GtStDaten.Add(gtstInhalt);
                 LaengeGtSt = LaengeGtSt + gtstInhalt.Laenge;
@@ -147,10 +147,9 @@ namespace Solratia.svnet.Datensatz
 
             // Anything after the counterpart blocks is kept as the raw data part; for a line of
             // exactly 570 characters DbfeContainer stays unset.
-            b = LaengeGtSt;
-            if (zeile.Length > MinSatzLaenge && Zeile.Length >= MinSatzLaenge + b)
+            if (zeile.Length > MinSatzLaenge && Zeile.Length >= MinSatzLaenge + LaengeGtSt)
             {
-                DbfeContainer = Zeile.Substring(MinSatzLaenge + b);
+                DbfeContainer = Zeile.Substring(MinSatzLaenge + LaengeGtSt);
             }
         }
 
