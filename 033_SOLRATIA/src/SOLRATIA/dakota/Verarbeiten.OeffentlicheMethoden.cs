@@ -342,9 +342,9 @@ public partial class Verarbeiten
             return false;
         }
 
-        if (!IdNummer.IsValid(datei.EmpfaengerPhysikalisch, 8, artikel, out string errorNine) && !IdNummer.IsValid(datei.EmpfaengerPhysikalisch, 9, artikel, out string errorEight))
+        if (!IdNummer.IsValid(datei.EmpfaengerPhysikalisch, 8, artikel, out string errorEight) && !IdNummer.IsValid(datei.EmpfaengerPhysikalisch, 9, artikel, out string errorNine))
         {
-            err = $"Der Wert \"{datei.EmpfaengerPhysikalisch.IfEmpty("<leer>")}\" für Empfänger (Physikalisch) ist nicht zulässig: {errorEight}";
+            err = $"Der Wert \"{datei.EmpfaengerPhysikalisch.IfEmpty("<leer>")}\" für Empfänger (Physikalisch) ist nicht zulässig: {errorNine}";
 
             return false;
         }
