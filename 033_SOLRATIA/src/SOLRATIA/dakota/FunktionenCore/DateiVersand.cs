@@ -133,10 +133,10 @@ public class DateiVersand : IDateiVersand
                     }
                 }
             };
-            bool flag = SolratiaFunctions.SolratiaFunctions.IsDebugEnabled(Logger);
+            bool debugAktiv = SolratiaFunctions.SolratiaFunctions.IsDebugEnabled(Logger);
             // This replaces the "smtp.log" path set above. A per-session log file is written only
             // when debug logging is on; otherwise the path is empty.
-            dakotaSmtp.Kommunikation.LogFile = (flag ? Path.Combine(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Protokoll, "smtpSession_" + SolratiaFunctions.SolratiaFunctions.GetUtcDateForFileName(DateTime.Now) + ".log") : string.Empty);
+            dakotaSmtp.Kommunikation.LogFile = (debugAktiv ? Path.Combine(FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Protokoll, "smtpSession_" + SolratiaFunctions.SolratiaFunctions.GetUtcDateForFileName(DateTime.Now) + ".log") : string.Empty);
             if (FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.SendBlindCopy)
             {
                 dakotaSmtp.Kommunikation.BccReceiver = FunktionenCore.KonfigurationGesamt.Allgemein.Optionen.BccReceiver;
