@@ -73,7 +73,7 @@ namespace SOLRATIA.Crypt.CertStore.KeyList
         public Response ImportCertificateList(string url, HttpClientHandler? clientHandler = null)
         {
             // Start time, used only for the duration written to the final debug log.
-            var t0 = DateTime.Now;
+            var startTime = DateTime.Now;
 
             #region Prepare working folder
 
@@ -92,13 +92,13 @@ namespace SOLRATIA.Crypt.CertStore.KeyList
             {
                 filepath = IsUrlAFile(url) ? CopyToTempFile(url) : DownloadToTempFile(url, clientHandler);
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
-                _logger?.LogDebug(ex1, $"Zertifikatsabruf - Fehler: {ex1.Message}");
+                _logger?.LogDebug(ex, $"Zertifikatsabruf - Fehler: {ex.Message}");
                 return new()
                 {
                     Success = false,
-                    Error = $"Fehler beim Abrufen der Schlüsselliste von {url}: {ex1.Message}"
+                    Error = $"Fehler beim Abrufen der Schlüsselliste von {url}: {ex.Message}"
                 };
             }
             #endregion
@@ -107,7 +107,7 @@ namespace SOLRATIA.Crypt.CertStore.KeyList
 
             // Walk though all certificates
             string cert = String.Empty;
-            int ii = 0;
+            int extractedCount = 0;
             try
             {
                 using var file = new StreamReader(filepath);
@@ -138,9 +138,9 @@ namespace SOLRATIA.Crypt.CertStore.KeyList
                         var serial = certInfo.Serial;
                         var identifier = certInfo.IdentifierType.ToString() + certInfo.Identifier;
 
-                        ii++;
+                        extractedCount++;
 
-                        if (ii % 10000 == 0) _logger?.LogDebug($"Zertifikatsabruf - {ii} Zertifikate extrahiert");
+                        if (extractedCount % 10000 == 0) _logger?.LogDebug($"Zertifikatsabruf - {extractedCount} Zertifikate extrahiert");
 
                         // check if cert already exists 
                         if (certInfo.IsValidNow == true)
@@ -189,7 +189,7 @@ namespace SOLRATIA.Crypt.CertStore.KeyList
                     // breaks.
                     cert += line.Replace("\r\n", string.Empty);
                 }
-                _logger?.LogDebug($"Zertifikatsabruf - abgeschlossen - {ii} Zertifikate extrahiert - Gesamtdauer: {DateTime.Now.Subtract(t0).TotalSeconds} Sekunden");
+                _logger?.LogDebug($"Zertifikatsabruf - abgeschlossen - {extractedCount} Zertifikate extrahiert - Gesamtdauer: {DateTime.Now.Subtract(startTime).TotalSeconds} Sekunden");
 
                 // signal cert store has to be new loaded if requested by consumer
                 this._initialized = false;
@@ -201,12 +201,12 @@ namespace SOLRATIA.Crypt.CertStore.KeyList
                     Success = true
                 };
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 return new()
                 {
                     Success = false,
-                    Error = $"Fehler beim Import der Schlüsselliste: {ex2.Message}"
+                    Error = $"Fehler beim Import der Schlüsselliste: {ex.Message}"
                 };
             }
             finally
