@@ -416,15 +416,15 @@ namespace SOLRATIA.dakota
 
             foreach (var sentPkg in sentData.Packages)
             {
-                var response1 = response.Packages.FirstOrDefault(p => p.TrackingNummerRequest == sentPkg.TrackingNummer);
-                if (response1 != null)
+                var responsePkg = response.Packages.FirstOrDefault(p => p.TrackingNummerRequest == sentPkg.TrackingNummer);
+                if (responsePkg != null)
                 {
                     // A reply package may have no container; one is created so the file name can
                     // be stored.
-                    response1.DataContainer ??= new DataContainer();
-                    response1.DataContainer.DateiName =
+                    responsePkg.DataContainer ??= new DataContainer();
+                    responsePkg.DataContainer.DateiName =
                         sentPkg.DataContainer?.DateiName;
-                    response1.DateifolgeNummer =
+                    responsePkg.DateifolgeNummer =
                         sentPkg.DateifolgeNummer;
                 }
             }

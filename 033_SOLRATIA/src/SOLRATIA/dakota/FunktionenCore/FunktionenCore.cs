@@ -416,10 +416,10 @@ public static class FunktionenCore
             {
                 try
                 {
-                    var version1 = Helper.GetFileVersionInfo(progrExe);
+                    var versionInfo = Helper.GetFileVersionInfo(progrExe);
                     // The version is built from the four file version parts, for example 3.1.0.12.
                     // The product version is not used.
-                    version = $"{version1.FileMajorPart}.{version1.FileMinorPart}.{version1.FileBuildPart}.{version1.FilePrivatePart}";
+                    version = $"{versionInfo.FileMajorPart}.{versionInfo.FileMinorPart}.{versionInfo.FileBuildPart}.{versionInfo.FilePrivatePart}";
                     return true;
                 }
                 catch (Exception ex)

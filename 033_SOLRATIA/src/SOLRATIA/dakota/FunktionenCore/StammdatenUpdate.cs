@@ -1188,11 +1188,11 @@ public class StammdatenUpdate : IStammdatenUpdate
             using var sr = new StreamReader(dateipfad, DakotaConstant.StandardEncoding);
             string contentFile = sr.ReadToEnd();
             IEnumerable<string> rows = contentFile.Split(DakotaConstant.CrNlSeparator, StringSplitOptions.RemoveEmptyEntries);
-            bool currentVariante = Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
+            bool varianteAG = Funktionen.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG;
             foreach (var row in rows)
             {
                 var columns = row.Split(DakotaConstant.SemikolonSeparator, StringSplitOptions.None);
-                Annahmestelle annahmestelle = ErzeugeAnnahmestelleAusSpalten(columns, currentVariante);
+                Annahmestelle annahmestelle = ErzeugeAnnahmestelleAusSpalten(columns, varianteAG);
                 annahmestellen.Alle.Add(annahmestelle);
             }
 
@@ -1489,9 +1489,9 @@ public class StammdatenUpdate : IStammdatenUpdate
             return false;
         }
         // A failure to remove the backup is only logged. The import has already succeeded.
-        if (!helper.DeleteDirectory(tmpDirName, true, out string err2x))
+        if (!helper.DeleteDirectory(tmpDirName, true, out string loeschFehler))
         {
-            logger.LogWarning("{Meldung}", err2x);
+            logger.LogWarning("{Meldung}", loeschFehler);
         }
 
         logger.LogInformation("Verarbeiten der Zertifikate und Stammdaten der Annahmestellen erfolgreich beendet");
