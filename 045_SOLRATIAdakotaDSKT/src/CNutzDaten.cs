@@ -126,8 +126,7 @@ public class CNutzDaten
     private CDatensatz GetValue(string zeile, string satzTyp, int zeilenNr)
     {
         // The empty instance only serves as a caller; GetValue returns a new object.
-        CDatensatz value = new CDatensatz(zeilenNr);
-        return value.GetValue(zeile, satzTyp, zeilenNr);
+        return new CDatensatz(zeilenNr).GetValue(zeile, satzTyp, zeilenNr);
     }
 
     /// <summary>

@@ -27,8 +27,7 @@ public class AbsenderNummer : GesonderteAbsenderNummer
     {
         // A fresh instance is needed because IsValidNumber is an instance member that reads the
         // Praefix set in the constructor.
-        var obj = new AbsenderNummer();
-        return obj.IsValidNumber(value, out info);
+        return new AbsenderNummer().IsValidNumber(value, out info);
     }
 
     /// <summary>

@@ -15,8 +15,7 @@ namespace SOLRATIA.dakota.Datentypen
 
         public static bool IsValid(string value, out string info)
         {
-            HochschulNummer hochschulnummer = new HochschulNummer();
-            return hochschulnummer.IsValidNumber(value, out info);
+            return new HochschulNummer().IsValidNumber(value, out info);
         }
 
         /// <summary>
