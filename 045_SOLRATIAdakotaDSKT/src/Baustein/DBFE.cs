@@ -22,7 +22,7 @@ namespace SOLRATIA.dakota.DSKT.Baustein
             SteinTyp = BauSteinTyp.DBFE;
             Laenge = 76;
             OffSet = 0;
-            MaxAnzahl = 9;
+            MaxAnzahl = MAX_ANZAHL;
             Anzahl = 0;
             Zeile = dbfeContainer;
 

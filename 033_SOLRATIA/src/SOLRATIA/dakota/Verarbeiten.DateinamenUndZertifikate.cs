@@ -63,7 +63,7 @@ public partial class Verarbeiten
 		if (!fileNameWithoutExtension.EndsWith(".AUF", StringComparison.OrdinalIgnoreCase) && !string.Equals(extension, ".AUF", StringComparison.OrdinalIgnoreCase)) return false;
 		// ".AUF" files are left alone only when the stem already has 8 characters or fewer. Longer
 		// ones are shortened like any other file.
-		return fileNameWithoutExtension.Length <= 8;
+		return fileNameWithoutExtension.Length <= DATEINAME_LENGTH;
 	}
 
 	private bool IsAbsenderValid(string? absender)
@@ -151,7 +151,7 @@ public partial class Verarbeiten
 			// Cuts the stem to at most 8 characters and drops every extension except ".auf". For
 			// example, "ABCDEFGHIJ.txt" becomes "ABCDEFGH" and "ABCDEFGHIJ.auf" becomes
 			// "ABCDEFGH.auf".
-			var newFileNameWithoutExtension = fileNameWithoutExtension.Substring(0, Math.Min(fileNameWithoutExtension.Length, 8));
+			var newFileNameWithoutExtension = fileNameWithoutExtension.Substring(0, Math.Min(fileNameWithoutExtension.Length, DATEINAME_LENGTH));
 			var newFileExtension = extension;
 			if (!String.Equals(extension, ".auf", StringComparison.OrdinalIgnoreCase))
 			{
