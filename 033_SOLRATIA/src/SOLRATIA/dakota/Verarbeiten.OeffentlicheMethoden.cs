@@ -409,12 +409,12 @@ public partial class Verarbeiten
     {
         if (!SucheDateienInVerzeichnissen(out gefundeneDateien, out err))
         {
-            return 14;
+            return ExitCodes.Verarbeiten.VerarbeitenNichtMoeglich;
         }
 
         if (gefundeneDateien.Count == 0)
         {
-            return 2;
+            return ExitCodes.Verarbeiten.KeineDateiVorhanden;
         }
 
         EntferneSchreibschutzUndLoescheNichtBenoetigteDateien(gefundeneDateien);
@@ -423,7 +423,7 @@ public partial class Verarbeiten
         // reported the same way as an empty search.
         if (AnzahlExtraQuittungen + AnzahlExtraStatusabfragen + AnzahlNutzdatenDateien + AnzahlVerschluesselteDateien == 0)
         {
-            return 2;
+            return ExitCodes.Verarbeiten.KeineDateiVorhanden;
         }
 
         GefundeneDateiComparer gefundeneDateiComparer = new();
@@ -459,14 +459,14 @@ public partial class Verarbeiten
         if (programFunktion != ProgramFunction.Entschluesseln  && programFunktion != ProgramFunction.DateiEntschluesseln
                                                       && !UebertrageExtraQuittungen(gefundeneDateien, out string packageMessage))
         {
-            errorCode = 4;
+            errorCode = ExitCodes.Verarbeiten.VerarbeitungTeilweiseFehlgeschlagen;
         }
 
         // A receipt flagged to be ignored still marks the run with error code 4, even if the
         // transfer itself succeeded.
         if (gefundeneDateien.Any(d => d.IgnoriereDatei && d.DateiTyp == FileType.ExtraQuittung))
         {
-            errorCode = 4;
+            errorCode = ExitCodes.Verarbeiten.VerarbeitungTeilweiseFehlgeschlagen;
         }
 
         // Pass order matters. Receipts are transferred first, then user and encrypted data files

@@ -213,7 +213,7 @@ namespace SOLRATIA.dakota
 
             if (!string.IsNullOrWhiteSpace(datei.PruefFehler) && returnCode == 0)
             {
-                returnCode = 4;
+                returnCode = ExitCodes.Verarbeiten.VerarbeitungTeilweiseFehlgeschlagen;
             }
 
             if (datei.IgnoriereDatei)
@@ -227,7 +227,7 @@ namespace SOLRATIA.dakota
             {
                 if (returnCode == 0)
                 {
-                    returnCode = 4;
+                    returnCode = ExitCodes.Verarbeiten.VerarbeitungTeilweiseFehlgeschlagen;
                 }
 
                 // ignoriere fehlerhafte Datei
@@ -243,7 +243,7 @@ namespace SOLRATIA.dakota
             // echter Fehler aktiviert üblicherweise das BreakFlag. Daher die Rückmeldung für false via returnCode speichern
             if (!UebertrageDatei(datei, datei.UebertragungsArt, verzeichnisMitZeitStempel, false, null, out var breakFlag, out err) && returnCode == 0)
             {
-                returnCode = datei.Warnung ? 5 : 4;
+                returnCode = datei.Warnung ? ExitCodes.Verarbeiten.VerarbeitungMitWarnungen : ExitCodes.Verarbeiten.VerarbeitungTeilweiseFehlgeschlagen;
             }
 
             // ignoriere fehlerhafte Datei
