@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using SOLRATIA.dakota.Datentypen;
 using SOLRATIA.dakota.Kommunikation;
+using SOLRATIA.dakota.Konstanten;
 
 namespace SOLRATIA.dakota.ZertifizierungsAntrag
 {
@@ -77,7 +78,7 @@ namespace SOLRATIA.dakota.ZertifizierungsAntrag
             // A null name becomes empty so it fails as a missing field instead of throwing.
             string firma = antrag.Institution ?? string.Empty;
 
-            if (!ValidateField(firma, 80, InstitutionRegex, "Institution (Firma)", FieldCompany.Institution,
+            if (!ValidateField(firma, DakotaConstant.MaximalLaengen.Institution, InstitutionRegex, "Institution (Firma)", FieldCompany.Institution,
                     out pruefFeld, out info))
                 return false;
 
@@ -85,23 +86,23 @@ namespace SOLRATIA.dakota.ZertifizierungsAntrag
             // filled form pass.
             if (!verifyAllFields) return true;
 
-            if (!ValidateField(antrag.Strasse, 50, null, "Straße", FieldCompany.Strasse,
+            if (!ValidateField(antrag.Strasse, DakotaConstant.MaximalLaengen.Strasse, null, "Straße", FieldCompany.Strasse,
                     out pruefFeld, out info))
                 return false;
 
-            if (!ValidateField(antrag.HausNummer, 10, null, "Hausnummer", FieldCompany.HausNummer,
+            if (!ValidateField(antrag.HausNummer, DakotaConstant.MaximalLaengen.HausNummer, null, "Hausnummer", FieldCompany.HausNummer,
                     out pruefFeld, out info))
                 return false;
 
-            if (!ValidateField(antrag.Land, 3, null, "Land", FieldCompany.Land,
+            if (!ValidateField(antrag.Land, DakotaConstant.MaximalLaengen.Land, null, "Land", FieldCompany.Land,
                     out pruefFeld, out info))
                 return false;
 
-            if (!ValidateField(antrag.Postleitzahl, 10, null, "Postleitzahl", FieldCompany.Postleitzahl,
+            if (!ValidateField(antrag.Postleitzahl, DakotaConstant.MaximalLaengen.Postleitzahl, null, "Postleitzahl", FieldCompany.Postleitzahl,
                     out pruefFeld, out info))
                 return false;
 
-            if (!ValidateField(antrag.Ort, 40, null, "Ort", FieldCompany.Ort,
+            if (!ValidateField(antrag.Ort, DakotaConstant.MaximalLaengen.Ort, null, "Ort", FieldCompany.Ort,
                     out pruefFeld, out info))
                 return false;
 
@@ -109,9 +110,9 @@ namespace SOLRATIA.dakota.ZertifizierungsAntrag
             // already caught a missing postcode. "D" matches in either case, so "d" with "1234"
             // fails here.
             if (string.Equals(antrag.Land, "D", StringComparison.OrdinalIgnoreCase) &&
-                antrag.Postleitzahl.Length != 5)
+                antrag.Postleitzahl.Length != DakotaConstant.MindestLaengen.PostleitzahlDeutschland)
             {
-                const int plzGermany = 5;
+                const int plzGermany = DakotaConstant.MindestLaengen.PostleitzahlDeutschland;
                 info = $@"Die Postleitzahl in Deutschland muss {plzGermany}-stellig angegeben werden!";
                 pruefFeld = FieldCompany.Postleitzahl;
                 return false;
@@ -127,7 +128,7 @@ namespace SOLRATIA.dakota.ZertifizierungsAntrag
                 return false;
             }
                         
-            const int maxLength = 25;
+            const int maxLength = DakotaConstant.MaximalLaengen.Telefon;
             if (telefon.Length > maxLength)
             {
                 info = $@"Die Telefonnummer darf nicht mehr als {maxLength} Zeichen enthalten!";
@@ -164,11 +165,11 @@ namespace SOLRATIA.dakota.ZertifizierungsAntrag
 
             // The first name is optional, but if one is given it must still meet the length and
             // character rules.
-            if (!ValidateField(vorname, 30, NameRegex, "Vorname der Kontaktperson", FieldContactPerson.VornameAnsprechPartner,
+            if (!ValidateField(vorname, DakotaConstant.MaximalLaengen.Vorname, NameRegex, "Vorname der Kontaktperson", FieldContactPerson.VornameAnsprechPartner,
                     out pruefFeld, out info, true))
                 return false;
 
-            if (!ValidateField(nachname, 100, NameRegex, "Nachname der Kontaktperson", FieldContactPerson.NachnameAnsprechPartner,
+            if (!ValidateField(nachname, DakotaConstant.MaximalLaengen.Nachname, NameRegex, "Nachname der Kontaktperson", FieldContactPerson.NachnameAnsprechPartner,
                     out pruefFeld, out info)) return false;
 
             // The e-mail address is only checked when all fields are requested.
@@ -181,7 +182,7 @@ namespace SOLRATIA.dakota.ZertifizierungsAntrag
                 return false;
             }
 
-            const int maxLength = 255;
+            const int maxLength = DakotaConstant.MaximalLaengen.EmailAdresse;
             if (email.Length > maxLength)
             {
                 info = $@"Die E-Mail-Adresse der Kontaktperson darf nicht mehr als {maxLength} Zeichen enthalten!";
