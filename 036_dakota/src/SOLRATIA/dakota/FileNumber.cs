@@ -1,3 +1,5 @@
+using SOLRATIA.dakota.Konstanten;
+
 namespace SOLRATIA.dakota.Datentypen
 {
     /// <summary>
@@ -21,7 +23,7 @@ namespace SOLRATIA.dakota.Datentypen
 
             // Pads to at least six digits: "42" gives "000042", -5 gives "-000005". Longer values
             // are not cut.
-            return result.ToString(string.Format("D{0}", 6));
+            return result.ToString(string.Format("D{0}", DakotaConstant.FILENUMBER_LENGTH));
         }
 
 

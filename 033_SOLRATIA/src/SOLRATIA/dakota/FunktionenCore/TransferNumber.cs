@@ -1,3 +1,5 @@
+using SOLRATIA.dakota.Konstanten;
+
 namespace SOLRATIA.dakota.FunktionenCore;
 
 /// <summary>
@@ -17,12 +19,12 @@ public static class TransferNumber
     public static string Parse(string transferNummer)
     {
         string wert = transferNummer?.Trim() ?? string.Empty;
-        if (wert.Length == 0 || wert.Length > 3 || wert.Any(c => c < '0' || c > '9'))
+        if (wert.Length == 0 || wert.Length > DakotaConstant.TRANSFERNUMBER_LENGTH || wert.Any(c => c < '0' || c > '9'))
         {
             throw new FormatException($"Die Transfernummer \"{transferNummer}\" ist ungültig!");
         }
 
-        return wert.PadLeft(3, '0');
+        return wert.PadLeft(DakotaConstant.TRANSFERNUMBER_LENGTH, '0');
     }
 
     /// <summary>
