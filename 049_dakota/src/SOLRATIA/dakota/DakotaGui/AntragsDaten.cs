@@ -50,7 +50,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
         private bool dialogModus;
 
-        private bool weiternabled;
+        private bool weiterEnabled;
 
         private bool zurueckEnabled;
 
@@ -142,11 +142,11 @@ namespace SOLRATIA.dakota.DakotaGui
         {
             // "Next" is allowed only while the form index is still inside the form list; past the
             // last form the button turns off whatever was set.
-            get => this.weiternabled && this.ZertifikatBeantragen is not null
+            get => this.weiterEnabled && this.ZertifikatBeantragen is not null
                                      && (int)this.ZertifikatBeantragen.FormularIndex
                                      < this.ZertifikatBeantragen.AntragsFormulare.Count;
 
-            set => this.weiternabled = value;
+            set => this.weiterEnabled = value;
         }
 
         /// <inheritdoc />
@@ -641,8 +641,8 @@ namespace SOLRATIA.dakota.DakotaGui
             string idBezeichnung = variante.IdBezeichnung;
 
             string artikel = variante.VarianteTyp == DakotaVariante.AG ? "die" : "das";
-            string artikel2 = variante.VarianteTyp == DakotaVariante.AG ? "diese" : "dieses";
-            string artikel3 = variante.VarianteTyp == DakotaVariante.AG ? "jede" : "jedes";
+            string artikelDiese = variante.VarianteTyp == DakotaVariante.AG ? "diese" : "dieses";
+            string artikelJede = variante.VarianteTyp == DakotaVariante.AG ? "jede" : "jedes";
 
             int anzahlErlaubt = konfigG.DefaultWerte.MaximaleAnzahlZertifikate;
 
@@ -721,9 +721,9 @@ namespace SOLRATIA.dakota.DakotaGui
             info =
                 $"Für {artikel} angegebene {idBezeichnung} {this.Helper.GetSingularPlural(anzahlVorhanden, "ist", "sind")} bereits " +
                 $"{anzahlVorhanden} Zertifikat konfiguriert! " +
-                $"Sie können kein weiteres Zertifikat beantragen, denn für {artikel3} {idBezeichnung} dürfen nur {anzahlErlaubt} " +
+                $"Sie können kein weiteres Zertifikat beantragen, denn für {artikelJede} {idBezeichnung} dürfen nur {anzahlErlaubt} " +
                 $"Zertifikate konfiguriert sein.{Environment.NewLine}{Environment.NewLine}" +
-                $"Wenn Sie trotzdem ein Zertifikat für {artikel2} {idBezeichnung} beantragen möchten, müssen Sie ein Zertifikat entfernen!";
+                $"Wenn Sie trotzdem ein Zertifikat für {artikelDiese} {idBezeichnung} beantragen möchten, müssen Sie ein Zertifikat entfernen!";
 
             this.MessageBoxService.Show(antragFirmaForm, MessageBoxIcon.Information, info);
             antragFirmaForm.txtId.Select();
@@ -924,10 +924,10 @@ namespace SOLRATIA.dakota.DakotaGui
                 form.txtEmailAdresse.Text = string.Empty;
             }
 
-            bool etit = !this.ZertifikatBeantragen.IsFolgeAntrag;
+            bool namenEditierbar = !this.ZertifikatBeantragen.IsFolgeAntrag;
 
-            form.txtVorname.Enabled = etit;
-            form.txtNachname.Enabled = etit;
+            form.txtVorname.Enabled = namenEditierbar;
+            form.txtNachname.Enabled = namenEditierbar;
         }
 
         private void FuelleFertig(AntragFertigForm antragFertigForm)
@@ -3989,7 +3989,7 @@ namespace SOLRATIA.dakota.DakotaGui
             //Datum und Uhrzeit werden im aktiven Zertifikat eingetragen
             this.ZertifikatBeantragen.Zertifikat.Antrag.AntragGestelltAm = DateTime.Now;
 
-            object obj = this.GetOstcAntragsDaten(this.ZertifikatBeantragen);
+            object ostcAntrag = this.GetOstcAntragsDaten(this.ZertifikatBeantragen);
             TransportDaten data = this.GetOstcTransportDaten();
 
             // crypted the data if neccessary
@@ -4002,7 +4002,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 return false;
             }
 
-            if (this.Ostc.AntragErzeugen(xmlRequestDatei, anwendung, obj, data, cryptParams, out err) == false)
+            if (this.Ostc.AntragErzeugen(xmlRequestDatei, anwendung, ostcAntrag, data, cryptParams, out err) == false)
             {
                 this.ZeigeFehlerDialog(antragOstcForm, err);
                 this.Logger.LogWarning("{Warning}", err);
