@@ -140,10 +140,10 @@ public class VersandArt
             daten.Einstellungen.EhloDomain = Helper.FQDN;
         }
 
-        string v = daten.Einstellungen.EncryptedConnectionType.ToString();
-        new ComboBoxHelper().PopulateComboBoxWithEnum<EncryptedConnectionType>(antragSmtpForm.cboSsl, v, null);
-        v = daten.Einstellungen.LogonType.ToString();
-        new ComboBoxHelper().PopulateComboBoxWithEnum<LogonType>(antragSmtpForm.cboLogonType, v, null);
+        string ausgewaehlterSchluessel = daten.Einstellungen.EncryptedConnectionType.ToString();
+        new ComboBoxHelper().PopulateComboBoxWithEnum<EncryptedConnectionType>(antragSmtpForm.cboSsl, ausgewaehlterSchluessel, null);
+        ausgewaehlterSchluessel = daten.Einstellungen.LogonType.ToString();
+        new ComboBoxHelper().PopulateComboBoxWithEnum<LogonType>(antragSmtpForm.cboLogonType, ausgewaehlterSchluessel, null);
         // Both flags compare the selected combo key with the enum name, so they depend on
         // PopulateComboBoxWithEnum storing enum names as keys; with no selection both are false
         // and both groups stay hidden.
@@ -305,16 +305,16 @@ public class VersandArt
 
             if (smtpSettings.SPARequired)
             {
-                string m3 = "Achtung: Die gesicherte Kennwortauthentifizierung (SPA) wird von den meisten SMTP-Servern nicht unterstützt. Aktivieren Sie diese Option nur, wenn Ihr Server sie explizit verlangt." + Environment.NewLine + Environment.NewLine + "Wollen Sie die gesicherte Kennwortauthentifizierung (SPA) dennoch verwenden?";
+                string spaWarnung = "Achtung: Die gesicherte Kennwortauthentifizierung (SPA) wird von den meisten SMTP-Servern nicht unterstützt. Aktivieren Sie diese Option nur, wenn Ihr Server sie explizit verlangt." + Environment.NewLine + Environment.NewLine + "Wollen Sie die gesicherte Kennwortauthentifizierung (SPA) dennoch verwenden?";
                 // Outside dialog mode SPA is accepted without asking; in both cases the warning is
                 // logged once the option is kept.
-                if (dialogModus && MessageBoxService.Show(form, System.Windows.Forms.MessageBoxIcon.Question, m3, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
+                if (dialogModus && MessageBoxService.Show(form, System.Windows.Forms.MessageBoxIcon.Question, spaWarnung, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
                 {
                     form.chkSpa.Select();
                     return false;
                 }
 
-                Logger.LogWarning("{Info}", m3);
+                Logger.LogWarning("{Info}", spaWarnung);
             }
         }
         else if (smtpSettings.LogonType == LogonType.OutlookOAuth)
@@ -335,8 +335,8 @@ public class VersandArt
                 // and any answer except Yes cancels the check.
                 if (dialogModus)
                 {
-                    string m2 = "Die Redirect-URI wurde nicht angegeben." + Environment.NewLine + Environment.NewLine + "Ist das korrekt?";
-                    if (MessageBoxService.Show(form, System.Windows.Forms.MessageBoxIcon.Question, m2, System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
+                    string redirectUriFrage = "Die Redirect-URI wurde nicht angegeben." + Environment.NewLine + Environment.NewLine + "Ist das korrekt?";
+                    if (MessageBoxService.Show(form, System.Windows.Forms.MessageBoxIcon.Question, redirectUriFrage, System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
                     {
                         form.txtRedirectUri.Select();
                         return false;
@@ -363,14 +363,14 @@ public class VersandArt
         if (!string.IsNullOrWhiteSpace(smtpSettings.EhloDomain?.Trim()) && string.IsNullOrWhiteSpace(DNSLookup(smtpSettings.EhloDomain.Trim())))
         {
             string fQDN = Helper.FQDN;
-            string m5 = "Der angegebene vollqualifizierte Hostname '" + smtpSettings.EhloDomain + "' konnte nicht aufgelöst werden!";
+            string hostnameMeldung = "Der angegebene vollqualifizierte Hostname '" + smtpSettings.EhloDomain + "' konnte nicht aufgelöst werden!";
             if (!string.IsNullOrWhiteSpace(fQDN))
             {
-                m5 = $"{m5}{Environment.NewLine}{Environment.NewLine}'{fQDN}' wurde als als vollqualifizierten Hostname eingetragen.";
+                hostnameMeldung = $"{hostnameMeldung}{Environment.NewLine}{Environment.NewLine}'{fQDN}' wurde als als vollqualifizierten Hostname eingetragen.";
                 form.txtVollQualifizierterHostname.Text = fQDN;
             }
 
-            return Meldung(m5, form.txtVollQualifizierterHostname);
+            return Meldung(hostnameMeldung, form.txtVollQualifizierterHostname);
         }
 
         // Restores the cursor only on success; the failure paths leave it as they found it.
@@ -418,11 +418,11 @@ public class VersandArt
             return false;
         }
 
-        if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.VerzeichnisPruefen(verzeichnisAusgabeEinstellungen.Einstellungen.AusgabeVerzeichnis, Konfiguration.Enumeration.DirectoryType.AusgabeVerzeichnis, out string err2))
+        if (!FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.VerzeichnisPruefen(verzeichnisAusgabeEinstellungen.Einstellungen.AusgabeVerzeichnis, Konfiguration.Enumeration.DirectoryType.AusgabeVerzeichnis, out string pruefFehler))
         {
             if (dialogModus)
             {
-                string err = "Das Ausgabeverzeichnis ist nicht zulässig! " + err2;
+                string err = "Das Ausgabeverzeichnis ist nicht zulässig! " + pruefFehler;
                 _ = MessageBoxService.Show(antragVerzeichnisAusgabeForm, System.Windows.Forms.MessageBoxIcon.Information, err);
                 antragVerzeichnisAusgabeForm.txtVerzeichnis.Select();
             }
