@@ -193,8 +193,8 @@ namespace SOLRATIA.dakota.DakotaGui
             // On false, the list could not be filled and the user has already been told why. The
             // form is not shown, and the cursor is reset here because the fill method does not
             // reset it.
-            var result2 = FuelleDatenVerarbeiten(datenVerarbeitenForm, gefundeneDateien, pruefen);
-            if (!result2)
+            var listeGefuellt = FuelleDatenVerarbeiten(datenVerarbeitenForm, gefundeneDateien, pruefen);
+            if (!listeGefuellt)
             {
                 Hauptformular.Cursor = Cursors.Default;
                 Cursor.Current = Cursors.Default;
@@ -379,9 +379,9 @@ namespace SOLRATIA.dakota.DakotaGui
 
                         case DakotaConstant.FileType.VerschluesselteDatei:
                         case DakotaConstant.FileType.AuftragsSatzDateiDerVerschluesseltenDatei:
-                            var zeile2 = gefundeneDatei.Guid;
-                            zeile2 += $"\u0001{gefundeneDatei.AbsenderEigner}";
-                            zeile2 += $"\u0001{gefundeneDatei.KassenArt}";
+                            var entschluesselnZeile = gefundeneDatei.Guid;
+                            entschluesselnZeile += $"\u0001{gefundeneDatei.AbsenderEigner}";
+                            entschluesselnZeile += $"\u0001{gefundeneDatei.KassenArt}";
 
                             var kasse = string.Empty;
                             // The acceptance office name is looked up only for unencrypted
@@ -391,7 +391,7 @@ namespace SOLRATIA.dakota.DakotaGui
                                 kasse = FunktionenCore.FunktionenCore.KonfigurationGesamt.Annahmestellen.GetName(gefundeneDatei.AbsenderEigner, CryptServices.CryptService.EncryptionType);
                             }
 
-                            zeile2 += $"\u0001{kasse}";
+                            entschluesselnZeile += $"\u0001{kasse}";
 
                             // A package with no check error is listed only if it is an unencrypted
                             // package; encrypted packages without an error are skipped.
@@ -400,7 +400,7 @@ namespace SOLRATIA.dakota.DakotaGui
                                 switch (gefundeneDatei.DateiTyp)
                                 {
                                     case DakotaConstant.FileType.VerschluesselteDatei:
-                                        zeile2 += $"\u0001{gefundeneDatei.PruefZeitpunkt:dd.MM.yyyy HH:mm:ss}";
+                                        entschluesselnZeile += $"\u0001{gefundeneDatei.PruefZeitpunkt:dd.MM.yyyy HH:mm:ss}";
                                         break;
 
                                     default:
@@ -409,11 +409,11 @@ namespace SOLRATIA.dakota.DakotaGui
                             }
                             else
                             {
-                                zeile2 += $"\u0001{gefundeneDatei.PruefFehler}";
+                                entschluesselnZeile += $"\u0001{gefundeneDatei.PruefFehler}";
                             }
 
-                            zeile2 += $"\u0001{string.Empty}";
-                            zeile2 += $"\u0001{gefundeneDatei.Dateiname}";
+                            entschluesselnZeile += $"\u0001{string.Empty}";
+                            entschluesselnZeile += $"\u0001{gefundeneDatei.Dateiname}";
 
                             if (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
                             {
@@ -421,7 +421,7 @@ namespace SOLRATIA.dakota.DakotaGui
                                 // "Id;Absender;Kasse;Name;Prüfen;Entschlüsseln;Datei". The same
                                 // header is used for both variants.
                                 var ueberschriftenSpalten = "Id;Absender;Kasse;Name;Prüfen;Entschlüsseln;Datei".Split(';');
-                                var datenSpalten = zeile2.Split('\u0001');
+                                var datenSpalten = entschluesselnZeile.Split('\u0001');
                                 if (ueberschriftenSpalten.Length != datenSpalten.Length)
                                 {
                                     throw new InvalidDataException("Die Anzahl der Spalten in der Überschriften und der Zeile stimmen nicht überein");
@@ -430,14 +430,14 @@ namespace SOLRATIA.dakota.DakotaGui
                             else
                             {
                                 var ueberschriftenSpalten = "Id;Absender;Kasse;Name;Prüfen;Entschlüsseln;Datei".Split(';');
-                                var datenSpalten = zeile2.Split('\u0001');
+                                var datenSpalten = entschluesselnZeile.Split('\u0001');
                                 if (ueberschriftenSpalten.Length != datenSpalten.Length)
                                 {
                                     throw new InvalidDataException("Die Anzahl der Spalten in der Überschriften und der Zeile stimmen nicht überein");
                                 }
                             }
 
-                            datenVerarbeitenForm.listEntschluesseln.AddItem(zeile2);
+                            datenVerarbeitenForm.listEntschluesseln.AddItem(entschluesselnZeile);
                             break;
                     }
                 }

@@ -441,12 +441,12 @@ public partial class DakotaGui : IDisposable
                 xmlRegistrierungDatei, FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Protokoll,
                 out stammdatenServerResponse,
                 out _,
-                out string err2))
+                out string err))
         {
-            this.Logger.LogWarning("{Warning}", err2);
+            this.Logger.LogWarning("{Warning}", err);
             if (FunktionenCore.FunktionenCore.ProgrammArgumente.IsDialogOrOleMode)
             {
-                this.MessageBoxService.Show(err2);
+                this.MessageBoxService.Show(err);
             }
 
             if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.StammdatenUpdate)

@@ -322,12 +322,12 @@ namespace SOLRATIA.dakota.DakotaGui
 
       string archiveFile;
 
-      using (var saveFileDalogResult = saveFileDialog)
+      using (var dialog = saveFileDialog)
       {
-        if (saveFileDalogResult.ShowDialog(ErgebnisDateienFormular) != DialogResult.OK)
+        if (dialog.ShowDialog(ErgebnisDateienFormular) != DialogResult.OK)
         { return; }
 
-        archiveFile = saveFileDalogResult.FileName;
+        archiveFile = dialog.FileName;
       }
 
       ErgebnisDateienFormular.Cursor = Cursors.WaitCursor;

@@ -1050,9 +1050,9 @@ namespace SOLRATIA.dakota.DakotaGui
 						continue;
 					}
 
-					string str = this.ErzeugeProtokollZeile(protokollItem, meineVariante.VarianteTyp);
-					this.PruefeSpaltenanzahl(str, meineVariante.VarianteTyp);
-					KurzprotokollFormular.listProtokoll.AddItem(str);
+					string protokollZeile = this.ErzeugeProtokollZeile(protokollItem, meineVariante.VarianteTyp);
+					this.PruefeSpaltenanzahl(protokollZeile, meineVariante.VarianteTyp);
+					KurzprotokollFormular.listProtokoll.AddItem(protokollZeile);
 				}
 
 				EnableControls();
@@ -1531,8 +1531,8 @@ namespace SOLRATIA.dakota.DakotaGui
 			// Builds the German question with the right number. Example: 1 selected gives "den
 			// markierten Eintrag", 3 give "die 3 markierten Einträge".
 			string bezeichnung = Helper.GetSingularPlural(KurzprotokollFormular.listProtokoll.SelectedIndices.Count, $"den", $"die");
-			string bezeichnung1 = Helper.GetSingularPlural(KurzprotokollFormular.listProtokoll.SelectedIndices.Count, $"markierten Eintrag", $"{KurzprotokollFormular.listProtokoll.SelectedIndices.Count} markierten Einträge");
-			string bestaetigungsText = $"Wollen Sie {bezeichnung} {bezeichnung1} wirklich löschen?";
+			string markierteEintraege = Helper.GetSingularPlural(KurzprotokollFormular.listProtokoll.SelectedIndices.Count, $"markierten Eintrag", $"{KurzprotokollFormular.listProtokoll.SelectedIndices.Count} markierten Einträge");
+			string bestaetigungsText = $"Wollen Sie {bezeichnung} {markierteEintraege} wirklich löschen?";
 			if (MessageBoxService.Show(
 				KurzprotokollFormular,
 				MessageBoxIcon.Question,

@@ -337,7 +337,7 @@ public class Sendearchiv
         }
 
         int wieViele = (nurDateinenDieAelterAls3MonateSind ? AnzahlDateienAelter3Monate : AnzahlDateien) - fehler;
-        int wie = nurDateinenDieAelterAls3MonateSind ? AnzahlDateienAelter3Monate : AnzahlDateien;
+        int anzahlGesamt = nurDateinenDieAelterAls3MonateSind ? AnzahlDateienAelter3Monate : AnzahlDateien;
         Gui.Hauptformular.lblStatus.Text = "bereit";
         Gui.Hauptformular.mainProgressBar.Visible = false;
         if (SendearchivFormular != null)
@@ -351,7 +351,7 @@ public class Sendearchiv
         ArchivDateien = ErmittleDateien();
         EnableControls();
 
-        message = $"Es {Helper.GetSingularPlural(wieViele, "wurde", "wurden")} {wieViele:#,##0} von {wie:#,##0} {Helper.GetSingularPlural(wieViele, "Datei", "Dateien")} {(archivieren ? "archiviert und " : string.Empty)}gelöscht!";
+        message = $"Es {Helper.GetSingularPlural(wieViele, "wurde", "wurden")} {wieViele:#,##0} von {anzahlGesamt:#,##0} {Helper.GetSingularPlural(wieViele, "Datei", "Dateien")} {(archivieren ? "archiviert und " : string.Empty)}gelöscht!";
         // The message counts every file in the selected set, so wieViele is the planned count
         // minus the failures. Files skipped because they vanished before deletion still count as
         // done.

@@ -239,19 +239,19 @@ public class AnnahmeStellenListeController
         // An empty path means the standard office file.
         SaveAnnahmestellen(string.Empty);
 
-        var path2 = Path.Combine(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Path, "AnnahmestZusatz.ini");
+        var zusatzDatei = Path.Combine(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Path, "AnnahmestZusatz.ini");
 
-        if (File.Exists(path2))
+        if (File.Exists(zusatzDatei))
         {
-            LoadAnnahmestellen(path2);
+            LoadAnnahmestellen(zusatzDatei);
         }
 
         // Runs against the standard data again when the additional file does not exist. Matches
         // removed in the first pass are not found again.
         ProcessAnnahmestellen(stammdaten.Alle, hash, changeItem, deleteItem, emailAddress, postFach, DeleteAdditionalCertificates);
-        if (File.Exists(path2))
+        if (File.Exists(zusatzDatei))
         {
-            SaveAnnahmestellen(path2);
+            SaveAnnahmestellen(zusatzDatei);
         }
 
         LoadAnnahmestellen(string.Empty);
