@@ -99,11 +99,11 @@ namespace SOLRATIA.dakota.DakotaGui
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
 
-                // Outside setup, "before" is true; the same flag is passed to every directory
+                // Outside setup, "verzeichnisErforderlich" is true; the same flag is passed to every directory
                 // check.
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
+                var verzeichnisErforderlich = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
-                return CheckDirectory(frm, frm.txtImgVerzeichnis, "Ausgabeverzeichnis", verzeichnis.ImgVerzeichnis, DirectoryType.ImgVerzeichnis, before, false);
+                return CheckDirectory(frm, frm.txtImgVerzeichnis, "Ausgabeverzeichnis", verzeichnis.ImgVerzeichnis, DirectoryType.ImgVerzeichnis, verzeichnisErforderlich, false);
 
             }
 
@@ -116,16 +116,16 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
+                var verzeichnisErforderlich = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
                 // The input directory is checked first; the output directory is only checked if
                 // that succeeds, so at most one message is shown per pass.
-                if (!CheckDirectory(frm, frm.txtEingangsVerzeichnis, "Eingangsverzeichnis für verschlüsselte Dateien", verzeichnis.EingangVerschluesselt, DirectoryType.EingangVerschluesselt, before, true))
+                if (!CheckDirectory(frm, frm.txtEingangsVerzeichnis, "Eingangsverzeichnis für verschlüsselte Dateien", verzeichnis.EingangVerschluesselt, DirectoryType.EingangVerschluesselt, verzeichnisErforderlich, true))
                 {
                     return false;
                 }
 
-                return CheckDirectory(frm, frm.txtAusgangsVerzeichnis, "Ausgangsverzeichnis für entschlüsselte Dateien", verzeichnis.AusgangEntschluesselt, DirectoryType.AusgangEntschluesselt, before, false);
+                return CheckDirectory(frm, frm.txtAusgangsVerzeichnis, "Ausgangsverzeichnis für entschlüsselte Dateien", verzeichnis.AusgangEntschluesselt, DirectoryType.AusgangEntschluesselt, verzeichnisErforderlich, false);
             }
 
             private bool PruefeEinstellungenKommunikationsserver(Form form)
@@ -144,9 +144,9 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
+                var verzeichnisErforderlich = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
-                return CheckDirectory(frm, frm.txtVerzeichnis, "eXTra-Verzeichnis", verzeichnis.Extra, DirectoryType.Extra, before, true);
+                return CheckDirectory(frm, frm.txtVerzeichnis, "eXTra-Verzeichnis", verzeichnis.Extra, DirectoryType.Extra, verzeichnisErforderlich, true);
             }
 
             private bool PruefeEinstellungenSicherung(Form form)
@@ -158,9 +158,9 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
+                var verzeichnisErforderlich = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
-                return CheckDirectory(frm, frm.txtVerzeichnis, "Sicherungsverzeichnis", verzeichnis.Backup, DirectoryType.Backup, before, false);
+                return CheckDirectory(frm, frm.txtVerzeichnis, "Sicherungsverzeichnis", verzeichnis.Backup, DirectoryType.Backup, verzeichnisErforderlich, false);
             }
 
             private bool PruefeEinstellungenStammdatenUpdate(Form form)
@@ -185,9 +185,9 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
+                var verzeichnisErforderlich = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
-                if (!CheckDirectory(frm, frm.txtVerzeichnis, "Datenverzeichnis", verzeichnis.Daten, DirectoryType.Daten, before, true))
+                if (!CheckDirectory(frm, frm.txtVerzeichnis, "Datenverzeichnis", verzeichnis.Daten, DirectoryType.Daten, verzeichnisErforderlich, true))
                 {
                     return false;
                 }
@@ -273,14 +273,14 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 FormularHelper.TextBoxTrim(frm);
                 var verzeichnis = FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis;
-                var before = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
+                var verzeichnisErforderlich = FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.KonfigurationsTool;
 
-                if (!CheckDirectory(frm, frm.txtProtokollVerzeichnis, "Protokollverzeichnis", verzeichnis.Protokoll, DirectoryType.Protokoll, before, false))
+                if (!CheckDirectory(frm, frm.txtProtokollVerzeichnis, "Protokollverzeichnis", verzeichnis.Protokoll, DirectoryType.Protokoll, verzeichnisErforderlich, false))
                 {
                     return false;
                 }
 
-                return CheckDirectory(frm, frm.txtVersandVerzeichnis, "Versandverzeichnis", verzeichnis.Versand, DirectoryType.Versand, before, false);
+                return CheckDirectory(frm, frm.txtVersandVerzeichnis, "Versandverzeichnis", verzeichnis.Versand, DirectoryType.Versand, verzeichnisErforderlich, false);
             }
 
             private void SpeichereAllgemein(EinstellungenAllgemeinForm frm)
