@@ -52,7 +52,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 // betreffenden Bereichs vorbereitet und der Prüfvorgang abgebrochen.
                 foreach(var einst in Formulare)
                 {
-                    ret = einst.Validate((Form)einst.Formular);
+                    ret = einst.Validate(einst.Formular);
                     if (ret)
                     {
                         continue;
@@ -194,18 +194,18 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 // With blind copies switched on, at least one address is required; the text has
                 // already been trimmed above.
-                if (frm.chkBcc.Checked && ((Control)frm.txtBcc).Text.IsEmpty())
+                if (frm.chkBcc.Checked && frm.txtBcc.Text.IsEmpty())
                 {
                     // Es muss mindestens eine Adresse angegeben werden
                     MessageBoxService.Show(frm,
                                       MessageBoxIcon.Information,
                                       "Geben Sie die E-Mail-Adressen an! " + frm.lblBcc.Text);
-                    ((Control)frm.txtBcc).Select();
+                    frm.txtBcc.Select();
                     return false;
                 }
 
                 StringBuilder text = new StringBuilder();
-                string[] emails = ((Control)frm.txtBcc).Text.Split(DakotaConstant.SemikolonSeparator, StringSplitOptions.RemoveEmptyEntries);
+                string[] emails = frm.txtBcc.Text.Split(DakotaConstant.SemikolonSeparator, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string email in emails)
                 {
                     EmailAdresse adresse = new EmailAdresse(email);
@@ -219,7 +219,7 @@ namespace SOLRATIA.dakota.DakotaGui
                                       MessageBoxIcon.Information,
                                       "Die E-Mail-Adresse \"" + adresse.Adresse + "\" ist ungültig! " +
                                       adresse.VerifyHint);
-                        ((Control)frm.txtBcc).Select();
+                        frm.txtBcc.Select();
                         return false;
                     }
 
@@ -236,7 +236,7 @@ namespace SOLRATIA.dakota.DakotaGui
                                       "Wollen Sie sie dennoch übernehmen?",
                                       MessageBoxButtons.YesNo) == DialogResult.No)
                         {
-                            ((Control)frm.txtBcc).Select();
+                            frm.txtBcc.Select();
                             return false;
                         }
                     }
@@ -250,7 +250,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                 // gespeicherte Adressen nochmal im Dialog eintragen,
                 // damit Unerlaubte enthalten bleiben.
-                ((Control)frm.txtBcc).Text = text.ToString();
+                frm.txtBcc.Text = text.ToString();
 
                 return true;
             }
@@ -304,7 +304,7 @@ namespace SOLRATIA.dakota.DakotaGui
                 // Zunächst die Speichermethoden der Formulare aufrufen.
                 foreach(var einst in Formulare)
                 {
-                    einst.Save((Form)einst.Formular);
+                    einst.Save(einst.Formular);
                 }
 
                 // Für die weitere Verarbeitung muss der Pfad zur Konfigurationsdatei ermittelt werden
@@ -460,13 +460,13 @@ namespace SOLRATIA.dakota.DakotaGui
                 {
                     // The text was rewritten during validation to the accepted addresses separated
                     // by semicolons, so this split matches what was checked.
-                    string[] emails = ((Control)frm.txtBcc).Text.Split(DakotaConstant.SemikolonSeparator, StringSplitOptions.RemoveEmptyEntries);
+                    string[] emails = frm.txtBcc.Text.Split(DakotaConstant.SemikolonSeparator, StringSplitOptions.RemoveEmptyEntries);
                     var receivers = emails.Select(e => new EmailAdresse(e));
                     allgemein.Optionen.BccReceiver.AddRange(receivers);
                 }
                 else
                 {
-                    ((Control)frm.txtBcc).Text = string.Empty;
+                    frm.txtBcc.Text = string.Empty;
                 }
             }
 

@@ -87,18 +87,18 @@ public partial class AntragFirmaForm : System.Windows.Forms.Form
     {
         // The focus and key handlers are attached in Load, after InitializeComponent has created
         // the controls. Each field selects its text on focus, so typing replaces it.
-        this.txtId.GotFocus                 += (a, c) => this.FormularHelper.SelectText((object)this.txtId, true);
-        this.txtInstitution.GotFocus        += (a, c) => this.FormularHelper.SelectText((object)this.txtInstitution, true);
+        this.txtId.GotFocus                 += (a, c) => this.FormularHelper.SelectText(this.txtId, true);
+        this.txtInstitution.GotFocus        += (a, c) => this.FormularHelper.SelectText(this.txtInstitution, true);
         this.txtInstitution.KeyPress        += this.KeyPressNurBuchstabenZiffernLeerzeichenKlammerMinusPunktSlash;
-        this.txtStrasse.GotFocus            += (a, c) => this.FormularHelper.SelectText((object)this.txtStrasse, true);
-        this.txtHausNummer.GotFocus         += (a, c) => this.FormularHelper.SelectText((object)this.txtHausNummer, true);
-        this.txtLand.GotFocus               += (a, c) => this.FormularHelper.SelectText((object)this.txtLand, true);
-        this.txtPLZ.GotFocus                += (a, c) => this.FormularHelper.SelectText((object)this.txtPLZ, true);
+        this.txtStrasse.GotFocus            += (a, c) => this.FormularHelper.SelectText(this.txtStrasse, true);
+        this.txtHausNummer.GotFocus         += (a, c) => this.FormularHelper.SelectText(this.txtHausNummer, true);
+        this.txtLand.GotFocus               += (a, c) => this.FormularHelper.SelectText(this.txtLand, true);
+        this.txtPLZ.GotFocus                += (a, c) => this.FormularHelper.SelectText(this.txtPLZ, true);
         this.txtPLZ.KeyPress                += this.KeyPressPlz;
-        this.txtOrt.GotFocus                += (a, c) => this.FormularHelper.SelectText((object)this.txtOrt, true);
-        this.txtTelefon.GotFocus            += (a, c) => this.FormularHelper.SelectText((object)this.txtTelefon, true);
+        this.txtOrt.GotFocus                += (a, c) => this.FormularHelper.SelectText(this.txtOrt, true);
+        this.txtTelefon.GotFocus            += (a, c) => this.FormularHelper.SelectText(this.txtTelefon, true);
         this.txtTelefon.KeyPress            += this.KeyPressTelefon;
-        this.txtEmailRechnung.GotFocus      += (a, c) => this.FormularHelper.SelectText((object)this.txtEmailRechnung, true);
+        this.txtEmailRechnung.GotFocus      += (a, c) => this.FormularHelper.SelectText(this.txtEmailRechnung, true);
         // TextChanged fires on any change of Text, so this also covers text that does not arrive
         // key by key, such as a paste or a programmatic assignment.
         this.txtInstitution.TextChanged     += (a, c) => this.FormularHelper.ErsetzeUmlaute(this.txtInstitution);
