@@ -1595,8 +1595,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
         private string GetLabelAndText(string label, string txt)
         {
-            string result = $"<tr><td><ul><li><b>{label}:</b></li></ul></td><td>{txt}</td></tr>";
-            return result;
+            return $"<tr><td><ul><li><b>{label}:</b></li></ul></td><td>{txt}</td></tr>";
         }
 
         private object GetOstcAntragsDaten(ZertifikatBeantragen zertifikatBeantragen)

@@ -595,9 +595,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 
 		private string GetUrl()
 		{
-			string url = DakotaConstant.UrlSchluesselVerzeichnis;
-
-			return url;
+			return DakotaConstant.UrlSchluesselVerzeichnis;
 		}
 
 		private bool HandleErrorIfAny()
