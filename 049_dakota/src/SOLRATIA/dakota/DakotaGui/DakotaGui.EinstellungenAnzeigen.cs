@@ -439,7 +439,7 @@ public partial class DakotaGui : IDisposable
         // calling process.
         if (ergebnis == System.Windows.Forms.DialogResult.Cancel)
         {
-            Environment.ExitCode = 0;
+            Environment.ExitCode = (int)ExitCode.Ok;
         }
     }
     #endregion

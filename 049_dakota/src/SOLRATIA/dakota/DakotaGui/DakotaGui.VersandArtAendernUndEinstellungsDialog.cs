@@ -81,7 +81,7 @@ namespace SOLRATIA.dakota.DakotaGui
                     // In processing mode the exit code is left as it is; otherwise OK gives 0.
                     if (SOLRATIA.dakota.FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion != ProgramFunction.Programm)
                     {
-                        Environment.ExitCode = 0;
+                        Environment.ExitCode = (int)ExitCode.Ok;
                     }
                     break;
                 default:

@@ -463,7 +463,7 @@ namespace SOLRATIA.dakota.DakotaGui
             MessageBoxService.Show(owner, MessageBoxIcon.Information, "Die Sicherung wurde erfolgreich importiert!");
             if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion == ProgramFunction.SicherungWiederherstellen)
             {
-                Environment.ExitCode = 0;
+                Environment.ExitCode = (int)ExitCode.Ok;
                 return;
             }
 

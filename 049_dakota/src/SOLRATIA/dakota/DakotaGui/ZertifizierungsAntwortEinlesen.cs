@@ -279,7 +279,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
             // Every result other than OK, including Cancel and Abort, gives exit code 6. The
             // return value is derived from that exit code.
-            return Environment.ExitCode == 0;
+            return Environment.ExitCode == (int)ExitCode.Ok;
         }
 
         /// <summary>
@@ -464,7 +464,7 @@ namespace SOLRATIA.dakota.DakotaGui
 
                             neuerAntrag.Einlesen(string.Empty, zertifikat);
 
-                            if (Environment.ExitCode == 0 && returnWert == 6)
+                            if (Environment.ExitCode == (int)ExitCode.Ok && returnWert == 6)
                             {
                                 returnWert = 0;
                             }
@@ -485,13 +485,13 @@ namespace SOLRATIA.dakota.DakotaGui
                 if (antragsId.Count > 0)
                 {
                     FunktionenCore.FunktionenCore.ProgrammArgumente.Programmfunktion = FunktionenCore.FunktionenCore.ProgrammArgumente.OriginalProgrammfunktion;
-                    Environment.ExitCode = 0;
+                    Environment.ExitCode = (int)ExitCode.Ok;
                 }
                 return;
             }
             // The exit code from the nested wizard is cleared here, because this prompt is not an
             // error for the caller.
-            Environment.ExitCode = 0;
+            Environment.ExitCode = (int)ExitCode.Ok;
 
             // Die Konfiguration neu einlesen
             if (!FunktionenCore.FunktionenCore.LeseKonfiguration(out string err))

@@ -176,7 +176,7 @@ namespace SOLRATIA.dakota.DakotaGui.Views
 			}
 
 			// Das Programm ist regulär beendet worden trotz des Abbruches beim Anwender
-			Environment.ExitCode = 0;
+			Environment.ExitCode = (int)ExitCode.Ok;
 
 			// The cancellation still counts as a regular end: the exit code is 0 and the dialog
 			// returns OK.
