@@ -157,9 +157,7 @@ namespace Solratia.Common
         {
             // A null message gives an empty string, the same as an unknown code.
             if (msg == null) return string.Empty;
-            // The cast needs Variables to be an object array or null; any other runtime type
-            // throws InvalidCastException.
-            Error error = this.GetError(msg.ErrorCode, (object[])msg.Variables);
+            Error error = this.GetError(msg.ErrorCode, msg.Variables);
             return (error != null) ? error.ErrorText : string.Empty;
         }
 
