@@ -44,7 +44,7 @@ namespace Solratia.svnet
             inputStream.Seek(0L, SeekOrigin.Begin);
             XmlReaderSettings readerSettings = new XmlReaderSettings()
                                                {
-                                                   NameTable = (XmlNameTable) new NameTable(),
+                                                   NameTable = new NameTable(),
                                                    IgnoreComments = true,
                                                    IgnoreWhitespace = true
                                                };
@@ -62,7 +62,7 @@ namespace Solratia.svnet
                 return x.Value.Substring(1, x.Value.Length - 2);
             }).Distinct<string>())
                 namespaceManager.AddNamespace(str, string.Empty);
-            XmlParserContext context = new XmlParserContext((XmlNameTable) null, namespaceManager, (string) null, XmlSpace.None);
+            XmlParserContext context = new XmlParserContext(null, namespaceManager, null, XmlSpace.None);
             using (XmlReader reader = XmlReader.Create(inputStream, readerSettings, context))
             {
                 reader.MoveToContent();
