@@ -13,7 +13,7 @@ namespace Solratia.svnet.Baustein
     public class DBUV : BausteinGemeinsam
     {
         /// <summary>
-        /// UV Satzbausteine (#303)
+        /// UV Satzbausteine
         /// </summary>
         public List<BausteinSub.DBUVUV> UvDaten;
 
@@ -245,7 +245,7 @@ namespace Solratia.svnet.Baustein
                 sb.Append(cFeld.GetFieldValue(feld.Name, feld.FieldValue));
             }
 
-            // UV Satzbausteine (#303)
+            // UV Satzbausteine
             foreach (var uvDaten in UvDaten)
             {
                 // Sub-records are appended after the main fields in list order, using the same

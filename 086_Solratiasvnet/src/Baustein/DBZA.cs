@@ -78,7 +78,7 @@ namespace Solratia.svnet.Baustein
 
                 CFeldHelper.Add(new CFeld.Feld(1, 4, 4, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "KE", SetKennung, Kennung));
                 CFeldHelper.Add(new CFeld.Feld(5, 9, 5, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "ANZAHL-STD", SetAnzahlStunden, AnzahlStunden));
-                CFeldHelper.Add(new CFeld.Feld(10, 13, 4, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "REG-AZ", SetArbeitszeitWoech, ArbeitszeitWoech));  //12.08.15: CR 26 35 Spezifische Felder 
+                CFeldHelper.Add(new CFeld.Feld(10, 13, 4, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "REG-AZ", SetArbeitszeitWoech, ArbeitszeitWoech));  //12.08.15: Spezifische Felder 
                 CFeldHelper.Add(new CFeld.Feld(14, 18, 5, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "MAZR-1", SetMehrArbStd1, MehrArbStd1));
                 CFeldHelper.Add(new CFeld.Feld(19, 26, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "AZBEGINN-2", SetBeginn2, Beginn2));
                 CFeldHelper.Add(new CFeld.Feld(27, 34, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "AZENDE-2", SetEnde2, Ende2));
@@ -93,7 +93,7 @@ namespace Solratia.svnet.Baustein
                 Laenge = 76;
                 CFeldHelper.Add(new CFeld.Feld(1, 4, 4, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe, "KE", SetKennung, Kennung));
                 CFeldHelper.Add(new CFeld.Feld(5, 9, 5, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.Mussangabe, "ANSTD", SetAnzahlStunden, AnzahlStunden));
-                CFeldHelper.Add(new CFeld.Feld(10, 13, 4, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "REGAZ", SetArbeitszeitWoech, ArbeitszeitWoech));  //12.08.15: CR 26 35 Spezifische Felder 
+                CFeldHelper.Add(new CFeld.Feld(10, 13, 4, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "REGAZ", SetArbeitszeitWoech, ArbeitszeitWoech));  //12.08.15: Spezifische Felder 
                 CFeldHelper.Add(new CFeld.Feld(14, 21, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "AZBE1", SetBeginn1, Beginn1));
                 CFeldHelper.Add(new CFeld.Feld(22, 29, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "AZEN1", SetEnde1, Ende1));
                 CFeldHelper.Add(new CFeld.Feld(30, 34, 5, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "MAZR1", SetMehrArbStd1, MehrArbStd1));
@@ -103,7 +103,7 @@ namespace Solratia.svnet.Baustein
                 CFeldHelper.Add(new CFeld.Feld(56, 63, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "AZBE3", SetBeginn3, Beginn3));
                 CFeldHelper.Add(new CFeld.Feld(64, 71, 8, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "AZEN3", SetEnde3, Ende3));
                 CFeldHelper.Add(new CFeld.Feld(72, 76, 5, CFeld.Feld.DatenTyp.Numerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "MAZR3", SetMehrArbStd3, MehrArbStd3));
-            // 21.0.0: DSLW_Wechsel2025 - Herkunft: #27970 Ende
+            // 21.0.0: DSLW_Wechsel2025 - Ende
             }
 
             return CFeldHelper;
@@ -114,7 +114,7 @@ namespace Solratia.svnet.Baustein
             AnzahlStunden = CFeldHelper.GetFieldValueToString(name, index);
         }
 
-        //12.08.15: CR 26 35
+        //12.08.15
         private void SetArbeitszeitWoech(string name, int index)
         {
             ArbeitszeitWoech = CFeldHelper.GetFieldValueToString(name, index);
@@ -170,7 +170,7 @@ namespace Solratia.svnet.Baustein
         /// </summary>
         public string AnzahlStunden { get; set; }
 
-        //12.08.15: CR 26 35
+        //12.08.15
         public string ArbeitszeitWoech { get; set; }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace Solratia.svnet.Baustein
             }
             return sb.ToString();
         }
-        // 21.0.0: DSLW_Wechsel2025 - Herkunft: #27970 Ende
+        // 21.0.0: DSLW_Wechsel2025 - Ende
 
     }
 }
