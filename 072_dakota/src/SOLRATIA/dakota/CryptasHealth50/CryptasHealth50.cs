@@ -319,8 +319,8 @@ namespace SOLRATIA.dakota.CryptasHealth50
 					if (!FileToBuffer(l_objfileStream, out byte[] l_bytearrayContent, out err))
 					{
 						err = err + "Der private Schlüssel \"" + privaterSchluessel + "\" kann nicht importiert werden! " + err;
-						RestoreBackup(privaterSchluessel, kopiePrivaterSchluessel, out string l_str);
-						err = err + (" " + l_str).Trim();
+						RestoreBackup(privaterSchluessel, kopiePrivaterSchluessel, out string l_strrestoreErr);
+						err = err + (" " + l_strrestoreErr).Trim();
 						return false;
 					}
 
@@ -353,8 +353,8 @@ namespace SOLRATIA.dakota.CryptasHealth50
 
 			if (PrivateKeyStatus != EnumHealthConnectorErrors.errSuccess)
 			{
-				RestoreBackup(privaterSchluessel, kopiePrivaterSchluessel, out string l_str);
-				err = err + (" " + l_str).Trim();
+				RestoreBackup(privaterSchluessel, kopiePrivaterSchluessel, out string l_strrestoreErr);
+				err = err + (" " + l_strrestoreErr).Trim();
 			}
 
 			// After a failed import RestoreBackup has normally moved the copy away already. In
@@ -698,9 +698,9 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				DisposeHealthModular();
 				err = string.Format("Das Entschlüsseln mit {0} ist nicht möglich! {1}", SchnittstellenName, _ex);
 
-				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_str))
+				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_strcleanUpErr))
 				{
-					err = err + " " + l_str;
+					err = err + " " + l_strcleanUpErr;
 				}
 
 				return DecryptionResult.FehlerAufgetreten;
@@ -712,9 +712,9 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			DisposeHealthModular();
 			if (l_eResult != DecryptionResult.Ok)
 			{
-				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_str))
+				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_strcleanUpErr))
 				{
-					err = err + " " + l_str;
+					err = err + " " + l_strcleanUpErr;
 				}
 				return l_eResult;
 			}
@@ -728,9 +728,9 @@ namespace SOLRATIA.dakota.CryptasHealth50
 
 			if (l_strentschluesselteDatei != zielDatei && (!CryptHelper.VerschiebeDatei(l_strentschluesselteDatei, zielDatei, true, out err) || !CryptHelper.VerschiebeDatei(l_strentschluesselteDatei + ".AUF", zielDatei + ".AUF", true, out err)))
 			{
-				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_str))
+				if (!EntschluesselnCleanup(quellDatei, l_strentschluesselteDatei, out var l_strcleanUpErr))
 				{
-					err = err + " " + l_str;
+					err = err + " " + l_strcleanUpErr;
 				}
 				return DecryptionResult.FehlerAufgetreten;
 			}
@@ -761,18 +761,18 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			//// Sicherungskopie der Quelldatei erstellen
 			if (!CryptHelper.ErstelleSicherungsKopie(quellDatei, out err))
 			{
-				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str1))
+				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_strcleanUpErr))
 				{
-					err = err + " " + l_str1;
+					err = err + " " + l_strcleanUpErr;
 				}
 				return false;
 			}
 
 			if (!InitConnector(zertifikatsVerzeichnis, id, protokollierung, kennwort, out err))
 			{
-				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str2))
+				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_strcleanUpErr))
 				{
-					err = err + " " + l_str2;
+					err = err + " " + l_strcleanUpErr;
 				}
 				return false;
 			}
@@ -782,9 +782,9 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			if (!InitialisiereHealthModularDataProcessor(id, out err))
 			{
 				DisposeHealthModular();
-				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str3))
+				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_strcleanUpErr))
 				{
-					err = err + " " + l_str3;
+					err = err + " " + l_strcleanUpErr;
 				}
 				return false;
 			}
@@ -1097,9 +1097,9 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// EntschluesselnCleanup.
 			if (!Helper.Helper.LoescheDatei(quellDatei, out err))
 			{
-				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str1))
+				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_strcleanUpErr))
 				{
-					err += " " + l_str1;
+					err += " " + l_strcleanUpErr;
 				}
 				return DecryptionResult.FehlerAufgetreten;
 			}
@@ -1109,9 +1109,9 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// target .AUF.
 			if (!Helper.Helper.ArePathsIdentical(quellDatei + ".AUF", zielDatei + ".AUF", out err) && !CryptHelper.VerschiebeDatei(quellDatei + ".AUF", zielDatei + ".AUF", true, out err))
 			{
-				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str2))
+				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_strcleanUpErr))
 				{
-					err += " " + l_str2;
+					err += " " + l_strcleanUpErr;
 				}
 				return DecryptionResult.FehlerAufgetreten;
 			}
@@ -1122,9 +1122,9 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// A missing output file counts as a failed decryption even though the module
 				// reported success.
 				err = "Die Datei \"" + quellDatei + "\" kann nicht entschlüsselt werden!";
-				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_str3))
+				if (!EntschluesselnCleanup(quellDatei, zielDatei, out var l_strcleanUpErr))
 				{
-					err = err + " " + l_str3;
+					err = err + " " + l_strcleanUpErr;
 				}
 				return DecryptionResult.BeschaedigtOderNichtVerschluesselt;
 			}
@@ -1728,7 +1728,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// can restore it. The standard path is passed so that a partly renamed file is
 				// removed.
 				DisposeHealthModular();
-				VerschluesselnCleanup(quellDatei, l_strstandardDatei, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out var l_str1);
+				VerschluesselnCleanup(quellDatei, l_strstandardDatei, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1744,7 +1744,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			catch (Exception _ex)
 			{
 				err = string.Format("Das Verschlüsseln mit {0} ist nicht möglich! {1}", SchnittstellenName, _ex);
-				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out var l_str2);
+				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1757,7 +1757,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 
 			if (l_eResult != EncryptionResult.Ok)
 			{
-				VerschluesselnCleanup(quellDatei, l_strstandardDatei, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out var l_str2);
+				VerschluesselnCleanup(quellDatei, l_strstandardDatei, GetZielVerzeichnis(l_blnzielVerzeichnisIstTemporaer, l_strzielVerzeichnis), err, out _);
 				return l_eResult;
 			}
 
@@ -1782,7 +1782,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// The standard file was only the input for encryptFile, so it is deleted first.
 			if (!Helper.Helper.LoescheDatei(standardDateiPfad, out err))
 			{
-				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
+				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1790,7 +1790,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// zielDatei with .AUF appended, overwriting an existing one.
 			if (!CryptHelper.VerschiebeDatei(Path.Combine(zielVerzeichnis, standardDateiName + ".AUF"), zielDatei + ".AUF", true, out err))
 			{
-				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
+				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1798,7 +1798,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// comes from the next step.
 			if (!Helper.Helper.LoescheDatei(zielDatei + ".AUF", out err))
 			{
-				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
+				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1806,7 +1806,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// renamed source file.
 			if (!CryptHelper.VerschiebeDatei(standardDateiPfad + ".AUF", zielDatei + ".AUF", true, out err))
 			{
-				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
+				VerschluesselnCleanup(quellDatei, standardDateiPfad, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1895,7 +1895,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 
 			if (!CryptHelper.ErstelleSicherungsKopie(quellDatei, out err))
 			{
-				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str1);
+				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1908,7 +1908,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			// backup.
 			if ((l_eSignaturalgorithmus != SignatureAlgorithm.Sha1 && l_eSignaturalgorithmus != SignatureAlgorithm.Sha256 && l_eSignaturalgorithmus != SignatureAlgorithm.RSASSA_PSS) || !err.IsEmpty())
 			{
-				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str2);
+				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1916,7 +1916,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			{
 				// InitConnector imports the private key again through an administrator, which is
 				// why the data processor is created only after it.
-				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str3);
+				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
@@ -1925,7 +1925,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				// The data processor is created last because creating an administrator would
 				// discard it.
 				DisposeHealthModular();
-				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out var l_str4);
+				VerschluesselnCleanup(quellDatei, string.Empty, GetZielVerzeichnis(zielVerzeichnisIstTemporaer, zielVerzeichnis), err, out _);
 				return EncryptionResult.ErrorOccurred;
 			}
 
