@@ -3279,7 +3279,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 			}
 
 			//// Für den weiteren Verarbeitungsprozess muss die vollständige Kennung des TrustCenter ermittelt wird. Bsp. errHashAlgSHA1-bn-publicid-allw-testkarten-minimal-12-11
-			string l_strerrHashAlgSHA1BnPublicidAllwTestkartenMinimal1211 = ErmittleTrustCenter(zertifikatsVerzeichnis, protokollierung, trustCenter, verfahrensPraefix, laenderCode, signaturalgorithmus, out err);
+			string l_strtrustCenterAlias = ErmittleTrustCenter(zertifikatsVerzeichnis, protokollierung, trustCenter, verfahrensPraefix, laenderCode, signaturalgorithmus, out err);
 			// ErmittleTrustCenter sets err whenever it finds no alias, so the error is reported
 			// here. The trust center name from the caller is replaced by the full alias only on
 			// success.
@@ -3288,7 +3288,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				return false;
 			}
 
-			if (l_strerrHashAlgSHA1BnPublicidAllwTestkartenMinimal1211.IsEmpty())
+			if (l_strtrustCenterAlias.IsEmpty())
 			{
 				err = string.Format("Zum Trustcenter \"{0}\" Präfix \"{1}\", Länderkode \"{2}\" und Signaturalgorithmus \"{3}\" kann kein Alias-Eintrag ermittelt werden!", trustCenter, verfahrensPraefix, laenderCode, signaturalgorithmus);
 				return false;
@@ -3296,7 +3296,7 @@ namespace SOLRATIA.dakota.CryptasHealth50
 
 			// The ref parameter now holds the alias of the trust center entry, which createUserKey
 			// receives in place of the plain name.
-			trustCenter = l_strerrHashAlgSHA1BnPublicidAllwTestkartenMinimal1211;
+			trustCenter = l_strtrustCenterAlias;
 			return true;
 		}
 
