@@ -159,9 +159,8 @@ namespace SOLRATIA.dakota.OstcServer
                 System.Console.WriteLine($"Auftrag {schluessel.Auftragsnummer}: Zertifikat ausgestellt");
             }
 
-            byte[] antwort = Antwort<SchluesselResponse>(kopf, "Zertifikat", schluessel.Auftragsnummer, "20", "Das Zertifikat wurde erstellt",
+            return Antwort<SchluesselResponse>(kopf, "Zertifikat", schluessel.Auftragsnummer, "20", "Das Zertifikat wurde erstellt",
                                                          System.Convert.ToBase64String(File.ReadAllBytes(antwortDatei)));
-            return antwort;
         }
 
         /// <summary>
