@@ -134,8 +134,7 @@ public class XmlDataFileReader
 
                     depth = reader.Depth;
 
-                    bool equal = StacksEqual(checkstack, inputstack);
-                    if (equal)
+                    if (StacksEqual(checkstack, inputstack))
                     {
                         // Only the text directly inside the matched element is returned, trimmed
                         // at both ends. The first match in document order wins.
@@ -178,8 +177,7 @@ public class XmlDataFileReader
 
                     depth = reader.Depth;
 
-                    bool equal = StacksEqual(checkstack, inputstack);
-                    if (equal)
+                    if (StacksEqual(checkstack, inputstack))
                     {
                         // The attribute is read from the first non-empty element whose full path
                         // matches. If it is absent, GetAttribute returns null.
