@@ -78,21 +78,21 @@ namespace Solratia.svnet
             }
             // The attribute is read before the element is consumed, because afterwards the reader
             // is no longer on it.
-            var test = rd.GetAttribute(attrName);
+            var attributeValue = rd.GetAttribute(attrName);
             // Non-short-circuit AND; both operands are plain bool checks, so the result is the
             // same as with &&.
             if (rd.NodeType == XmlNodeType.Element & doReadElement)
             {
-                bool isEmptyEmement = rd.IsEmptyElement;
+                bool isEmptyElement = rd.IsEmptyElement;
                 rd.ReadStartElement();
-                if (!isEmptyEmement)
+                if (!isEmptyElement)
                 {
                     // Skips an element with no child nodes; with child content ReadEndElement
                     // throws.
                     rd.ReadEndElement();
                 }
             }
-            return test;
+            return attributeValue;
         }
 
     }
