@@ -58,15 +58,15 @@ namespace Solratia.svnet.Datensatz {
             if ( zeile.Length > this.MinSatzLaenge ) {
                 // This sums only the lengths of blocks whose identifier was accepted. The error
                 // block offset therefore ignores blocks that were flagged but failed their check.
-                var l = 0;
-                if ( this.HasDBRA ) { l += this.DBRA.Laenge; }
-                if ( this.HasDBAP ) { l += this.DBAP.Laenge; }
-                if ( this.HasDBNA ) { l += this.DBNA.Laenge; }
+                var laengeBausteine = 0;
+                if ( this.HasDBRA ) { laengeBausteine += this.DBRA.Laenge; }
+                if ( this.HasDBAP ) { laengeBausteine += this.DBAP.Laenge; }
+                if ( this.HasDBNA ) { laengeBausteine += this.DBNA.Laenge; }
                 // The error block starts right after the 351-character fixed part plus every data
                 // block whose flag survived its identifier check. If the line is shorter than
                 // that, DbfeContainer keeps whatever it already held and DBFE is built from it.
-                if ( this.Zeile.Length >= this.MinSatzLaenge + l ) {
-                    this.DbfeContainer = this.Zeile.Substring( this.MinSatzLaenge + l );
+                if ( this.Zeile.Length >= this.MinSatzLaenge + laengeBausteine ) {
+                    this.DbfeContainer = this.Zeile.Substring( this.MinSatzLaenge + laengeBausteine );
                 }
             }
 

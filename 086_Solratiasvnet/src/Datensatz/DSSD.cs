@@ -131,16 +131,16 @@ namespace Solratia.svnet.Datensatz
             }
 
             // Datenteil
-            var b = 0;
+            var gtstOffset = 0;
 
             // Gegenstellen auslesen
             for (int gtstzaehler = 0; gtstzaehler < AnzahlGtSt; gtstzaehler++)
             {
-                // Every counterpart block is given the same start offset (MinSatzLaenge + b) plus
+                // Every counterpart block is given the same start offset (MinSatzLaenge + gtstOffset) plus
                 // its index, so the block class itself must locate entry n from that index; the
                 // running LaengeGtSt total does not advance that offset, it only marks where the
                 // raw data part starts.
-                var gtstInhalt = new Baustein.UVDSSDGTST(Zeile, (MinSatzLaenge + b), gtstzaehler);
+                var gtstInhalt = new Baustein.UVDSSDGTST(Zeile, (MinSatzLaenge + gtstOffset), gtstzaehler);
                 GtStDaten.Add(gtstInhalt);
                 LaengeGtSt = LaengeGtSt + gtstInhalt.Laenge;
             }
