@@ -72,22 +72,22 @@ namespace Solratia.Common
             // escaped so that a quote or backslash in it cannot end the string literal early.
             using (ManagementObjectSearcher mos = new ManagementObjectSearcher($"Select * from Win32_Process Where Name = \"{EscapeWql(programName)}\""))
             {
-                var objColl = mos.Get();
+                var processes = mos.Get();
 
                 // With one match or none, only the current process exists, so there is no other
                 // owner and the result is empty.
-                if (objColl.Count > 1)
+                if (processes.Count > 1)
                 {
-                    foreach (var obj in objColl.OfType<ManagementObject>())
+                    foreach (var process in processes.OfType<ManagementObject>())
                     {
                         var result = new string[] { string.Empty, string.Empty };
                         // GetOwner fills the array in place, with the user at index 0 and the
                         // domain at index 1, which matches Position.
-                        obj.InvokeMethod("GetOwner", result);
+                        process.InvokeMethod("GetOwner", result);
 
                         if (result[(int)Position.User] == Environment.UserName && result[(int)Position.Domain] == Environment.UserDomainName)
                         {
-                            if (!obj.Equals(objColl.OfType<ManagementObject>().Last()))
+                            if (!process.Equals(processes.OfType<ManagementObject>().Last()))
                             {
                                 continue;
                             }
