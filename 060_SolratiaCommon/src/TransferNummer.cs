@@ -46,14 +46,14 @@ namespace Solratia.Common
                 newValue = GetMinimumNumber;
             }
 
-            int num = int.Parse(newValue, CultureInfo.InvariantCulture);
+            int number = int.Parse(newValue, CultureInfo.InvariantCulture);
 
-            if (num < MIN_NUMBER || num > MAX_NUMBER)
+            if (number < MIN_NUMBER || number > MAX_NUMBER)
             {
                 return GetMinimumNumber;
             }
 
-            return num.ToString(TransferNumberFormat, CultureInfo.InvariantCulture);
+            return number.ToString(TransferNumberFormat, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
