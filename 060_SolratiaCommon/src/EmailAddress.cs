@@ -120,16 +120,16 @@ namespace Solratia.Common
         private EmailAddress.VerifyResult ValidateAttSign(string value)
         {
             // Position of the first '@'. The later checks rely on it.
-            int alphaIndex = value.IndexOf('@');
+            int atSignIndex = value.IndexOf('@');
 
-            if (alphaIndex < 0)
+            if (atSignIndex < 0)
             {
                 // 'Die E-Mail-Adresse enthält kein @-Zeichen!'
                 VerifyNotification = Properties.EmailAddress.Default.EmailAddress_AtMiss;
                 return EmailAddress.VerifyResult.Invalid;
             }
             // An '@' at position 0 leaves nothing before it, so "@b.de" fails here.
-            if (alphaIndex < 1)
+            if (atSignIndex < 1)
             {
                 // 'Die E-Mail-Adresse enthält kein Lokalteil (Beispiel für eine zulässige E-Mail-Adresse: lokal@domaene.de)!'
                 VerifyNotification = String.Format(Constant.FormatProvider, Properties.EmailAddress.Default.EmailAddress_LocalPartMiss, NotificationAllowed);
@@ -137,7 +137,7 @@ namespace Solratia.Common
             }
             // An '@' as the last character leaves no domain. For "a@", the length is 2 and the
             // index is 1, and 2 - 1 <= 1.
-            if ((value.Length - 1) <= alphaIndex)
+            if ((value.Length - 1) <= atSignIndex)
             {
                 // 'Die E-Mail-Adresse enthält kein Domänenteil (Beispiel für eine zulässige E-Mail-Adresse: lokal@domaene.de)!'
                 VerifyNotification = String.Format(Constant.FormatProvider, Properties.EmailAddress.Default.EmailAddress_DomainPartMiss, NotificationAllowed);
