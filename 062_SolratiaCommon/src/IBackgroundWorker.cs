@@ -88,8 +88,8 @@ namespace Solratia.Common
         /// Reports progress on execution without an additional message
         /// parameter.
         /// </summary>
-        /// <param name="v">See ReportProgress(int, object)</param>
-        void ReportProgress(int v);
+        /// <param name="percentProgress">See ReportProgress(int, object)</param>
+        void ReportProgress(int percentProgress);
         #endregion
     }
 }

@@ -139,12 +139,12 @@ namespace Solratia.Common
         /// <summary>
         /// Reports progress with a null message supplied.
         /// </summary>
-        /// <param name="v"><inheritdoc cref="ReportProgress(int, object)" path="/param[@name='percentProgress']/node()" /></param>
-        public void ReportProgress(int v)
+        /// <param name="percentProgress"><inheritdoc cref="ReportProgress(int, object)" path="/param[@name='percentProgress']/node()" /></param>
+        public void ReportProgress(int percentProgress)
         {
             this.Action?.Invoke(
                 this,
-                new ProgressChangedEventArgs(v, null));
+                new ProgressChangedEventArgs(percentProgress, null));
         }
         #endregion
 
