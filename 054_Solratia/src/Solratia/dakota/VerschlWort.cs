@@ -129,7 +129,6 @@ namespace SOLRATIA.dakota
             return string.Empty;
 
          var binary = new byte[s.Length];
-         string stamp = string.Empty;
 
          for (int i = 1; i <= s.Length; i++)
          {
@@ -138,12 +137,12 @@ namespace SOLRATIA.dakota
             binary[i - 1] = Convert.ToByte(asc & 0xFF);
          }
 
-         string key;
-         var base64 = Base64.VerschluesseleBase64(binary, out key);
-         if (string.IsNullOrEmpty(key))
+         string err;
+         var base64 = Base64.VerschluesseleBase64(binary, out err);
+         if (string.IsNullOrEmpty(err))
             return base64;
 
-         return stamp;
+         return string.Empty;
       }
    }
 }
