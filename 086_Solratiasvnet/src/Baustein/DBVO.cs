@@ -289,11 +289,11 @@ namespace Solratia.svnet.Baustein
                 // Each entry is read from the same line, starting right after the fixed part at
                 // OffSet + Laenge, together with its index i. For example, with version "11" and
                 // offset 0, the entries start at position 32.
-                var objAb = new DBVOAU(Zeile, OffSet + Laenge, i, dslwVersion);
-                AuDaten.Add(objAb);
+                var auSatz = new DBVOAU(Zeile, OffSet + Laenge, i, dslwVersion);
+                AuDaten.Add(auSatz);
                 // LaengeAu adds up the lengths of the entries just read. The whole block therefore
                 // covers Laenge + LaengeAu characters from OffSet.
-                LaengeAu += objAb.Laenge;
+                LaengeAu += auSatz.Laenge;
             }
         }
 
