@@ -545,8 +545,7 @@ namespace Solratia.svnet
                     // ExceptionToString.
                     if (zeile == 0)
                     {
-                        int iz = sf.GetFileLineNumber();
-                        zeilennummer = iz.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        zeilennummer = sf.GetFileLineNumber().ToString(System.Globalization.CultureInfo.InvariantCulture);
                         zeile = 1;
                     }
 
