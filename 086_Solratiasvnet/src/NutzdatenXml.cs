@@ -1150,10 +1150,7 @@ namespace Solratia.svnet
         {
             rd.ReadStartElement();
 
-            BewilligungNummer result = new BewilligungNummer() { AngabenArbeitgeber = GetAngabenArbeitgeberNummervergabe(rd), BescheinigungPdf = rd.ReadElementContentAsStringX("Bescheinigung_PDF") };
-
-
-            return result;
+            return new BewilligungNummer() { AngabenArbeitgeber = GetAngabenArbeitgeberNummervergabe(rd), BescheinigungPdf = rd.ReadElementContentAsStringX("Bescheinigung_PDF") };
         }
 
         /// <summary>
