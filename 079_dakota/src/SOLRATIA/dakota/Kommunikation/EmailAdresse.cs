@@ -42,8 +42,7 @@ namespace SOLRATIA.dakota.Kommunikation
         {
             get
             {
-                string hint;
-                return VerifyEmailAddress(out hint);
+                return VerifyEmailAddress(out _);
             }
         }
 
