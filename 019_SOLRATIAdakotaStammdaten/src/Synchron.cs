@@ -76,7 +76,7 @@ public class Synchron(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper 
             return true;
         }
 
-        //#5324 Anpassung Konfigurationsdateien
+        //Anpassung Konfigurationsdateien
         if (!this.SetConfigurationFile(datei, this.Konfigurationsdatei, KonfigurationBase.AccessType.ReadOnly, out var newConfigFile, out err))
         {
             // A missing or unresolved config file is not an error: err is cleared and loading
@@ -91,7 +91,7 @@ public class Synchron(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper 
 
         //neue Konfigurationsdatei ist erforderlich
         this.Konfigurationsdatei = newConfigFile;
-        //End:#5324 Anpassung Konfigurationsdateien
+        //End: Anpassung Konfigurationsdateien
 
         var helper = new XmlHelper(this.Helper);
         object? xmlObject = null;

@@ -33,7 +33,7 @@ public class Verfahren(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper
         // is success.
         if (this.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG)
         {
-            //#5324 Anpassung Konfigurationsdateien
+            //Anpassung Konfigurationsdateien
             if (!this.SetConfigurationFile(datei, this.Konfigurationsdatei, KonfigurationBase.AccessType.ReadOnly, out var newConfigFile, out err))
             {
                 return false;
@@ -41,7 +41,7 @@ public class Verfahren(IGetSystemVerzeichnis getSystemVerzeichnis, Helper.Helper
 
             //neue Konfigurationsdatei ist erforderlich
             this.Konfigurationsdatei = newConfigFile;
-            //End:#5324 Anpassung Konfigurationsdateien
+            //End: Anpassung Konfigurationsdateien
             
             try
             {
