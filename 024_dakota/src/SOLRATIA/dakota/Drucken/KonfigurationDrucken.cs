@@ -189,18 +189,18 @@ namespace SOLRATIA.dakota.Drucken
             e.Graphics.DrawString(text, printFont10B, Brushes.Black, LinkerRand, zeile);
             // Antrag is cast directly to ZertifikatsDaten, so any other Antrag type throws
             // InvalidCastException while printing the page.
-            e.Graphics.DrawString(((ZertifikatsDaten)this.Zertifikat.Antrag).Id, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
+            e.Graphics.DrawString(this.Zertifikat.Antrag.Id, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
             zeile += ZeilenAbstand;
             text = "Institution/Firma:";
             e.Graphics.DrawString(text, printFont10B, Brushes.Black, LinkerRand, zeile);
-            e.Graphics.DrawString(((ZertifikatsDaten)this.Zertifikat.Antrag).Institution, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
+            e.Graphics.DrawString(this.Zertifikat.Antrag.Institution, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
             zeile += ZeilenAbstand;
             // The postal address and phone number are printed only for a Folgeantrag.
             if (this.IsFolgeAntrag)
             {
                 text = "Straße:";
                 e.Graphics.DrawString(text, printFont10B, Brushes.Black, LinkerRand, zeile);
-                var strasse = ((ZertifikatsDaten)this.Zertifikat.Antrag).Strasse + " " + this.Zertifikat.Antrag.HausNummer;
+                var strasse = this.Zertifikat.Antrag.Strasse + " " + this.Zertifikat.Antrag.HausNummer;
                 e.Graphics.DrawString(strasse, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
                 zeile += ZeilenAbstand;
                 text = "Land/PLZ/Ort:";
@@ -208,12 +208,12 @@ namespace SOLRATIA.dakota.Drucken
                 // An empty or whitespace-only country is printed as "D", giving for example
                 // "D-12345 Ort".
                 var land = (string.IsNullOrWhiteSpace(this.Zertifikat.Antrag.Land) ? "D" : this.Zertifikat.Antrag.Land) + "-";
-                var ortPLZ = land + ((ZertifikatsDaten)this.Zertifikat.Antrag).Postleitzahl + " " + ((ZertifikatsDaten)this.Zertifikat.Antrag).Ort;
+                var ortPLZ = land + this.Zertifikat.Antrag.Postleitzahl + " " + this.Zertifikat.Antrag.Ort;
                 e.Graphics.DrawString(ortPLZ, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
                 zeile += ZeilenAbstand;
                 text = "Telefon:";
                 e.Graphics.DrawString(text, printFont10B, Brushes.Black, LinkerRand, zeile);
-                e.Graphics.DrawString(((ZertifikatsDaten)this.Zertifikat.Antrag).Telefon.Nummer, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
+                e.Graphics.DrawString(this.Zertifikat.Antrag.Telefon.Nummer, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
                 zeile += ZeilenAbstand;
             }
             zeile += ZeilenAbstand;
@@ -224,7 +224,7 @@ namespace SOLRATIA.dakota.Drucken
         {
             var text = "Kontaktperson:";
             e.Graphics.DrawString(text, printFont10B, Brushes.Black, LinkerRand, zeile);
-            e.Graphics.DrawString(((ZertifikatsDaten)this.Zertifikat.Antrag).AnsprechPartner, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
+            e.Graphics.DrawString(this.Zertifikat.Antrag.AnsprechPartner, printFont10, Brushes.Black, LinkerRand + Tabulator, zeile);
             zeile += ZeilenAbstand;
             text = "Passwort:";
             e.Graphics.DrawString(text, printFont10B, Brushes.Black, LinkerRand, zeile);

@@ -54,8 +54,8 @@ namespace SOLRATIA.dakota.Drucken
             e.Graphics.DrawImage(Properties.Resources.solratia_logo, e.MarginBounds.Right - 90, e.MarginBounds.Top - 10, 90, 44);
             // Two title-font lines of vertical space before the headings: one for the title, one
             // as a gap.
-            zeile += (int)printFont14B.Height;
-            zeile += (int)printFont14B.Height;
+            zeile += printFont14B.Height;
+            zeile += printFont14B.Height;
             int x = e.MarginBounds.Left;
             if (DakotaVariante == DakotaVariante.AG)
             {
@@ -97,7 +97,7 @@ namespace SOLRATIA.dakota.Drucken
                 e.Graphics.DrawString("Versandart", printFont9, Brushes.Black, x, zeile);
             }
 
-            zeile += (int)printFont9.Height;
+            zeile += printFont9.Height;
             e.Graphics.DrawLine(blackPen, e.MarginBounds.Left, zeile, e.MarginBounds.Left + e.MarginBounds.Width, zeile);
             zeile += AbstandDetailBereich;
         }
@@ -108,12 +108,12 @@ namespace SOLRATIA.dakota.Drucken
         /// </summary>
         private void DruckeFusszeile(PrintPageEventArgs e)
         {
-            zeile = e.MarginBounds.Bottom - (int)printFont9.Height;
+            zeile = e.MarginBounds.Bottom - printFont9.Height;
             e.Graphics.DrawLine(blackPen, e.MarginBounds.Left, zeile, e.MarginBounds.Left + e.MarginBounds.Width, zeile);
-            zeile += (int)printFont9.Height;
+            zeile += printFont9.Height;
             e.Graphics.DrawString(DakotaVersion, printFont9, Brushes.Black, e.MarginBounds.Left, zeile);
             string text = $"Druckdatum: {druckDatum:dd.MM.yyyy HH:mm:ss}";
-            Rectangle rect = new Rectangle(e.MarginBounds.Left, zeile, e.MarginBounds.Width, (int)printFont9.Height);
+            Rectangle rect = new Rectangle(e.MarginBounds.Left, zeile, e.MarginBounds.Width, printFont9.Height);
             using (StringFormat format = new StringFormat())
             {
                 format.Alignment = StringAlignment.Center;

@@ -25,8 +25,8 @@ namespace SOLRATIA.dakota.Drucken
             zeile = e.MarginBounds.Top;
             e.Graphics.DrawString("Rückgemeldete Versicherungsnummer", printFont14B, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top);
             e.Graphics.DrawImage(Properties.Resources.solratia_logo, e.MarginBounds.Right - 90, e.MarginBounds.Top - 10, 90, 44);
-            zeile += (int)printFont14B.Height;
-            zeile += (int)printFont14B.Height;
+            zeile += printFont14B.Height;
+            zeile += printFont14B.Height;
         }
 
         /// <summary>
@@ -37,11 +37,11 @@ namespace SOLRATIA.dakota.Drucken
         {
             // Subtracting and then re-adding the font height leaves zeile exactly at the bottom
             // margin.
-            zeile = e.MarginBounds.Bottom - (int)printFont9.Height;
-            zeile += (int)printFont9.Height;
+            zeile = e.MarginBounds.Bottom - printFont9.Height;
+            zeile += printFont9.Height;
             e.Graphics.DrawString(DakotaVersion, printFont9, Brushes.Black, e.MarginBounds.Left, zeile);
             string text = $"Druckdatum: {druckDatum:dd.MM.yyyy HH:mm:ss}";
-            Rectangle rect = new Rectangle(e.MarginBounds.Left, zeile, e.MarginBounds.Width, (int)printFont9.Height);
+            Rectangle rect = new Rectangle(e.MarginBounds.Left, zeile, e.MarginBounds.Width, printFont9.Height);
             using (StringFormat format = new StringFormat())
             {
                 format.Alignment = StringAlignment.Center;
@@ -71,45 +71,45 @@ namespace SOLRATIA.dakota.Drucken
             e.Graphics.DrawString(RueckgemeldeteVersicherungsNummer.Dateiname, printFont9, Brushes.Black, rand + einrueckung, zeile);
             // Rows advance by the 12-point font height while drawing in 9-point, which leaves
             // extra spacing between rows.
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Vom:", printFont9, Brushes.Black, rand, zeile);
             // Dates are printed as dd.MM.yyyy without a time, as are Geburtsdatum and
             // Beschäftigungsbeginn below.
             e.Graphics.DrawString($"{RueckgemeldeteVersicherungsNummer.ErstellDatum:dd.MM.yyyy}", printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Krankenkasse:", printFont9, Brushes.Black, rand, zeile);
             e.Graphics.DrawString(RueckgemeldeteVersicherungsNummer.KrankenkassenBetriebsnummer, printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Betrieb:", printFont9, Brushes.Black, rand, zeile);
             e.Graphics.DrawString(RueckgemeldeteVersicherungsNummer.ArbeitgeberBetriebsnummer, printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Personalnummer:", printFont9, Brushes.Black, rand, zeile);
             e.Graphics.DrawString(RueckgemeldeteVersicherungsNummer.Personalnummer, printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Name:", printFont9, Brushes.Black, rand, zeile);
             e.Graphics.DrawString(RueckgemeldeteVersicherungsNummer.Name, printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Vorname:", printFont9, Brushes.Black, rand, zeile);
             e.Graphics.DrawString(RueckgemeldeteVersicherungsNummer.Vorname, printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Geburtsdatum:", printFont9, Brushes.Black, rand, zeile);
             e.Graphics.DrawString($"{RueckgemeldeteVersicherungsNummer.Geburtsdatum:dd.MM.yyyy}", printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Versicherungsnummer:", printFont9, Brushes.Black, rand, zeile);
             e.Graphics.DrawString(RueckgemeldeteVersicherungsNummer.Versicherungsnummer, printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             e.Graphics.DrawString("Beschäftigungsbeginn:", printFont9, Brushes.Black, rand, zeile);
             e.Graphics.DrawString($"{RueckgemeldeteVersicherungsNummer.BeschaeftigungsBeginn:dd.MM.yyyy}", printFont9, Brushes.Black, rand + einrueckung, zeile);
-            zeile += (int)printFont12.Height;
+            zeile += printFont12.Height;
 
             // Last row. No advance follows, because the footer sets its own position.
             e.Graphics.DrawString("Prüfergebnis:", printFont9, Brushes.Black, rand, zeile);
