@@ -297,7 +297,7 @@ namespace SOLRATIA.dakota.Backup;
                 aktuellerStatus = backupDatei.KonfigurationsSchritt;
             }
 
-            if ((int)aktuellerStatus == (int)ConfigurationStatus.KeinDateiVorhanden)
+            if (aktuellerStatus == ConfigurationStatus.KeinDateiVorhanden)
             {
                 return false;
             }
