@@ -507,13 +507,13 @@ namespace SOLRATIA.dakota.ProgrammStart
                     break;
 
                 case ProgramFunction.SicherungErstellenBeimDeinstallieren:
-                    var sicherung2 = ServiceProvider.GetRequiredService<FunktionenCore.Sicherung>();
+                    var sicherungBeimDeinstallieren = ServiceProvider.GetRequiredService<FunktionenCore.Sicherung>();
                     // When no backup is needed and a result file was given, only the result file
                     // is written and the exit code is set to Ok. In every other case the
                     // interactive backup runs.
-                    if (!sicherung2.SicherungNotwendig() && !FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei.IsEmpty())
+                    if (!sicherungBeimDeinstallieren.SicherungNotwendig() && !FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei.IsEmpty())
                     {
-                        sicherung2.SchreibeSicherungsErgebnisDatei(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei, out err);
+                        sicherungBeimDeinstallieren.SchreibeSicherungsErgebnisDatei(FunktionenCore.FunktionenCore.ProgrammArgumente.BackupErgebnisDatei, out err);
                         if (!err.IsEmpty()) { Logger.LogWarning("{Warning}", err); }
                         Environment.ExitCode = (int)ExitCode.Ok;
                     }
@@ -549,17 +549,17 @@ namespace SOLRATIA.dakota.ProgrammStart
                         }
                     }
 
-                    var antrag2 = ServiceProvider.GetRequiredService<DakotaGui.ZertifizierungsAntrag>();
-                    antrag2.Initialize(!WindowsFormsAktiviert);
-                    Environment.ExitCode = antrag2.ZertifizierungsAntragStellen(dakota, null, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
+                    var antragVonKopie = ServiceProvider.GetRequiredService<DakotaGui.ZertifizierungsAntrag>();
+                    antragVonKopie.Initialize(!WindowsFormsAktiviert);
+                    Environment.ExitCode = antragVonKopie.ZertifizierungsAntragStellen(dakota, null, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
                     break;
 
                 case ProgramFunction.ZertifikatsAntragFolge:
-                    var dakota2 = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
-                    dakota2.Initialize(!WindowsFormsAktiviert);
-                    var antrag3 = ServiceProvider.GetRequiredService<DakotaGui.ZertifizierungsAntrag>();
-                    antrag3.Initialize(!WindowsFormsAktiviert);
-                    Environment.ExitCode = antrag3.ZertifizierungsAntragStellen(dakota2, null, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
+                    var dakotaFolgeAntrag = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
+                    dakotaFolgeAntrag.Initialize(!WindowsFormsAktiviert);
+                    var folgeAntrag = ServiceProvider.GetRequiredService<DakotaGui.ZertifizierungsAntrag>();
+                    folgeAntrag.Initialize(!WindowsFormsAktiviert);
+                    Environment.ExitCode = folgeAntrag.ZertifizierungsAntragStellen(dakotaFolgeAntrag, null, FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
                     break;
 
                 case ProgramFunction.ZertifikatsstatusAbfragen:
@@ -618,9 +618,9 @@ namespace SOLRATIA.dakota.ProgrammStart
                     break;
 
                 case ProgramFunction.Zertifikatsverwaltung:
-                    var dakotaZertifi = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
-                    dakotaZertifi.Initialize(!WindowsFormsAktiviert);
-                    Environment.ExitCode = dakotaZertifi.Start(MenueSelection.ZertifikateAnzeigen);
+                    var dakotaZertifikatsverwaltung = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
+                    dakotaZertifikatsverwaltung.Initialize(!WindowsFormsAktiviert);
+                    Environment.ExitCode = dakotaZertifikatsverwaltung.Start(MenueSelection.ZertifikateAnzeigen);
                     break;
 
                 case ProgramFunction.Verarbeiten:
@@ -677,9 +677,9 @@ namespace SOLRATIA.dakota.ProgrammStart
                         break;
                     }
 
-                    var dakota3 = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
+                    var dakotaAnnahmestellen = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
                     var form = new AnnahmeStellenAssistentForm(FormularHelper, MessageBoxService, FunktionenCore.FunktionenCore.ProgrammArgumente.Variante);
-                    dakota3.AnnahmeStellenEinlesen(form, false);
+                    dakotaAnnahmestellen.AnnahmeStellenEinlesen(form, false);
                     break;
 
                 case ProgramFunction.PrivatenSchluesselVerarbeiten:
@@ -693,12 +693,12 @@ namespace SOLRATIA.dakota.ProgrammStart
                         // Beim OLE-Zugriff können die Argumente -F und die Datei direkt angehängt werden.
                         // Beispiel: z020ole.exe -Fx:\vwwvu_bna_127_20080618_e.p7c
                         var ext = string.Empty;
-                        var base2 = string.Empty;
+                        var dateiNameOhneEndung = string.Empty;
 
                         try
                         {
                             ext = Path.GetExtension(FunktionenCore.FunktionenCore.ProgrammArgumente.PrivaterSchluesselDatei);
-                            base2 = Path.GetFileNameWithoutExtension(FunktionenCore.FunktionenCore.ProgrammArgumente.PrivaterSchluesselDatei);
+                            dateiNameOhneEndung = Path.GetFileNameWithoutExtension(FunktionenCore.FunktionenCore.ProgrammArgumente.PrivaterSchluesselDatei);
                         }
                         catch { }
 
@@ -708,12 +708,12 @@ namespace SOLRATIA.dakota.ProgrammStart
                         // ID prefix, its first eight characters, starts the file name. For
                         // example, a file "vwwvu_bna_..." matches an ID beginning "vwwvu_bn".
                         if (!string.IsNullOrWhiteSpace(ext) && string.Equals(ext, ".p7c", StringComparison.OrdinalIgnoreCase) &&
-                            !string.IsNullOrWhiteSpace(base2))
+                            !string.IsNullOrWhiteSpace(dateiNameOhneEndung))
                         {
                             foreach (var cert in FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.ZertifikatsListe)
                             {
                                 if (cert.Antrag.CertificateStatus == CertificateStatus.ZertifizierungsAntwortNichtEingelesen &&
-                                    base2.StartsWith(cert.Antrag.Id.Substring(0, 8), StringComparison.OrdinalIgnoreCase))
+                                    dateiNameOhneEndung.StartsWith(cert.Antrag.Id.Substring(0, 8), StringComparison.OrdinalIgnoreCase))
                                 {
                                     selCert = cert;
                                     break;
@@ -743,23 +743,23 @@ namespace SOLRATIA.dakota.ProgrammStart
                         }
                         // After a successful read, a backup is written to the configured backup
                         // directory for the selected certificate. A backup failure is only logged.
-                        var sicherung4 = new Sicherung(ServiceProvider, ServiceProvider.GetRequiredService<ILogger<Sicherung>>(), Helper, MessageBoxService);
-                        sicherung4.ErstelleSicherung(null, FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup, string.Empty, false, selCert, out err);
+                        var sicherungNachEinlesen = new Sicherung(ServiceProvider, ServiceProvider.GetRequiredService<ILogger<Sicherung>>(), Helper, MessageBoxService);
+                        sicherungNachEinlesen.ErstelleSicherung(null, FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.Backup, string.Empty, false, selCert, out err);
                         if (!string.IsNullOrWhiteSpace(err)) { Logger.LogWarning("{Warning}", err); }
                         break;
                     }
 
                     if (FunktionenCore.FunktionenCore.ProgrammArgumente.Programmtyp == ProgramKind.Dakota)
                     {
-                        var dakota4 = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
-                        dakota4.Initialize(!WindowsFormsAktiviert);
+                        var dakotaZertifizierungsantwort = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
+                        dakotaZertifizierungsantwort.Initialize(!WindowsFormsAktiviert);
                         var antwort = ServiceProvider.GetRequiredService<ZertifizierungsAntwortEinlesen>();
                         antwort.ZeigeHinweisAufZertifizierungsantwortEinlesenAn(); // Die Funktionalität ist im Kontext von Dakota verschoben worden
                         // In the Dakota program only the hint is shown. The assistant continues
                         // only if no error is set and the original function was Programm.
                         if (Environment.ExitCode != (int)ExitCode.Ok || FunktionenCore.FunktionenCore.ProgrammArgumente.OriginalProgrammfunktion != ProgramFunction.Programm)
                         { break; }
-                        Environment.ExitCode = dakota4.Start(MenueSelection.Startseite);
+                        Environment.ExitCode = dakotaZertifizierungsantwort.Start(MenueSelection.Startseite);
                         break;
                     }
 
@@ -946,8 +946,8 @@ namespace SOLRATIA.dakota.ProgrammStart
                     break;
 
                 case ProgramFunction.StammdatenUpdate:
-                    var dakota5 = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
-                    dakota5.StammdatenUpdateExtern();
+                    var dakotaStammdatenUpdate = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
+                    dakotaStammdatenUpdate.StammdatenUpdateExtern();
                     break;
 
                 case ProgramFunction.StammdatenUpdateAutomatisch:
@@ -964,9 +964,9 @@ namespace SOLRATIA.dakota.ProgrammStart
                             StammdatenServices.StammdatenUpdate.AutomatischesStammdatenUpdate(out err) == (int)ExitCode.Ok))
                     { break; }
 
-                    var meldung2 = "Die Stammdatendatei kann nicht verarbeitet werden!" + Environment.NewLine + Environment.NewLine + err;
-                    MessageBoxService.Show(null, meldung2);
-                    Logger.LogWarning("{Meldung}", meldung2);
+                    var stammdatenMeldung = "Die Stammdatendatei kann nicht verarbeitet werden!" + Environment.NewLine + Environment.NewLine + err;
+                    MessageBoxService.Show(null, stammdatenMeldung);
+                    Logger.LogWarning("{Meldung}", stammdatenMeldung);
                     break;
 
                 case ProgramFunction.VersandartAendern:
@@ -977,8 +977,8 @@ namespace SOLRATIA.dakota.ProgrammStart
                         break;
                     }
 
-                    var dakota6 = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
-                    dakota6.VersandArtAendern(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
+                    var dakotaVersandArt = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
+                    dakotaVersandArt.VersandArtAendern(FunktionenCore.FunktionenCore.KonfigurationGesamt.Zertifikate.AktivesZertifikat);
                     break;
 
                 case ProgramFunction.StandardZertifikatSetzen:
@@ -994,8 +994,8 @@ namespace SOLRATIA.dakota.ProgrammStart
                         Application.EnableVisualStyles();
                         Application.SetCompatibleTextRenderingDefault(false);
                     }
-                    var dakotaTest = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
-                    dakotaTest.ZertifikateAnzeigen();
+                    var dakotaZertifikatAuswahl = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
+                    dakotaZertifikatAuswahl.ZertifikateAnzeigen();
                     break;
 
                 case ProgramFunction.Programm:
@@ -1005,8 +1005,8 @@ namespace SOLRATIA.dakota.ProgrammStart
                             break;
 
                         case ProgramKind.Dakota:
-                            var dakota7 = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
-                            Environment.ExitCode = dakota7.Start(MenueSelection.Startseite);
+                            var dakotaProgramm = ServiceProvider.GetRequiredService<DakotaGui.DakotaGui>();
+                            Environment.ExitCode = dakotaProgramm.Start(MenueSelection.Startseite);
                             break;
 
                         default:
