@@ -306,50 +306,50 @@ namespace SOLRATIA.dakota.Drucken
             // throws here.
             var smtp = this.Zertifikat.SmtpEinstellungen.Einstellungen;
 
-            var text1 = "Postausgangsserver (SMTP):";
-            e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+            var beschriftung = "Postausgangsserver (SMTP):";
+            e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
             e.Graphics.DrawString(smtp.Server, printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
             zeile += ZeilenAbstand;
-            text1 = "E-Mail-Adresse:";
-            e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+            beschriftung = "E-Mail-Adresse:";
+            e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
             e.Graphics.DrawString(smtp.SenderEmailAdress.Adresse, printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
             zeile += ZeilenAbstand;
-            text1 = "Anmelden mit:";
-            e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+            beschriftung = "Anmelden mit:";
+            e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
             e.Graphics.DrawString(smtp.LogonType.GetEnumDescription(), printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
             zeile += ZeilenAbstand;
             // Plain shows the user name and Oauth shows the OAuth fields; any other LogonType adds
             // no rows.
             if (smtp.LogonType == LogonType.UserNamePassword)
             {
-                text1 = "Benutzername:";
-                e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+                beschriftung = "Benutzername:";
+                e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
                 e.Graphics.DrawString(smtp.LogonData.User, printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
 
                 zeile += ZeilenAbstand;
             }
             else if (smtp.LogonType == LogonType.OutlookOAuth)
             {
-                text1 = "Client-ID:";
-                e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+                beschriftung = "Client-ID:";
+                e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
                 e.Graphics.DrawString(smtp.OAuthOulook?.ClientId, printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
 
                 zeile += ZeilenAbstand;
 
-                text1 = "Tenant-ID:";
-                e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+                beschriftung = "Tenant-ID:";
+                e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
                 e.Graphics.DrawString(smtp.OAuthOulook?.TenantId, printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
 
                 zeile += ZeilenAbstand;
 
-                text1 = "Rediret-URI:";
-                e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+                beschriftung = "Rediret-URI:";
+                e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
                 e.Graphics.DrawString(smtp.OAuthOulook?.RedirectUri, printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
 
                 zeile += ZeilenAbstand;
 
-                text1 = "Scopes:";
-                e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+                beschriftung = "Scopes:";
+                e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
                 e.Graphics.DrawString(smtp.OAuthOulook?.Scopes, printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
 
                 zeile += ZeilenAbstand;
@@ -357,23 +357,23 @@ namespace SOLRATIA.dakota.Drucken
 
             if (smtp.SPARequired)
             {
-                text1 = "Anmeldung mithilfe der gesicherten Kennwortauthentifizierung (SPA) ist erforderlich";
-                e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
+                beschriftung = "Anmeldung mithilfe der gesicherten Kennwortauthentifizierung (SPA) ist erforderlich";
+                e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
 
                 zeile += ZeilenAbstand;
             }
-            text1 = "Anschlussnummer (Port):";
-            e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+            beschriftung = "Anschlussnummer (Port):";
+            e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
             // The port is formatted with the invariant culture, so it never gets thousands
             // separators.
             e.Graphics.DrawString(smtp.Port.ToString(System.Globalization.CultureInfo.InvariantCulture), printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
             zeile += ZeilenAbstand;
-            text1 = "Verschlüsselter Verbindungstyp:";
-            e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+            beschriftung = "Verschlüsselter Verbindungstyp:";
+            e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
             e.Graphics.DrawString(smtp.EncryptedConnectionType.GetEnumDescription(), printFont10, Brushes.Black, LinkerRand + TabulatorVersandArt, zeile);
             zeile += ZeilenAbstand;
-            text1 = "Voll qualifizierter Hostname:";
-            e.Graphics.DrawString(text1, printFont10B, Brushes.Black, LinkerRand, zeile);
+            beschriftung = "Voll qualifizierter Hostname:";
+            e.Graphics.DrawString(beschriftung, printFont10B, Brushes.Black, LinkerRand, zeile);
 
             e.Graphics.DrawString(
                 smtp.EhloDomain,

@@ -226,20 +226,20 @@ namespace SOLRATIA.dakota.Drucken
             StartSpalte++;
             // The cell text is the timestamp plus a trailing space, followed by the extra text
             // from the out parameter. If there is no timestamp, only that extra text remains.
-            string text = protokollEintrag.GetPruefZeitpunkt(out ActionResult resultPruefen, out string dummy) is System.DateTime pruefDateTime ? $"{pruefDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-            text += dummy;
+            string text = protokollEintrag.GetPruefZeitpunkt(out ActionResult resultPruefen, out string information) is System.DateTime pruefDateTime ? $"{pruefDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+            text += information;
             hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
             xHoehe += SpaltenBreite(StartSpalte);
 
             StartSpalte++;
-            text = protokollEintrag.GetVerEntschluesselnZeitpunkt(out ActionResult resultVerEntschluesseln, out dummy) is System.DateTime versandDateTime ? $"{versandDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-            text += dummy;
+            text = protokollEintrag.GetVerEntschluesselnZeitpunkt(out ActionResult resultVerEntschluesseln, out information) is System.DateTime versandDateTime ? $"{versandDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+            text += information;
             hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
             xHoehe += SpaltenBreite(StartSpalte);
 
             StartSpalte++;
-            text = protokollEintrag.GetUebertragenZeitpunkt(out ActionResult resultVersand, out dummy) is System.DateTime receiveDateTime ? $"{receiveDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-            text += dummy;
+            text = protokollEintrag.GetUebertragenZeitpunkt(out ActionResult resultVersand, out information) is System.DateTime receiveDateTime ? $"{receiveDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+            text += information;
             hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
             xHoehe += SpaltenBreite(StartSpalte);
 
@@ -253,14 +253,14 @@ namespace SOLRATIA.dakota.Drucken
             if (DakotaVariante == DakotaVariante.AG)
             {
                 StartSpalte++;
-                text = protokollEintrag.GetVerarbeitungsBestaetigungZeitpunkt(out ActionResult resultVerarbeitungsBest, out dummy) is System.DateTime verarbeitungsBestDateTime ? $"{verarbeitungsBestDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-                text += dummy;
+                text = protokollEintrag.GetVerarbeitungsBestaetigungZeitpunkt(out ActionResult resultVerarbeitungsBest, out information) is System.DateTime verarbeitungsBestDateTime ? $"{verarbeitungsBestDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                text += information;
                 hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
                 xHoehe += SpaltenBreite(StartSpalte);
 
                 StartSpalte++;
-                text = protokollEintrag.GetLoeschAuftragZeitpunkt(out ActionResult resultLoeschAuftrag, out dummy) is System.DateTime loeschauftragsDateTime ? $"{loeschauftragsDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-                text += dummy;
+                text = protokollEintrag.GetLoeschAuftragZeitpunkt(out ActionResult resultLoeschAuftrag, out information) is System.DateTime loeschauftragsDateTime ? $"{loeschauftragsDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                text += information;
                 hoehe = System.Math.Max(hoehe, DruckeSpaltenHoehe(e, StartSpalte, xHoehe, y, text, printFont9));
             }
 
@@ -335,20 +335,20 @@ namespace SOLRATIA.dakota.Drucken
                     }
 
                     spalten++;
-                    string text = protokollEintrag.GetPruefZeitpunkt(out ActionResult resultPruefen, out string dummy) is System.DateTime pruefDateTime ? $"{pruefDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-                    text += dummy;
+                    string text = protokollEintrag.GetPruefZeitpunkt(out ActionResult resultPruefen, out string information) is System.DateTime pruefDateTime ? $"{pruefDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                    text += information;
                     DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                     xInZeile += SpaltenBreite(spalten);
 
                     spalten++;
-                    text = protokollEintrag.GetVerEntschluesselnZeitpunkt(out ActionResult resultVerEntschluesseln, out dummy) is System.DateTime versandDateTime ? $"{versandDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-                    text += dummy;
+                    text = protokollEintrag.GetVerEntschluesselnZeitpunkt(out ActionResult resultVerEntschluesseln, out information) is System.DateTime versandDateTime ? $"{versandDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                    text += information;
                     DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                     xInZeile += SpaltenBreite(spalten);
 
                     spalten++;
-                    text = protokollEintrag.GetUebertragenZeitpunkt(out ActionResult resultVersand, out dummy) is System.DateTime receiveDateTime ? $"{receiveDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-                    text += dummy;
+                    text = protokollEintrag.GetUebertragenZeitpunkt(out ActionResult resultVersand, out information) is System.DateTime receiveDateTime ? $"{receiveDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                    text += information;
                     DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                     xInZeile += SpaltenBreite(spalten);
 
@@ -358,14 +358,14 @@ namespace SOLRATIA.dakota.Drucken
                     if (DakotaVariante == DakotaVariante.AG)
                     {
                         spalten++;
-                        text = protokollEintrag.GetVerarbeitungsBestaetigungZeitpunkt(out ActionResult resultVerarbeitungsBest, out dummy) is System.DateTime verarbeitungsBestDateTime ? $"{verarbeitungsBestDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-                        text += dummy;
+                        text = protokollEintrag.GetVerarbeitungsBestaetigungZeitpunkt(out ActionResult resultVerarbeitungsBest, out information) is System.DateTime verarbeitungsBestDateTime ? $"{verarbeitungsBestDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                        text += information;
                         DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                         xInZeile += SpaltenBreite(spalten);
 
                         spalten++;
-                        text = protokollEintrag.GetLoeschAuftragZeitpunkt(out ActionResult resultLoeschAuftrag, out dummy) is System.DateTime loeschauftragsDateTime ? $"{loeschauftragsDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
-                        text += dummy;
+                        text = protokollEintrag.GetLoeschAuftragZeitpunkt(out ActionResult resultLoeschAuftrag, out information) is System.DateTime loeschauftragsDateTime ? $"{loeschauftragsDateTime:dd.MM.yyyy HH:mm:ss} " : string.Empty;
+                        text += information;
                         DruckeSpalte(e, spalten, xInZeile, zeile, text, printFont9);
                     }
                     // Advances by the tallest cell, so the next row starts below the longest
