@@ -72,24 +72,23 @@ namespace SOLRATIA.dakota
                 // custom buttons with German labels.
                 taskDialog.CommonButtons = (messageBoxButtons != MessageBoxButtons.OK) ? TaskDialogCommonButtons.None : TaskDialogCommonButtons.OK;
                 taskDialog.StartPosition = TaskDialogStartPosition.CenterParent;
-                C1TaskDialog taskDialog2 = taskDialog;
-                SetzeCustomButtons(ref taskDialog2, button1Text, button1Note, button2Text, button2Note, button3Text, button3Note);
+                SetzeCustomButtons(ref taskDialog, button1Text, button1Note, button2Text, button2Note, button3Text, button3Note);
                 // This has to come after SetzeCustomButtons, because the default is picked from
                 // the button objects created there.
-                SetzeDefaultButton(ref taskDialog2, messageBoxDefaultButton);
+                SetzeDefaultButton(ref taskDialog, messageBoxDefaultButton);
                 // If showing the task dialog throws, execution falls through to the standard
                 // message box below, so the message is still shown.
                 try
                 {
                     if (owner != null)
                     {
-                        taskDialog2.Show(owner);
+                        taskDialog.Show(owner);
                     }
                     else
                     {
-                        taskDialog2.Show(true);
+                        taskDialog.Show(true);
                     }
-                    return ErmittleTaskdialogResult(taskDialog2);
+                    return ErmittleTaskdialogResult(taskDialog);
                 }
                 catch
                 {
