@@ -23,10 +23,9 @@ namespace SOLRATIA.dakota.Helper
                 foreach (var mo in queryCollection.Cast<ManagementObject>())
                 {
                     string[] argList = new string[1];
-                    object[]? objets = argList;
                     // GetOwnerSid writes its result into the first element of the array passed as
                     // arguments.
-                    mo.InvokeMethod("GetOwnerSid", objets);
+                    mo.InvokeMethod("GetOwnerSid", argList);
                     if (argList[0] != null)
                     {
                         sid = argList[0].ToString();
