@@ -326,17 +326,17 @@ namespace SOLRATIA.dakota.Helper
             }
 
             // Test 2: Datei auf Übereinstimmung vergleichen
-            BinaryReader reader = null, reader1 = null;
+            BinaryReader reader1 = null, reader2 = null;
             try
             {
-                reader = new BinaryReader(File.OpenRead(datei1));
-                reader1 = new BinaryReader(File.OpenRead(datei2));
+                reader1 = new BinaryReader(File.OpenRead(datei1));
+                reader2 = new BinaryReader(File.OpenRead(datei2));
 
                 // The lengths are already known to be equal, so both readers reach the end
                 // together and ReadByte does not run past it.
                 for (var seek = 0; seek < length1; seek++)
                 {
-                    if (reader.ReadByte() != reader1.ReadByte())
+                    if (reader1.ReadByte() != reader2.ReadByte())
                     {
                         return false;
                     }
@@ -349,9 +349,9 @@ namespace SOLRATIA.dakota.Helper
             }
             finally
             {
-                reader?.Close();
-
                 reader1?.Close();
+
+                reader2?.Close();
             }
 
             return true;
@@ -664,22 +664,22 @@ namespace SOLRATIA.dakota.Helper
 
             // The output can never be longer than the input, so one array of the input length is
             // enough.
-            var array = new char[zeichenKette.Length];
-            var arrayIndex = 0;
+            var result = new char[zeichenKette.Length];
+            var resultLength = 0;
             var inside = false;
 
-            foreach (var let in zeichenKette)
+            foreach (var character in zeichenKette)
             {
                 // Everything between '<' and '>' is dropped without reading HTML. A '>' inside an
                 // attribute ends the tag early, and a '<' with no matching '>' drops the rest of
                 // the text.
-                if (let == '<')
+                if (character == '<')
                 {
                     inside = true;
                     continue;
                 }
 
-                if (let == '>')
+                if (character == '>')
                 {
                     inside = false;
                     continue;
@@ -690,11 +690,11 @@ namespace SOLRATIA.dakota.Helper
                     continue;
                 }
 
-                array[arrayIndex] = let;
-                arrayIndex++;
+                result[resultLength] = character;
+                resultLength++;
             }
 
-            return new string(array, 0, arrayIndex);
+            return new string(result, 0, resultLength);
         }
 
         /// <summary>
