@@ -85,13 +85,13 @@ namespace SOLRATIA.Crypt.Processing
             // exception on the next lines.
             CertificateMatcher.CertificatesMatch certificatesMatch = CertificateMatcher.GetBestMatch(senderIdentifier, recipientIdentifier);
             CertificateObject external = certificatesMatch.ExternalCertificate;
-            PrivateCertItem internal2 = certificatesMatch.InternalCertificate;
+            PrivateCertItem internalCertificate = certificatesMatch.InternalCertificate;
 
             Logger.Debug("Lade Zertifkat " + external.Serial);
             X509Certificate bcCertificateExternal = CertificateHelper.LoadCertificateFromBytes(external);
 
-            Logger.Debug("Lade Zertifkat " + internal2.Serial);
-            X509Certificate bcCertificateInternal = CertificateHelper.LoadCertificateFromBytes(internal2.ToCertificateObject());
+            Logger.Debug("Lade Zertifkat " + internalCertificate.Serial);
+            X509Certificate bcCertificateInternal = CertificateHelper.LoadCertificateFromBytes(internalCertificate.ToCertificateObject());
 
             _processingInfo = new ProcessingInfo
             {
@@ -217,9 +217,9 @@ namespace SOLRATIA.Crypt.Processing
                 // data; both recipients share the same content key.
                 if (senderCertificate != null && Globals.AddSenderToEncryption)
                 {
-                    Asn1KeyWrapper asn1KeyWrapper2 = new Asn1KeyWrapper(keyTransAlgorithm, senderCertificate);
-                    KeyTransRecipientInfoGenerator infoGenerator2 = new KeyTransRecipientInfoGenerator(senderCertificate, asn1KeyWrapper2);
-                    gen.AddRecipientInfoGenerator(infoGenerator2);
+                    Asn1KeyWrapper senderKeyWrapper = new Asn1KeyWrapper(keyTransAlgorithm, senderCertificate);
+                    KeyTransRecipientInfoGenerator senderInfoGenerator = new KeyTransRecipientInfoGenerator(senderCertificate, senderKeyWrapper);
+                    gen.AddRecipientInfoGenerator(senderInfoGenerator);
                 }
 
                 // Open writes the CMS header to outputStream at once; the envelope is only
