@@ -256,10 +256,10 @@ public class Annahmestellen : KonfigurationBase.KonfigurationBase
       File.Create(konfigurationsdatei).Dispose();
 
       // schreibe alles wieder auf die Datei
-      var num = 1;
+      var lfdNr = 1;
       foreach (Annahmestelle annahmestelle in Alle.Where(a => !string.IsNullOrWhiteSpace(a.Id)))
       {
-        if (!SetAnnahmestelle(konfigurationsdatei, annahmestelle, num++, out err))
+        if (!SetAnnahmestelle(konfigurationsdatei, annahmestelle, lfdNr++, out err))
         {
           return FailWithConfigError(konfigurationsdatei, ref err, AccessType.Write);
         }

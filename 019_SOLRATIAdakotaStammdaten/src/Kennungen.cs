@@ -172,13 +172,13 @@ namespace SOLRATIA.dakota.Stammdaten
             var isGesamt = false;
             if (parts.Length >= 3)
             {
-                var var = parts[2];
+                var variante = parts[2];
 
-                if (var == "10")
+                if (variante == "10")
                     kennung.DakotaVariante = DakotaVariante.AG;
-                else if (var == "30")
+                else if (variante == "30")
                     kennung.DakotaVariante = DakotaVariante.LE;
-                else if (var == "*")
+                else if (variante == "*")
                     isGesamt = true;
             }
             
