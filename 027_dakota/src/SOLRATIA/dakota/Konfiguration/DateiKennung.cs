@@ -92,9 +92,9 @@ namespace SOLRATIA.dakota.Konfiguration
             foreach (var k in kennungen)
             {
 
-                var b = string.Equals(fileName.Substring(0, kennungLength), k.VerfahrensKennung.Substring(0, kennungLength), StringComparison.OrdinalIgnoreCase);
+                var kennungStimmt = string.Equals(fileName.Substring(0, kennungLength), k.VerfahrensKennung.Substring(0, kennungLength), StringComparison.OrdinalIgnoreCase);
 
-                if (b)
+                if (kennungStimmt)
                 {
                     istZulaessig = true;
                     kennung = k.VerfahrensKennung;

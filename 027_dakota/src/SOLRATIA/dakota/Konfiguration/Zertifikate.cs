@@ -392,16 +392,16 @@ namespace SOLRATIA.dakota.Konfiguration
             var maxZert = GetMaxZertifikatInfo(stammListe);
             if (maxZert != null)
             {
-                int num = this.Helper.GetZertifikatsNummerVonPfadName(maxZert.ZertifikatsVerzeichnis, out err);
-                if (num <= 0)
+                int zertifikatsNummer = this.Helper.GetZertifikatsNummerVonPfadName(maxZert.ZertifikatsVerzeichnis, out err);
+                if (zertifikatsNummer <= 0)
                 {
                     return FailWithConfigError(this.Konfigurationsdatei, ref err, AccessType.GlobalRead);
                 }
 
                 try
                 {
-                    this.WriteValueOrThrow(this.Konfigurationsdatei, Constant.Section.ZERTIFIKAT, Constant.Key.SELECTED, $"ZERT{num}", AccessType.GlobalLock);
-                    this.WriteValueOrThrow(this.Konfigurationsdatei, Constant.Section.ZERTIFIKAT, Constant.Key.STANDARD, $"ZERT{num}", AccessType.GlobalLock);
+                    this.WriteValueOrThrow(this.Konfigurationsdatei, Constant.Section.ZERTIFIKAT, Constant.Key.SELECTED, $"ZERT{zertifikatsNummer}", AccessType.GlobalLock);
+                    this.WriteValueOrThrow(this.Konfigurationsdatei, Constant.Section.ZERTIFIKAT, Constant.Key.STANDARD, $"ZERT{zertifikatsNummer}", AccessType.GlobalLock);
                 }
                 catch (Common.Exceptions.ConfigWriteException cEx)
                 {
