@@ -1033,7 +1033,7 @@ namespace SOLRATIA.dakota.ProgrammStart
             if (!new ProzessService().WirdProgrammAusgefuehrt(sucheProgramme, out var ausgefuehrtProgramm))
             { return false; }
 
-            Environment.ExitCode = 18;
+            Environment.ExitCode = ExitCodes.Gemeinsam.WirdBereitsAusgefuehrt;
             var meldung = ausgefuehrtProgramm + " wird bereits ausgeführt! " + FunktionenCore.FunktionenCore.ErmittleProgrammBeschreibungUndVersion() + " wird jetzt beendet!";
             if (FunktionenCore.FunktionenCore.ProgrammArgumente.IsDialogOrOleMode)
             { MessageBoxService.Show(meldung); }
