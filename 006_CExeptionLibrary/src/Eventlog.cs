@@ -57,9 +57,9 @@ namespace CExeptionLibrary
                 }
                 rtxtEREIGNIS.Text = anzahl == 0 ? "Keine Ereignisse vorhanden." : text.ToString();
             }
-            catch (Exception exam)
+            catch (Exception ex)
             {
-                MessageBox.Show(exam.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion

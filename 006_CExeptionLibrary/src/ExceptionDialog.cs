@@ -414,9 +414,9 @@ namespace CExeptionLibrary
                 {
                     SmtpClient.StandardMail();
                 }
-                catch (Exception exam)
+                catch (Exception ex)
                 {
-                    _error = exam.Message;
+                    _error = ex.Message;
                     mailSendCancel += _error;
                     // An error text starting with "Die DLL" offers a switch to SMTP. Yes clears
                     // Standardclient, so the nested Mail() skips this loop and goes straight to
@@ -487,9 +487,9 @@ namespace CExeptionLibrary
             {
                 SmtpClient.ThreadHandler();
             }
-            catch (Exception exam)
+            catch (Exception ex)
             {
-                MessageBox.Show(exam.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion
@@ -533,9 +533,9 @@ namespace CExeptionLibrary
                         return DialogResult.None;
                 }
             }
-            catch (Exception exam)
+            catch (Exception ex)
             {
-                MessageBox.Show(exam.Message);
+                MessageBox.Show(ex.Message);
                 return DialogResult.None;
             }
         }
@@ -559,9 +559,9 @@ namespace CExeptionLibrary
             {
                 Process.Start(UnexpectedManager.Help);
             }
-            catch (Exception exam)
+            catch (Exception ex)
             {
-                MessageBox.Show(exam.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion
@@ -584,9 +584,9 @@ namespace CExeptionLibrary
                 // link is started.
                 Process.Start(e.LinkText.Replace('\xA0', ' '));
             }
-            catch (Exception exam)
+            catch (Exception ex)
             {
-                MessageBox.Show(exam.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion
@@ -598,9 +598,9 @@ namespace CExeptionLibrary
             {
                 Debugger.Launch();
             }
-            catch (Exception exam)
+            catch (Exception ex)
             {
-                MessageBox.Show(exam.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion
