@@ -2491,8 +2491,7 @@ namespace SOLRATIA.dakota.Ostc
       for (int i = 1; i < reportFlags.Count; i++)
       {
         ResponseReportFlags reportFlag = reportFlags[i];
-        string st = FormatiereFehler(config.ErmittleFehlerBescheibung(reportFlag.Code, config.GetSystemVerzeichnis.Variante.VarianteTyp));
-        returnString += st;
+        returnString += FormatiereFehler(config.ErmittleFehlerBescheibung(reportFlag.Code, config.GetSystemVerzeichnis.Variante.VarianteTyp));
       }
 
       // Hinweise zur Problemlösung
