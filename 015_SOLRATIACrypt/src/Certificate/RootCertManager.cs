@@ -129,12 +129,12 @@ namespace SOLRATIA.Crypt.Certificate
                     {
                         // In test mode a self-signed certificate, where subject equals issuer,
                         // counts as PCA and any other as CA.
-                        var sunjTestPki = cert.SubjectDN.Equivalent(cert.IssuerDN)
+                        var testPkiType = cert.SubjectDN.Equivalent(cert.IssuerDN)
                             ? "PCA"
                             : "CA";
-                        Globals.LogAction?.Invoke($@"TestPKI-Zertifikat wird akzeptiert ({file}): {cert.SubjectDN} als {sunjTestPki}",
+                        Globals.LogAction?.Invoke($@"TestPKI-Zertifikat wird akzeptiert ({file}): {cert.SubjectDN} als {testPkiType}",
                             LogLevels.Warn);
-                        return sunjTestPki;
+                        return testPkiType;
                     }
                     Globals.LogAction?.Invoke("Fehler beim Einlesen eines Root-Zertifikats (" + file + "): unbekannter Typ",
                         LogLevels.Warn);
