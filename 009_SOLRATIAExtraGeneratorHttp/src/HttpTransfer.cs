@@ -854,23 +854,23 @@ namespace SOLRATIA.ExtraGenerator.Http
                     bytes = File.ReadAllBytes(include.Value.FilePath);
                 }
 
-                ByteArrayContent temp = new ByteArrayContent(bytes);
+                ByteArrayContent includePart = new ByteArrayContent(bytes);
 
                 if (!string.IsNullOrWhiteSpace(include.Value.FilePath))
                 {
-                    temp.Headers.Add("filename", System.IO.Path.GetFileName(include.Value.FilePath));
+                    includePart.Headers.Add("filename", System.IO.Path.GetFileName(include.Value.FilePath));
                 }
 
-                temp.Headers.Add("Content-Disposition", "form-data");
+                includePart.Headers.Add("Content-Disposition", "form-data");
 
-                temp.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
-                temp.Headers.Add("Content-Transfer-Encoding", "binary");
+                includePart.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
+                includePart.Headers.Add("Content-Transfer-Encoding", "binary");
 
                 // The key goes into Content-ID inside angle brackets; an XOP reference in the XML
                 // part finds this part by that ID.
-                temp.Headers.Add("Content-ID", "<" + include.Key + ">");
+                includePart.Headers.Add("Content-ID", "<" + include.Key + ">");
 
-                content.Add(temp);
+                content.Add(includePart);
             }
 
             Logger.LogDebug("SetIncludes: Ende");
@@ -934,16 +934,16 @@ namespace SOLRATIA.ExtraGenerator.Http
             }
 
 
-            StringContent temp = new StringContent(request, requestEncoding);
-            temp.Headers.Add("Content-Disposition", "form-data");
+            StringContent xmlPart = new StringContent(request, requestEncoding);
+            xmlPart.Headers.Add("Content-Disposition", "form-data");
             // The same applies to the part: StringContent has already set its own Content-Type,
             // which must be removed before the xop+xml type is added.
-            temp.Headers.Remove("Content-Type");
+            xmlPart.Headers.Remove("Content-Type");
             // BodyName gives the charset label of the request encoding, for example "utf-8" for
             // UTF-8 or "iso-8859-1" for Latin-1. The part then declares the same encoding its
             // bytes were written in.
-            temp.Headers.TryAddWithoutValidation("Content-Type", "application/xop+xml; type=\"text/xml\"; charset=" + requestEncoding.BodyName);
-            content.Add(temp);
+            xmlPart.Headers.TryAddWithoutValidation("Content-Type", "application/xop+xml; type=\"text/xml\"; charset=" + requestEncoding.BodyName);
+            content.Add(xmlPart);
 
             SetIncludes(content, includes);
 
