@@ -271,17 +271,17 @@ namespace SOLRATIA.ExtraGenerator.Generator
             {
                 case 8:
                     Logger.LogDebug("ProcessDateiname: Verkürzte Variante mit TransferNummer(!)");
-                    var n1 = data.DataContainer.DateiName.Substring(0, 5);
+                    var kurzformPraefix = data.DataContainer.DateiName.Substring(0, 5);
                     // Only the first character decides test data. A case-insensitive "T" means
                     // test; any other character means production.
-                    isTestData = string.Compare(n1.Substring(0, 1), "T", true) == 0;
-                    verfahrensKennung = n1.Substring(1, 3); //3-stellige Verfahrenskennung
+                    isTestData = string.Compare(kurzformPraefix.Substring(0, 1), "T", true) == 0;
+                    verfahrensKennung = kurzformPraefix.Substring(1, 3); //3-stellige Verfahrenskennung
                     break;
                 case 11:
                     Logger.LogDebug("ProcessDateiname: Standardformat");
-                    var n2 = data.DataContainer.DateiName.Substring(0, 5);
-                    isTestData = string.Compare(n2.Substring(0, 1), "T", true) == 0;
-                    verfahrensKennung = n2.Substring(1, 3); //3-stellige Verfahrenskennung
+                    var standardPraefix = data.DataContainer.DateiName.Substring(0, 5);
+                    isTestData = string.Compare(standardPraefix.Substring(0, 1), "T", true) == 0;
+                    verfahrensKennung = standardPraefix.Substring(1, 3); //3-stellige Verfahrenskennung
                     // If the six characters are not a number, the sequence number falls back to 0
                     // and no exception is raised.
                     dateifolgeNummer = data.DataContainer.DateiName.Substring(5, 6).ToIntDef(0); //6-stellige Dateifolgenummer
