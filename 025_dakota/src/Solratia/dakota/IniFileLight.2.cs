@@ -102,15 +102,14 @@ namespace SOLRATIA.dakota
                 if (sections != null)
                 {
                     int position = line.IndexOf(EqualitySign);
-                    int p2 = position;
                     // position > 0 rejects lines with no '=' and lines starting with '='. Such
                     // lines inside a section may still be read as a header below.
-                    if (position > 0 && p2 <= (line.Length - 1))
+                    if (position > 0 && position <= (line.Length - 1))
                     {
-                        var keyname = line.Substring(0, p2).TrimEnd();
+                        var keyname = line.Substring(0, position).TrimEnd();
                         // The split happens at the first '=', so "a = b=c" gives key "a" and value
                         // "b=c". "a=" gives an empty value.
-                        var value = (p2 < line.Length - 1) ? line.Substring(p2 + 1, line.Length - p2 - 1).TrimStart() : string.Empty;
+                        var value = (position < line.Length - 1) ? line.Substring(position + 1, line.Length - position - 1).TrimStart() : string.Empty;
                         if (commentGlobal != null)
                         {
                             // Key comments are stored under "section.key", the same form Speichern
