@@ -343,7 +343,7 @@ public static class NutzdatenDatei
         err = string.Empty;
         DateiInfo tmpDateiInfo = dateiInfo;
         FileStream? fs = null;
-        bool miscFlag = false;
+        bool headerGelesen = false;
         try
         {
             // CloseInput is false because the file stream is closed and disposed in the finally
@@ -356,17 +356,17 @@ public static class NutzdatenDatei
                 try
                 {
                     reader.MoveToContent();
-                    while (!reader.EOF && !miscFlag)
+                    while (!reader.EOF && !headerGelesen)
                     {
                         string name = reader.LocalName;
                         // The header element has different names across schema versions. Only the
-                        // first header found is read, because line 427 ends the outer loop
+                        // first header found is read, because setting headerGelesen ends the outer loop
                         // afterwards.
                         if (name == "Vorlaufsatz" || name == "vosz" || name == "Header")
                         {
                             int depth = reader.Depth;
                             reader.ReadStartElement();
-                            while (!reader.EOF && !miscFlag)
+                            while (!reader.EOF && !headerGelesen)
                             {
                                 switch (reader.LocalName)
                                 {
@@ -403,9 +403,9 @@ public static class NutzdatenDatei
                                 }
                                 // Reading stops once the reader is back at the header's own depth,
                                 // that is, when the header's children are exhausted.
-                                miscFlag = depth == reader.Depth;
+                                headerGelesen = depth == reader.Depth;
                             }
-                            miscFlag = true;
+                            headerGelesen = true;
                         }
                         else
                         {
