@@ -341,7 +341,6 @@ public static class NutzdatenDatei
     private static DateiInfo? Parse(string file, DateiInfo dateiInfo, out string err)
     {
         err = string.Empty;
-        DateiInfo tmpDateiInfo = dateiInfo;
         FileStream? fs = null;
         bool headerGelesen = false;
         try
@@ -373,26 +372,26 @@ public static class NutzdatenDatei
                                     case "Verfahrensmerkmal": // V2.7
                                     case "KP_Verfahren":
                                     case "vfmm":
-                                        tmpDateiInfo.Verfahren = reader.ReadElementContentAsStringX(reader.LocalName);
+                                        dateiInfo.Verfahren = reader.ReadElementContentAsStringX(reader.LocalName);
                                         break;
                                     case "Absender": // V2.7
                                     case "Absendernummer":
                                     case "BBNR_Absender":
                                     case "bbnrab":
-                                        tmpDateiInfo.Ersteller = reader.ReadElementContentAsStringX(reader.LocalName);
-                                        tmpDateiInfo.Verursacher = tmpDateiInfo.Ersteller;
+                                        dateiInfo.Ersteller = reader.ReadElementContentAsStringX(reader.LocalName);
+                                        dateiInfo.Verursacher = dateiInfo.Ersteller;
                                         break;
                                     case "bbnrep":   // V2.7
                                     case "Empfaenger":
                                     case "Empfaengernummer":
                                     case "BBNR_Empfaenger":
-                                        tmpDateiInfo.EmpfaengerNutzer = reader.ReadElementContentAsStringX(reader.LocalName);
-                                        tmpDateiInfo.EmpfaengerPhysikalisch = tmpDateiInfo.EmpfaengerNutzer;
+                                        dateiInfo.EmpfaengerNutzer = reader.ReadElementContentAsStringX(reader.LocalName);
+                                        dateiInfo.EmpfaengerPhysikalisch = dateiInfo.EmpfaengerNutzer;
                                         break;
                                     case "dtnr":    // V2.7
                                     case "Dateifolgenummer":
                                     case "Dateinummer":
-                                        tmpDateiInfo.DateifolgeNummerAg = reader.ReadElementContentAsStringX(reader.LocalName);
+                                        dateiInfo.DateifolgeNummerAg = reader.ReadElementContentAsStringX(reader.LocalName);
                                         break;
                                     default:
                                         // Unknown elements are stepped into rather than skipped,
@@ -433,7 +432,7 @@ public static class NutzdatenDatei
             }
             fs?.Dispose();
         }
-        return tmpDateiInfo;
+        return dateiInfo;
     }
 
     private static string SetzeVerfahrenEuBp(string line, string verfahren)
