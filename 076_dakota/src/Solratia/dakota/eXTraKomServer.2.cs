@@ -143,7 +143,7 @@ namespace SOLRATIA.dakota
       // first match wins. A URI matching no suffix gives None.
       if (kompressionsVerfahrenUri.EndsWith("NONE", StringComparison.OrdinalIgnoreCase))
         return Konstanten.Kompressionsverfahren.Unkomprimiert;
-      if (kompressionsVerfahrenUri.EndsWith("ZIP", StringComparison.OrdinalIgnoreCase))
+      if (kompressionsVerfahrenUri.EndsWith("/ZIP", StringComparison.OrdinalIgnoreCase))
         return Konstanten.Kompressionsverfahren.Zip;
       if (kompressionsVerfahrenUri.EndsWith("GZIP", StringComparison.OrdinalIgnoreCase))
         return Konstanten.Kompressionsverfahren.Gzip;
