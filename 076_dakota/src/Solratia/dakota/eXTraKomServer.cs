@@ -94,9 +94,9 @@ namespace Solratia.dakota
                 case Kompressionsverfahren.keine:
                     return "http://www.extra-standard.de/transforms/compression/NONE";
                 case Kompressionsverfahren.GZIP:
-                    return "http://www.extra-standard.de/transforms/compression/ZIP";
-                case Kompressionsverfahren.ZIP:
                     return "http://www.extra-standard.de/transforms/compression/GZIP";
+                case Kompressionsverfahren.ZIP:
+                    return "http://www.extra-standard.de/transforms/compression/ZIP";
                 case Kompressionsverfahren.JET:
                     return "http://www.extra-standard.de/transforms/compression/JET";
 
@@ -121,11 +121,11 @@ namespace Solratia.dakota
             // suffix. The order of these checks does not matter.
             if (kompressionsVerfahrenUri.EndsWith("/ZIP", StringComparison.OrdinalIgnoreCase))
             {
-                return Kompressionsverfahren.GZIP;
+                return Kompressionsverfahren.ZIP;
             }
             if (kompressionsVerfahrenUri.EndsWith("/GZIP", StringComparison.OrdinalIgnoreCase))
             {
-                return Kompressionsverfahren.ZIP;
+                return Kompressionsverfahren.GZIP;
             }
             if (kompressionsVerfahrenUri.EndsWith("/JET", StringComparison.OrdinalIgnoreCase))
             {
