@@ -31,9 +31,6 @@ namespace Solratia.svnet.Baustein
             // Field positions are 1-based and inclusive and are counted from OffSet, so each
             // position range must match its stated width. For example, 24..38 is 15 characters.
             CFeld cFeld = new CFeld(Zeile, OffSet);
-            // Unlike the segments with an identifier, this one has no setter loop and CFeldHelper
-            // is not assigned here. The Set methods only read values once CFeldHelper has been set
-            // from outside.
             cFeld.Add(new CFeld.Feld(1, 15, 15, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.Mussangabe,
                 "BBNRGTnn",
                 SetBnrGtSt, BausteinGemeinsam.BauSteinTyp.Ohne));
@@ -58,6 +55,11 @@ namespace Solratia.svnet.Baustein
                 "ANZVERSGTSTnn",
                 SetAnzahlVersicherteGtSt, BausteinGemeinsam.BauSteinTyp.Ohne));
 
+            CFeldHelper = cFeld;
+            foreach (CFeld.Feld feld in cFeld.Felder)
+            {
+                feld.Setter(feld.Name, index);
+            }
         }
 
         /// <summary>
