@@ -589,9 +589,9 @@ namespace Solratia.dakota
                                 };
                                 package.ReportFlags.Add(reportFlags);
                             }
-
-                            response.Packages.Add(package);
                         }
+
+                        response.Packages.Add(package);
                     }
                 }
             }
@@ -772,9 +772,9 @@ namespace Solratia.dakota
                                 };
                                 package.ReportFlags.Add(reportFlags);
                             }
-
-                            response.Packages.Add(package);
                         }
+
+                        response.Packages.Add(package);
                     }
                 }
             }
@@ -910,9 +910,9 @@ namespace Solratia.dakota
                                 };
                                 package.ReportFlags.Add(reportFlags);
                             }
-
-                            response.Packages.Add(package);
                         }
+
+                        response.Packages.Add(package);
                     }
                 }
             }
@@ -1036,9 +1036,9 @@ namespace Solratia.dakota
                                 };
                                 package.ReportFlags.Add(reportFlags);
                             }
-
-                            response.Packages.Add(package);
                         }
+
+                        response.Packages.Add(package);
                     }
                 }
             }
@@ -1188,9 +1188,9 @@ namespace Solratia.dakota
                         };
                         package.ReportFlags.Add(reportFlags);
                     }
-
-                    responsePackages.Add(package);
                 }
+
+                responsePackages.Add(package);
             }
 
             return responsePackages;
