@@ -43,7 +43,7 @@ namespace Solratia.svnet.BausteinSub
             // The field helper is sized for index + 1 iterations so the requested iteration lies
             // within range.
             MaxAnzahl = index + 1;
-            Anzahl = 1;
+            Anzahl = 0;
 
             Zeile = zeile;
 
@@ -131,7 +131,7 @@ namespace Solratia.svnet.BausteinSub
                     }
                     break;
                 // Unknown or missing versions fall back to the shortest layout with no UVGD, so
-                // Anzahl stays at 1 for them.
+                // Anzahl stays at 0 for them.
                 default:
                     Laenge = 33;
                     c.Add(new CFeld.Feld(1, 15, 15, CFeld.Feld.DatenTyp.AlphaNumerisch, CFeld.Feld.ArtTyp.MussangabeBedingungen, "BBNRGT", SetBbnrGts, BbnrGts, BausteinGemeinsam.BauSteinTyp.Ohne));

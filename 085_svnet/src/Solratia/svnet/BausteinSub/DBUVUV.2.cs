@@ -34,8 +34,8 @@ namespace SOLRATIA.svnet.BausteinSub
             OffSet = offset;
             // MaxAnzahl is one more than the index, so index 0 gives a capacity of 1.
             MaxAnzahl = index + 1;
-            // Anzahl starts at 1 for the sub-segment itself. SetUvGrund may raise it to 2.
-            Anzahl = 1;
+            // Anzahl starts at 0. SetUvGrund may raise it to 1.
+            Anzahl = 0;
             Zeile = zeile;
             var h = new CFeld(Zeile, OffSet, MaxAnzahl);
             // Versions "02" and "03" use the long 71-character layout, which adds UV-specific
@@ -104,7 +104,7 @@ namespace SOLRATIA.svnet.BausteinSub
         private void SetUvGrund(string name, int index)
         {
             UvGrund = CFeldHelper.GetFieldValueToString(name, index);
-            // Only a non-empty UvGrund counts as an extra entry. An empty field leaves Anzahl
+            // Only a non-empty UvGrund counts as an entry. An empty field leaves Anzahl
             // unchanged.
             if (!string.IsNullOrEmpty(UvGrund))
             {

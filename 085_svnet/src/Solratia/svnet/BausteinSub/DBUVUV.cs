@@ -37,8 +37,8 @@ namespace Solratia.svnet.BausteinSub
 
             OffSet = offset;
             MaxAnzahl = index + 1;
-            // Anzahl starts at 1 and is raised by SetUvGrund when that field has a value.
-            Anzahl = 1;
+            // Anzahl starts at 0 and is raised by SetUvGrund when that field has a value.
+            Anzahl = 0;
 
             Zeile = zeile;
 
@@ -167,8 +167,8 @@ namespace Solratia.svnet.BausteinSub
         }
 
         /// <summary>
-        /// Counts an extra entry when the reason field is non-empty, so a filled record ends with
-        /// Anzahl 2.
+        /// Counts the entry when the reason field is non-empty, so a filled record ends with
+        /// Anzahl 1.
         /// </summary>
         private void SetUvGrund(string name, int index)
         {
