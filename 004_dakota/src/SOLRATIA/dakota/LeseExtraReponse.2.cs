@@ -540,9 +540,7 @@ namespace SOLRATIA.dakota
                             // reply file and takes the server's own file name.
                             responsePackage.IstRueckmeldeDatei = true;
                             // The fallback name uses the running count starting at 1, so the third
-                            // package without its own name becomes "Package_3". The count includes
-                            // packages later not added to the list, so gaps in the numbering are
-                            // possible.
+                            // package without its own name becomes "Package_3".
                             responsePackage.DateiName = !String.IsNullOrEmpty(package.DateiName) ? package.DateiName : String.Format(Shared.StringHelper.FormatProvider, "Package_{0}", i);
                         }
                         switch (package.ReportHighestWeight)
@@ -595,11 +593,8 @@ namespace SOLRATIA.dakota
 
                                 responsePackage.ReportFlags.Add(reportFlags);
                             }
-                            // A package is only added to the result when it carries ReportFlags; a
-                            // package whose ReportFlags is null is built but not added to
-                            // Packages.
-                            response.Packages.Add(responsePackage);
                         }
+                        response.Packages.Add(responsePackage);
                     }
                 }
             }
@@ -788,8 +783,8 @@ namespace SOLRATIA.dakota
                         else
                         {
                             responsePackage.IstRueckmeldeDatei = true;
-                            // The running count starts at 1 and counts every package, including
-                            // those not added, so the second unnamed package becomes "Package_2".
+                            // The running count starts at 1 and counts every package, so the second
+                            // unnamed package becomes "Package_2".
                             responsePackage.DateiName = !String.IsNullOrEmpty(package.DateiName) ? package.DateiName : String.Format(Shared.StringHelper.FormatProvider, "Package_{0}", i);
                         }
                         switch (package.ReportHighestWeight)
@@ -842,10 +837,8 @@ namespace SOLRATIA.dakota
 
                                 responsePackage.ReportFlags.Add(reportFlags);
                             }
-                            // A package is only added when its ReportFlags are present; a package
-                            // with null ReportFlags is built but not added to Packages.
-                            response.Packages.Add(responsePackage);
                         }
+                        response.Packages.Add(responsePackage);
                     }
                 }
             }
@@ -1087,10 +1080,8 @@ namespace SOLRATIA.dakota
 
                                 responsePackage.ReportFlags.Add(reportFlags);
                             }
-                            // A package is only added when its ReportFlags are present; a package
-                            // with null ReportFlags is built but not added to the result list.
-                            response.Packages.Add(responsePackage);
                         }
+                        response.Packages.Add(responsePackage);
                     }
                 }
             }
@@ -1358,11 +1349,8 @@ namespace SOLRATIA.dakota
 
                         responsePackage.ReportFlags.Add(reportFlags);
                     }
-                    // A message is only added to the result when its ReportFlags are present; one
-                    // with null ReportFlags is built but not returned, so the list can be shorter
-                    // than messages.
-                    retvalue.Add(responsePackage);
                 }
+                retvalue.Add(responsePackage);
             }
             return retvalue;
         }
