@@ -698,10 +698,10 @@ namespace SOLRATIA.ExtraGenerator.Http
                     $"Der absolute Pfad der URL \"{string.Format("{0} ({1})", ServerSettings.Url, ServerSettings.Port)}\" kann nicht ermittelt werden! {ex.Message}");
             }
 
-            // ReadAllText decodes by BOM, else as UTF-8. The text is then re-encoded with
-            // headerEncoding, taken from the file's own XML declaration, so the bytes and the
-            // charset header agree.
-            var requestMessage = File.ReadAllText(requestFile);
+            // ReadAllText decodes by BOM, else with headerEncoding, taken from the file's own XML
+            // declaration. The text is then re-encoded with it, so the bytes and the charset
+            // header agree.
+            var requestMessage = File.ReadAllText(requestFile, Encoding.GetEncoding(this.headerEncoding));
             // The SOAP part is added first, so it is sub-part 0 and attachments take indices 1, 2
             // and so on. The counter i below must stay in step with the order in which the parts
             // were added.
