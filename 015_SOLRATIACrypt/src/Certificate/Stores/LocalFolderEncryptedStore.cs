@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Text;
@@ -223,7 +224,7 @@ namespace SOLRATIA.Crypt.Certificate.Stores
 
                         using (var cs = new CryptoStream(fs, encryptor.CreateDecryptor(), CryptoStreamMode.Read))
                         {
-                            var f = new BinaryFormatter();  //ausgelesene binaere Daten in Originaldatei umwandeln
+                            var f = new BinaryFormatter { Binder = new StoreBinder() };  //ausgelesene binaere Daten in Originaldatei umwandeln, nur mit den Typen des Stores
                             deserializedPerson = (List<PrivateCertItem>) f.Deserialize(cs);
                             key.Dispose();
                         }
@@ -240,6 +241,19 @@ namespace SOLRATIA.Crypt.Certificate.Stores
             }
 
             return deserializedPerson;
+        }
+
+        /// <summary>
+        /// Laesst beim Einlesen nur die Typen zu, die EncryptSaveFile schreibt (Vergleich ohne Assembly-Version).
+        /// </summary>
+        private sealed class StoreBinder : SerializationBinder
+        {
+            private static readonly Type[] Typen = { typeof(List<PrivateCertItem>), typeof(PrivateCertItem[]), typeof(PrivateCertItem), typeof(IdentifierTypes) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                return Typen.FirstOrDefault(t => t.FullName.Split(',')[0] == typeName.Split(',')[0]) ?? throw new SerializationException($"Typ {typeName} ist im Store nicht zulaessig.");
+            }
         }
 
         #region keyMaterial
