@@ -604,8 +604,8 @@ namespace Solratia.Common
                 return false;
             }
 
-            // Checks code access security permissions of the current AppDomain, not the ACLs of
-            // the folder; it says nothing about whether the user can actually write there.
+            // Checks code access security permissions of the current AppDomain first; the ACLs of
+            // the folder are then tested by creating a file with a random name, deleted on close.
             var writePermission = new PermissionSet(PermissionState.None);
             var directoryFullPath = Path.GetFullPath(path);
 
@@ -614,7 +614,22 @@ namespace Solratia.Common
             writePermission.AddPermission(fileIOPermission);
 
             // Permission check only for this folder as its path has been hardcoded above.
-            return writePermission.IsSubsetOf(AppDomain.CurrentDomain.PermissionSet);
+            if (!writePermission.IsSubsetOf(AppDomain.CurrentDomain.PermissionSet))
+            {
+                return false;
+            }
+
+            try
+            {
+                using (File.Create(Path.Combine(directoryFullPath, Path.GetRandomFileName()), 1, FileOptions.DeleteOnClose))
+                {
+                    return true;
+                }
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
         }
 
         #endregion
