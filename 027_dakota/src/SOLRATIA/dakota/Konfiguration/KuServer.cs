@@ -113,8 +113,8 @@ namespace SOLRATIA.dakota.Konfiguration
 
 		private string GetConfigFileName()
 		{
-			// Only the Arzt variant uses the AG file; every other variant uses the LE file.
-			return Konfiguration.DakotaVariante == DakotaVariante.Arzt ? Path.Combine(Konfiguration.SystemVerzeichnis, "KuServerAG.???") : Path.Combine(Konfiguration.SystemVerzeichnis, "KuServerLE.???");
+			// Only the KV variant uses the AG file; every other variant uses the LE file.
+			return Konfiguration.DakotaVariante == DakotaVariante.KV ? Path.Combine(Konfiguration.SystemVerzeichnis, "KuServerAG.???") : Path.Combine(Konfiguration.SystemVerzeichnis, "KuServerLE.???");
 		}
 
 		public class Verbindung
