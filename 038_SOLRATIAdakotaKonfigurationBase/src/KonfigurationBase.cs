@@ -246,7 +246,9 @@ namespace SOLRATIA.dakota.KonfigurationBase
                     break;
                 case KonfigurationsTyp.Unbekannt:
                 default:
-                    retStr = file;
+                    // The placeholder ".???" becomes the .ini file, or the .xml file if only that exists.
+                    retStr = file == null || !file.EndsWith(".???") ? file
+                        : !File.Exists(Path.ChangeExtension(file, ".ini")) && File.Exists(Path.ChangeExtension(file, ".xml")) ? Path.ChangeExtension(file, ".xml") : Path.ChangeExtension(file, ".ini");
                     break;
             }
 

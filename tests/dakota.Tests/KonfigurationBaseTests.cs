@@ -34,4 +34,15 @@ public class KonfigurationBaseTests
         Assert.Equal(string.Empty, konfig.LeseWert(datei, "A", "B", out var err));
         Assert.Contains("existiert nicht", err);
     }
+
+    [Fact]
+    public void PlatzhalterEndungWirdZurVorhandenenIniAufgeloest()
+    {
+        using var verzeichnis = new TestVerzeichnis();
+        var datei = verzeichnis.Datei("Konfig.ini", "[A]\r\nB=1\r\n");
+        var platzhalter = Path.ChangeExtension(datei, ".???");
+
+        Assert.True(Konfig().KonfigurationsdateiExistiert(ref platzhalter, AccessType.Read));
+        Assert.Equal(datei, platzhalter);
+    }
 }
