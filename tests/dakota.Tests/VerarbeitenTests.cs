@@ -176,4 +176,23 @@ public class VerarbeitenTests
         Assert.True(File.Exists(Path.Combine(ablage, "GKV", Absender, "quittiert", "R1.xml")));
         Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "DATEN")));
     }
+
+    [Fact]
+    public void UnverschluesseltesPaketDerSendeantwortWirdAbgelegt()
+    {
+        using var v = new TestVerzeichnis();
+        using var installation = Einrichten(TestVerzeichnis.FreierPort(), Installation.Zertifikat(Path.Combine(v.Path, "Empfaenger"), Empfaenger));
+        installation.Starte(ProgramKind.Dakota, "-x");
+        var paket = new ExtraData
+        {
+            SenderId = Empfaenger, ReceiverId = Absender, DateifolgeNummer = 1, DataContainer = new DataContainer { DateiName = "EDUA0002" },
+            DataTransforms = new DataTransforms { EnryptionAlg = EnryptionAlg.NONE, CompressionAlg = CompressionAlg.NONE }, Base64Stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(Nutzdaten()))
+        };
+        var argumente = new object?[] { SOLRATIA.dakota.Konstanten.DakotaConstant.Extra.ExtraServerType.GKV, new ExtraData { Packages = new List<ExtraData> { paket } },
+            SOLRATIA.dakota.Datentypen.Enumeration.TransmissionType.Http, "http://127.0.0.1/", null };
+
+        Assert.True((bool)typeof(Verarbeiten).GetMethod("SendenResponseVerarbeiten", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!.Invoke(installation.Dienst<Verarbeiten>(), argumente)!);
+        Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA0002*", SearchOption.AllDirectories))));
+    }
+
 }

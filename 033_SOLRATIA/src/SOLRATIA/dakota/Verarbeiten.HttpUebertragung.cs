@@ -111,11 +111,10 @@ namespace SOLRATIA.dakota
 
                         var base64Stream = new EncodingMapper();
 
-                        // Only encrypted packages are written to disk here; packages with no
-                        // encryption or double encryption skip the write, the decryption and the
-                        // backup deletion below.
-                        if (datei.Verschluesselungsverfahren != EncryptionType.Unverschluesselt &&
-                            datei.Verschluesselungsverfahren != EncryptionType.Unbekannt)
+                        // Encrypted and unencrypted packages are written to disk here; packages
+                        // with an unknown or missing encryption skip the write, the decryption and
+                        // the backup deletion below.
+                        if (datei.Verschluesselungsverfahren != EncryptionType.Unbekannt)
                         {
                             // If the stream cannot be written, the partial file and the whole temp
                             // directory are removed and the package is skipped without being
@@ -183,6 +182,21 @@ namespace SOLRATIA.dakota
                             Helper.DeleteDirectory(tempVerzeichnis, true);
                             ProtokolliereDatei(datei, ActionType.DateiEntschluesselt, entschluesselt,
                                 datei.VerOderEntschluesselungsFehler);
+                        }
+                        else if (datei.Verschluesselungsverfahren == EncryptionType.Unverschluesselt)
+                        {
+                            // An unencrypted package is moved unchanged to where decrypted
+                            // packages go.
+                            datei.Zielpfad = Path.Combine(
+                                FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt,
+                                datei.KassenArt, datei.VerzeichnisMitZeitStempel, datei.Dateiname);
+                            if (!HandleUnverschluesselteDatei(datei))
+                            {
+                                ProtokolliereDatei(datei, ActionType.DateiEmpfangen, false,
+                                    datei.VerOderEntschluesselungsFehler);
+                                Helper.DeleteDirectory(tempVerzeichnis, true);
+                                continue;
+                            }
                         }
 
                         // info is set a few lines above and is not null here, so this lookup only
