@@ -195,4 +195,28 @@ public class VerarbeitenTests
         Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA0002*", SearchOption.AllDirectories))));
     }
 
+    [Fact]
+    public void StatusabfrageHoltUnverschluesselteDateiAb()
+    {
+        using var v = new TestVerzeichnis();
+        var port = TestVerzeichnis.FreierPort();
+        using var installation = Einrichten(port, Installation.Zertifikat(Path.Combine(v.Path, "Empfaenger"), Empfaenger));
+        var ablage = Path.Combine(v.Path, "Ablage");
+        new Ablage(ablage).Speichere("GKV", new AblageEintrag
+        {
+            ResponseId = "R1", RequestId = "Q1", Absender = Empfaenger, Empfaenger = Absender, Verfahren = "DUA", DateifolgeNummer = 1, Eingang = DateTime.Now,
+            DataContainer = new DataContainer { DateiName = "EDUA0002" }, DataTransforms = new DataTransforms { EnryptionAlg = EnryptionAlg.NONE, CompressionAlg = CompressionAlg.NONE }
+        }, System.Text.Encoding.ASCII.GetBytes(Nutzdaten()));
+        var statusabfrage = Path.Combine(installation.Path, "DATEN", "Statusabfrage.xml");
+        Assert.True(new XmlHelper(installation.Dienst<SOLRATIA.dakota.Helper.Helper>()).WriteFile(statusabfrage, typeof(StatusabfrageFile),
+            new StatusabfrageFile { Server = "*", Datenannahmestelle = "*", Verfahren = "E*" }, out var err), err);
+        FunktionenCore.LetzteQuittungsUebertragung = DateTime.MinValue;
+        using var listener = Lausche(port);
+        var empfangen = Empfange(listener, ablage);
+
+        var rc = Verarbeite(installation, out err);
+        Assert.True(rc == 0, $"{rc}: {err}");
+        Assert.True(empfangen.Wait(30000), "Der eXTra-Server wurde nicht angefragt.");
+        Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA*", SearchOption.AllDirectories), d => !d.EndsWith(".xml"))));
+    }
 }

@@ -172,8 +172,7 @@ public partial class Verarbeiten
             }
 
             // Datei speichern.
-            if (datei.Verschluesselungsverfahren != EncryptionType.Unverschluesselt &&
-                !Helper.ByteArrayToFile(package.Base64Stream.ToArray(), datei.Dateipfad, ref errB2A))
+            if (!Helper.ByteArrayToFile(package.Base64Stream.ToArray(), datei.Dateipfad, ref errB2A))
             {
                 err = !err.IsEmpty()
                     ? $"{err} Das byte-Array zur Tracking-ID \"{package.TrackingNummer}\" kann nicht erzeugt werden. {errB2A}"
@@ -253,6 +252,22 @@ public partial class Verarbeiten
                 // The temp directory is removed right after decryption; later deletes of the same
                 // directory further down must cope with it already being gone.
                 Helper.DeleteDirectory(tempVerzeichnis, true);
+            }
+            else
+            {
+                // An unencrypted file is moved unchanged to where decrypted files go.
+                datei.Zielpfad = Path.Combine(FunktionenCore.FunktionenCore.KonfigurationGesamt.Allgemein.Verzeichnis.AusgangEntschluesselt,
+                    datei.KassenArt, datei.VerzeichnisMitZeitStempel, datei.Dateiname);
+                if (!HandleUnverschluesselteDatei(datei))
+                {
+                    err = !err.IsEmpty()
+                        ? $"{err} {datei.VerOderEntschluesselungsFehler}"
+                        : datei.VerOderEntschluesselungsFehler;
+                    ProtokolliereDatei(datei, DakotaConstant.ActionType.DateiEntschluesselt, false,
+                        datei.VerOderEntschluesselungsFehler);
+                    Helper.DeleteDirectory(tempVerzeichnis, true);
+                    continue;
+                }
             }
 
             // Datei entpacken.
