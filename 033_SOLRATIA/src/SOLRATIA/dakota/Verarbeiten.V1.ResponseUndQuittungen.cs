@@ -123,7 +123,7 @@ namespace Solratia.dakota
                     gefundeneDatei.ExtraInformation.ReportText = package.Report.Text;
                   }
 
-                  if (gefundeneDatei.Verschluesselungsverfahren != EncryptionType.none && gefundeneDatei.Verschluesselungsverfahren != EncryptionType.euBP 
+                  if ((gefundeneDatei.Verschluesselungsverfahren != EncryptionType.none || package.Base64Stream != null) && gefundeneDatei.Verschluesselungsverfahren != EncryptionType.euBP 
                     && !Helper.ByteArrayToFile(gefundeneDatei.Dateipfad,EncodingMapper.GetCharacterEncoding(package.DataEncoding),package.Base64Stream.ToArray(),out err))
                   {
                     Helper.LoescheDatei(gefundeneDatei.Dateipfad);
@@ -159,7 +159,7 @@ namespace Solratia.dakota
                   }
 
                   // Entschlüsseln
-                  if (gefundeneDatei.Verschluesselungsverfahren != EncryptionType.none && gefundeneDatei.Verschluesselungsverfahren != EncryptionType.euBP)
+                  if ((gefundeneDatei.Verschluesselungsverfahren != EncryptionType.none || package.Base64Stream != null) && gefundeneDatei.Verschluesselungsverfahren != EncryptionType.euBP)
                   {
                     DecryptionResult entschluesselungsErgebnis = EntschluessleDatei(ref gefundeneDatei);
                     if (entschluesselungsErgebnis != DecryptionResult.Success)
