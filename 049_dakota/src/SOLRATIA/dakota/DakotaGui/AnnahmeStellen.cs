@@ -356,7 +356,7 @@ public class AnnahmeStellen
         }
 
         // Zusatzdatei anhängen
-        var zusatzDatei = "Zusatz" + (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? ".agv" : ".key") + "]";
+        var zusatzDatei = "Zusatz" + (FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Variante.VarianteTyp == DakotaVariante.AG ? ".agv" : ".key");
         zusatzDatei = Path.Combine(FunktionenCore.FunktionenCore.GetSystemVerzeichnis.Path, zusatzDatei);
 
         if (!File.Exists(zusatzDatei))
