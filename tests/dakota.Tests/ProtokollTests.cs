@@ -1,5 +1,13 @@
+using System.Reflection;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.Logging;
+using SOLRATIA.dakota.DakotaGui;
+using SOLRATIA.dakota.DakotaGui.Views;
+using SOLRATIA.dakota.Helper;
 using SOLRATIA.dakota.Konstanten;
+using SOLRATIA.dakota.ProgArg;
 using SOLRATIA.dakota.Protokoll;
+using SOLRATIA.dakota.Variante;
 
 namespace dakota.Tests;
 
@@ -29,5 +37,27 @@ public class ProtokollTests
         using var verzeichnis = new TestVerzeichnis();
         var eintrag = new ProtokollItem { Guid = Guid.NewGuid().ToString(), Zeitpunkt = DateTime.Now, Dateiname = "x" };
         Assert.NotEqual(ProcessingResult.Erfolgreich, new Protokoll(new SOLRATIA.dakota.Helper.Helper(), verzeichnis.Path).TryWriteLogEntry(eintrag, out _));
+    }
+}
+
+/// <summary>Der Filter des Kurzprotokolls (KurzProtokoll.EintragGefiltert) mit dem Hauptfenster, wie KurzProtoFilternClick ihn einschaltet.</summary>
+[Collection("FunktionenCore")]
+public class KurzProtokollFilterTests
+{
+    [Fact]
+    public void EintragOhneZeitpunktUndAktionBleibtSichtbar()
+    {
+        using var v = new Installation(dienste: d => new DakotaGuiDiModule().RegisterServices(d, new ConfigurationBuilder().Build()));
+        v.Starte(ProgramKind.Dakota);
+        var gui = v.Dienst<DakotaGui>();
+        using var hauptformular = new MainForm(v.Dienst<ILogger<MainForm>>(), v.Dienst<IMessageBoxService>(), gui, v.Dienst<FormularHelper>(), v.Dienst<Variante>());
+        typeof(DakotaGui).GetProperty(nameof(DakotaGui.Hauptformular))!.SetValue(gui, hauptformular);
+        var kurzProtokoll = v.Dienst<KurzProtokoll>();
+        typeof(KurzProtokoll).GetProperty("Gui", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(kurzProtokoll, gui);
+        typeof(KurzProtokoll).GetProperty("DatenFiltern", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(kurzProtokoll, true);
+        typeof(KurzProtokoll).GetMethod("FuelleAnnahmeStellenInKurzprotokoll", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(kurzProtokoll, null);
+
+        var eintrag = new ProtokollItem { Guid = Guid.NewGuid().ToString(), Dateiname = "EDUA0000001" };
+        Assert.False((bool)typeof(KurzProtokoll).GetMethod("EintragGefiltert", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(kurzProtokoll, [eintrag])!);
     }
 }

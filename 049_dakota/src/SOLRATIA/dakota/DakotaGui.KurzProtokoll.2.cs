@@ -340,7 +340,7 @@ namespace SOLRATIA.dakota
                     if (!zeitpunkt.HasValue)
                     {
                         // z.B. bei Meldeprotokollen
-                        if (protokollEintrag.AktionsListe != null)
+                        if (protokollEintrag.AktionsListe?.Count > 0)
                             zeitpunkt = protokollEintrag.AktionsListe[0].Zeitpunkt;
                     }
 

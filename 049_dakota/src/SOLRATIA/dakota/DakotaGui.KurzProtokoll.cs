@@ -377,8 +377,8 @@ namespace Solratia.dakota
                 }
                 else
                 {
-                    vonVergleich = protokollEintrag.AktionsListe?[0].Zeitpunkt;
-                    bisVergleich = protokollEintrag.AktionsListe?[0].Zeitpunkt;
+                    vonVergleich = protokollEintrag.AktionsListe?.FirstOrDefault()?.Zeitpunkt;
+                    bisVergleich = protokollEintrag.AktionsListe?.FirstOrDefault()?.Zeitpunkt;
                 }
 
                 bool vonNichtErfuellt = false;

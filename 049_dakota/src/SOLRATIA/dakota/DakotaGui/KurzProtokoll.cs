@@ -483,7 +483,7 @@ namespace SOLRATIA.dakota.DakotaGui
 			// Without its own time stamp, an entry is dated by the first action of its list. This
 			// requires the list to hold at least one action. An entry with no time at all is never
 			// hidden by the date range.
-			if (!zeitpunkt.HasValue && protokollEintrag.AktionsListe != null)
+			if (!zeitpunkt.HasValue && protokollEintrag.AktionsListe?.Count > 0)
 			{
 				zeitpunkt = protokollEintrag.AktionsListe[0].Zeitpunkt;
 			}
