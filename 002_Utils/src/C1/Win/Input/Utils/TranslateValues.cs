@@ -123,10 +123,10 @@ namespace C1.Win.Input.Utils
                         retVal = CheckState.Checked;
                     }
                     else if (Unchecked == null ||
-                        Unchecked.GetType() != typeof(bool) ||
+                        Unchecked.GetType() != typeof(bool) &&
                         Unchecked.GetType() != typeof(string) ||
                         ((Unchecked.GetType() == typeof(bool) || Unchecked.GetType() == typeof(string)) &&
-                            Convert.ToBoolean(Unchecked)))
+                            Convert.ToBoolean(Unchecked) == Convert.ToBoolean(value)))
                     {
                         retVal = CheckState.Unchecked;
                     }
