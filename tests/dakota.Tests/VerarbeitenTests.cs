@@ -126,8 +126,10 @@ public class VerarbeitenTests
         Assert.Empty(Directory.GetFiles(Path.Combine(installation.Path, "ENCIN"), "*", SearchOption.AllDirectories));
     }
 
-    [Fact]
-    public void StatusabfrageDesDialogsHoltBereitgestellteDateiAb()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void StatusabfrageDesDialogsHoltBereitgestellteDateiAb(bool verschluesselt)
     {
         using var v = new TestVerzeichnis();
         var annahmestelle = Path.Combine(v.Path, "Empfaenger");
@@ -137,8 +139,8 @@ public class VerarbeitenTests
         new Ablage(ablage).Speichere("GKV", new AblageEintrag
         {
             ResponseId = "R1", RequestId = "Q1", Absender = Empfaenger, Empfaenger = Absender, Verfahren = "DUA", DateifolgeNummer = 1, Eingang = DateTime.Now,
-            DataContainer = new DataContainer { DateiName = "EDUA0002" }, DataTransforms = new DataTransforms { EnryptionAlg = EnryptionAlg.PKCS7, CompressionAlg = CompressionAlg.NONE }
-        }, VonDerAnnahmestelle(installation, annahmestelle));
+            DataContainer = new DataContainer { DateiName = "EDUA0002" }, DataTransforms = new DataTransforms { EnryptionAlg = verschluesselt ? EnryptionAlg.PKCS7 : EnryptionAlg.NONE, CompressionAlg = CompressionAlg.NONE }
+        }, verschluesselt ? VonDerAnnahmestelle(installation, annahmestelle) : System.Text.Encoding.ASCII.GetBytes(Nutzdaten()));
         // wie StatusAbfrageForm.Speichern mit "Alle Server", "Alle Datenannahmestellen", "Alle Verfahren (E*)"
         var statusabfrage = Path.Combine(installation.Path, "DATEN", "Statusabfrage.xml");
         Assert.True(new XmlHelper(installation.Dienst<SOLRATIA.dakota.Helper.Helper>()).WriteFile(statusabfrage, typeof(StatusabfrageFile),
@@ -193,30 +195,5 @@ public class VerarbeitenTests
 
         Assert.True((bool)typeof(Verarbeiten).GetMethod("SendenResponseVerarbeiten", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!.Invoke(installation.Dienst<Verarbeiten>(), argumente)!);
         Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA0002*", SearchOption.AllDirectories))));
-    }
-
-    [Fact]
-    public void StatusabfrageHoltUnverschluesselteDateiAb()
-    {
-        using var v = new TestVerzeichnis();
-        var port = TestVerzeichnis.FreierPort();
-        using var installation = Einrichten(port, Installation.Zertifikat(Path.Combine(v.Path, "Empfaenger"), Empfaenger));
-        var ablage = Path.Combine(v.Path, "Ablage");
-        new Ablage(ablage).Speichere("GKV", new AblageEintrag
-        {
-            ResponseId = "R1", RequestId = "Q1", Absender = Empfaenger, Empfaenger = Absender, Verfahren = "DUA", DateifolgeNummer = 1, Eingang = DateTime.Now,
-            DataContainer = new DataContainer { DateiName = "EDUA0002" }, DataTransforms = new DataTransforms { EnryptionAlg = EnryptionAlg.NONE, CompressionAlg = CompressionAlg.NONE }
-        }, System.Text.Encoding.ASCII.GetBytes(Nutzdaten()));
-        var statusabfrage = Path.Combine(installation.Path, "DATEN", "Statusabfrage.xml");
-        Assert.True(new XmlHelper(installation.Dienst<SOLRATIA.dakota.Helper.Helper>()).WriteFile(statusabfrage, typeof(StatusabfrageFile),
-            new StatusabfrageFile { Server = "*", Datenannahmestelle = "*", Verfahren = "E*" }, out var err), err);
-        FunktionenCore.LetzteQuittungsUebertragung = DateTime.MinValue;
-        using var listener = Lausche(port);
-        var empfangen = Empfange(listener, ablage);
-
-        var rc = Verarbeite(installation, out err);
-        Assert.True(rc == 0, $"{rc}: {err}");
-        Assert.True(empfangen.Wait(30000), "Der eXTra-Server wurde nicht angefragt.");
-        Assert.Equal(Nutzdaten(), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(installation.Path, "ENCOUT"), "EDUA*", SearchOption.AllDirectories), d => !d.EndsWith(".xml"))));
     }
 }
