@@ -231,7 +231,6 @@ namespace SOLRATIA.ExtraGenerator.Http
             }
 
             this.ProcessReponse(responseFile);
-            this.httpResponse?.Dispose();
         }
 
         #endregion
@@ -441,8 +440,8 @@ namespace SOLRATIA.ExtraGenerator.Http
                 this.httpStatusCode = (HttpStatusCode)this.httpResponse.StatusCode;
 
                 // On any status other than 200, nothing is written to responseFile. Callers must
-                // check GetHttpStatusCode. The finally block still runs, and deleting a .org file
-                // that was never written does not throw.
+                // check GetHttpStatusCode. The finally block still runs; it keeps the response, and
+                // deleting a .org file that was never written does not throw.
                 if (this.httpResponse.StatusCode != this.HttpStatusOk)
                 {
                     return;
@@ -601,7 +600,13 @@ namespace SOLRATIA.ExtraGenerator.Http
             }
             finally
             {
-                this.httpResponse?.Dispose();
+                // A response with another status stays for GetHttpResponseError, which reads its
+                // body; InitProperties and Dispose release it.
+                if (this.httpStatusCode == HttpStatusCode.OK)
+                {
+                    this.httpResponse?.Dispose();
+                    this.httpResponse = null;
+                }
                 File.Delete($"{responseFile}.org");
             }
         }
