@@ -199,14 +199,17 @@ namespace SOLRATIA.ExtraGenerator.Http
         /// </param>
         public void SendBinaryRequest(string requestFile, string responseFile, bool isMultiPart)
         {
-            // IsMultiPart is never set back to false, so after one multipart send, later sends on
-            // this instance also go out as multipart.
+            // The other overload reads IsMultiPart for this one send and sets it back to false.
             IsMultiPart = isMultiPart;
             this.SendBinaryRequest(requestFile, responseFile, null);
         }
 
         public void SendBinaryRequest(string requestFile, string responseFile, Dictionary<string, string> includes)
         {
+            // A non-null includes dictionary forces multipart, even when it is empty. The flag of the
+            // bool overload holds for this send only, so a later send is not multipart by mistake.
+            var isMultiPart = includes != null || this.IsMultiPart;
+            this.IsMultiPart = false;
             // Reset first, so a call that fails early leaves an empty dictionary instead of the
             // previous call's attachments.
             this.MtomFiles = new Dictionary<string, string>();
@@ -219,10 +222,8 @@ namespace SOLRATIA.ExtraGenerator.Http
             // FollowRedirects on it.
             this.InitializeHttpClient();
 
-            // A non-null includes dictionary forces multipart, even when it is empty.
-            if (includes != null || this.IsMultiPart)
+            if (isMultiPart)
             {
-                this.IsMultiPart = true;
                 this.SetMultipartRequest(requestFile, includes);
             }
             else
