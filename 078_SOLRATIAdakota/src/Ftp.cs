@@ -162,21 +162,21 @@ namespace SOLRATIA.dakota
                     continue;
 
                 // Die Datei mit dem Originalnamen existiert schon? -> löschen
-                if (ftp.FileExists(zielDateiName))
+                try
                 {
-                    try
+                    if (ftp.FileExists(zielDateiName))
                     {
                         ftp.DeleteFile(zielDateiName);
                     }
-                    catch (Exception e)
-                    {
-                        err = string.Format(StringHelper.FormatProvider, "Die Datei \"{0}\" kann nicht gelöscht werden! {1}",
-                            zielDateiName, e.Message);
+                }
+                catch (Exception e)
+                {
+                    err = string.Format(StringHelper.FormatProvider, "Die Datei \"{0}\" kann nicht gelöscht werden! {1}",
+                        zielDateiName, e.Message);
 
-                        LoescheBereitsUebertrageneDateien(ftp, i);
+                    LoescheBereitsUebertrageneDateien(ftp, i);
 
-                        return false;
-                    }
+                    return false;
                 }
 
                 // Umbenennen der Datei mit dem temporären Namen
