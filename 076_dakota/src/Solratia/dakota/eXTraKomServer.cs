@@ -217,9 +217,10 @@ namespace Solratia.dakota
         /// <returns>Content Id</returns>
         private string GetContentId()
         {
-            // The content id is "cid:" plus a local timestamp. Packages built within one clock
-            // tick can get equal ids. The prefix is removed again when the include list is built.
-            return string.Format(DakotaConstant.FormatProvider, "{0}{1:yyyyMMddHHmmssfffffff}", MTOM_CID_PREFIX, DateTime.Now);
+            // The content id is "cid:" plus a local timestamp and a new GUID, so packages built
+            // within one clock tick get distinct ids. The prefix is removed again when the include
+            // list is built.
+            return string.Format(DakotaConstant.FormatProvider, "{0}{1:yyyyMMddHHmmssfffffff}{2:N}", MTOM_CID_PREFIX, DateTime.Now, Guid.NewGuid());
         }
 
 
