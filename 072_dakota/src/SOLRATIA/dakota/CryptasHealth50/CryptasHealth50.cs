@@ -1650,9 +1650,10 @@ namespace SOLRATIA.dakota.CryptasHealth50
 				return CertificateStatus.Unbekannt;
 			}
 
-			// Only the private key status is mapped. NoKey gives Fehlt, Imported gives Unvollst,
-			// WaitingForApproval gives InArb, Approved gives Error, and any other value gives
-			// Fehlt.
+			// Only the private key status is mapped. NoKey gives KeinPrivaterSchluessel, Imported
+			// gives ZertifizierungsAntragNichtGestellt, WaitingForApproval gives
+			// ZertifizierungsAntwortNichtEingelesen, Approved gives FertigKonfiguriert, and any
+			// other value gives KeinPrivaterSchluessel.
 			EnumHealthPrivateKeyStatus l_ePrivateKeyStatus = healthAdministrator.PrivateUserKeys.getPrivateKeyStatusFor(id);
 
 			// The module is released before the mapping because the status is a plain enum value.
