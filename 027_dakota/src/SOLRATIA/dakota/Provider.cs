@@ -62,7 +62,7 @@ namespace Solratia.dakota
             // Alle Provider einlesen
             foreach(string prov in provider)
             {
-                var providerEintrag = new Datentypen.ProviderEintrag
+                var providerEintrag = new ProviderEintrag
                 {
                     Bezeichnung = konfiguration.LeseWert(configFile, prov, "Bezeichnung", out err)
                 };
