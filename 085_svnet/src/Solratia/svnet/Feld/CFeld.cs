@@ -20,7 +20,7 @@ namespace Solratia.svnet.Feld
         /// <summary>
         /// A maximum count of zero means the number of repeated blocks is not limited.
         /// </summary>
-        public CFeld(string zeile, int offset)
+        public CFeld(string zeile, int offset = 0)
         {
             Zeile = zeile;
             OffSet = offset;
