@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace SOLRATIA.svnet.Feld {
-	public class CFeld {
+	public class CFeld : System.Collections.IEnumerable {
 		public List<Feld> Felder;
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => Felder.GetEnumerator();
 		public class Feld {
 			public delegate void SetValue(string name, int index = 0);
 			public readonly SetValue Setter;
