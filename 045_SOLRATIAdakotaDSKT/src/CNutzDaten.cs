@@ -175,16 +175,16 @@ public class CNutzDaten
     }
 
     /// <summary>
-    /// Erzeugt den finalen Datensatz. Das UTF-8-KKS unterstützt nur UTF-8 codierte ASCII-Zeichen, daher müssen zusätzliche Bytes (wie bei UTF-8 üblich) entfernt werden.
+    /// Erzeugt den finalen Datensatz. Die Zeile ist bereits mit dem Encoding des Streams gelesen und wird unverändert übernommen.
     /// </summary>
     /// <param name="value">der Datensatz als String</param>
-    /// <param name="encoding">das verwendete Encoding für den Purer</param>
-    /// <returns>der umcodierte Datensatz</returns>
+    /// <param name="encoding">das Encoding des Streams; die Zeile ist damit bereits decodiert, es wird hier nicht mehr verwendet</param>
+    /// <returns>der Datensatz</returns>
     private string SetDatensatz(string value, Encoding encoding)
     {
-        // Encodes with the stream encoding and decodes as UTF-8, so both only agree for ASCII; a
-        // blank line becomes empty.
-        return string.IsNullOrWhiteSpace(value) ? string.Empty : new UTF8Encoding(false).GetString(encoding.GetBytes(value));
+        // The StreamReader has already decoded the line with the stream encoding, so it is kept
+        // as read; a blank line becomes empty.
+        return string.IsNullOrWhiteSpace(value) ? string.Empty : value;
     }
 
     /// <summary>

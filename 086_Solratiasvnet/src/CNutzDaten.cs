@@ -314,20 +314,18 @@ namespace Solratia.svnet
         }
 
         /// <summary>
-        /// The text is encoded with the input encoding and the bytes are decoded as UTF-8 without a
-        /// BOM. For ASCII text both steps give the same characters. Non-ASCII characters are kept
-        /// unchanged only when the input encoding is itself UTF-8.
+        /// The text has already been decoded with the input encoding and is stored unchanged, so
+        /// non-ASCII characters are kept whatever the input encoding.
         /// </summary>
         private string SetDatensatz(string value, System.Text.Encoding encoding)
         {
-            // Whitespace-only content is stored as an empty string, not converted.
+            // Whitespace-only content is stored as an empty string.
             if (string.IsNullOrWhiteSpace(value))
             {
                 return string.Empty;
             }
 
-            // Zeichensatz in UTF8 ohne BOM wandeln
-            return new System.Text.UTF8Encoding(false).GetString(encoding.GetBytes(value));
+            return value;
         }
 
         private static class ExceptionMsg

@@ -7,10 +7,11 @@ namespace dakota.Tests;
 
 public class DsktTests
 {
-    private static CNutzDaten Lese(string version)
+    private static CNutzDaten Lese(string version, string name1 = "", Encoding? encoding = null)
     {
-        var zeile = ("DSKO" + "AGDEV".PadRight(5) + "12345678".PadRight(15) + "87654321".PadRight(15) + version).PadRight(415);
-        return new CNutzDaten(new MemoryStream(Encoding.ASCII.GetBytes(zeile + "\r\n")), Encoding.ASCII);
+        encoding ??= Encoding.ASCII;
+        var zeile = (("DSKO" + "AGDEV".PadRight(5) + "12345678".PadRight(15) + "87654321".PadRight(15) + version).PadRight(93) + name1).PadRight(415);
+        return new CNutzDaten(new MemoryStream(encoding.GetBytes(zeile + "\r\n")), encoding);
     }
 
     [Fact]
@@ -19,6 +20,13 @@ public class DsktTests
         var daten = Lese("04");
         var satz = Assert.Single(daten.DatenSaetze);
         Assert.Equal("04", satz.DSKO.VersionsNr);
+    }
+
+    [Fact]
+    public void UmlautBleibtImDatensatzBeiIso88591Erhalten()
+    {
+        var satz = Assert.Single(Lese("04", "Müller", Encoding.GetEncoding("ISO-8859-1")).DatenSaetze);
+        Assert.Equal("Müller", satz.Datensatz.Substring(93, 30).TrimEnd());
     }
 
     [Fact]
