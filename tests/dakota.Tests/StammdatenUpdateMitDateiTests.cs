@@ -47,14 +47,19 @@ public class StammdatenUpdateMitDateiTests
         return datei;
     }
 
-    [Fact]
-    public void StammdatendateiWirdEingelesenBisZurLizenzpruefung()
+    [Theory]
+    [InlineData(false)]
+    // Alle Dateikennungen zugelassen, Kennungen.txt aber nach dem Programmstart entfernt: das Update geht ohne sie weiter.
+    [InlineData(true)]
+    public void StammdatendateiWirdEingelesenBisZurLizenzpruefung(bool kennungenEntfernt)
     {
         var meldungen = new Meldungen();
         using var v = new Installation(dienste: d => d.AddSingleton<IMessageBoxService>(meldungen));
         v.Zertifikat(DateTime.UtcNow.AddYears(3));
         var datei = Stammdatendatei(v, Installation.Zertifikat(Path.Combine(v.Path, "Annahmestelle"), Annahmestelle));
+        var kennungen = kennungenEntfernt ? v.Datei("Kennungen.txt", "Verfahrenskennung;Dateimuster;Variante\r\n*;*;*\r\n") : null;
         v.Starte(ProgramKind.Assistent, "-sdu", datei);
+        if (kennungen != null) File.Delete(kennungen);
         Assert.Equal(ProgramFunction.StammdatenupdateMitDatei, FunktionenCore.ProgrammArgumente.Programmfunktion);
 
         // Die Programmversion stammt aus dakota20.exe im Programmverzeichnis, ersatzweise TestDakota.dll daneben.

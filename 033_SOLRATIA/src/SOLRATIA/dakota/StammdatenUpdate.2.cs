@@ -411,9 +411,9 @@ namespace SOLRATIA.dakota
             }
 
             var neueDateiKennungen = new List<string>();
-            using (var sr = new StreamReader(kennungsDateiMitPfad, StringHelper.StandardEncoding))
+            try
             {
-                try
+                using (var sr = new StreamReader(kennungsDateiMitPfad, StringHelper.StandardEncoding))
                 {
                     var dateiInhalt = sr.ReadToEnd();
 
@@ -450,10 +450,10 @@ namespace SOLRATIA.dakota
                         FunktionenCore.ProgrammLogger.Warn(string.Format(StringHelper.FormatProvider, "Das Lesen der Konfigurationsdatei \"{0}\" ist fehlgeschlagen! {1}", kennungsDateiMitPfad, exception.Message));
                     }
                 }
-                catch (Exception exception)
-                {
-                    FunktionenCore.ProgrammLogger.Warn(string.Format(StringHelper.FormatProvider, "Das Lesen der Konfigurationsdatei \"{0}\" ist fehlgeschlagen! {1}", kennungsDateiMitPfad, exception.Message));
-                }
+            }
+            catch (Exception exception)
+            {
+                FunktionenCore.ProgrammLogger.Warn(string.Format(StringHelper.FormatProvider, "Das Lesen der Konfigurationsdatei \"{0}\" ist fehlgeschlagen! {1}", kennungsDateiMitPfad, exception.Message));
             }
 
             if (neueDateiKennungen.Count == 0)

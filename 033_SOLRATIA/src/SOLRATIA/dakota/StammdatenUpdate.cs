@@ -609,9 +609,9 @@ namespace Solratia.dakota
 
             // den Inhalt der Datei einlesen
             var inhalte = new List<string>();
-            using (var streamReader = new StreamReader(dateiName, DakotaConstant.StandardEncoding))
+            try
             {
-                try
+                using (var streamReader = new StreamReader(dateiName, DakotaConstant.StandardEncoding))
                 {
                     var inhalt = streamReader.ReadToEnd();
                     try
@@ -652,14 +652,14 @@ namespace Solratia.dakota
                             ex.Message));
                     }
                 }
-                catch (Exception ex)
-                {
-                    FunktionenCore.ProgrammLogger.Warn(string.Format(
-                        DakotaConstant.FormatProvider,
-                        "Das Lesen der Konfigurationsdatei \"{0}\" ist fehlgeschlagen! {1}",
-                        dateiName,
-                        ex.Message));
-                }
+            }
+            catch (Exception ex)
+            {
+                FunktionenCore.ProgrammLogger.Warn(string.Format(
+                    DakotaConstant.FormatProvider,
+                    "Das Lesen der Konfigurationsdatei \"{0}\" ist fehlgeschlagen! {1}",
+                    dateiName,
+                    ex.Message));
             }
 
             // weitermachen, wenn Zeilen gefunden wurden

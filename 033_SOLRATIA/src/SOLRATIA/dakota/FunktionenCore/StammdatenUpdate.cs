@@ -562,52 +562,52 @@ public class StammdatenUpdate : IStammdatenUpdate
         }
 
         var Dateikennungen = new List<string>();
-        using (var sr = new StreamReader(inputFile, DakotaConstant.StandardEncoding))
+        string s;
+        try
         {
-            string s;
-            try
+            using (var sr = new StreamReader(inputFile, DakotaConstant.StandardEncoding))
             {
                 s = sr.ReadToEnd();
             }
-            catch (Exception ex)
-            {
-                logger.LogWarning(ex, "Das Lesen der Konfigurationsdatei \"{Datei}\" ist fehlgeschlagen!", inputFile);
-                return;
-            }
+        }
+        catch (Exception ex)
+        {
+            logger.LogWarning(ex, "Das Lesen der Konfigurationsdatei \"{Datei}\" ist fehlgeschlagen!", inputFile);
+            return;
+        }
 
-            try
-            {
-                string[] zeilen = s.Split(DakotaConstant.CrNlSeparator, StringSplitOptions.RemoveEmptyEntries);
-                bool kennzeichenSchon = false;
+        try
+        {
+            string[] zeilen = s.Split(DakotaConstant.CrNlSeparator, StringSplitOptions.RemoveEmptyEntries);
+            bool kennzeichenSchon = false;
 
-                foreach (string? zeile in zeilen)
+            foreach (string? zeile in zeilen)
+            {
+                if (zeile.StartsWith("Verfahrenskennung", StringComparison.OrdinalIgnoreCase))
                 {
-                    if (zeile.StartsWith("Verfahrenskennung", StringComparison.OrdinalIgnoreCase))
-                    {
-                        Dateikennungen.Add(zeile);
-                        continue;
-                    }
-
-                    // An existing wildcard line means the file was already converted, so nothing
-                    // is rewritten.
-                    if (zeile.StartsWith("*;*;*", StringComparison.OrdinalIgnoreCase))
-                    {
-                        return;
-                    }
-
-                    if (!kennzeichenSchon)
-                    {
-                        Dateikennungen.Add("*;*;*");
-                        kennzeichenSchon = true;
-                    }
-
                     Dateikennungen.Add(zeile);
+                    continue;
                 }
+
+                // An existing wildcard line means the file was already converted, so nothing
+                // is rewritten.
+                if (zeile.StartsWith("*;*;*", StringComparison.OrdinalIgnoreCase))
+                {
+                    return;
+                }
+
+                if (!kennzeichenSchon)
+                {
+                    Dateikennungen.Add("*;*;*");
+                    kennzeichenSchon = true;
+                }
+
+                Dateikennungen.Add(zeile);
             }
-            catch (Exception ex)
-            {
-                logger.LogWarning(ex, "Das Lesen der Konfigurationsdatei \"{Datei}\" ist fehlgeschlagen!", inputFile);
-            }
+        }
+        catch (Exception ex)
+        {
+            logger.LogWarning(ex, "Das Lesen der Konfigurationsdatei \"{Datei}\" ist fehlgeschlagen!", inputFile);
         }
 
         // Nothing to write, so the file is not truncated.
